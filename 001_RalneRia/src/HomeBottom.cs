@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Popup with no behavior beyond PopupScene.
+/// </summary>
+public class HomeBottom : PopupScene
+{
+}
