@@ -194,7 +194,7 @@ public class HomeSheet
 				// strDesc stays null when the quest or its message string is absent.
 				if(StringData.dicFcmmQuest.ContainsKey(stMissionSheet.iMissionID))
 				{
-					FCMM_QUEST e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
+					var e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
 					int iStringId = e.GetQuestMsgId();
 					if(StringData.dicQuestString.ContainsKey(iStringId))
 					{
@@ -262,7 +262,7 @@ public class HomeSheet
 
 					if(StringData.dicFcmmQuest.ContainsKey(stMissionSheet.iMissionID))
 					{
-						FCMM_QUEST e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
+						var e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
 						int iStringId = e.GetQuestMsgId();
 						if(StringData.dicQuestString.ContainsKey(iStringId))
 						{

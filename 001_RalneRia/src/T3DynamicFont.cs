@@ -904,4 +904,8 @@ public class T3DynamicFont : MonoBehaviour {
 
         return Vector3.zero;
     }
+
+    public void SetGameText(int iIndex) { AMiscGame.SetGameText(this, iIndex); }
+    public void SetTextDynamic(string strText) { AMisc.SetTextDynamic(this, strText); }
+    public void SetTextDynamic(string strText, Color color) { AMisc.SetTextDynamic(this, strText, color); }
 }

@@ -270,6 +270,7 @@ public class STInven
     public int iParam2Value;
     public int iParam3Value;
     public int iParam4Value;
+    public int iStoreItemID { get { return iItemID; } }
 	
 	public STInven(
 		short sInvenSlotID

@@ -683,7 +683,7 @@ namespace LuaInterface
 			return true;
 		}
 
-		static bool AddFuncToLuaTbl(IntPtr luaState, String name, IBindBase bindBase, out int seq) 
+		static bool AddFuncToLuaTbl(IntPtr luaState, String name, IBindBase bindBase, ref int seq) 
 		{
 			seq = 0;
 
@@ -816,7 +816,7 @@ namespace LuaInterface
 			CBind luaBind_Index = new CBind(this, __Index);
 			int index__IndexSeq = 0;
 
-			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__index", luaBind_Index, out index__IndexSeq))
+			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__index", luaBind_Index, ref index__IndexSeq))
 			{
 				LuaDLL.lua_pop(m_luaState, 2);
 				return false;
@@ -831,7 +831,7 @@ namespace LuaInterface
 			CBind luaBind_NewIndex = new CBind(this, __NewIndex);
 			int index__NewIndexSeq = 0;
 
-			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__newindex", luaBind_NewIndex, out index__NewIndexSeq))
+			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__newindex", luaBind_NewIndex, ref index__NewIndexSeq))
 			{
 				LuaDLL.lua_pop(m_luaState, 2);
 				return false;
@@ -845,7 +845,7 @@ namespace LuaInterface
 			CBind luaBind_GC = new CBind(this, __GC);
 			int index__GCSeq = 0;
 
-			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__gc", luaBind_GC, out index__GCSeq)) {
+			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__gc", luaBind_GC, ref index__GCSeq)) {
 				LuaDLL.lua_pop(m_luaState, 2);
 				return false;
 			}
@@ -858,7 +858,7 @@ namespace LuaInterface
 			CBind luaBind_CALL = new CBind(this, __CALL);
 			int index__CALLSeq = 0;
 
-			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__call", luaBind_CALL, out index__CALLSeq)) {
+			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__call", luaBind_CALL, ref index__CALLSeq)) {
 				LuaDLL.lua_pop(m_luaState, 2);
 				return false;
 			}
@@ -871,7 +871,7 @@ namespace LuaInterface
 			CBind luaBind_ToString = new CBind(this, __TOSTRING);
 			int index__ToString = 0;
 
-			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__tostring", luaBind_ToString, out index__ToString))
+			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__tostring", luaBind_ToString, ref index__ToString))
 			{
 				LuaDLL.lua_pop(m_luaState, 2);
 				return false;
@@ -885,7 +885,7 @@ namespace LuaInterface
 			CBind luaBind_Eq = new CBind(this, __EQ);
 			int index__EqSeq = 0;
 
-			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__eq", luaBind_Eq, out index__EqSeq))
+			if (!AddFuncToLuaTbl(m_luaState, strTableName + ".__eq", luaBind_Eq, ref index__EqSeq))
 			{
 				LuaDLL.lua_pop(m_luaState, 2);
 				return false;

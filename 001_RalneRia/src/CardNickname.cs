@@ -1,0 +1,4 @@
+// The card nickname holder that SharedData keeps and hands to the card list adapter.
+public class CardNickname
+{
+}

@@ -1,0 +1,380 @@
+// Part of the stand-in for the Unity engine: GameObject (name, active flags, tag, layer, components, Find, messages, copy of a tree).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed partial class GameObject : Object
+	{
+		internal readonly List<Component> m_components = new List<Component>();
+		internal bool m_activeSelf = true;
+		internal bool m_dontDestroyOnLoad;
+		internal bool m_destroying;
+		Transform _transform;
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string name) : this(name, null)
+		{
+		}
+
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			_transform = new Transform();
+			Attach(_transform);
+			FrameLoop.Register(this);
+			if (components != null)
+				foreach (Type type in components)
+					AddComponent(type);
+		}
+
+		public Transform transform
+		{
+			get { return _transform; }
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public int layer { get; set; }
+
+		public string tag { get; set; } = "Untagged";
+
+		public bool activeSelf
+		{
+			get { return m_activeSelf; }
+		}
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (!m_activeSelf)
+					return false;
+				Transform parent = _transform.m_parent;
+				return (object)parent == null || parent.m_gameObject.activeInHierarchy;
+			}
+		}
+
+		// The Unity 4 property: reads the state in the hierarchy, sets the object's own flag.
+		public bool active
+		{
+			get { return activeInHierarchy; }
+			set { SetActive(value); }
+		}
+
+		public void SetActive(bool value)
+		{
+			if (m_activeSelf == value)
+				return;
+			m_activeSelf = value;
+			ActivationChanged();
+		}
+
+		// Brings every behaviour of this tree in line with its active state: Awake/OnEnable or OnDisable.
+		internal void ActivationChanged()
+		{
+			bool active = activeInHierarchy;
+			foreach (Component c in m_components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if ((object)mb == null || mb.m_destroyed)
+					continue;
+				if (active)
+					mb.Activate();
+				else
+				{
+					mb.UpdateLive();
+					FrameLoop.StopCoroutines(mb);
+				}
+			}
+			foreach (Transform child in _transform.m_children.ToArray())
+				child.m_gameObject.ActivationChanged();
+		}
+
+		internal void Attach(Component c)
+		{
+			c.m_gameObject = this;
+			m_components.Add(c);
+			MonoBehaviour mb = c as MonoBehaviour;
+			if ((object)mb != null)
+				FrameLoop.Register(mb);
+		}
+
+		public Component AddComponent(Type componentType)
+		{
+			if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract || componentType == typeof(Transform))
+			{
+				Debug.LogError("AddComponent asking for invalid type " + componentType);
+				return null;
+			}
+			Component c;
+			try
+			{
+				c = (Component)Activator.CreateInstance(componentType, true);
+			}
+			catch (System.Reflection.TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException ?? e);
+				return null;
+			}
+			Attach(c);
+			MonoBehaviour mb = c as MonoBehaviour;
+			if ((object)mb != null && activeInHierarchy)
+				mb.Activate();
+			return c;
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(string className)
+		{
+			Type type = FrameLoop.FindType(className, typeof(Component));
+			if (type == null)
+			{
+				Debug.LogError("AddComponent: class '" + className + "' not found");
+				return null;
+			}
+			return AddComponent(type);
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && type.IsInstanceOfType(c))
+					return c;
+			return null;
+		}
+
+		public T GetComponent<T>()
+		{
+			return (T)(object)GetComponent(typeof(T));
+		}
+
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
+					return c;
+			return null;
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			List<Component> found = new List<Component>();
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && type.IsInstanceOfType(c))
+					found.Add(c);
+			return found.ToArray();
+		}
+
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && c is T)
+					found.Add((T)(object)c);
+			return found.ToArray();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			if (!activeInHierarchy)
+				return null;
+			Component c = GetComponent(type);
+			if ((object)c != null)
+				return c;
+			foreach (Transform child in _transform.m_children)
+			{
+				c = child.m_gameObject.GetComponentInChildren(type);
+				if ((object)c != null)
+					return c;
+			}
+			return null;
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return (T)(object)GetComponentInChildren(typeof(T));
+		}
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		{
+			List<Component> found = new List<Component>();
+			CollectInChildren(type, includeInactive, found);
+			return found.ToArray();
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<Component> found = new List<Component>();
+			CollectInChildren(typeof(T), includeInactive, found);
+			T[] result = new T[found.Count];
+			for (int i = 0; i < result.Length; i++)
+				result[i] = (T)(object)found[i];
+			return result;
+		}
+
+		void CollectInChildren(Type type, bool includeInactive, List<Component> found)
+		{
+			if (!includeInactive && !activeInHierarchy)
+				return;
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && type.IsInstanceOfType(c))
+					found.Add(c);
+			foreach (Transform child in _transform.m_children)
+				child.m_gameObject.CollectInChildren(type, includeInactive, found);
+		}
+
+		public void SendMessage(string methodName)
+		{
+			Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, false);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, false);
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			Messages.Send(this, methodName, value, true, options, false);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			Messages.Send(this, methodName, null, false, options, false);
+		}
+
+		public void BroadcastMessage(string methodName)
+		{
+			Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, true);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter)
+		{
+			Messages.Send(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, true);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			Messages.Send(this, methodName, parameter, true, options, true);
+		}
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			Messages.Send(this, methodName, null, false, options, true);
+		}
+
+		// An active object by name, or by a path of names "A/B" ("/A/B" starts at a root).
+		public static GameObject Find(string name)
+		{
+			bool rooted = name.StartsWith("/");
+			string[] parts = (rooted ? name.Substring(1) : name).Split('/');
+			foreach (GameObject go in FrameLoop.LiveObjects())
+			{
+				if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy)
+					continue;
+				Transform t = go._transform.m_parent;
+				int i = parts.Length - 2;
+				for (; i >= 0; i--)
+				{
+					if ((object)t == null || t.name != parts[i])
+						break;
+					t = t.m_parent;
+				}
+				if (i < 0 && (!rooted || (object)t == null))
+					return go;
+			}
+			return null;
+		}
+
+		internal override void DestroyNow()
+		{
+			if (m_destroying)
+				return;
+			m_destroying = true;
+			foreach (Component c in m_components.ToArray())
+				c.Removing();
+			foreach (Transform child in _transform.m_children.ToArray())
+				child.m_gameObject.DestroyNow();
+			foreach (Component c in m_components)
+				c.m_destroyed = true;
+			m_destroyed = true;
+			Transform parent = _transform.m_parent;
+			if ((object)parent != null)
+				parent.m_children.Remove(_transform);
+			_transform.m_parent = null;
+			FrameLoop.Unregister(this);
+		}
+
+		internal override Object CloneObject(Vector3? position, Quaternion? rotation)
+		{
+			return CloneTree(new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance), position, rotation);
+		}
+
+		// A root copy of this tree, at the given place or where the original is; map takes each original to its copy.
+		internal GameObject CloneTree(Dictionary<Object, Object> map, Vector3? position, Quaternion? rotation)
+		{
+			GameObject copy = CopyTree(null, map);
+			copy._transform.m_localPosition = position ?? _transform.position;
+			copy._transform.m_localRotation = rotation ?? _transform.rotation;
+			copy.name = name + "(Clone)";
+			foreach (KeyValuePair<Object, Object> pair in map)
+				if (pair.Key is Component && !(pair.Key is Transform))
+					Cloning.CopyFields(pair.Key, pair.Value, map);
+			copy.ActivationChanged();
+			return copy;
+		}
+
+		// Objects and components of the tree, not yet awake; fields are copied once every copy exists.
+		internal GameObject CopyTree(Transform parent, Dictionary<Object, Object> map)
+		{
+			GameObject copy = new GameObject(name, null);
+			copy.m_activeSelf = m_activeSelf;
+			copy.layer = layer;
+			copy.tag = tag;
+			copy.hideFlags = hideFlags;
+			map[this] = copy;
+			Transform t = copy._transform;
+			map[_transform] = t;
+			t.m_localPosition = _transform.m_localPosition;
+			t.m_localRotation = _transform.m_localRotation;
+			t.m_localScale = _transform.m_localScale;
+			if ((object)parent != null)
+			{
+				t.m_parent = parent;
+				parent.m_children.Add(t);
+			}
+			foreach (Component c in m_components)
+			{
+				if (c is Transform || c.m_destroyed)
+					continue;
+				Component cc = Cloning.NewComponent(c.GetType());
+				if ((object)cc == null)
+					continue;
+				map[c] = cc;
+				Behaviour b = c as Behaviour;
+				if ((object)b != null)
+					((Behaviour)cc).m_enabled = b.m_enabled;
+				copy.Attach(cc);
+			}
+			foreach (Transform child in _transform.m_children)
+				child.m_gameObject.CopyTree(t, map);
+			return copy;
+		}
+	}
+}
