@@ -385,7 +385,7 @@ public class iTween : MonoBehaviour
 		{
 		case "MoveTo":
 		case "MoveFrom":
-			SetPosition(from + (to - from) * e);
+			SetPosition(Lerp(from, to, e));
 			break;
 		case "MoveBy":
 			Vector3 move = to * (e - lastEase);
@@ -400,10 +400,10 @@ public class iTween : MonoBehaviour
 			SetPosition(from + new Vector3(UnityEngine.Random.Range(-to.x, to.x) * left, UnityEngine.Random.Range(-to.y, to.y) * left, UnityEngine.Random.Range(-to.z, to.z) * left));
 			break;
 		case "ScaleTo":
-			tr.localScale = from + (to - from) * e;
+			tr.localScale = Lerp(from, to, e);
 			break;
 		case "RotateTo":
-			Quaternion q = Quaternion.Euler(from + (to - from) * e);
+			Quaternion q = Quaternion.Euler(Lerp(from, to, e));
 			if (isLocal)
 				tr.localRotation = q;
 			else
@@ -422,28 +422,39 @@ public class iTween : MonoBehaviour
 				{
 					Color a = fromColors[i];
 					Color b = toColors[i];
-					renderers[i].material.color = new Color(a.r + (b.r - a.r) * e, a.g + (b.g - a.g) * e, a.b + (b.b - a.b) * e, a.a + (b.a - a.a) * e);
+					renderers[i].material.color = new Color(Lerp(a.r, b.r, e), Lerp(a.g, b.g, e), Lerp(a.b, b.b, e), Lerp(a.a, b.a, e));
 				}
 			}
 			break;
 		case "DNumberTo":
-			SetText(Text("head") + (int)(fromF + (toF - fromF) * e) + Text("tail"));
+			SetText(Text("head") + (int)Lerp(fromF, toF, e) + Text("tail"));
 			break;
 		case "GaugeTo":
 			exSpriteBase gauge = GetComponent<exSpriteBase>();
 			if (gauge != null)
 			{
-				gauge.width = fromF + (toF - fromF) * e;
+				gauge.width = Lerp(fromF, toF, e);
 				gauge.Commit();
 			}
 			break;
 		case "ClipWidthTo":
 			exSprite clip = GetComponent<exSprite>();
 			if (clip != null)
-				clip.SetClip(new Vector2(Float("imagewidth", 0f), Float("imageheight", 0f)), new Vector2((fromF + (toF - fromF) * e) * 100f, 100f));
+				clip.SetClip(new Vector2(Float("imagewidth", 0f), Float("imageheight", 0f)), new Vector2(Lerp(fromF, toF, e) * 100f, 100f));
 			break;
 		}
 		lastEase = e;
+	}
+
+	// At the end (e = 1) exactly the end value, without rounding error.
+	static Vector3 Lerp(Vector3 a, Vector3 b, float e)
+	{
+		return e == 1f ? b : a + (b - a) * e;
+	}
+
+	static float Lerp(float a, float b, float e)
+	{
+		return e == 1f ? b : a + (b - a) * e;
 	}
 
 	string Text(string key)

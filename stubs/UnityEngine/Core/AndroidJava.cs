@@ -1,5 +1,5 @@
-// Part of the stand-in for the Unity engine: AndroidJavaClass/AndroidJavaObject. No Java here: a call goes to the C# class marked
-// [AndroidJavaStandIn("java.class.Name")] (in the plugin stand-ins), else does nothing, logs what it stood in for and returns the default.
+// Part of the stand-in for the Unity engine: AndroidJavaClass/AndroidJavaObject; no Java here, calls go to C# classes marked [AndroidJavaStandIn].
+// A call with no stand-in does nothing, logs the Java member it stood in for and returns the default.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -23,7 +23,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Engine components copy every field; a script copies its public and [SerializeField] fields that Unity can serialize.
+		// Engine components copy every field but their play state ([NonSerialized]); a script copies its public and [SerializeField] fields that Unity can serialize.
 		internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
 			CopyFields(src, dst, map, 0);
@@ -37,9 +37,11 @@ namespace UnityEngine
 				bool isEngine = t.Assembly == engine;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
+					if (f.IsNotSerialized)
+						continue;
 					if (!isEngine)
 					{
-						if (f.IsInitOnly || f.IsNotSerialized)
+						if (f.IsInitOnly)
 							continue;
 						if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
 							continue;

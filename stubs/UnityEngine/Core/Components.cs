@@ -66,8 +66,11 @@ namespace UnityEngine
 	// Plays the states of its clips; clips come with animation assets, which are not loaded here, so a name without a clip has no state.
 	public class Animation : Behaviour
 	{
+		[System.NonSerialized]
 		readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
+		[System.NonSerialized]
 		AnimationState _playing;
+		[System.NonSerialized]
 		float _startTime;
 
 		public WrapMode wrapMode { get; set; }
@@ -150,6 +153,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		[System.NonSerialized]
 		float _startTime = -1f;
 
 		public AudioClip clip { get; set; }
@@ -189,6 +193,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		[System.NonSerialized]
 		bool _playing = true;
 
 		public bool isPlaying

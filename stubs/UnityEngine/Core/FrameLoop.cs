@@ -57,7 +57,11 @@ namespace UnityEngine
 
 		internal static bool IsMainThread
 		{
-			get { Thread main = s_mainThread; return main == null || main == Thread.CurrentThread; }
+			get
+			{
+				Thread main = s_mainThread;
+				return main == null || main == Thread.CurrentThread;
+			}
 		}
 
 		// One frame: time, scene loads, Start, Update, coroutines, Invoke, UnitySendMessage, LateUpdate, end of frame, Destroy.
@@ -77,6 +81,7 @@ namespace UnityEngine
 			RunInvokes();
 			AndroidJavaStandIn.DeliverQueued();
 			RunUpdates("LateUpdate");
+			Input.EndFrame();
 			RunCoroutines(true);
 			RunDestroys();
 		}

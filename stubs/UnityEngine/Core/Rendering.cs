@@ -7,6 +7,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material _sharedMaterial;
+		[NonSerialized]
 		bool _ownMaterial;
 
 		public bool enabled { get; set; } = true;
@@ -52,6 +53,7 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		Mesh _sharedMesh;
+		[NonSerialized]
 		bool _ownMesh;
 
 		public Mesh sharedMesh
