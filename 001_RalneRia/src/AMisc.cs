@@ -160,7 +160,7 @@ public class AMisc
 		return preconditions;
 	}
 	
-    public static void Progress( bool bRun, bool bReconnect=true, int iPair=-1 )
+    public static void Progress( bool bRun=false, bool bReconnect=true, int iPair=-1 )
     {
         if( null == _scrLoading )
         {

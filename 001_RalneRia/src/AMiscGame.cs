@@ -2996,7 +2996,7 @@ public class AMiscGame
         }
     }
 
-    public static void SetGameText(T3DynamicFont font, int iIndex)
+    public static void SetGameText(T3DynamicFont font, int iIndex, params object[] args)
     {
         if (null != font)
         {
@@ -3004,7 +3004,7 @@ public class AMiscGame
             {
                 if (StringData.dicGameText.ContainsKey(iIndex))
                 {
-                    AMisc.SetTextDynamic(font, StringData.dicGameText[iIndex].GetDesc());
+                    AMisc.SetTextDynamic(font, GetGameText(iIndex, args));
                 }
                 else
                 {
@@ -3040,11 +3040,11 @@ public class AMiscGame
         }
     }
 
-    public static string GetGameText(int iIndex)
+    public static string GetGameText(int iIndex, params object[] args)
     {
         if (StringData.dicGameText.ContainsKey(iIndex))
         {
-            return StringData.dicGameText[iIndex].GetDesc();
+            return 0 < args.Length ? string.Format(StringData.dicGameText[iIndex].GetDesc(), args) : StringData.dicGameText[iIndex].GetDesc();
         }
 
         return string.Format("gn{0}", iIndex);

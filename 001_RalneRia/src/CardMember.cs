@@ -2,7 +2,7 @@ using System;
 
 using UnityEngine;
 
-using Debug = DebugUtils;		// Debug2.cs
+using Debug = Debug2;		// Debug2.cs
 
 /// <summary>
 /// One card row. SetCardMember redraws every badge from the player data, and SetSelect swaps only

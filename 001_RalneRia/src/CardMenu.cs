@@ -2,7 +2,7 @@ using System;
 
 using UnityEngine;
 
-using Debug = DebugUtils;       // Debug2.cs
+using Debug = Debug2;       // Debug2.cs
 
 /// <summary>
 /// Base popup with up to three tabs. Tab 3 and its panel can be left unassigned, so every use of

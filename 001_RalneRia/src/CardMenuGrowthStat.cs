@@ -1,5 +1,4 @@
 using UnityEngine;
-using TCPacket;
 
 public class CardMenuGrowthStat : MonoBehaviour
 {

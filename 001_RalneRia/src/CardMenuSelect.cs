@@ -1,4 +1,4 @@
-using Debug2;
+using static Debug2;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -30,7 +30,7 @@ public class CardPlayerRotation : MonoBehaviour
         _scrCardPlayerStat.SetGraph(false);
     }
 
-    public void SetPlayer(Defines.STPlayer stPlayer, string strGameObjectName, bool bDrawLineUp, Dictionary<Defines.E_PLAYER_AB_TYPE_CATEGORY, int> dicEffect, T3CircleMesh circle, Defines.E_LINEUP eLineup)
+    public void SetPlayer(Defines.STPlayer stPlayer, string strGameObjectName, bool bDrawLineUp, Dictionary<Defines.E_PLAYER_AB_TYPE_CATEGORY, int> dicEffect = null, T3CircleMesh circle = null, Defines.E_LINEUP eLineup = Defines.E_LINEUP.NONE)
     {
         _stPlayer = stPlayer;
         _bCardTween = false;

@@ -1,4 +1,3 @@
-using com.ootii.Messages;
 using System;
 using System.Globalization;
 using UnityEngine;

@@ -2302,4 +2302,6 @@ public class GOPlayer : GoBase
 		AMisc.SetClip(_sprHealth, new Vector2(40, 5), new Vector2(iHealth, 100));
 	}
     #endregion
+	public static class eMOTION_ACTION { public const int FOUL = 0, GET_FOULED = 1, FOUL_SLIDING = 2, GET_FOULED_SLIDING = 3, WIN_POST01 = 4, LOSE_POST = 5, DRAW_POST = 6; }	// indices into strAni
+	public static class eMOTION_STATE { public const int LOOK_BALL = EVENT_LOOK_BALL, RESET_STAND = EVENT_NONE; }	// SetEvent types; EVENT_NONE drops the pending event
 }

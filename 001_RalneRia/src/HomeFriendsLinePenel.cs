@@ -192,7 +192,7 @@ public class HomeFriendsLinePenel : PopupScene
 		}
 	}
 
-	public void SetLineFriend( bool bTouch, bool bRefresh )
+	public void SetLineFriend( bool bTouch = false, bool bRefresh = true )
 	{
 		if( false == _bMakeFriendLineListLock )
 		{

@@ -15,6 +15,7 @@ public class HomeMissions : PopupScene
 		TUTORIAL = 0,
 		MAIN,
 		NORMAL,
+		QUEST,
 	}
 
 	public static HomeMissions	_this;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Defines;
+using FCMM_QUEST = Defines.STFcmmQuest;
 
 /// <summary>
 /// Lazy singleton that builds the achievement and quest lists from script tables. Clear drops the
@@ -249,7 +250,7 @@ public class HomeSheet
 			{
 				int iMission = i + 1;
 				int iUseType = T3Lua.GetInt("Tutorial_Quest", iMission, 7);
-				if(iUseType == (int)E_MISSION_TYPE.QUEST)
+				if(iUseType == (int)HomeMissions.E_MISSION_TYPE.QUEST)
 				{
 					STMissionSheet stMissionSheet               = new STMissionSheet();
 					stMissionSheet.iIndex                       = i;

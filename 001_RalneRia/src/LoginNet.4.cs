@@ -6,14 +6,9 @@ using System.Security.Cryptography;
 using System.Text;
 
 using UnityEngine;
-using vsmWorldTour;
 using vstMsg;
-using vstComm;
-using vstLogin;
-using vsmMatchFormation;
+using static vsmMatchFormation;
 using vstService;
-using clientlib;
-using clientlib.Util;
 
 /// <summary>
 /// Login 관련 처리

@@ -5,7 +5,6 @@ using System.Text;
 
 using __CALVAVEX_PROXY__;
 
-using jsonObj;
 using System;
 
 public partial class LoginNet : BaseNet

@@ -6,7 +6,7 @@ using System.Text;
 using UnityEngine;
 
 using Defines;
-using vsmMatchFormation;
+using static vsmMatchFormation;
 
 public class MP1 : PopupScene {
     public static MP1 _this;

@@ -37,6 +37,7 @@ public class MPGame : PopupScene
 		SECOND_HALF		= 7,
 		WALK_OUT		= 8,
 		GAMEOVER		= 9,
+		MOVING_LENS		= INTRODUCTION3,
 	}
 	///////////////////////////////////////////////////////
 	public float	_iGameSpeed;

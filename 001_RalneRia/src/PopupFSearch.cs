@@ -331,4 +331,5 @@ public class PopupFSearch : T3Popup
     {
 		T3Loading.SetRun(false);
     }
+	public enum E_Step { NONE = 0, SEARCH = 1, ADD = 2, ISSELF = 4, ISFRIEND = 9 }	// Init types: 1 search, 2 friend add, 4 same team, 9 friend list
 }

@@ -5,6 +5,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Defines;
 
 public class SHome : GameScene
 {
@@ -43,7 +44,8 @@ public class SHome : GameScene
         SENDPRESENTTOFRIEND,
         OTHER_TEAMINFO = 91,
         POSTSOMETHINGTOES = 101,
-        LINE5THEVENT
+        LINE5THEVENT, FRIEND_REQDEL, FRIEND_REJECT = FRIEND_REQDEL,
+        FRIEND_DEL = DELETEFRIEND, FRIEND_DELETE = DELETEFRIEND, FRIEND_MATCH = MATCHFRIEND, FRIEND_ALLOW = ACCEPTFRIEND, FRIEND_REQ = ADDFRIEND
     }
 
     public static bool _bInitHome = false;

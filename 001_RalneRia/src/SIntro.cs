@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 
-using Net;
 using Defines;
 
 public class Intro51LoginWeb

@@ -321,4 +321,5 @@ public class SLeague : GameScene
 		}
 		}
 	}
+	public enum E_TYPE { PLAYER = 1, RANK = 2 }	// SetType: 1 opens the league table, 2 the ranking
 }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using app;
 using System;
 using DynamicData;
 
@@ -595,7 +594,7 @@ public class SMainMenu : PopupScene
 	}
 
 	//-------------------------------------------------------------------------------------
-	public BaseScene	AddSubScene( GameObject goParent, string strPfPath , object[] objParam= null)
+	public BaseScene	AddSubScene( GameObject goParent, string strPfPath , params object[] objParam)
 	{
 		GameObject	goPrefab	= (GameObject)Resources.Load( strPfPath );
 

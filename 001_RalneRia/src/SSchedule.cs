@@ -806,4 +806,6 @@ public class SSchedule : GameScene
         SortList(-1, true);
         AMisc.Progress(false, true);
     }
+	public enum E_TAB { LEAGUE = 1, FRIENDLYRANKING, CUP, FRIENDLY, WORLDTOUR }	// sort types of SortList; 0 is all
+	public enum STChkIdx { eGameType }
 }

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using MiniJSON;
 using ex2D;
-using GameDataEnum;
 
 /// <summary>
 /// One row of the schedule list, filled from a Defines.STSchedule; SetScheduleList can be called
@@ -193,7 +191,7 @@ public class ScheduleList : MonoBehaviour
 
 			// The reward mark shows when eReward is NONE; the id check repeats the outer condition
 			// and is always true here.
-			if (_stSchedule.iGameID != 0 && _stSchedule.iScheduleID != 0 && _stSchedule.eReward == Defines.E_REWARD.NONE)
+			if (_stSchedule.iGameID != 0 && _stSchedule.iScheduleID != 0 && _stSchedule.eReward == Defines.E_REWARD_ICON.NONE)
 			{
 				AMisc.SetAtlasImage(_sprReward, "schedule_reward");
 				_sprReward.transform.localScale = new Vector3(1, 1, 1);

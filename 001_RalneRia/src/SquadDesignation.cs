@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Defines;
+using E_TOP_TAP = Defines.E_LINEUP;
 
 public class SquadDesignation : PopupScene
 {

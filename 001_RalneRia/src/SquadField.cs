@@ -435,7 +435,7 @@ public partial class SquadField : PopupScene
 	/// total against the salary cap, for example "/120" next to 95. Free mode shows a fixed text
 	/// instead.
 	/// </summary>
-	public void SetSquadFieldLevel(bool bInit)
+	public void SetSquadFieldLevel(bool bInit = false)
 	{
 		if (bInit)
 		{

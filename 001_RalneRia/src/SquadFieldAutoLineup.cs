@@ -2,10 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using vsmMatchFormation;
+using static vsmMatchFormation;
 using UnityEngine;
 using Defines;
-using SquadField;
+using static SquadField;
 
 /// <summary>
 /// Fills a match lineup by writing slot numbers into cloned players. Slots 0-10 are the starting

@@ -571,4 +571,5 @@ public class SquadPlayer : MonoBehaviour
         _atlas_LineUp.gameObject.SetActive(true);
         _atlas_LineUp.SetSprite(_atlas_LineUp.atlas, _atlas_LineUp.atlas.GetIndexByName("atlas_lineup_sf"), false);
     }
+	public static class SELECT_SQUAD_PLAYER { public const int UNSELECT = 0, SELECT = 1, PLAYER_SELECT = 2; }	// cases of SelectSquadPlayer: 1 shows the select text, 2 the plain mark
 }

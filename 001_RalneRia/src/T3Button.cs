@@ -172,4 +172,5 @@ public class T3Button : T3BaseButton
 		return string.Empty;
 	}
 	#endregion
+	public enum E_TAG { FRIEND_DELETE = 11, LINE_FIRST_LOGIN }	// button tags, numbered as in T3BaseButtonTAG.cs
 }

@@ -4,7 +4,6 @@ using System.Text;
 using UnityEngine;
 using System.Collections.Generic;
 using LuaInterface;
-using ex;
 
 //언어 : 루아
 //설명 : 사용자정의적인 시나리오 코드를 루아로 작성하여 프로그램의 변경없이 삽입시간 및 패치시간을 최소화

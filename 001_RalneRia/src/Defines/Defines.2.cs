@@ -13,6 +13,7 @@ namespace Defines
 		READY			,
 		UNEARNEDWIN		,
 		RESULT_EXTRA	,
+		BYE = UNEARNEDWIN, PK = RESULT_EXTRA,
 	}
 
 	/// <summary>
@@ -297,6 +298,7 @@ namespace Defines
 		FUND = 0,
 		POINT,
 		LETTER_BOX_GROUP_ID,
+		FP = FUND,
 	}
 
 
@@ -391,6 +393,7 @@ namespace Defines
 	{
 		SHOW = 0, 
 		HIDE, 
+		NONE = SHOW,
 	}
 
 	public enum E_LINEUP : byte
@@ -398,6 +401,7 @@ namespace Defines
 		LEAGUE = 0, 
 		FREE,
 		NONE,
+		THAT, NORMAL, CENTER, CENTERLINE = LEAGUE, FIRST = LEAGUE, LB = LEAGUE, _4_4_2 = LEAGUE, LINEUP1 = LEAGUE,
 	}
 
 	#endregion
@@ -422,6 +426,7 @@ namespace Defines
 		BUYITEMGPOINT,
 		BUYITEMFREEROULETTE,
 		BUYITEMPLAYERCARDGIANT,
+		BUYITEMNORMAL, BUYITEMLUCKYSELECT,
 	}
 
 	public enum E_ITEM_STATUS : byte
@@ -440,6 +445,7 @@ namespace Defines
 		TEAM,
 		PACKAGE,
 		MONEY,
+		GOLDENBALL = 91,
 	}
 	
 	#endregion

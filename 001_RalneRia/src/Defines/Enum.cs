@@ -128,6 +128,7 @@ namespace Defines
         /// <summary>
         /// Used as a wildcard meaning every game type, not a real match type.
         /// </summary>
+        FRIENDLY = USERFRIENDLY, FRIENDLYLG = FRIENDLYRANKING,
         ALLGAME = 9999,     // 모든 게임.									
     }
 
@@ -164,6 +165,7 @@ namespace Defines
         REGISTRATION = 1,
         INPLAY = 2,
         END = 3,
+        NONE,
     }
 
     /// <summary>

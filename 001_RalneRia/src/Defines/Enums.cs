@@ -83,7 +83,7 @@ namespace Defines
 		 /// <summary>
 		 /// Max is the count of modes, 35, and is not a real mode.
 		 /// </summary>
-		 Max							// 35 MAXVALUE
+		 Max, FreeKick_D							// 35 MAXVALUE
 	};
 	
 	public enum EGSIM_VSM_KICK_INTENTION
@@ -127,6 +127,6 @@ namespace Defines
         /// <summary>
         /// MAX is the count, 20; new intentions must go before it and MAX raised to match.
         /// </summary>
-        MAX				= 20,		// 20 최대값 
+        MAX				= 20, THROUGH_PASS,		// 20 최대값 
   };
 }

@@ -11,6 +11,13 @@ namespace UnityEngine
 {
 	public static class FrameLoop
 	{
+		// Unity's runtime carries every code page (the game decodes Lua text as code page 949).
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void RegisterCodePages()
+		{
+			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+		}
+
 		sealed class InvokeEntry
 		{
 			internal MonoBehaviour owner;

@@ -113,6 +113,11 @@ namespace UnityEngine
 				Debug.LogError("AddComponent asking for invalid type " + componentType);
 				return null;
 			}
+			// As Unity does, the components a RequireComponent names are added first where missing.
+			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (t != null && GetComponent(t) == null)
+						AddComponent(t);
 			Component c;
 			try
 			{
