@@ -126,7 +126,7 @@ public class ASound
 	}
 
 	// PlayDribbleKick
-	public static void PlayDribbleKick(float fVolume, SoundSystem.AudioCallback callback = null)
+	public static void PlayDribbleKick(float fVolume = 1.0f, SoundSystem.AudioCallback callback = null)
 	{
 		// Volume comes from the caller; every other effect plays at 1.0.
 		SoundSystem.Play(_strPath+"Ball_Dribble", false, callback, fVolume);

@@ -250,13 +250,13 @@ public class CardMenuGrowth : CardMenu
 
         if (11 > _stPlayer.iTeamFormatIdx1)
         {
-            int iIndex1 = SharedData.stTeamInfo.stFmtFormation1.loc_normal[_stPlayer.iTeamFormatIdx1].line * 5 + SharedData.stTeamInfo.stFmtFormation1.loc_normal[_stPlayer.iTeamFormatIdx1].seq;
+            int iIndex1 = (int)SharedData.stTeamInfo.stFmtFormation1.loc_normal[_stPlayer.iTeamFormatIdx1].line * 5 + (int)SharedData.stTeamInfo.stFmtFormation1.loc_normal[_stPlayer.iTeamFormatIdx1].seq;
             iLeaguePosIndex = aiAbPosIndex[iIndex1];
         }
 
         if (11 > _stPlayer.iTeamFormatIdx2)
         {
-            int iIndex2 = SharedData.stTeamInfo.stFmtFormation2.loc_normal[_stPlayer.iTeamFormatIdx2].line * 5 + SharedData.stTeamInfo.stFmtFormation2.loc_normal[_stPlayer.iTeamFormatIdx2].seq;
+            int iIndex2 = (int)SharedData.stTeamInfo.stFmtFormation2.loc_normal[_stPlayer.iTeamFormatIdx2].line * 5 + (int)SharedData.stTeamInfo.stFmtFormation2.loc_normal[_stPlayer.iTeamFormatIdx2].seq;
             iFreePosIndex = aiAbPosIndex[iIndex2];
         }
 

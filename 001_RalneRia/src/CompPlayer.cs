@@ -219,7 +219,7 @@ public class CompPlayer : PopupScene
 			"oncompletetarget", this.gameObject, "oncomplete", "OnTweenInComplete", "oncompleteparams", true) );
 	}
 	
-	public override void TweenOut(GameObject goParent, bool bDestroy = true)
+	public override void TweenOut(GameObject goParent = null, bool bDestroy = true)
 	{
 		T3Loading.SetRun(true);
 		

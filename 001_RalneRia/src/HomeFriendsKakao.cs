@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kakao;
 
 public class HomeFriendsKakao : MonoBehaviour {
 	public void Excute()

@@ -62,7 +62,7 @@ public class HomeInfo : MonoBehaviour
 		_sprDisqualify.gameObject.SetActive(false);
 	}
 
-	public void MoveIn(float fDelay, float fTime)
+	public void MoveIn(float fDelay = 0.1f, float fTime = 0.4f)
 	{
 		// Slides the panel to local x -348 after fDelay seconds, taking fTime seconds.
 		iTween.MoveTo(_goHomeInfo, iTween.Hash("x", -348.0f, "islocal", true, "easeType", iTween.EaseType.easeOutExpo, "delay", fDelay, "time", fTime));

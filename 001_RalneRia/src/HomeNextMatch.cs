@@ -35,7 +35,7 @@ public class HomeNextMatch : MonoBehaviour
 		iTween.MoveTo(_goHomeNextMatch, iTween.Hash("x", -348f, "islocal", true, "easeType", iTween.EaseType.easeOutExpo, "delay", fDelay, "time", fTime));
 	}
 
-	public void SetNextMatch(List<STSchedule> listSchedule, float fDelay, float fTime)
+	public void SetNextMatch(List<STSchedule> listSchedule, float fDelay = 0.2f, float fTime = 0.4f)
 	{
 		_stSchedule = null;
 		// Picks a match that is ready or in play, searching from the end; if none, it takes the

@@ -195,7 +195,7 @@ public class HomeSheet
 				// strDesc stays null when the quest or its message string is absent.
 				if(StringData.dicFcmmQuest.ContainsKey(stMissionSheet.iMissionID))
 				{
-					var e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
+					FCMM_QUEST e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
 					int iStringId = e.GetQuestMsgId();
 					if(StringData.dicQuestString.ContainsKey(iStringId))
 					{
@@ -263,7 +263,7 @@ public class HomeSheet
 
 					if(StringData.dicFcmmQuest.ContainsKey(stMissionSheet.iMissionID))
 					{
-						var e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
+						FCMM_QUEST e = StringData.dicFcmmQuest[stMissionSheet.iMissionID];
 						int iStringId = e.GetQuestMsgId();
 						if(StringData.dicQuestString.ContainsKey(iStringId))
 						{

@@ -359,7 +359,7 @@ public class MatchSetting : PopupScene
 		}
 	}
 	//--------------------------------------------------------------------------------------------------------------
-	public override void TweenOut( GameObject goParent, bool bDestroy=true )
+	public override void TweenOut( GameObject goParent=null, bool bDestroy=true )
 	{
 		MPGame._this.ButtonSettingIn();
 		// The popup is destroyed at once, without an outro tween, after the settings button is

@@ -369,7 +369,7 @@ public class SClubInfo : GameScene
         }
         else
         {
-            _goPopupError = PopupError.InstantiatePrefab(SRoot._this.gameObject, T3Popup.E_TYPE.OK_CLOSE);
+            _goPopupError = (PopupError)PopupError.InstantiatePrefab(SRoot._this.gameObject, T3Popup.E_TYPE.OK_CLOSE);
             _goPopupError.transform.name = "ResponseChangeTeamNameError";
 
             _goPopupError.SetError(sInvenSlotID);

@@ -292,7 +292,7 @@ public class SMatch : GameScene
 		}
 	}
 
-	public override void Request(int iRequestState, params object[] aParam)
+	public override void Request(int iRequestState = (int)E_REQUEST.MATCH_RESULT, params object[] aParam)
 	{
 		base.Request(iRequestState, aParam);
 

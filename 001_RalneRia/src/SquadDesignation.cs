@@ -85,11 +85,11 @@ public class SquadDesignation : PopupScene
 			// 1번 라인업과 2번 라인업을 따로 확인해야 한다. 값은 라인업에 있는 키플레이어 인덱스 값
 			if( SSquad._this._eLineUp == E_TOP_TAP.LINEUP1 )
 			{
-				scrSquadPlayer = _listSquadPlayer.Find( element => element._stPlayer.iTeamFormatIdx1 == SharedData.stTeamInfo.stFmtFormation1.iKeyPlayerUniqueIndex[i] );
+				scrSquadPlayer = _listSquadPlayer.Find( element => (ulong)element._stPlayer.iTeamFormatIdx1 == SharedData.stTeamInfo.stFmtFormation1.iKeyPlayerUniqueIndex[i] );
 			}
 			else
 			{
-				scrSquadPlayer = _listSquadPlayer.Find( element => element._stPlayer.iTeamFormatIdx2 == SharedData.stTeamInfo.stFmtFormation2.iKeyPlayerUniqueIndex[i] );
+				scrSquadPlayer = _listSquadPlayer.Find( element => (ulong)element._stPlayer.iTeamFormatIdx2 == SharedData.stTeamInfo.stFmtFormation2.iKeyPlayerUniqueIndex[i] );
 			}
 
 			if( bGameObjectActive )

@@ -25,6 +25,7 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 	int _iFirstRow = -1;
 	int _iNotify = 0;
 	bool _bPendingComplete = false;
+	int _iInPending = 0;
 
 	public override void Update()
 	{
@@ -65,6 +66,7 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 		}
 		_listShuttle.Clear();
 		_iFirstRow = -1;
+		_iInPending = 0;
 		_iNotify++;
 	}
 
@@ -130,26 +132,36 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 		if (!gameObject.activeInHierarchy)
 			return;
 
-		List<Coroutine> listIn = Layout();
+		Layout();
 		if (_bPendingComplete)
 		{
 			_bPendingComplete = false;
-			StartCoroutine(CompleteAfter(listIn, _iNotify));
+			StartCoroutine(CompleteAfterIn(_iNotify));
 		}
 	}
 
-	IEnumerator CompleteAfter(List<Coroutine> listIn, int iNotify)
+	/// <summary>
+	/// Complete comes after the call that rebuilt the list has returned and every row has been
+	/// filled.
+	/// </summary>
+	IEnumerator CompleteAfterIn(int iNotify)
 	{
-		// Complete always comes after the call that rebuilt the list has returned.
-		yield return null;
-		for (int i = 0; i < listIn.Count; i++)
+		do
 		{
-			if (null != listIn[i])
-				yield return listIn[i];
+			yield return null;
 		}
+		while (iNotify == _iNotify && 0 < _iInPending);
+
 		// A later rebuild or Clear owns the completion.
-		if (iNotify == _iNotify && null != _Adapter)
+		if (iNotify == _iNotify)
 			_Adapter.Complete();
+	}
+
+	IEnumerator ShuttleIn(Shuttle shuttle, int iPosition, int iNotify)
+	{
+		yield return _Adapter.getShuttleIn(shuttle.sprite, shuttle.iIdx, iPosition);
+		if (iNotify == _iNotify)
+			_iInPending--;
 	}
 
 	int GetRowCount()
@@ -174,22 +186,21 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 	/// <summary>
 	/// Puts every shuttle on its row of the visible window: the window starts at the first row
 	/// under the top edge and holds as many rows as there are shuttles, and slot k takes the row of
-	/// the window equal to k modulo the shuttle count. Returns the in-coroutines started.
+	/// the window equal to k modulo the shuttle count.
 	/// </summary>
-	List<Coroutine> Layout()
+	void Layout()
 	{
-		List<Coroutine> listIn = new List<Coroutine>();
 		int iCount = _listShuttle.Count;
 		if (0 == iCount || null == _Adapter)
-			return listIn;
+			return;
 
 		float fPitch = _Adapter.getShuttleWidth();
 		int iRows = GetRowCount();
 		int iFirst = 0;
 		if (0f < fPitch)
-			iFirst = Mathf.Clamp(Mathf.FloorToInt(GetScrollOffset() / fPitch), 0, Mathf.Max(0, iRows - iCount));
+			iFirst = Mathf.Clamp((int)System.Math.Floor(GetScrollOffset() / fPitch), 0, Mathf.Max(0, iRows - iCount));
 		if (iFirst == _iFirstRow)
-			return listIn;
+			return;
 		_iFirstRow = iFirst;
 
 		// CENTER hangs the rows from the view's top edge, the other anchors from its position.
@@ -207,8 +218,8 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 
 			shuttle.iRow = iRow;
 			shuttle.go.transform.localPosition = new Vector3(0f, fTop - fPitch * (iRow + 0.5f), 0f);
-			listIn.Add(StartCoroutine(_Adapter.getShuttleIn(shuttle.sprite, shuttle.iIdx, iRow * iJump)));
+			_iInPending++;
+			StartCoroutine(ShuttleIn(shuttle, iRow * iJump, _iNotify));
 		}
-		return listIn;
 	}
 }

@@ -340,8 +340,10 @@ public class T3Lua
         return string.Empty;
     }
 
-    public static string GetString(string strTable)
+    public static string GetString(string strTable, params object[] aIdx)
     {
+        if (0 < aIdx.Length)
+            return GetString(strTable, (int)aIdx[0]);
         try
         {
             byte[] Ret = null;

@@ -191,7 +191,7 @@ public class T3Popup : PopupScene
 		}
 	}
 
-	public virtual void SetButtonTag( int iTagOK, int iTagClose )
+	public virtual void SetButtonTag( int iTagOK, int iTagClose = 0 )
 	{
 		if( null != _goOK )
 		{

@@ -27,6 +27,7 @@ namespace UnityEngine
 
 		// Halves go to the even number, as in Unity.
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
 		public static float Clamp(float value, float min, float max)
 		{

@@ -1,0 +1,34 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+// Does Unity's part for the first scene, SIntro: the root objects the code finds by name before any
+// screen is built, then the frame loop for the given number of seconds. persistentDataPath is
+// $UNITY_PERSISTENT_DATA_PATH, else ./PersistentData.
+static class Program
+{
+	static int Main(string[] args)
+	{
+		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 30f;
+
+		var goRoot = new GameObject("SRoot");
+		goRoot.AddComponent<T3ButtonManager>();
+		goRoot.AddComponent<SRoot>();
+		new GameObject("Popup Camera").AddComponent<Camera>();
+		new GameObject("SIntro").AddComponent<SIntroLine>();
+
+		// Frames are paced to the real clock, as a device does, so that replies over the network
+		// arrive within the frames that wait for them.
+		const float frame = 1f / 30f;
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int i = 1; clock.Elapsed.TotalSeconds < seconds && !FrameLoop.QuitRequested; i++)
+		{
+			FrameLoop.Step(frame);
+			int wait = (int)(i * frame * 1000 - clock.ElapsedMilliseconds);
+			if (wait > 0)
+				System.Threading.Thread.Sleep(wait);
+		}
+		FrameLoop.Quit();
+		return 0;
+	}
+}
