@@ -8,7 +8,7 @@ using UnityEngine;
 /// stands for data position r × seek jump. The scroll offset is how far _goScroll has moved up
 /// from this view's own y, as in T3ScrollViewVertical; each frame every shuttle is moved to the
 /// row of the visible window that matches its slot, handed out of its old row and into its new
-/// one. Complete is called once the first fill has run.
+/// one. After each rebuild, Complete is called once its rows have been filled.
 /// </summary>
 public class T3ListViewShuttleVertical : T3ScrollViewVertical
 {
