@@ -2,19 +2,23 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// Does Unity's part for the first scene, SIntro: the root objects the code finds by name before any
-// screen is built, then the frame loop for the given number of seconds. persistentDataPath is
-// $UNITY_PERSISTENT_DATA_PATH, else ./PersistentData.
+// Does Unity's part for the first scene, SIntro: the root objects the code finds by name (and the
+// main camera it finds as Camera.main) before any screen is built, then the frame loop for the
+// given number of seconds. persistentDataPath is $UNITY_PERSISTENT_DATA_PATH, else ./PersistentData.
 static class Program
 {
 	static int Main(string[] args)
 	{
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 30f;
 
+		// The cameras come first: in a scene every object exists before any Awake runs.
+		var goMainCamera = new GameObject("Main Camera");
+		goMainCamera.tag = "MainCamera";
+		goMainCamera.AddComponent<Camera>();
+		new GameObject("Popup Camera").AddComponent<Camera>();
 		var goRoot = new GameObject("SRoot");
 		goRoot.AddComponent<T3ButtonManager>();
 		goRoot.AddComponent<SRoot>();
-		new GameObject("Popup Camera").AddComponent<Camera>();
 		new GameObject("SIntro").AddComponent<SIntroLine>();
 
 		// Frames are paced to the real clock, as a device does, so that replies over the network

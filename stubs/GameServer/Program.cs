@@ -17,31 +17,30 @@ using System.Threading;
 /// </summary>
 static class GameServer
 {
-	// Defines.E_SERVICE, and the service byte Patchs writes before its message type.
-	const byte SERVICE_CACHE = 0x2A;
-	const byte SERVICE_LOGIN = 0x2B;
+	// The game's own service bytes and message ids; the patch service byte and message type are
+	// the literals Patchs writes.
+	static readonly byte SERVICE_CACHE = Defines.E_SERVICE.CACHE;
+	static readonly byte SERVICE_LOGIN = Defines.E_SERVICE.LOGIN;
 	const byte SERVICE_PATCH = 70;
 	// Patchs: 5 asks for the version, 4 for the list of files.
 	const byte PATCH_VERSION = 5;
 
-	// Request ids: __CALVAVEX_PROXY__.CCli2Login and CCli2Cache.
-	const ushort REQUEST_LOGIN_EX = 2;
-	const ushort REQUEST_REGISTER_GUEST = 3;
-	const ushort REQUEST_GAME_LOGIN = 100;
-	const ushort PING = 118;
+	static readonly ushort REQUEST_LOGIN_EX = __CALVAVEX_PROXY__.CCli2Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__;
+	static readonly ushort REQUEST_REGISTER_GUEST = __CALVAVEX_PROXY__.CCli2Login.__ENUM_FUNCTION_TYPE_RequestRegisterGuest__;
+	static readonly ushort REQUEST_GAME_LOGIN = __CALVAVEX_PROXY__.CCli2Cache.__ENUM_FUNCTION_TYPE_RequestGameLogin__;
+	static readonly ushort PING = __CALVAVEX_PROXY__.CCli2Cache.__ENUM_FUNCTION_TYPE_Ping__;
 
-	// Reply ids: __CALVAVEX_STUB__.CLogin2Cli and CCache2Cli.
-	const ushort RESPONSE_LOGIN = 50;
-	const ushort RESPONSE_REGISTER_GUEST = 52;
-	const ushort RESPONSE_GAME_LOGIN = 201;
+	static readonly ushort RESPONSE_LOGIN = __CALVAVEX_STUB__.CLogin2Cli.__ENUM_FUNCTION_TYPE_ResponseLogin__;
+	static readonly ushort RESPONSE_REGISTER_GUEST = __CALVAVEX_STUB__.CLogin2Cli.__ENUM_FUNCTION_TYPE_ResponseRegisterGuest__;
+	static readonly ushort RESPONSE_GAME_LOGIN = __CALVAVEX_STUB__.CCache2Cli.__ENUM_FUNCTION_TYPE_ResponseGameLogin__;
 
 	// 0 is success (UnitDefine.ERROR_CODE.HSE_OK, SRoot.ResponseLogin); any other login result
 	// fails; Defines.E_LoginResult.NULL_CHARACTERINFO sends a game login without a team to team
 	// creation; Defines.E_REUSE_STATE.NORMAL is an account in use.
-	const int RESULT_OK = 0;
+	static readonly int RESULT_OK = (int)UnitDefine.ERROR_CODE.HSE_OK;
 	const int RESULT_FAIL = 1;
-	const int RESULT_NULL_CHARACTERINFO = 1;
-	const byte REUSE_STATE_NORMAL = 0;
+	static readonly int RESULT_NULL_CHARACTERINFO = (int)Defines.E_LoginResult.NULL_CHARACTERINFO;
+	static readonly byte REUSE_STATE_NORMAL = (byte)Defines.E_REUSE_STATE.NORMAL;
 
 	class Account
 	{
