@@ -31,13 +31,12 @@ public class CardMenuFusionRate
 			int iCount = T3Lua.GetInt("CardEnchant_count");
 			for (var iCnt = 1; iCnt <= iCount; iCnt++)
 			{
-				// Column 2 is the current level and column 1 is the target level, the opposite of
-				// the constructor's parameter order.
+				// Column 2 is the current level and column 1 is the target level.
 				int iCurrentEnchant = T3Lua.GetInt("CardEnchant", iCnt, 2);
 				int iTargetEnchant = T3Lua.GetInt("CardEnchant", iCnt, 1);
 				int iPotenRate = T3Lua.GetInt("CardEnchant", iCnt, 3);
 				int iEnchantRate = T3Lua.GetInt("CardEnchant", iCnt, 4);
-				SharedData.listFusionRateCard.Add(new Defines.STFusionRateCard(iCurrentEnchant, iTargetEnchant, iPotenRate, iEnchantRate));
+				SharedData.listFusionRateCard.Add(new Defines.STFusionRateCard(iPotenRate, iTargetEnchant, iCurrentEnchant, iEnchantRate));
 			}
 		}
 	}

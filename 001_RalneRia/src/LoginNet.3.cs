@@ -667,6 +667,24 @@ public partial class LoginNet : BaseNet
                 }
 
 
+            case 32:
+                {
+                    short sInvenSlotIDPrev = _cIn.ReadShort();
+                    short sInvenSlotIDNext = _cIn.ReadShort();
+                    int iItemUseStartDate = _cIn.ReadInt();
+                    int iItemUseEndDate = _cIn.ReadInt();
+
+                    try
+                    {
+                        if (GetScene().name.CompareTo("ChangeBuffs") == 0) ((ChangeBuffs)GetScene()).ResponseUseItemBuff(sInvenSlotIDPrev, sInvenSlotIDNext, iItemUseStartDate, iItemUseEndDate);
+                    }
+                    catch
+                    {
+                    }
+
+                    break;
+                }
+
             case 33:
                 {
                     short itemCount = _cIn.ReadShort();

@@ -2199,7 +2199,7 @@ public class MPGame : PopupScene
 				_aiManager._bGameOver	= false;
 				_eState					= eSTATE.WALK_OUT;
 				ButtonSettingOut();
-				iTween.MoveTo(gameObject, iTween.Hash("x", 0.0f, "time", 3.0f, "onupdatetarget", gameObject, "oncomplete", "RequestLeagueMatchResult"));
+				iTween.MoveTo(gameObject, iTween.Hash("x", 0.0f, "time", 3.0f, "onupdatetarget", gameObject, "oncomplete", "OnRequestLeagueMatchResult"));
 			}
 			break;
 		}

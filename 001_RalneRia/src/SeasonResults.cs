@@ -233,9 +233,7 @@ public class SeasonResults : PopupScene
 				AMisc.SetTextDynamic(_dfontLeagueFP, listSeasonResults[i].iFPoint.ToString("n0"));
 				AMisc.SetTextDynamic(_dfontLeagueDP, listSeasonResults[i].iDPoint.ToString("n0"));
 				AMisc.SetImage(_sprLeagueArrow, "Images/SeasonResult/arrow_right", false );
-				// Byte arithmetic promotes to int: 255 + 2 gives 257, not 1, so a byte of 255
-				// falls through every case; only a value whose sum is 1, 2 or 3 is matched.
-				switch((int)byUpDown+2)
+				switch((sbyte)byUpDown+2)
 				{
 				//강등
 				case 1:

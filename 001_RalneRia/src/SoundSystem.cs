@@ -204,8 +204,7 @@ public class SoundSystem : MonoBehaviour
         }
         
         _sourceMusic.clip = clip;
-        // Music uses the effect volume here, not _fMusicVolume.
-        _sourceMusic.volume = _fSfxVolume;
+        _sourceMusic.volume = _fMusicVolume;
         _sourceMusic.loop = loop;
         _sourceMusic.rolloffMode = AudioRolloffMode.Logarithmic;
         _sourceMusic.Play();
