@@ -6,7 +6,7 @@ public class FrameLoopTests
 	[Fact]
 	public void GameBehaviourRunsThroughTheFrameLoop()
 	{
-		FrameLoop.Reset();
+		TestRun.Start();
 		var spr = new GameObject("Loading").AddComponent<exSprite>();
 		spr.renderer.material = new Material(Shader.Find("Unlit/Transparent"));
 		var sync = new GameObject("SyncTime").AddComponent<SyncTime>();

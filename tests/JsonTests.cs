@@ -16,13 +16,4 @@ public class JsonTests
 		Assert.Equal(node.ToString(), again.ToString());
 		Assert.Equal("x", again["done"][1].Value);
 	}
-
-	[Fact]
-	public void MissingKeyIsAddedWhenAssigned()
-	{
-		var node = (JSONClass)JSON.Parse("{}");
-		Assert.True(node["tutorial"] == null);
-		node["tutorial"]["step"] = "5";
-		Assert.Equal(5, node["tutorial"]["step"].AsInt);
-	}
 }

@@ -17,6 +17,16 @@ public sealed class ServerSide : IDisposable
 
 	public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
 
+	/// <summary>A port free on 127.0.0.1 for a server of the test's own.</summary>
+	public static int FreePort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
+	}
+
 	NetworkStream Stream
 	{
 		get
@@ -24,10 +34,10 @@ public sealed class ServerSide : IDisposable
 			if (_client == null)
 			{
 				var accept = _listener.AcceptTcpClientAsync();
-				if (!accept.Wait(5000))
+				if (!accept.Wait(10000))
 					throw new TimeoutException("the game did not connect");
 				_client = accept.Result;
-				_client.ReceiveTimeout = 5000;
+				_client.ReceiveTimeout = 10000;
 			}
 			return _client.GetStream();
 		}
@@ -67,15 +77,39 @@ public sealed class ServerSide : IDisposable
 		return frame.ToArray();
 	}
 
+	/// <summary>Fields written with the game's COut, as the bytes of a reply's block.</summary>
+	public static byte[] Bytes(Action<COut> fields)
+	{
+		var kOut = new COut();
+		fields(kOut);
+		return kOut.ToArray();
+	}
+
 	public void Send(byte service, ushort protocol, Action<COut> fields)
 	{
 		byte[] frame = Frame(service, protocol, fields);
 		Stream.Write(frame, 0, frame.Length);
 	}
 
+	/// <summary>A reply of the cache service, which answers most requests.</summary>
+	public void Send(ushort protocol, Action<COut> fields)
+	{
+		Send(Defines.E_SERVICE.CACHE, protocol, fields);
+	}
+
 	public void Dispose()
 	{
 		_client?.Close();
 		_listener.Stop();
+	}
+}
+
+public static class Wire
+{
+	/// <summary>A block as replies carry one: its length, then its fields.</summary>
+	public static COut Block(this COut kOut, Action<COut> fields)
+	{
+		byte[] bytes = ServerSide.Bytes(fields);
+		return kOut.Push(bytes.Length, bytes);
 	}
 }

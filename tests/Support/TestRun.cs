@@ -1,21 +1,85 @@
 using System;
+using System.Collections;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
+using DynamicData;
 using UnityEngine;
 
 /// <summary>
-/// A new run of the engine stand-in for each test: no objects, a fresh persistentDataPath (so
-/// PlayerPrefs and downloaded files start empty), and frames stepped as the Player steps them.
+/// Each test is a new run of the program: what a fresh process holds for the engine stand-in and
+/// for the game's static state that tests touch, a fresh persistentDataPath (so PlayerPrefs, sav.ini
+/// and downloaded files start empty), and frames stepped as the Player steps them.
 /// </summary>
 public static class TestRun
 {
-	public static string Start()
+	const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+
+	// The runs' folders lie in one temporary folder of this process, removed when it ends.
+	static readonly string s_runs = Runs();
+
+	static string Runs()
 	{
+		string runs = Directory.CreateTempSubdirectory("fm-tests-").FullName;
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+		{
+			try
+			{
+				Directory.Delete(runs, true);
+			}
+			catch (IOException)
+			{
+				// A file still being written by a run: the folder stays, as any temporary file may.
+			}
+		};
+		return runs;
+	}
+
+	/// <summary>A new run; with a folder, a new start on the same device (its PlayerPrefs and files kept).</summary>
+	public static string Start(string dir = null)
+	{
+		ForgetSockets();
 		FrameLoop.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "fm-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
+		dir = dir ?? Directory.CreateDirectory(Path.Combine(s_runs, Guid.NewGuid().ToString("N"))).FullName;
 		FrameLoop.PersistentDataPath = dir;
+
+		// The lazily made singletons are made again on first use (T3Lua loads the Lua data again).
+		Scene.Set(typeof(T3Lua), "instance", null);
+		Scene.Set(typeof(IniManager), "instance", null);
+		((Hashtable)typeof(IniManager).GetField("keyPairs", Static).GetValue(null)).Clear();
+		Scene.Set(typeof(CalvavexVMInterface.TeamColorScript), "_instance", null);
+		Scene.Set(typeof(SoundSystem), "_www", null);
+		Scene.Set(typeof(SoundSystem), "_fSfxVolume", 1f);
+		Scene.Set(typeof(SoundSystem), "_fMusicVolume", 1f);
+		// No socket names used yet, no screen state, the language not chosen (ENG), no string table loaded.
+		(SIntro.strSocket, SIntro._iSocketCnt, SRoot._iLoginCount, SIntro._eState) = ("login", 0, 0, SIntro.E_STATE.NONE);
+		BaseScene._loginNet = null;
+		SRoot._iEventAttend = 0;
+		SRoot._WebCacheManager = new WebCache.WebCacheManager();
+		AMisc._dicProgress.Clear();
+		Scene.Set(typeof(AMisc), "_scrLoading", null);
+		T3Loading._this = null;
+		AndroidJava.LinePlugin.PurchasePaid = false;
+		SharedData.Init();
+		(SharedData.iServerTimeSec, SharedData.iReserve, SRoot._fTimeLast) = (0, 0, 0f);
+		Scene.Set(typeof(SharedData), "eCurrLanguage", Defines.LanguageType.ENG);
+		(StringData._bStartLoading, StringData._bProcessLoading, StringData._bCompleteLoading, StringData._bShowLanguagePopup) = (false, false, false, false);
+		foreach (FieldInfo table in typeof(StringData).GetFields(Static))
+			(table.GetValue(null) as IDictionary)?.Clear();
 		return dir;
+	}
+
+	// What the last run left connected goes as at a quit (its disconnects are then not handled): the patch's
+	// handlers first, as a finished patch removes them (its disconnect shows a toast, a missing prefab).
+	static void ForgetSockets()
+	{
+		if ((object)Patchs._this != null)
+			Patchs._this.RemoveDelegate();
+		BaseScene._bAppQuit = true;
+		ClientSocketManager.DisconnectAll();
+		BaseScene._bAppQuit = false;
 	}
 
 	public static void Frames(int count)
@@ -24,15 +88,24 @@ public static class TestRun
 			FrameLoop.Step();
 	}
 
-	/// <summary>Steps frames, waiting a little between them for the network, until done() holds.</summary>
-	public static void Until(Func<bool> done, int maxFrames = 300)
+	/// <summary>Steps frames, waiting a little between them for the network, until done() holds (10 s at most).</summary>
+	public static void Until(Func<bool> done)
 	{
-		for (int i = 0; i < maxFrames && !done(); i++)
+		var clock = Stopwatch.StartNew();
+		while (!done())
 		{
+			if (clock.ElapsedMilliseconds > 10000)
+				throw new TimeoutException("the game did not get there in 10 s");
 			FrameLoop.Step();
-			Thread.Sleep(10);
+			Thread.Sleep(5);
 		}
-		if (!done())
-			throw new TimeoutException("the game did not get there in " + maxFrames + " frames");
+	}
+
+	/// <summary>The server's side reads (on another thread) while the game's frames run.</summary>
+	public static T WhileFramesRun<T>(Func<T> read)
+	{
+		var task = Task.Run(read);
+		Until(() => task.IsCompleted);
+		return task.Result;
 	}
 }

@@ -1,0 +1,53 @@
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Defines;
+using DynamicData;
+using Xunit;
+
+public class LuaDataTests
+{
+	// An asset bundle as the patch leaves it in persistentDataPath: a zip whose entry is the text asset.
+	static void Bundle(string path, string asset, string lua)
+	{
+		using var zip = ZipFile.Open(path, ZipArchiveMode.Create);
+		using var entry = new StreamWriter(zip.CreateEntry(asset).Open());
+		entry.Write(lua);
+	}
+
+	[Fact]
+	public void PatchedLuaBundlesRunOverTheBuiltInDataAndTheItemListFollowsThem()
+	{
+		string dir = TestRun.Start();
+		Bundle(dir + "/lua1.android.unity3d", "fcmm.lua.txt", "PATCH_NOTE = 'from lua1'");
+		Bundle(dir + "/item.android.unity3d", "item.lua.txt", "Item = { [0] = { [0] = 2, 0, 1, 0, 2, 1, 0, 0, 0, 0, 100, 0, 0, '', '', '', 0, 0, 0, 93, 0, 0, 0,"
+			+ " '2000.01.01 00:00:00', '2099.12.31 23:59:59', 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, '', '' } } Item_count = 1");
+		Scene.Root();
+
+		// What Intro40Patch sets once the patch is done: SRoot loads the string tables, then the patched Lua.
+		StringData._bProcessLoading = StringData._bStartLoading = true;
+		TestRun.Until(() => !StringData._bProcessLoading && T3Lua.Instance._bLoadLua && T3Lua.Instance._bLoadItem);
+		Assert.Equal("from lua1", T3Lua.GetString("PATCH_NOTE"));
+		Assert.Equal(new[] { 2 }, SharedData.listItems.Select(i => i._iItemID));
+	}
+
+	[Fact]
+	public void StringTablesComeFromTheLuaDataAndGiveTheScreenTexts()
+	{
+		TestRun.Start();
+		StringData.ChangeLanguage(LanguageType.ENG);
+		Assert.Equal("Logging in", StringData.dicNetworkMsg[5].GetDesc());
+		Assert.Equal("Login failed.", StringData.GetStringFromGameText(T3Lua.GetString("AUTH_FAIL")));
+	}
+
+	[Fact]
+	public void ALanguageWithoutTablesLeavesTheKeysAsTheyAre()
+	{
+		TestRun.Start();
+		StringData.ChangeLanguage(LanguageType.ENG);
+		StringData.ChangeLanguage(LanguageType.THAI);
+		Assert.Empty(StringData.dicNetworkMsg);
+		Assert.Equal("670", StringData.GetStringFromGameText("670"));
+		Assert.Equal("AUTH_FAIL", StringData.GetStringFromGameText("AUTH_FAIL"));
+	}
+}
