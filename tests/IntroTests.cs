@@ -9,23 +9,26 @@ using State = SIntro.E_STATE;
 public class IntroTests
 {
 	[Fact]
-	public void IntroGoesFromLineLoginThroughTheEffectToThePatch()
+	public void IntroGoesFromTheLogoThroughLineLoginAndTheEffectToThePatch()
 	{
-		TestRun.Start();
-		var intro = Scene.Intro();
-		// Where the logo leaves the intro (SIntroLine.Start and the logo stop at their prefabs here).
-		intro.SetState(State.S04_LOGIN_WEB_LINE);
-		Assert.NotNull(GameObject.Find("IntroLineApi"));
+		using var server = new ServerSide();
+		Game.Start(server);
 		TestRun.Frames(1);
-		Assert.Equal(State.S05_EFFECTTING, SIntro._eState);
-		// The patch comes 3 s after the effect began, whatever the effect's (missing) prefab did.
+		Assert.Equal(State.S03_LOGO, SIntro._eState);
+		// The logo shows for a second, then the LINE login answers on the next frame.
+		TestRun.Frames(25);
+		Assert.Equal(State.S03_LOGO, SIntro._eState);
+		TestRun.Until(() => SIntro._eState == State.S05_EFFECTTING);
+		Assert.NotNull(GameObject.Find("IntroLineApi"));
+		Assert.NotNull(GameObject.Find("SIntro/IntroEnglishF"));
+		// The patch comes 3 s after the effect began.
 		TestRun.Frames(85);
 		Assert.Equal(State.S05_EFFECTTING, SIntro._eState);
 		TestRun.Frames(10);
 		Assert.Equal(State.S40_PATCH, SIntro._eState);
 		// Entering the state it is in does nothing: one patch.
-		intro.SetState(State.S40_PATCH);
-		Assert.Single(intro.GetComponents<Patchs>());
+		SIntro._this.SetState(State.S40_PATCH);
+		Assert.Single(SIntro._this.GetComponents<Patchs>());
 	}
 
 	[Fact]
@@ -65,30 +68,26 @@ public class IntroTests
 
 	const byte PATCH_SERVICE = 70;
 
-	// The intro enters the patch state and its patch socket is connected to this server.
-	static void StartPatch(ServerSide server)
+	// The intro from the start up to its patch, whose socket is connected to this server.
+	static string StartPatch(ServerSide server)
 	{
-		var intro = Scene.Intro();
-		Net.PointAt(server);
-		IniManager.Instance.SetInt("FileVersion", 0);
-		intro.SetState(State.S40_PATCH);
-		TestRun.Frames(1);
+		string dir = Game.Start(server);
+		TestRun.Until(() => SIntro._eState == State.S40_PATCH);
+		return dir;
 	}
 
 	[Fact]
 	public void PatchFetchesTheListedFileIntoPersistentDataThenGoesToLogin()
 	{
-		string dir = TestRun.Start();
+		using var server = new ServerSide();
+		string dir = StartPatch(server);
 		string bundle = Path.Combine(dir, "served.zip");
 		using (var zip = ZipFile.Open(bundle, ZipArchiveMode.Create))
 			zip.CreateEntry("a1.txt");
-		using var server = new ServerSide();
-		StartPatch(server);
 
-		// The version check the socket would send first stays behind Patchs.OnConnect's progress overlay (a missing
-		// prefab), so the server answers on connecting: this version, one file, no full download.
+		// The version check: this version, one file, no full download.
 		string app = T3Lua.GetString("APP_VERSION_A");
-		server.Send(PATCH_SERVICE, Patch(5), o => o.Push(0).Push(0).Push((byte)0).Push(1).Push(0).AddString(app));
+		Game.ToLogin(server, 1);
 		// The game asks for the file list (type 4); the game type's first byte stands where the ushort id is read.
 		var detail = TestRun.WhileFramesRun(() =>
 		{
@@ -110,22 +109,20 @@ public class IntroTests
 	[Fact]
 	public void PatchVersionCheckGoesOnWithNothingToFetchStopsForANewerAppAndQuitsForAFullDownload()
 	{
-		var log = new List<string>();
 		ServerSide Answer(string version, byte full, int files)
 		{
-			TestRun.Start();
 			var server = new ServerSide();
 			StartPatch(server);
-			Application.RegisterLogCallback((text, trace, type) => log.Add(trace));
+			TestRun.WhileFramesRun(server.Read);
 			server.Send(PATCH_SERVICE, Patch(5), o => o.Push(0).Push(0).Push(full).Push(files).Push(0).AddString(version));
 			return server;
 		}
 
 		using (Answer(T3Lua.GetString("APP_VERSION_A"), 0, 0))
 			TestRun.Until(() => SIntro._eState == State.S50_LOGIN);
-		// A newer app: the new-version popup opens (a prefab, missing here: it fails) and the intro stays.
+		// A newer app: the new-version popup opens and the intro stays.
 		using (Answer("99.0.0", 0, 0))
-			TestRun.Until(() => log.Exists(trace => trace.Contains("PopupHaveNewVersion.InstantiatePrefab(")));
+			TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(PopupHaveNewVersion)) != null);
 		Assert.Equal(State.S40_PATCH, SIntro._eState);
 		using (Answer("0.0.1", 1, 3))
 			TestRun.Until(() => FrameLoop.QuitRequested);

@@ -130,7 +130,7 @@ public class LoginTests
 
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(0).Push(name.Length, name)
 			.Block(offer => Players(offer.Push(6), 6, false).Push((short)2).Push((short)10).Push((short)1).Push((short)20).Push((short)2)));
-		TestRun.Until(() => team._listPlayerPack != null);
+		TestRun.Until(() => team._listPlayerPack.Count > 0);
 		Assert.Equal(new[] { "P0", "P1", "P2", "P3", "P4", "P5" }, team._listPlayer6.Select(p => p.strPlayerName));
 		Assert.Equal(new[] { 100, 101, 102, 103, 104, 105 }, team._listPlayer6.Select(p => p.iLicenseNumber));
 		Assert.Equal(new[] { (0, 10, 1), (1, 20, 2) }, team._listPlayerPack.Select(p => (p._iIndex, (int)p._sNation, (int)p._sEmblem)));
@@ -151,8 +151,8 @@ public class LoginTests
 
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(5).Push(0, new byte[0]).Block(offer => Players(offer.Push(1), 1, false).Push((short)0)));
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Players(squad, 18, true)));
-		TestRun.Until(() => team._listPlayer != null);
-		Assert.Null(team._listPlayer6);
+		TestRun.Until(() => team._listPlayer.Count > 0);
+		Assert.Empty(team._listPlayer6);
 		Assert.Equal(Enumerable.Range(0, 18), team._listPlayer.Select(p => p.iTeamFormatIdx1));
 		Assert.Equal(Enumerable.Range(100, 18), team._listPlayer.Select(p => p.iLicenseNumber));
 	}

@@ -15,6 +15,7 @@ public class MatchEngineTests
 	// The match scene's glue to the engine: MPGame (its scene objects are missing here, so it is not woken) and the fast-forward mark.
 	static AiManager Match()
 	{
+		Scene.Root();
 		var go = new GameObject("MPGame");
 		go.SetActive(false);
 		MPGame._this = go.AddComponent<MPGame>();
@@ -113,9 +114,9 @@ public class MatchEngineTests
 		Frames(ai, 1);
 		Assert.Equal(10, Lua("steps"));
 		Assert.True(ai.IsSpentTime());
-		// Past the catch-up the progress overlay is hidden: a prefab, missing here.
-		Assert.Throws<ArgumentException>(() => Frames(ai, 1));
-		Assert.Equal(19, Lua("steps"));
+		// Past the catch-up the progress overlay is hidden; the frame's time still runs its fast steps.
+		Frames(ai, 1);
+		Assert.Equal(20, Lua("steps"));
 		Assert.False(ai.IsSpentTime());
 		Assert.False(SyncTime._this.gameObject.activeSelf);
 		Assert.Equal(1.3f, Time.timeScale, 4);
@@ -256,8 +257,8 @@ public class MatchEngineTests
 		var kIn = new CIn(kOut.ToArray());
 		var results = new List<Defines.STSeasonResults> { new Defines.STSeasonResults(ref kIn) };
 
-		// The server's -1 comes as the byte 255: a demotion. Its rain effect is a prefab, missing here.
-		Assert.Throws<ArgumentException>(() => popup.MoveIn(results, (int)E.AMALG, 11, 255));
+		// The server's -1 comes as the byte 255: a demotion, with its rain effect.
+		popup.MoveIn(results, (int)E.AMALG, 11, 255);
 		Assert.Equal("girl_down", popup._sprGirl.renderer.material.mainTexture.name);
 	}
 

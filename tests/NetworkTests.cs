@@ -26,8 +26,8 @@ public class NetworkTests
 		PlayerPrefs.SetString("ID", "mid-7");
 		PlayerPrefs.SetString("TOKEN", "tok-7");
 
-		// The popup connects, then shows the progress overlay, a prefab that is missing here.
-		Assert.Throws<ArgumentException>(() => new GameObject("PopupReconnect").AddComponent<PopupReconnect>().OnTouchUp(Scene.Button(11302), 0, Vector2.zero));
+		// The popup connects, then shows the progress overlay.
+		new GameObject("PopupReconnect").AddComponent<PopupReconnect>().OnTouchUp(Scene.Button(11302), 0, Vector2.zero);
 		Assert.Same(BaseScene._loginNet._socket, ClientSocketManager.Find(SIntro.strSocket));
 
 		var login = TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__));

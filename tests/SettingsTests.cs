@@ -73,7 +73,7 @@ public class SettingsTests
 	{
 		TestRun.Start();
 		StringData.Init();
-		Assert.True(StringData._bShowLanguagePopup);
+		Assert.False(StringData._bShowLanguagePopup);
 		Scene.Root();
 		SoundSystem sound = StartSound();
 		AudioSource music = Playing(sound, "bgm").Single();

@@ -81,7 +81,6 @@ public class ShopTests
 		TestRun.Start();
 		using var server = new ServerSide();
 		SShop shop = Shop(server);
-		Scene.Wake<T3Toast>("Toast", t => new GameObject("text").AddComponent<T3DynamicFont>().transform.parent = t.transform);
 		SharedData.listItems.AddRange(new[] { Rows.Item(11, 5001, 5), Rows.Item(11, 82010, 5), Rows.Item(35, 3501, 3) });
 		SharedData.stTeamInfo.iMaxPlayerCount = 1;
 
@@ -92,7 +91,7 @@ public class ShopTests
 		shop._strChangeTeamName = "ab";
 		shop.RequestBuyChangeTeamName(3501);
 		Assert.False(ShopList._this._bOnebuyButton);
-		Assert.Equal(AMiscGame.GetGameText(101), GameObject.Find("Toast/text").GetComponent<T3DynamicFont>().text);
+		Assert.Equal(AMiscGame.GetGameText(101), GameObject.Find("Toast").GetComponentInChildren<T3DynamicFont>().text);
 		// A failed rename keeps the old name and marks the buy popup for the name (type 1).
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseChangeTeamName__, k => k.Push(7).Push(0u, new byte[0]));
 		TestRun.Until(() => 1 == ShopList._this._iShopPopupBuyType);

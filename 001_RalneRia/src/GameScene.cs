@@ -7,8 +7,9 @@ public class GameScene : BaseScene
 		base.Awake();
 		if(_loginNet != null)
 			_loginNet.SetScene(this);
-		// Enables touch on this scene, then parents it under the shared root at the origin.
+		// Enables touch on this scene, then parents it under the shared root at the origin (the root itself stays a root).
 		gameObject.GetComponent<T3BaseTouchListener>().bActivity = true;
-		T3BaseObject.SetParent(gameObject, _goRoot, Vector3.zero);
+		if (gameObject != _goRoot)
+			T3BaseObject.SetParent(gameObject, _goRoot, Vector3.zero);
 	}
 }

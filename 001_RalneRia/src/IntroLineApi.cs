@@ -65,6 +65,9 @@ public class IntroLineApi : MonoBehaviour
 		stAuth.iUseLineCDN = string.IsNullOrEmpty(stAuth.CDNSERVER_HTTP) ? 0 : 1;
 		stAuth.eAuthType = ("1" == Get(listPair, "authType")) ? Defines.E_AUTH_TYPE.LINE : Defines.E_AUTH_TYPE.GUEST;
 		stAuth.bAuthIsLine = (Defines.E_AUTH_TYPE.LINE == stAuth.eAuthType);
+		// The login screen signs in with the account and its token (SIntroLine.Update, SRoot.OnConnected).
+		PlayerPrefs.SetString("ID", strMid);
+		PlayerPrefs.SetString("TOKEN", strToken);
 
 		// A login asked again later (resume, error popup) only refreshes the data.
 		if (null != SIntro._this && SIntro.E_STATE.S04_LOGIN_WEB_LINE == SIntro._eState)

@@ -44,15 +44,33 @@ namespace DynamicData
 		const int LOAD_COUNT	= 14;
 
 		/// <summary>
-		/// Takes the saved language; with none saved yet, the intro asks for one (ENG until then).
+		/// Takes the saved language, else the device's where the game has texts in it; with neither, the
+		/// intro asks for one (ENG until then).
 		/// </summary>
 		public static void Init()
 		{
 			int iLanguage	= PlayerPrefs.GetInt("LANGUAGE", -1);
+			if( iLanguage < 0 )
+			{
+				iLanguage	= DeviceLanguage();
+			}
 			_bShowLanguagePopup	= iLanguage < 0;
 			if( !_bShowLanguagePopup )
 			{
 				SharedData.SetCurrLanguage( (LanguageType)iLanguage );
+			}
+		}
+
+		// The languages the intro's language popup offers.
+		static int DeviceLanguage()
+		{
+			switch( Application.systemLanguage )
+			{
+			case SystemLanguage.Japanese:	return (int)LanguageType.JAP;
+			case SystemLanguage.English:	return (int)LanguageType.ENG;
+			case SystemLanguage.Thai:		return (int)LanguageType.THAI;
+			case SystemLanguage.Indonesian:	return (int)LanguageType.INNI;
+			default:						return -1;
 			}
 		}
 

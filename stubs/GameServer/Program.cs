@@ -1,6 +1,8 @@
-// Stand-in for the game's server, which is not rebuilt: on 127.0.0.1:<port> it answers what the start sends (the patch version check, guest registration, login, game login, Ping) from a small state of its own, and logs and leaves unanswered every other request.
+// Stand-in for the game's server, which is not rebuilt: on 127.0.0.1:<port> it answers what the start sends (the patch version check and its files, guest registration, login, game login, Ping) from a small state of its own, and logs and leaves unanswered every other request.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -24,6 +26,14 @@ static class GameServer
 	const byte SERVICE_PATCH = 70;
 	// Patchs: 5 asks for the version, 4 for the list of files.
 	const byte PATCH_VERSION = 5;
+	const byte PATCH_FILES = 4;
+	// The asset bundles the game loads from persistentDataPath (T3Lua, ASound, AMiscGame); each is a zip whose
+	// entries are the files in Patch/<bundle>/ beside this program's project (a text asset "x.lua" is the file x.lua.txt,
+	// as in Unity), none where there is no such folder.
+	static readonly string[] BUNDLES = { "lua1", "item", "sound", "girl", "event", "atlasfullimage", "worldchallenge", "cardpack", "uniform", "help_ENG", "help_JAP", "help_THAI", "help_INNI", "data3d" };
+	// Patchs.PatchProcess: option 1 unpacks a bundle's text files, any other saves the file as it is.
+	const byte PATCH_SAVE = 0;
+	static string _strPatchDir;
 
 	static readonly ushort REQUEST_LOGIN_EX = __CALVAVEX_PROXY__.CCli2Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__;
 	static readonly ushort REQUEST_REGISTER_GUEST = __CALVAVEX_PROXY__.CCli2Login.__ENUM_FUNCTION_TYPE_RequestRegisterGuest__;
@@ -70,6 +80,7 @@ static class GameServer
 		if (args.Length > 1)
 			_strVersion = args[1];
 
+		_strPatchDir = WriteBundles();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, iPort);
 		listener.Start();
 		Log("server", "listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + ", version " + _strVersion);
@@ -150,16 +161,33 @@ static class GameServer
 		Log(strPeer, "  -> " + strName + " (" + ushID + "): " + strFields);
 	}
 
+	// The bundles as the game's files <bundle>.android.unity3d, in a folder of this run's; the patch hands them out
+	// as file:// addresses, this server being on the game's machine.
+	static string WriteBundles()
+	{
+		string strSource = null;
+		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null && strSource == null; d = d.Parent)
+			if (Directory.Exists(Path.Combine(d.FullName, "Patch")))
+				strSource = Path.Combine(d.FullName, "Patch");
+		string strDir = Directory.CreateTempSubdirectory("gameserver-patch-").FullName;
+		foreach (string strBundle in BUNDLES)
+			using (ZipArchive zip = ZipFile.Open(Path.Combine(strDir, strBundle + ".android.unity3d"), ZipArchiveMode.Create))
+				if (strSource != null && Directory.Exists(Path.Combine(strSource, strBundle)))
+					foreach (string strFile in Directory.GetFiles(Path.Combine(strSource, strBundle)))
+						zip.CreateEntryFromFile(strFile, Path.GetFileName(strFile));
+		return strDir;
+	}
+
 	/// <summary>
-	/// The version check: the version given to the server, and no files to fetch, so the client's
-	/// patch ends at once.
+	/// The version check: the version given to the server; a client whose file version is below the
+	/// number of bundles asks for the files (one version each, in order) and fetches them.
 	/// </summary>
 	static void OnPatch(Socket sock, string strPeer, byte[] abyBody)
 	{
 		CIn kIn = new CIn(abyBody);
 		byte byType;
 		kIn.Pop(out byType);
-		if (byType != PATCH_VERSION)
+		if (byType != PATCH_VERSION && byType != PATCH_FILES)
 		{
 			Log(strPeer, "<- patch message " + byType + ": not stood in for, left unanswered");
 			return;
@@ -172,15 +200,30 @@ static class GameServer
 		int iLenApp;
 		byte[] abyApp;
 		kIn.Pop(out iGameType).Pop(out iLenOS, out abyOS).Pop(out iFileVersion).Pop(out iLenApp, out abyApp);
-		Log(strPeer, "<- patch version check: game type " + iGameType + ", os " + Encoding.UTF8.GetString(abyOS).TrimEnd('\0')
+		Log(strPeer, "<- patch " + (byType == PATCH_VERSION ? "version check" : "files request") + ": game type " + iGameType + ", os " + Encoding.UTF8.GetString(abyOS).TrimEnd('\0')
 			+ ", file version " + iFileVersion + ", app version " + Encoding.UTF8.GetString(abyApp).TrimEnd('\0'));
 
-		// Patchs.OnReceive reads: type, result (0 fails), two ints it skips, the full-download
-		// flag, the number of files, an int it skips, then the app version as length and text.
+		int iFiles = Math.Max(0, BUNDLES.Length - iFileVersion);
 		COut kOut = new COut();
-		kOut.Push(PATCH_VERSION).Push((byte)1).Push(iGameType).Push(iFileVersion).Push((byte)0).Push(0).Push(iFileVersion).AddString(_strVersion);
+		if (byType == PATCH_VERSION)
+		{
+			// Patchs.OnReceive reads: type, result (0 fails), two ints it skips, the full-download
+			// flag, the number of files, an int it skips, then the app version as length and text.
+			kOut.Push(PATCH_VERSION).Push((byte)1).Push(iGameType).Push(iFileVersion).Push((byte)0).Push(iFiles).Push(BUNDLES.Length).AddString(_strVersion);
+			Send(sock, SERVICE_PATCH, kOut.ToArray());
+			Log(strPeer, "  -> patch version: result 1, full 0, files " + iFiles + ", app version " + _strVersion);
+			return;
+		}
+		// Per file: its version, address, file name, size, checksum and option.
+		kOut.Push(PATCH_FILES).Push((byte)1).Push(iFiles);
+		for (int i = iFileVersion; i < BUNDLES.Length; i++)
+		{
+			string strName = BUNDLES[i] + ".android.unity3d";
+			string strPath = Path.Combine(_strPatchDir, strName);
+			kOut.Push(i + 1).AddString(new Uri(strPath).AbsoluteUri).AddString(strName).Push((int)new FileInfo(strPath).Length).Push(0).Push(PATCH_SAVE);
+		}
 		Send(sock, SERVICE_PATCH, kOut.ToArray());
-		Log(strPeer, "  -> patch version: result 1, full 0, files 0, app version " + _strVersion);
+		Log(strPeer, "  -> patch files: " + iFiles + " bundles from " + _strPatchDir);
 	}
 
 	static void OnRequest(Socket sock, string strPeer, byte byService, byte[] abyBody, ref Account account)

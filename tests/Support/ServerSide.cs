@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 /// <summary>
 /// Plays the game server's side for a test on 127.0.0.1, with the game's own framing: a 32-bit
@@ -11,9 +13,60 @@ using System.Net.Sockets;
 public sealed class ServerSide : IDisposable
 {
 	readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
-	TcpClient _client;
+	// Every connection the game opens (the patch's, the login's ...); their frames come in one queue.
+	readonly BlockingCollection<(TcpClient client, byte service, ushort protocol, CIn fields)> _frames = new BlockingCollection<(TcpClient, byte, ushort, CIn)>();
+	readonly ConcurrentQueue<TcpClient> _clients = new ConcurrentQueue<TcpClient>();
+	volatile TcpClient _newest;
+	TcpClient _asking;
 
-	public ServerSide() { _listener.Start(); }
+	public ServerSide()
+	{
+		_listener.Start();
+		// Threads of their own, not the pool's: the game's own work (WWW, sockets) runs on the pool.
+		Background(() =>
+		{
+			while (true)
+			{
+				TcpClient client;
+				try
+				{
+					client = _listener.AcceptTcpClient();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				_clients.Enqueue(client);
+				_newest = client;
+				Background(() => Receive(client));
+			}
+		});
+	}
+
+	static void Background(ThreadStart run)
+	{
+		new Thread(run) { IsBackground = true }.Start();
+	}
+
+	void Receive(TcpClient client)
+	{
+		try
+		{
+			var reader = new BinaryReader(client.GetStream());
+			while (true)
+			{
+				int header = reader.ReadInt32();
+				byte[] body = reader.ReadBytes(header & 0x00ffffff);
+				var kIn = new CIn(body);
+				kIn.Pop(out ushort protocol);
+				_frames.Add((client, (byte)(header >> 24), protocol, kIn));
+			}
+		}
+		catch (Exception)
+		{
+			// The game closed this connection.
+		}
+	}
 
 	public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
 
@@ -27,31 +80,13 @@ public sealed class ServerSide : IDisposable
 		return port;
 	}
 
-	NetworkStream Stream
-	{
-		get
-		{
-			if (_client == null)
-			{
-				var accept = _listener.AcceptTcpClientAsync();
-				if (!accept.Wait(10000))
-					throw new TimeoutException("the game did not connect");
-				_client = accept.Result;
-				_client.ReceiveTimeout = 10000;
-			}
-			return _client.GetStream();
-		}
-	}
-
-	/// <summary>The next frame the game sent: its service, protocol id and fields.</summary>
+	/// <summary>The next frame the game sent on any connection: its service, protocol id and fields; replies go back on that connection.</summary>
 	public (byte service, ushort protocol, CIn fields) Read()
 	{
-		var reader = new BinaryReader(Stream);
-		int header = reader.ReadInt32();
-		byte[] body = reader.ReadBytes(header & 0x00ffffff);
-		var kIn = new CIn(body);
-		kIn.Pop(out ushort protocol);
-		return ((byte)(header >> 24), protocol, kIn);
+		if (!_frames.TryTake(out var frame, 10000))
+			throw new TimeoutException("the game sent nothing");
+		_asking = frame.client;
+		return (frame.service, frame.protocol, frame.fields);
 	}
 
 	/// <summary>Reads frames until one with this protocol id comes, and gives its fields.</summary>
@@ -85,10 +120,17 @@ public sealed class ServerSide : IDisposable
 		return kOut.ToArray();
 	}
 
+	/// <summary>A reply on the connection of the last frame read, else on the newest connection.</summary>
 	public void Send(byte service, ushort protocol, Action<COut> fields)
 	{
 		byte[] frame = Frame(service, protocol, fields);
-		Stream.Write(frame, 0, frame.Length);
+		TcpClient client = _asking;
+		if (client == null)
+		{
+			TestRun.Until(() => _newest != null);
+			client = _newest;
+		}
+		client.GetStream().Write(frame, 0, frame.Length);
 	}
 
 	/// <summary>A reply of the cache service, which answers most requests.</summary>
@@ -99,8 +141,9 @@ public sealed class ServerSide : IDisposable
 
 	public void Dispose()
 	{
-		_client?.Close();
 		_listener.Stop();
+		foreach (TcpClient client in _clients)
+			client.Close();
 	}
 }
 

@@ -55,6 +55,7 @@ public static class TestRun
 		Scene.Set(typeof(SoundSystem), "_fMusicVolume", 1f);
 		// No socket names used yet, no screen state, the language not chosen (ENG), no string table loaded.
 		(SIntro.strSocket, SIntro._iSocketCnt, SRoot._iLoginCount, SIntro._eState) = ("login", 0, 0, SIntro.E_STATE.NONE);
+		Scene.Set(typeof(Intro03Logo), "TIME_LOGO", 1f);
 		BaseScene._loginNet = null;
 		SRoot._iEventAttend = 0;
 		SRoot._WebCacheManager = new WebCache.WebCacheManager();
@@ -101,11 +102,26 @@ public static class TestRun
 		}
 	}
 
-	/// <summary>The server's side reads (on another thread) while the game's frames run.</summary>
+	/// <summary>The server's side reads (on a thread of its own, not the pool's the game uses) while the game's frames run.</summary>
 	public static T WhileFramesRun<T>(Func<T> read)
 	{
-		var task = Task.Run(read);
-		Until(() => task.IsCompleted);
-		return task.Result;
+		T result = default;
+		Exception error = null;
+		var reader = new Thread(() =>
+		{
+			try
+			{
+				result = read();
+			}
+			catch (Exception e)
+			{
+				error = e;
+			}
+		}) { IsBackground = true };
+		reader.Start();
+		Until(() => !reader.IsAlive);
+		if (error != null)
+			throw error;
+		return result;
 	}
 }

@@ -48,7 +48,7 @@ namespace UnityEngine
 			string[] m;
 			while (s_messages.TryDequeue(out m))
 			{
-				GameObject go = GameObject.Find(m[0]);
+				GameObject go = GameObject.FindLive(m[0].Split('/'), false, true);
 				if (go == null)
 					Debug.Log("UnitySendMessage: no object '" + m[0] + "' for " + m[1]);
 				else

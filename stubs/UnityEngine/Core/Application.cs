@@ -59,6 +59,9 @@ namespace UnityEngine
 			get
 			{
 				CultureInfo culture = CultureInfo.CurrentUICulture;
+				// .NET's invariant culture (no language set on the machine) is associated with English.
+				if (culture.Name.Length == 0)
+					return SystemLanguage.English;
 				while (!culture.IsNeutralCulture && !string.IsNullOrEmpty(culture.Name))
 					culture = culture.Parent;
 				string word = culture.EnglishName.Split(' ', '(')[0];

@@ -234,7 +234,8 @@ namespace UnityEngine
 
 		readonly List<CharacterInfo> _glyphs = new List<CharacterInfo>();
 
-		public Material material { get; set; }
+		// As in Unity, a font comes with its material.
+		public Material material { get; set; } = new Material(Shader.Find(string.Empty));
 
 		public FontTextureRebuildCallback textureRebuildCallback { get; set; }
 

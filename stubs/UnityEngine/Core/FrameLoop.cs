@@ -59,6 +59,12 @@ namespace UnityEngine
 			set { s_persistentDataPath = value; }
 		}
 
+		// Host side: a root object of the first scene, made before its behaviours are added (a placeholder, as a scene's objects are).
+		public static GameObject SceneObject(string name)
+		{
+			return Placeholders.SceneObject(name);
+		}
+
 		// Set by Application.Quit; Run stops, and the host ends with Quit().
 		public static bool QuitRequested { get; set; }
 
@@ -71,11 +77,12 @@ namespace UnityEngine
 			}
 		}
 
-		// One frame: time, scene loads, Start, Update, coroutines, Invoke, UnitySendMessage, LateUpdate, end of frame, Destroy.
+		// One frame: time, finished WWW fetches, scene loads, Start, Update, coroutines, Invoke, UnitySendMessage, LateUpdate, end of frame, Destroy.
 		public static void Step(float deltaTime = 1f / 30f)
 		{
 			s_mainThread = Thread.CurrentThread;
 			Time.Advance(deltaTime);
+			WWW.PublishFetched();
 			RunLoads();
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (!mb.m_destroyed && !mb.m_started && mb.m_live)
@@ -129,6 +136,7 @@ namespace UnityEngine
 			s_destroys.Clear();
 			s_loads.Clear();
 			AndroidJavaStandIn.ResetState();
+			Placeholders.Reset();
 			Resources.UnloadUnusedAssets();
 			Application.ClearLogCallbacks();
 			Time.Reset();
@@ -204,7 +212,7 @@ namespace UnityEngine
 					foreach (GameObject go in s_objects.ToArray())
 						if (!go.m_destroyed && (object)go.transform.m_parent == null && !go.m_dontDestroyOnLoad)
 							go.DestroyNow();
-				GameObject root = new GameObject(load.name);
+				GameObject root = Placeholders.SceneObject(load.name);
 				Type script = FindType(load.name, typeof(MonoBehaviour));
 				if (script != null)
 					root.AddComponent(script);

@@ -10,6 +10,9 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_dontDestroyOnLoad;
 		internal bool m_destroying;
+		// A placeholder (Placeholders.cs) gives what the code looks for; an asset (a prefab) is never active itself.
+		internal bool m_placeholder;
+		internal bool m_asset;
 		Transform _transform;
 
 		public GameObject() : this("New Game Object")
@@ -54,7 +57,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!m_activeSelf)
+				if (!m_activeSelf || m_asset)
 					return false;
 				Transform parent = _transform.m_parent;
 				return (object)parent == null || parent.m_gameObject.activeInHierarchy;
@@ -66,6 +69,18 @@ namespace UnityEngine
 		{
 			get { return activeInHierarchy; }
 			set { SetActive(value); }
+		}
+
+		// A scene's object, a blank prefab or its copy, or an object under one of them.
+		internal bool IsPlaceholder
+		{
+			get
+			{
+				for (Transform t = _transform; (object)t != null; t = t.m_parent)
+					if (t.m_gameObject.m_placeholder)
+						return true;
+				return false;
+			}
 		}
 
 		public void SetActive(bool value)
@@ -129,6 +144,8 @@ namespace UnityEngine
 				return null;
 			}
 			Attach(c);
+			if (IsPlaceholder)
+				Placeholders.Fill(c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if ((object)mb != null && activeInHierarchy)
 				mb.Activate();
@@ -152,6 +169,12 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type)
+		{
+			Component found = FindComponent(type);
+			return (object)found == null && IsPlaceholder ? Placeholders.Supply(this, type) : found;
+		}
+
+		internal Component FindComponent(Type type)
 		{
 			foreach (Component c in m_components)
 				if (!c.m_destroyed && type.IsInstanceOfType(c))
@@ -192,14 +215,22 @@ namespace UnityEngine
 
 		public Component GetComponentInChildren(Type type)
 		{
+			Component found = FindInChildren(type);
+			if ((object)found != null || !IsPlaceholder || GetComponentsInChildren(type, true).Length > 0)
+				return found;
+			return Placeholders.Supply(this, type);
+		}
+
+		Component FindInChildren(Type type)
+		{
 			if (!activeInHierarchy)
 				return null;
-			Component c = GetComponent(type);
+			Component c = FindComponent(type);
 			if ((object)c != null)
 				return c;
 			foreach (Transform child in _transform.m_children)
 			{
-				c = child.m_gameObject.GetComponentInChildren(type);
+				c = child.m_gameObject.FindInChildren(type);
 				if ((object)c != null)
 					return c;
 			}
@@ -284,14 +315,20 @@ namespace UnityEngine
 			Messages.Send(this, methodName, null, false, options, true);
 		}
 
-		// An active object by name, or by a path of names "A/B" ("/A/B" starts at a root).
+		// An active object by name, or by a path of names "A/B" ("/A/B" starts at a root); where nothing, not even an
+		// inactive object, has that path, it is made as placeholders.
 		public static GameObject Find(string name)
 		{
 			bool rooted = name.StartsWith("/");
 			string[] parts = (rooted ? name.Substring(1) : name).Split('/');
+			return FindLive(parts, rooted, true) ?? (FindLive(parts, rooted, false) == null ? Placeholders.Make(parts) : null);
+		}
+
+		internal static GameObject FindLive(string[] parts, bool rooted, bool active)
+		{
 			foreach (GameObject go in FrameLoop.LiveObjects())
 			{
-				if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy)
+				if (go.name != parts[parts.Length - 1] || (active && !go.activeInHierarchy))
 					continue;
 				Transform t = go._transform.m_parent;
 				int i = parts.Length - 2;
@@ -350,6 +387,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(name, null);
 			copy.m_activeSelf = m_activeSelf;
+			copy.m_placeholder = m_placeholder;
 			copy.layer = layer;
 			copy.tag = tag;
 			copy.hideFlags = hideFlags;

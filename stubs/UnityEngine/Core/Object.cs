@@ -145,6 +145,23 @@ namespace UnityEngine
 			return null;
 		}
 
+		// Every active object or component of that type, in creation order.
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			System.Collections.Generic.List<Object> found = new System.Collections.Generic.List<Object>();
+			foreach (GameObject go in FrameLoop.LiveObjects().ToArray())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				if (type.IsInstanceOfType(go))
+					found.Add(go);
+				foreach (Component c in go.m_components)
+					if (!c.m_destroyed && type.IsInstanceOfType(c))
+						found.Add(c);
+			}
+			return found.ToArray();
+		}
+
 		// Destroys at once; GameObject and Component run the callbacks.
 		internal virtual void DestroyNow()
 		{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Renderer : Component
+	public abstract class Renderer : Component
 	{
 		Material _sharedMaterial;
 		[NonSerialized]

@@ -9,6 +9,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
+		static HashSet<string> s_prefabNames;
+		static string s_prefabRoot;
 
 		public static Object Load(string path)
 		{
@@ -43,7 +45,7 @@ namespace UnityEngine
 				{
 					if (!s_loaded.TryGetValue(file, out asset) || asset == null)
 					{
-						asset = AssetFiles.FromFile(name, Path.GetExtension(fileName), File.ReadAllBytes(file));
+						asset = AssetFiles.FromFile(Path.GetFileNameWithoutExtension(fileName), Path.GetExtension(fileName), File.ReadAllBytes(file));
 						if (asset != null)
 							s_loaded[file] = asset;
 					}
@@ -52,6 +54,24 @@ namespace UnityEngine
 					return asset;
 			}
 			return null;
+		}
+
+		// The names of the prefab files under Assets/Resources.
+		internal static HashSet<string> PrefabNames()
+		{
+			string root = ResourcesFolder();
+			lock (s_loaded)
+			{
+				if (s_prefabNames == null || s_prefabRoot != root)
+				{
+					s_prefabRoot = root;
+					s_prefabNames = new HashSet<string>();
+					if (root != null)
+						foreach (string file in Directory.GetFiles(root, "*.prefab", SearchOption.AllDirectories))
+							s_prefabNames.Add(Path.GetFileNameWithoutExtension(file));
+				}
+				return s_prefabNames;
+			}
 		}
 
 		// Forgets the loaded assets: the next Load reads the file again.
@@ -89,7 +109,7 @@ namespace UnityEngine
 		}
 	}
 
-	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip; prefabs, materials and the like nothing.
+	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip, an empty prefab a blank prefab; materials and the like nothing.
 	internal static class AssetFiles
 	{
 		internal static Object FromFile(string name, string extension, byte[] data)
@@ -113,6 +133,8 @@ namespace UnityEngine
 				texture.name = name;
 				texture.LoadImage(data);
 				return texture;
+			case ".prefab":
+				return data.Length == 0 ? Placeholders.BlankPrefab(name) : null;
 			case ".wav":
 			case ".ogg":
 			case ".mp3":

@@ -166,22 +166,15 @@ namespace UnityEngine
 			return Quaternion.Inverse(rotation) * direction;
 		}
 
-		// A child by name, or by a path of names "a/b" below this transform; inactive children count.
+		// A child by name, or by a path of names "a/b" below this transform; inactive children count. A placeholder makes a missing child.
 		public Transform Find(string name)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
 			{
-				Transform next = null;
-				foreach (Transform child in t.m_children)
-					if (child.name == part)
-					{
-						next = child;
-						break;
-					}
-				if ((object)next == null)
+				t = t.FindChild(part, true);
+				if ((object)t == null)
 					return null;
-				t = next;
 			}
 			return t;
 		}
@@ -189,6 +182,15 @@ namespace UnityEngine
 		public Transform FindChild(string name)
 		{
 			return Find(name);
+		}
+
+		// A direct child by name; with make, a placeholder makes it where missing.
+		internal Transform FindChild(string name, bool make)
+		{
+			foreach (Transform child in m_children)
+				if (child.name == name)
+					return child;
+			return make && name.Length > 0 && m_gameObject.IsPlaceholder ? Placeholders.Child(this, name) : null;
 		}
 
 		public IEnumerator GetEnumerator()

@@ -41,6 +41,8 @@ namespace UnityEngine
 		static readonly HttpClient s_http = new HttpClient();
 
 		readonly CancellationTokenSource _cancel = new CancellationTokenSource();
+		static readonly List<WWW> s_fetching = new List<WWW>();
+		volatile bool _fetched;
 		volatile bool _done;
 		volatile float _progress;
 		byte[] _bytes;
@@ -63,6 +65,8 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			lock (s_fetching)
+				s_fetching.Add(this);
 			Task.Run(() => Fetch(url, postData, headers));
 		}
 
@@ -206,8 +210,22 @@ namespace UnityEngine
 			{
 				_error = e is OperationCanceledException ? "Aborted" : e.Message;
 			}
-			_progress = 1f;
-			_done = true;
+			_fetched = true;
+		}
+
+		// At the start of each frame, as in Unity, the fetches finished since the last frame are done: isDone and
+		// progress change between frames only.
+		internal static void PublishFetched()
+		{
+			lock (s_fetching)
+				s_fetching.RemoveAll(www =>
+				{
+					if (!www._fetched)
+						return false;
+					www._progress = 1f;
+					www._done = true;
+					return true;
+				});
 		}
 	}
 }

@@ -32,6 +32,18 @@ namespace UnityEngine
 			_touches = touches ?? new Touch[0];
 		}
 
+		// The object a host's tap is on: the frame's ray casts hit its collider ahead of any other.
+		internal static GameObject s_tapped;
+
+		// Host side: one finger in the middle of the screen, on that object, for the next frame; a placeholder gets the collider it lacks.
+		public static void Tap(GameObject target, TouchPhase phase)
+		{
+			if (target.GetComponents<Collider>().Length == 0)
+				target.GetComponent<BoxCollider>();
+			s_tapped = target;
+			SetTouches(new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = phase });
+		}
+
 		// Host side: a key pressed down in the next frame.
 		public static void PressKey(KeyCode key)
 		{
@@ -42,6 +54,7 @@ namespace UnityEngine
 		public static void EndFrame()
 		{
 			_touches = new Touch[0];
+			s_tapped = null;
 			_keysDown.Clear();
 		}
 	}

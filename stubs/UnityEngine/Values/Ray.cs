@@ -28,11 +28,17 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The nearest enabled collider of an active object on a layer of layerMask that the ray enters within distance.
+		// The collider of the object a host's tap is on, else the nearest enabled collider of an active object on a layer of layerMask that the ray enters within distance.
 		// As in Unity, a collider the ray starts inside is not hit.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
+			GameObject tapped = Input.s_tapped;
+			if (tapped != null && tapped.activeInHierarchy && System.Array.Exists(tapped.GetComponents<Collider>(), c => c.enabled))
+			{
+				hitInfo.transform = tapped.transform;
+				return true;
+			}
 			foreach (GameObject go in FrameLoop.LiveObjects())
 			{
 				if (go.m_destroyed || !go.activeInHierarchy || (layerMask & 1 << go.layer) == 0)
