@@ -6,6 +6,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
+#pragma warning disable SYSLIB0050 // Unity's serializer honours [NonSerialized]
+
 namespace UnityEngine
 {
 	internal static class Placeholders
