@@ -10,7 +10,7 @@ using UnityEngine;
 // loop for the given number of seconds. persistentDataPath is $UNITY_PERSISTENT_DATA_PATH, else
 // ./PersistentData. It stands in for the device's screen and touch with the lines of standard input:
 // "<path> [<tag>]" taps the object GameObject.Find(path) gives (its T3BaseButton taking the tag
-// first), "screen" prints the texts shown.
+// first), "screen" prints the texts shown; while the on-screen keyboard is open, a line is typed on it.
 public static class Program
 {
 	static readonly ConcurrentQueue<string> s_lines = new ConcurrentQueue<string>();
@@ -67,13 +67,21 @@ public static class Program
 		goIntro.AddComponent<SIntroLine>();
 	}
 
-	// "screen", or a tap on "<path> [<tag>]": gives the object whose touch has begun.
+	// "screen", a line typed on the open keyboard, or a tap on "<path> [<tag>]": gives the object whose touch has begun.
 	public static GameObject Take(string line)
 	{
 		if (line == "screen")
 		{
 			foreach (string shown in Screen())
 				Console.WriteLine("[screen] " + shown);
+			return null;
+		}
+		// With the on-screen keyboard open, a line is what the user types on it.
+		TouchScreenKeyboard keyboard = TouchScreenKeyboard.lastOpened;
+		if (keyboard != null && keyboard.active)
+		{
+			Console.WriteLine("[keyboard] " + line);
+			keyboard.Submit(line);
 			return null;
 		}
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);

@@ -144,6 +144,25 @@ namespace UnityEngine
 			s_mainThread = null;
 		}
 
+		internal static int BehaviourCount
+		{
+			get { return s_behaviours.Count; }
+		}
+
+		// Start, now, for the live behaviours registered from that index on that have not started.
+		internal static void StartFrom(int iFirst)
+		{
+			for (int i = iFirst; i < s_behaviours.Count; i++)
+			{
+				MonoBehaviour mb = s_behaviours[i];
+				if (!mb.m_destroyed && !mb.m_started && mb.m_live)
+				{
+					mb.m_started = true;
+					Messages.Callback(mb, "Start");
+				}
+			}
+		}
+
 		static void RunUpdates(string message)
 		{
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())

@@ -65,10 +65,18 @@ namespace UnityEngine
 			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && type != typeof(Transform);
 		}
 
-		// The component a placeholder lacks, added; null for a type that can't be added.
+		// The component a placeholder lacks, added; null for a type that can't be added. As a scene's component has
+		// started long before the code finds it, it starts at once, with the components made for its fields, all
+		// awake first; those a component being filled gets start with it.
 		internal static Component Supply(GameObject go, Type type)
 		{
-			return Concrete(type) ? go.AddComponent(type) : null;
+			if (!Concrete(type))
+				return null;
+			int iFirst = FrameLoop.BehaviourCount;
+			Component c = go.AddComponent(type);
+			if (s_filling == null || s_filling.Count == 0)
+				FrameLoop.StartFrom(iFirst);
+			return c;
 		}
 
 		// The child of that name, made blank where missing.
@@ -140,59 +148,232 @@ namespace UnityEngine
 		static HashSet<string> NamesGiven()
 		{
 			HashSet<string> names = new HashSet<string>();
-			Dictionary<short, System.Reflection.Emit.OpCode> codes = new Dictionary<short, System.Reflection.Emit.OpCode>();
-			foreach (FieldInfo f in typeof(System.Reflection.Emit.OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
-			{
-				System.Reflection.Emit.OpCode code = (System.Reflection.Emit.OpCode)f.GetValue(null);
-				codes[code.Value] = code;
-			}
 			foreach (Assembly asm in FrameLoop.EngineAssemblies())
 				if (asm != typeof(Object).Assembly)
 					foreach (Type type in FrameLoop.TypesOf(asm))
-						foreach (MethodBase m in Methods(type))
+						foreach (MethodBase m in Methods(type, true))
 						{
-							byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 							string constant = null;
-							for (int i = 0; il != null && i < il.Length;)
+							foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
 							{
-								short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
-								System.Reflection.Emit.OpCode code;
-								if (!codes.TryGetValue(value, out code))
-									break;
-								i += code.Size;
-								int token = i + 4 <= il.Length ? BitConverter.ToInt32(il, i) : 0;
-								try
+								if (code == System.Reflection.Emit.OpCodes.Ldstr)
 								{
-									if (code == System.Reflection.Emit.OpCodes.Ldstr)
-									{
-										constant = m.Module.ResolveString(token);
-										i += 4;
-										continue;
-									}
-									if (constant != null && (code == System.Reflection.Emit.OpCodes.Newobj || code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt))
-									{
-										MethodBase called = m.Module.ResolveMethod(token);
-										if ((called.IsConstructor && called.DeclaringType == typeof(GameObject)) || (called.Name == "set_name" && typeof(Object).IsAssignableFrom(called.DeclaringType)))
-											names.Add(constant);
-									}
+									constant = Resolve(() => m.Module.ResolveString(token));
+									continue;
 								}
-								catch (ArgumentException)
+								if (constant != null && (code == System.Reflection.Emit.OpCodes.Newobj || code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt))
 								{
+									MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
+									if (called != null && ((called.IsConstructor && called.DeclaringType == typeof(GameObject)) || (called.Name == "set_name" && typeof(Object).IsAssignableFrom(called.DeclaringType))))
+										names.Add(constant);
 								}
 								constant = null;
-								i += code.OperandType == System.Reflection.Emit.OperandType.InlineSwitch ? 4 + 4 * token : OperandSize(code.OperandType);
 							}
 						}
 			return names;
 		}
 
-		static IEnumerable<MethodBase> Methods(Type type)
+		// The fields a script's own methods set themselves, so the layout leaves them unset: those they test for null
+		// before they store them (if (null == _listView) { _listView = ...; ... }) and those they store from a lookup
+		// by path (_listView = GameObject.Find("P3/List").GetComponent<...>()).
+		static readonly Dictionary<Type, HashSet<FieldInfo>> s_setWhenUnset = new Dictionary<Type, HashSet<FieldInfo>>();
+
+		static HashSet<FieldInfo> FieldsSetWhenUnset(Type type)
+		{
+			lock (s_setWhenUnset)
+			{
+				HashSet<FieldInfo> fields;
+				if (s_setWhenUnset.TryGetValue(type, out fields))
+					return fields;
+				fields = new HashSet<FieldInfo>();
+				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (MethodBase m in Methods(t, false))
+					{
+						List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
+						HashSet<FieldInfo> tested = new HashSet<FieldInfo>();
+						for (int i = 0; i + 1 < il.Count; i++)
+						{
+							if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld && il[i].code != System.Reflection.Emit.OpCodes.Stfld)
+								continue;
+							FieldInfo f = Resolve(() => m.Module.ResolveField(il[i].token));
+							if (f == null)
+								continue;
+							if (il[i].code == System.Reflection.Emit.OpCodes.Stfld)
+							{
+								if (tested.Contains(f) || FoundByPath(m, il, i))
+									fields.Add(f);
+							}
+							else if (NullTest(m, il, i + 1))
+								tested.Add(f);
+						}
+					}
+				s_setWhenUnset[type] = fields;
+				return fields;
+			}
+		}
+
+		// A store whose value comes, a few instructions before, from GameObject.Find or Transform.Find.
+		static bool FoundByPath(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int iStore)
+		{
+			for (int i = iStore - 1; i >= 0 && i >= iStore - 6 && il[i].code != System.Reflection.Emit.OpCodes.Stfld; i--)
+				if (il[i].code == System.Reflection.Emit.OpCodes.Call || il[i].code == System.Reflection.Emit.OpCodes.Callvirt)
+				{
+					MethodBase called = Resolve(() => m.Module.ResolveMethod(il[i].token));
+					if (called != null && (called.DeclaringType == typeof(GameObject) || called.DeclaringType == typeof(Transform)) && (called.Name == "Find" || called.Name == "FindChild"))
+						return true;
+				}
+			return false;
+		}
+
+		// A value just loaded tested for null: a branch on it, Unity's == or != or bool conversion, after ldnull or not.
+		static bool NullTest(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int i)
+		{
+			if (il[i].code.Name.StartsWith("brtrue") || il[i].code.Name.StartsWith("brfalse"))
+				return true;
+			if (il[i].code == System.Reflection.Emit.OpCodes.Ldnull && i + 1 < il.Count)
+				i++;
+			if (il[i].code != System.Reflection.Emit.OpCodes.Call)
+				return false;
+			MethodBase called = Resolve(() => m.Module.ResolveMethod(il[i].token));
+			return called != null && (called.Name == "op_Equality" || called.Name == "op_Inequality" || called.Name == "op_Implicit");
+		}
+
+		// How far the game's code reaches into a field holding an array or list: one past the largest constant index
+		// (an enum's too), or the constant that bounds the loop whose counter indexes it.
+		static Dictionary<FieldInfo, int> s_reached;
+
+		static int Reached(FieldInfo field)
+		{
+			lock (s_setWhenUnset)
+			{
+				if (s_reached == null)
+				{
+					s_reached = new Dictionary<FieldInfo, int>();
+					foreach (Assembly asm in FrameLoop.EngineAssemblies())
+						if (asm != typeof(Object).Assembly)
+							foreach (Type type in FrameLoop.TypesOf(asm))
+								foreach (MethodBase m in Methods(type, false))
+									Reach(m);
+				}
+				int n;
+				return s_reached.TryGetValue(field, out n) ? n : 0;
+			}
+		}
+
+		static void Reach(MethodBase m)
+		{
+			List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
+			for (int i = 0; i + 2 < il.Count; i++)
+			{
+				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !Indexing(m, il[i + 2]))
+					continue;
+				FieldInfo f = Resolve(() => m.Module.ResolveField(il[i].token));
+				if (f == null || !(f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+					continue;
+				int n = Constant(il[i + 1]) + 1;
+				int local = Local(il[i + 1]);
+				// The loop's test of its counter against a constant: counter, constant, then the branch or comparison.
+				for (int j = 0; local >= 0 && j + 2 < il.Count; j++)
+					if (Local(il[j]) == local && Constant(il[j + 1]) >= 0)
+					{
+						string branch = il[j + 2].code.Name;
+						if (branch.StartsWith("blt") || branch.StartsWith("bge") || branch.StartsWith("clt"))
+							n = Math.Max(n, Constant(il[j + 1]));
+						else if (branch.StartsWith("ble") || branch.StartsWith("bgt") || branch.StartsWith("cgt"))
+							n = Math.Max(n, Constant(il[j + 1]) + 1);
+					}
+				int known;
+				if (n > 0 && (!s_reached.TryGetValue(f, out known) || known < n))
+					s_reached[f] = n;
+			}
+		}
+
+		// An element read or written, or a list's indexer.
+		static bool Indexing(MethodBase m, (System.Reflection.Emit.OpCode code, int token) op)
+		{
+			if (op.code.Name.StartsWith("ldelem") || op.code.Name.StartsWith("stelem"))
+				return true;
+			if (op.code != System.Reflection.Emit.OpCodes.Callvirt && op.code != System.Reflection.Emit.OpCodes.Call)
+				return false;
+			MethodBase called = Resolve(() => m.Module.ResolveMethod(op.token));
+			return called != null && (called.Name == "get_Item" || called.Name == "set_Item");
+		}
+
+		// The value an ldc.i4 form pushes, -1 for any other instruction (or a negative constant).
+		static int Constant((System.Reflection.Emit.OpCode code, int token) op)
+		{
+			short v = op.code.Value;
+			if (v >= 0x16 && v <= 0x1E)
+				return v - 0x16;
+			if (op.code == System.Reflection.Emit.OpCodes.Ldc_I4_S)
+				return (sbyte)(op.token & 0xFF);
+			if (op.code == System.Reflection.Emit.OpCodes.Ldc_I4)
+				return op.token;
+			return -1;
+		}
+
+		// The local an ldloc form reads, -1 for any other instruction.
+		static int Local((System.Reflection.Emit.OpCode code, int token) op)
+		{
+			short v = op.code.Value;
+			if (v >= 0x06 && v <= 0x09)
+				return v - 0x06;
+			if (op.code == System.Reflection.Emit.OpCodes.Ldloc_S)
+				return op.token & 0xFF;
+			if (op.code == System.Reflection.Emit.OpCodes.Ldloc)
+				return op.token & 0xFFFF;
+			return -1;
+		}
+
+		static T Resolve<T>(Func<T> resolve) where T : class
+		{
+			try
+			{
+				return resolve();
+			}
+			catch (ArgumentException)
+			{
+				return null;
+			}
+		}
+
+		static Dictionary<short, System.Reflection.Emit.OpCode> s_codes;
+
+		// A method body's instructions, each with the 4-byte operand that follows it (0 for a shorter one).
+		static IEnumerable<(System.Reflection.Emit.OpCode, int)> Instructions(MethodBase m)
+		{
+			if (s_codes == null)
+			{
+				Dictionary<short, System.Reflection.Emit.OpCode> codes = new Dictionary<short, System.Reflection.Emit.OpCode>();
+				foreach (FieldInfo f in typeof(System.Reflection.Emit.OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+				{
+					System.Reflection.Emit.OpCode code = (System.Reflection.Emit.OpCode)f.GetValue(null);
+					codes[code.Value] = code;
+				}
+				s_codes = codes;
+			}
+			byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+			for (int i = 0; il != null && i < il.Length;)
+			{
+				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+				System.Reflection.Emit.OpCode code;
+				if (!s_codes.TryGetValue(value, out code))
+					yield break;
+				i += code.Size;
+				int token = i + 4 <= il.Length ? BitConverter.ToInt32(il, i) : 0;
+				yield return (code, token);
+				i += code.OperandType == System.Reflection.Emit.OperandType.InlineSwitch ? 4 + 4 * token : OperandSize(code.OperandType);
+			}
+		}
+
+		static IEnumerable<MethodBase> Methods(Type type, bool constructors)
 		{
 			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			foreach (MethodInfo m in type.GetMethods(all))
 				yield return m;
-			foreach (ConstructorInfo c in type.GetConstructors(all))
-				yield return c;
+			if (constructors)
+				foreach (ConstructorInfo c in type.GetConstructors(all))
+					yield return c;
 		}
 
 		static int OperandSize(System.Reflection.Emit.OperandType type)
@@ -215,8 +396,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Before its Awake, a component a placeholder gets has its unset references to a GameObject or component set to
-		// children named like the fields, and its unset arrays and lists empty, as a prefab's are; its missing art (a
+		// Before its Awake, a component a placeholder gets has its unset references to a GameObject or component (but
+		// those it sets itself, below) set to children named like the fields, and its unset arrays and lists empty, as a prefab's are; its missing art (a
 		// renderer's material, an asset that new makes, such as a font or a sprite's atlas, a list of images) is blank.
 		// A type already being filled further up is left unset, so that the children end.
 		internal static void Fill(Component c)
@@ -238,29 +419,49 @@ namespace UnityEngine
 						if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.GetValue(c) != null)
 							continue;
 						Type ft = f.FieldType;
+						if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && FieldsSetWhenUnset(type).Contains(f))
+							continue;
 						if (ft == typeof(GameObject))
 							f.SetValue(c, c.transform.Find(f.Name).gameObject);
 						else if ((ft == typeof(Transform) || Concrete(ft)) && !s_filling.Exists(ft.IsAssignableFrom))
 							f.SetValue(c, c.transform.Find(f.Name).gameObject.GetComponent(ft));
 						else if (typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
 							f.SetValue(c, Activator.CreateInstance(ft));
-						else if (ft.IsArray && ft.GetArrayRank() == 1)
-							f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						// As Unity's serializer does, a field of a [Serializable] class of the game's holds a new one.
+						else if (ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && !ft.IsAbstract && ft.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
 							f.SetValue(c, Activator.CreateInstance(ft));
 					}
-				// A list of images holds one blank image.
-				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				// Arrays and lists: as many children as the code reaches in them, else empty; a list of images holds one
+				// blank image.
+				for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						IList images = f.GetValue(c) as IList;
-						Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : null;
-						if (images != null && images.Count == 0 && element != null && element.IsAssignableFrom(typeof(Texture2D)) && typeof(Texture).IsAssignableFrom(element))
+						Type ft = f.FieldType;
+						Type element = ft.IsArray && ft.GetArrayRank() == 1 ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+						if (element == null || f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)))
+							continue;
+						IList items = f.GetValue(c) as IList;
+						bool bReference = element == typeof(GameObject) || element == typeof(Transform) || (Concrete(element) && !s_filling.Exists(element.IsAssignableFrom));
+						bool bImage = typeof(Texture).IsAssignableFrom(element) && element.IsAssignableFrom(typeof(Texture2D));
+						if (!bReference && !bImage)
 						{
-							if (f.FieldType.IsArray)
-								f.SetValue(c, new Texture2D[] { new Texture2D(1, 1) });
+							if (items == null)
+								f.SetValue(c, ft.IsArray ? Array.CreateInstance(element, 0) : Activator.CreateInstance(ft));
+							continue;
+						}
+						int iCount = items == null ? 0 : items.Count;
+						if (iCount > 0 && (!ft.IsArray || Array.Exists((object[])items, o => o != null)))
+							continue;
+						iCount = bImage ? 1 : Math.Max(iCount, Reached(f));
+						if (items == null || ft.IsArray)
+							f.SetValue(c, items = ft.IsArray ? Array.CreateInstance(element, iCount) : (IList)Activator.CreateInstance(ft));
+						for (int i = 0; i < iCount; i++)
+						{
+							object item = !bReference ? new Texture2D(1, 1) : element == typeof(GameObject) ? c.transform.Find(f.Name + i).gameObject : (object)c.transform.Find(f.Name + i).gameObject.GetComponent(element);
+							if (ft.IsArray)
+								items[i] = item;
 							else
-								images.Add(new Texture2D(1, 1));
+								items.Add(item);
 						}
 					}
 			}

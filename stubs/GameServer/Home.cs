@@ -1,0 +1,98 @@
+// Part of the stand-in for the game's server: what the home screen asks for first (SHome.Request(HOME)), the team's
+// players, its base info, its schedule and its inventory.
+using System;
+using System.Collections.Generic;
+using Defines;
+
+sealed partial class Team
+{
+	// The league a new team plays in, and the season's place.
+	public E_GAMESTYPE eGameType = E_GAMESTYPE.AMALG;
+	public int iGameLevel = 1;
+	public int iSeasonYear = 1;
+	public int iSeasonWeek = 1;
+	// Mission, achievement and tutorial flags, one bit each (BitArray order: byte 0 holds bits 0 to 7).
+	public byte[] abyMission = new byte[64];
+	public byte[] abyAchievement = new byte[64];
+	public byte[] abyMissionReward = new byte[64];
+	public byte[] abyAchievementReward = new byte[64];
+	public byte[] abyMissionReserve = new byte[64];
+	public byte[] abyTutorialReserve = new byte[64];
+	public byte[] abyTutorial = new byte[64];
+	public byte[] abyTutorialReward = new byte[64];
+	public short[] asTeamColor = new short[4];
+	public string strTeamNameChange = string.Empty;
+	// The inventory: the game's own records (ResponseInven's slot, item, type, count, dates, use, param 1).
+	public List<STInven> listInven = new List<STInven>();
+}
+
+static partial class GameServer
+{
+	// The team of the account logged in on this connection; null before team creation.
+	static Team TeamOf(Session s)
+	{
+		return s.account == null ? null : s.account.team;
+	}
+
+	/// <summary>Every player of the team (the list type 3 asks for, with their details).</summary>
+	static string RequestPlayersInfo2(Session s, CIn kIn)
+	{
+		byte byType;
+		int iRevisionA, iRevisionB;
+		kIn.Pop(out byType).Pop(out iRevisionA).Pop(out iRevisionB);
+		Team team = TeamOf(s);
+		if (team == null)
+			return "type " + byType + ": no team, left unanswered";
+		s.Reply("ResponsePlayersInfo2", o => o.Push(byType).Push(iRevisionA).Push(iRevisionB).Push((short)team.listPlayer.Count).Block(b =>
+		{
+			foreach (STPlayer p in team.listPlayer)
+				b.Player(p);
+		}), team.listPlayer.Count + " players");
+		return "type " + byType;
+	}
+
+	static string RequestTeamBaseInfo2(Session s, CIn kIn)
+	{
+		int iRevision;
+		kIn.Pop(out iRevision);
+		Team t = TeamOf(s);
+		if (t == null)
+			return "no team, left unanswered";
+		s.Reply("ResponseTeamBaseInfo2", o => o.Push(iRevision).Block(b =>
+		{
+			b.Push(0).Push(t.iSeasonYear).Push(t.iSeasonWeek).Push(t.iSeasonYear).Push(0).Push(0).Push(t.iTeamID).Push(t.iTeamID).Text(t.strName)
+				.Push(t.sNation).Push((byte)0).Push((int)t.eGameType).Push(t.iGameLevel).Push(0).Push(t.iFamePoint).Push(t.iFPoint).Push(0).Push(t.iDPoint)
+				.Push(t.sMaxPlayerCount).Push(t.iMaxInvenSlotCount).Bytes(t.abyFormation1).Bytes(t.abyFormation2).Push(t.sUniform).Push(t.sEmblem)
+				.Bytes(t.abyMission).Bytes(t.abyAchievement);
+			foreach (short sColor in t.asTeamColor)
+				b.Push(sColor);
+			b.Bytes(t.abyMissionReward).Bytes(t.abyAchievementReward).Bytes(t.abyMissionReserve).Push(t.iSocialPoint).Push((byte)0)
+				.Bytes(t.abyTutorialReserve).Bytes(t.abyTutorial).Bytes(t.abyTutorialReward).Push(t.iGPoint).Text(t.strTeamNameChange).Push(0);
+		}), "team " + t.strName + ", fund " + t.iFPoint + ", points " + t.iDPoint + ", " + t.eGameType + " " + t.iGameLevel);
+		return "revision " + iRevision;
+	}
+
+	static string RequestInven(Session s, CIn kIn)
+	{
+		Team t = TeamOf(s);
+		if (t == null)
+			return "no team, left unanswered";
+		s.Reply("ResponseInven", o => o.Block(b =>
+		{
+			b.Push((short)t.listInven.Count);
+			foreach (STInven i in t.listInven)
+				b.Push(i.sInvenSlotID).Push(i.iItemID).Push(i.sItemType).Push(i.sItemCount).Push(i.iInvenRegDate).Push(i.byIsuse).Push(i.sItemUseDay)
+					.Push(i.iItemUseStartDate).Push(i.iItemUseEndDate).Push(i.iParam1Value);
+		}), t.listInven.Count + " items");
+		return string.Empty;
+	}
+
+	/// <summary>The season's schedule: no matches are held here, so it is empty.</summary>
+	static string RequestLeagueSchedule2(Session s, CIn kIn)
+	{
+		if (TeamOf(s) == null)
+			return "no team, left unanswered";
+		s.Reply("ResponseLeagueSchedule2", o => o.Block(b => b.Push((byte)0).Push((ushort)0)), "0 matches");
+		return string.Empty;
+	}
+}
