@@ -87,7 +87,7 @@ public class IntroTests
 
 		// The version check: this version, one file, no full download.
 		string app = T3Lua.GetString("APP_VERSION_A");
-		Game.ToLogin(server, 1);
+		Game.AnswerVersion(server, 1);
 		// The game asks for the file list (type 4); the game type's first byte stands where the ushort id is read.
 		var detail = TestRun.WhileFramesRun(() =>
 		{

@@ -32,4 +32,13 @@ public class StartTests
 		Assert.NotNull(GameObject.Find("SRoot/SHome").GetComponent<SHome>());
 		Assert.True(SIntro._this == null);
 	}
+
+	[Fact]
+	public void TheHomeOfATeamShowsItsFundAndPoints()
+	{
+		using var server = new ServerSide();
+		SHome home = Game.Home(server);
+		Assert.Contains("SRoot/SHome/_scrHomeTopAsset/_dfontFP: 100,000", Program.Screen());
+		Assert.Equal(Team.Players, SharedData.stTeamInfo.listPlayer.Count);
+	}
 }

@@ -839,6 +839,10 @@ public partial class LoginNet : BaseNet
 			{
 				SWCContinent._this.ResponseInven();
 			}
+			else if(null != SHome._this)
+			{
+				SHome._this.ResponseInven();
+			}
 		}
 		catch(System.Exception e)
 		{

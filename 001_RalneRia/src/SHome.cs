@@ -994,8 +994,11 @@ public class SHome : GameScene
         SetBadge();
     }
 
+    // The players, the schedule and the inventory are three of the HOME load's four replies (the team base
+    // info is the other); Update closes the progress indicator once the four are counted.
     public void ResponsePlayersInfo()
     {
+        AMiscGame._iCompleteAsyncLoad++;
     }
 
     public void ResponseLeagueTable(bool bFirst = true)
@@ -1004,10 +1007,12 @@ public class SHome : GameScene
 
     public void ResponseInven()
     {
+        AMiscGame._iCompleteAsyncLoad++;
     }
 
     public void ResponseLeagueSchedule()
     {
+        AMiscGame._iCompleteAsyncLoad++;
     }
 
     public void ResponseTeamBaseInfo()

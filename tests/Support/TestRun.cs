@@ -64,6 +64,11 @@ public static class TestRun
 		T3Loading._this = null;
 		AndroidJava.LinePlugin.PurchasePaid = false;
 		SharedData.Init();
+		// What SIntro.GoIntro resets for a new login, and the asset bundles the last run loaded.
+		(AMiscGame._iAssetBundleType, AMiscGame._iAssetBundleType2, AMiscGame._iCompleteAsyncLoad, SHome._bInitHome, SHome._bOnceTutorial) = (0, 0, 0, false, false);
+		foreach (FieldInfo bundle in typeof(SharedData).GetFields(Static))
+			if (bundle.FieldType == typeof(WWW))
+				bundle.SetValue(null, null);
 		(SharedData.iServerTimeSec, SharedData.iReserve, SRoot._fTimeLast) = (0, 0, 0f);
 		Scene.Set(typeof(SharedData), "eCurrLanguage", Defines.LanguageType.ENG);
 		(StringData._bStartLoading, StringData._bProcessLoading, StringData._bCompleteLoading, StringData._bShowLanguagePopup) = (false, false, false, false);
