@@ -24,6 +24,8 @@ sealed partial class Team
 	public string strTeamNameChange = string.Empty;
 	// The inventory: the game's own records (ResponseInven's slot, item, type, count, dates, use, param 1).
 	public List<STInven> listInven = new List<STInven>();
+	// The season's matches, as the game's own records; empty until a match is made.
+	public List<STSchedule> listSchedule = new List<STSchedule>();
 }
 
 static partial class GameServer
@@ -87,12 +89,23 @@ static partial class GameServer
 		return string.Empty;
 	}
 
-	/// <summary>The season's schedule: no matches are held here, so it is empty.</summary>
+	/// <summary>The season's schedule: the team's matches, as LoginNet.ResponseLeagueSchedule2 reads them.</summary>
 	static string RequestLeagueSchedule2(Session s, CIn kIn)
 	{
-		if (TeamOf(s) == null)
+		Team t = TeamOf(s);
+		if (t == null)
 			return "no team, left unanswered";
-		s.Reply("ResponseLeagueSchedule2", o => o.Block(b => b.Push((byte)0).Push((ushort)0)), "0 matches");
+		s.Reply("ResponseLeagueSchedule2", o => o.Block(b =>
+		{
+			b.Push((byte)0).Push((ushort)t.listSchedule.Count);
+			foreach (STSchedule m in t.listSchedule)
+			{
+				b.Push(m.iGameID).Push(m.iScheduleID).Push((uint)m.lTime).Push((int)m.eGameType).Push(m.iGameLevel).Push(m.iGameNode).Push(m.usRound)
+					.Push((byte)m.eHomeAway).Text(m.strTeamName).Push(m.uiTeamID).Push(m.iBJ).Push(m.iUserNumber).Push((short)m.iEmblem).Push((byte)m.eResult);
+				if (m.eResult == E_RESULT.RESULT)
+					b.Push(m.byGoal1).Push(m.byGoal2).Push((byte)m.eReward);
+			}
+		}), t.listSchedule.Count + " matches");
 		return string.Empty;
 	}
 }
