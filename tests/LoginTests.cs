@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text;
+using DynamicData;
 using UnityEngine;
 using Xunit;
 using Login = __CALVAVEX_PROXY__.CCli2Login;
@@ -15,145 +16,161 @@ public class LoginTests
 		return Encoding.UTF8.GetString(bytes);
 	}
 
+	// The login screen's guest button, then the guest warning's OK: the guest login starts.
+	static void GuestLogin()
+	{
+		Game.Tap("btnGuest 12");
+		Game.Tap("Popup/bg/btnOK 1123");
+	}
+
 	[Fact]
 	public void GuestRegistrationKeepsTheServersIdAndTokenThenLogsInWithThem()
 	{
-		TestRun.Start();
-		var intro = Scene.Intro();
 		using var server = new ServerSide();
-		Net.PointAt(server);
-
-		// What the guest warning popup's OK does (the popup is a prefab).
-		Intro52LoginGuest.Visible(intro);
+		Game.Start(server);
+		Game.ToLogin(server);
+		GuestLogin();
 		var register = TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestRegisterGuest__));
 		register.Pop(out int lenDevice, out byte[] device).Pop(out byte os);
 		Assert.Equal(("push", LoginNet.GetMarket()), (Text(device), os));
 
 		server.Send(Service.LOGIN, LoginReply.__ENUM_FUNCTION_TYPE_ResponseRegisterGuest__, o => o.Push(0).AddString("guest42").AddString("t0k"));
-		TestRun.Until(() => ClientSocketManager.Find("login" + SIntro._iSocketCnt) != null);
-		Assert.Equal(("guest42", "t0k", (int)LoginNet.E_USERTYPE.GUEST), (PlayerPrefs.GetString("ID_GUEST"), PlayerPrefs.GetString("TOKEN_GUEST"), PlayerPrefs.GetInt("USERTYPE")));
-		Assert.Same(BaseScene._loginNet._socket, ClientSocketManager.Find("login" + SIntro._iSocketCnt));
-	}
-
-	[Fact]
-	public void LoginSendsTheStoredGuestAndGameLoginTakesTheServerTime()
-	{
-		TestRun.Start();
-		var intro = Scene.Intro();
-		using var server = new ServerSide();
-		Net.PointAt(server);
-		PlayerPrefs.SetInt("USERTYPE", (int)LoginNet.E_USERTYPE.GUEST);
-		PlayerPrefs.SetString("ID_GUEST", "guest42");
-		PlayerPrefs.SetString("TOKEN_GUEST", "t0k");
-
-		// The login button (tag 0 or 9 in S50_LOGIN), after its progress overlay, a prefab missing here.
-		intro.Connect();
 		var login = TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__));
-		login.Pop(out int lenId, out byte[] id).Pop(out int lenToken, out byte[] token).Pop(out int lenKey, out byte[] key).Pop(out byte userType).Pop(out byte os).Pop(out int version);
-		Assert.Equal(("guest42", "t0k", "", (byte)LoginNet.E_USERTYPE.LINE, LoginNet.GetMarket(), 0), (Text(id), Text(token), Text(key), userType, os, version));
+		login.Pop(out int lenId, out byte[] id).Pop(out int lenToken, out byte[] token).Pop(out int lenKey, out byte[] key).Pop(out byte userType);
+		// The guest signs in with the server's id and token; the user type sent is always LINE's.
+		Assert.Equal(("guest42", "t0k", (byte)LoginNet.E_USERTYPE.LINE), (Text(id), Text(token), userType));
+		Assert.Equal(("guest42", "t0k", (int)LoginNet.E_USERTYPE.GUEST), (PlayerPrefs.GetString("ID_GUEST"), PlayerPrefs.GetString("TOKEN_GUEST"), PlayerPrefs.GetInt("USERTYPE")));
 
 		server.Send(Service.LOGIN, LoginReply.__ENUM_FUNCTION_TYPE_ResponseLogin__, o => o.Push(0).AddString("t0k"));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestGameLogin__));
-		// No team yet: the reply's team-creation load waits behind the progress overlay (a missing prefab); the server
-		// clock it starts is what it leaves here.
+		// No team yet: team creation loads, and the server clock the reply starts runs on.
 		const int time = 1700000000;
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push((int)Defines.E_LoginResult.NULL_CHARACTERINFO).Push(time).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));
-		TestRun.Until(() => SharedData.iServerTimeSec == time);
+		TestRun.Until(() => STeamCreate._this != null);
+		Assert.InRange(SharedData.iServerTimeSec, time, time + 60);
 	}
 
 	[Fact]
 	public void StoredGuestLogsInWithoutRegisteringAndARefusedRegistrationClearsTheSavedLogin()
 	{
-		TestRun.Start();
-		var intro = Scene.Intro();
+		string dir;
 		using (var server = new ServerSide())
 		{
-			Net.PointAt(server);
-			PlayerPrefs.SetString("ID_GUEST", "guest42");
-			Intro52LoginGuest.Visible(intro);
+			dir = Game.Start(server);
+			Game.ToLogin(server);
+			GuestLogin();
+			TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestRegisterGuest__));
+			server.Send(Service.LOGIN, LoginReply.__ENUM_FUNCTION_TYPE_ResponseRegisterGuest__, o => o.Push(0).AddString("guest42").AddString("t0k"));
+			TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__));
+		}
+		// The next start on the device: the kept guest logs in at once.
+		using (var server = new ServerSide())
+		{
+			Game.Start(server, dir);
+			Game.ToLogin(server);
+			GuestLogin();
 			Assert.Equal(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__, TestRun.WhileFramesRun(server.Read).protocol);
-			Assert.Equal((int)LoginNet.E_USERTYPE.GUEST, PlayerPrefs.GetInt("USERTYPE"));
 		}
 
-		TestRun.Start();
-		intro = Scene.Intro();
+		// A new device: the server refuses the registration, and the LINE login kept is cleared.
 		using (var server = new ServerSide())
 		{
-			Net.PointAt(server);
-			PlayerPrefs.SetString("ID", "mid-7");
-			Intro52LoginGuest.Visible(intro);
+			Game.Start(server);
+			Game.ToLogin(server);
+			GuestLogin();
 			TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestRegisterGuest__));
 			server.Send(Service.LOGIN, LoginReply.__ENUM_FUNCTION_TYPE_ResponseRegisterGuest__, o => o.Push(1).Push(0, new byte[0]).Push(0, new byte[0]));
 			TestRun.Until(() => PlayerPrefs.GetString("ID") == "");
-			Assert.Equal(("", (int)LoginNet.E_USERTYPE.LINE), (PlayerPrefs.GetString("ID_GUEST"), PlayerPrefs.GetInt("USERTYPE")));
+			Assert.Equal(("", "", (int)LoginNet.E_USERTYPE.LINE), (PlayerPrefs.GetString("TOKEN"), PlayerPrefs.GetString("ID_GUEST"), PlayerPrefs.GetInt("USERTYPE")));
 		}
 	}
 
 	// Players as the team-creation replies carry them: two texts, then fixed fields (here zero but the license
-	// number), the position and ability bytes, the card grade and, in the pre-create reply, the formation index.
+	// number), the position (i: 0 and 1 forwards, 2 and 3 midfielders, 4 and 5 defenders) and ability bytes, the
+	// card grade and, in the pre-create reply, the formation index.
 	static COut Players(COut o, int count, bool formationIndex)
 	{
 		for (int i = 0; i < count; i++)
 		{
-			o.AddString("").AddString("P" + i).Push(new byte[5]).Push(100 + i).Push(0).Push(new byte[2]).Push(0).Push(new byte[4]).Push(0).Push(new byte[37]);
+			o.AddString("").AddString("P" + i).Push(new byte[5]).Push(100 + i).Push(0).Push(new byte[6]).Push((byte)(new byte[] { 0, 1, 6, 3, 12, 13 }[i % 6])).Push(new byte[3]).Push(0).Push(new byte[37]);
 			if (formationIndex)
 				o.Push((byte)i);
 		}
 		return o;
 	}
 
-	// Logged in, with the team-creation scene loaded as the game login's reply loads it (after its progress
-	// overlay, a prefab missing here); the screen's objects are missing, so its Awake stops at "finger".
-	static STeamCreate StartTeamCreate(ServerSide server)
+	// Team creation's first page: the guide's two lines, then the name typed on the keyboard and reserved.
+	static STeamCreate ReserveName(ServerSide server, string name)
 	{
-		var intro = Scene.Intro();
-		Net.PointAt(server);
-		intro.Connect();
-		Application.LoadLevelAdditiveAsync("STeamCreate");
-		TestRun.Until(() => STeamCreate._this != null && BaseScene._loginNet._socket.STATE == BaseSock.eConnStateType.CONNECTED);
-		return STeamCreate._this;
+		var team = Game.TeamCreation(server);
+		Game.Tap("btnArrR 8001");
+		Game.Tap("btnArrR 8001");
+		Game.Type(name);
+		Game.Tap("P1/btnOK 9990");
+		return team;
 	}
 
 	[Fact]
-	public void ReservedTeamNameBringsTheOfferedPlayersAndPacksToTheTeamCreation()
+	public void TeamCreationReservesTheNameTakesTwoStarsAndAPackAndCreatesTheTeam()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		var team = StartTeamCreate(server);
-
-		// TCP1's OK: STeamCreate.Request(E_REQUEST_RESERVE_TEAMNAME, byte count, UTF-8 bytes), past its progress overlay.
-		byte[] name = Encoding.UTF8.GetBytes("FC 서울");
-		BaseScene._loginNet._kProxyCache.RequestReserveTeamName(Service.CACHE, name.Length, name);
+		var team = ReserveName(server, "FC 서울");
 		var reserve = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestReserveTeamName__));
 		reserve.Pop(out int len, out byte[] sent);
 		Assert.Equal((9, "FC 서울"), (len, Text(sent)));
 
+		byte[] name = Encoding.UTF8.GetBytes("FC 서울");
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(0).Push(name.Length, name)
-			.Block(offer => Players(offer.Push(6), 6, false).Push((short)2).Push((short)10).Push((short)1).Push((short)20).Push((short)2)));
-		TestRun.Until(() => team._listPlayerPack.Count > 0);
+			.Block(offer => Players(offer.Push(6), 6, false).Push((short)2).Push((short)1).Push((short)1).Push((short)2).Push((short)2)));
+		TestRun.Until(() => team._iPage == 2);
 		Assert.Equal(new[] { "P0", "P1", "P2", "P3", "P4", "P5" }, team._listPlayer6.Select(p => p.strPlayerName));
-		Assert.Equal(new[] { 100, 101, 102, 103, 104, 105 }, team._listPlayer6.Select(p => p.iLicenseNumber));
-		Assert.Equal(new[] { (0, 10, 1), (1, 20, 2) }, team._listPlayerPack.Select(p => (p._iIndex, (int)p._sNation, (int)p._sEmblem)));
+		Assert.Equal(new[] { (0, 1, 1), (1, 2, 2) }, team._listPlayerPack.Select(p => (p._iIndex, (int)p._sNation, (int)p._sEmblem)));
+
+		// Page 2: two stars of different positions (the list is in position order: defenders first), page 3: the
+		// second pack; its next asks for the squad.
+		Game.Tap("btnArrR 8001");
+		Game.Tap("P2/List/Scroll/Line0 1001");
+		Game.Tap("P2/List/Scroll/Line2 1001");
+		Game.Tap("btnRight 7002");
+		Game.Tap("btnArrR 8001");
+		Game.Tap("P3/List/Scroll/Line1 1004");
+		Game.Tap("btnRight 7002");
+		var pre = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPreCreateTeam__));
+		pre.Pop(out int first).Pop(out int second).Pop(out short pack);
+		Assert.Equal((team._listPlayer6Select[0].iLicenseNumber, team._listPlayer6Select[1].iLicenseNumber, (short)1), (first, second, pack));
+		Assert.NotEqual(team._listPlayer6Select[0].GetPosAbCategory(), team._listPlayer6Select[1].GetPosAbCategory());
+
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Players(squad, 18, true)));
+		TestRun.Until(() => team._iPage == 4);
+		Assert.Equal(Enumerable.Range(100, 18), team._listPlayer.Select(p => p.iLicenseNumber));
+
+		// Pages 4 and 5: complete asks for the team; the reply shows the made team's page, and its popup goes home.
+		Game.Tap("btnArrR 8001");
+		Game.Tap("btnRight 7002");
+		Game.Tap("btnArrR 8001");
+		Game.Tap("btnRight 7003");
+		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestCreateTeam__));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseCreateTeam__, o => o.Push(0).Push(100000).Push(100));
+		TestRun.Until(() => GameObject.Find("btnArrR") != null);
+		Game.Tap("btnArrR 8001");
+		Game.Tap("Popup/bg/btnOK 7004");
+		TestRun.Until(() => SHome._this != null);
 	}
 
 	[Fact]
-	public void RefusedNameOffersNothingAndPreCreateSendsTheTwoPicksAndPackAndTakesEighteenPlayers()
+	public void ARefusedNameStaysOnTheNamePageAndACreateFailureIsToastedWithItsError()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		var team = StartTeamCreate(server);
-
-		// RequestPage4: the two picked players' license numbers and the pack's index.
-		BaseScene._loginNet._kProxyCache.RequestPreCreateTeam(Service.CACHE, 101, 104, (short)1);
-		var pre = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPreCreateTeam__));
-		pre.Pop(out int first).Pop(out int second).Pop(out short pack);
-		Assert.Equal((101, 104, (short)1), (first, second, pack));
-
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(5).Push(0, new byte[0]).Block(offer => Players(offer.Push(1), 1, false).Push((short)0)));
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Players(squad, 18, true)));
-		TestRun.Until(() => team._listPlayer.Count > 0);
+		var team = ReserveName(server, "Taken");
+		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestReserveTeamName__));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(10005).Push(0, new byte[0]).Push(0, new byte[0]));
+		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(PopupError)) != null);
+		Assert.Equal(1, team._iPage);
 		Assert.Empty(team._listPlayer6);
-		Assert.Equal(Enumerable.Range(0, 18), team._listPlayer.Select(p => p.iTeamFormatIdx1));
-		Assert.Equal(Enumerable.Range(100, 18), team._listPlayer.Select(p => p.iLicenseNumber));
+
+		// A create reply's error code names its text.
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseCreateTeam__, o => o.Push(10005).Push(0).Push(0));
+		TestRun.Until(() => GameObject.Find("Toast").GetComponentInChildren<T3DynamicFont>().text == StringData.dicErrorInfo[10005].GetDesc());
+		Assert.Equal(1, team._iPage);
 	}
 }

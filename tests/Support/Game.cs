@@ -28,12 +28,22 @@ public static class Game
 		return dir;
 	}
 
-	/// <summary>A tap as the Player takes the line "path [tag]": the touch begins on one frame and ends on the next.</summary>
+	/// <summary>
+	/// A tap as the Player takes the line "path [tag]": the touch begins on one frame and ends on the next; then a
+	/// two thirds of a second for the screen to settle, as between a user's taps.
+	/// </summary>
 	public static void Tap(string line)
 	{
-		GameObject go = Program.Take(line);
+		GameObject go = Program.Take(line) ?? throw new InvalidOperationException("no active object to tap: " + line);
 		TestRun.Frames(1);
 		Input.Tap(go, TouchPhase.Ended);
+		TestRun.Frames(19);
+	}
+
+	/// <summary>A line typed on the open on-screen keyboard, as the Player takes it.</summary>
+	public static void Type(string text)
+	{
+		Program.Take(text);
 		TestRun.Frames(1);
 	}
 

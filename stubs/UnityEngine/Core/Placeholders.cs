@@ -148,28 +148,27 @@ namespace UnityEngine
 		static HashSet<string> NamesGiven()
 		{
 			HashSet<string> names = new HashSet<string>();
-			foreach (Assembly asm in FrameLoop.EngineAssemblies())
-				if (asm != typeof(Object).Assembly)
-					foreach (Type type in FrameLoop.TypesOf(asm))
-						foreach (MethodBase m in Methods(type, true))
+			foreach (Assembly asm in Scripts())
+				foreach (Type type in FrameLoop.TypesOf(asm))
+					foreach (MethodBase m in Methods(type, true))
+					{
+						string constant = null;
+						foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
 						{
-							string constant = null;
-							foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+							if (code == System.Reflection.Emit.OpCodes.Ldstr)
 							{
-								if (code == System.Reflection.Emit.OpCodes.Ldstr)
-								{
-									constant = Resolve(() => m.Module.ResolveString(token));
-									continue;
-								}
-								if (constant != null && (code == System.Reflection.Emit.OpCodes.Newobj || code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt))
-								{
-									MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
-									if (called != null && ((called.IsConstructor && called.DeclaringType == typeof(GameObject)) || (called.Name == "set_name" && typeof(Object).IsAssignableFrom(called.DeclaringType))))
-										names.Add(constant);
-								}
-								constant = null;
+								constant = Resolve(() => m.Module.ResolveString(token));
+								continue;
 							}
+							if (constant != null && (code == System.Reflection.Emit.OpCodes.Newobj || code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt))
+							{
+								MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
+								if (called != null && ((called.IsConstructor && called.DeclaringType == typeof(GameObject)) || (called.Name == "set_name" && typeof(Object).IsAssignableFrom(called.DeclaringType))))
+									names.Add(constant);
+							}
+							constant = null;
 						}
+					}
 			return names;
 		}
 
@@ -249,11 +248,10 @@ namespace UnityEngine
 				if (s_reached == null)
 				{
 					s_reached = new Dictionary<FieldInfo, int>();
-					foreach (Assembly asm in FrameLoop.EngineAssemblies())
-						if (asm != typeof(Object).Assembly)
-							foreach (Type type in FrameLoop.TypesOf(asm))
-								foreach (MethodBase m in Methods(type, false))
-									Reach(m);
+					foreach (Assembly asm in Scripts())
+						foreach (Type type in FrameLoop.TypesOf(asm))
+							foreach (MethodBase m in Methods(type, false))
+								Reach(m);
 				}
 				int n;
 				return s_reached.TryGetValue(field, out n) ? n : 0;
@@ -364,6 +362,14 @@ namespace UnityEngine
 				yield return (code, token);
 				i += code.OperandType == System.Reflection.Emit.OperandType.InlineSwitch ? 4 + 4 * token : OperandSize(code.OperandType);
 			}
+		}
+
+		// The game's scripts: Unity builds them into Assembly-CSharp (and Assembly-CSharp-firstpass).
+		static IEnumerable<Assembly> Scripts()
+		{
+			foreach (Assembly asm in FrameLoop.EngineAssemblies())
+				if (asm.GetName().Name.StartsWith("Assembly-CSharp", StringComparison.Ordinal))
+					yield return asm;
 		}
 
 		static IEnumerable<MethodBase> Methods(Type type, bool constructors)
