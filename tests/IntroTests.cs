@@ -32,26 +32,18 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void LineLoginAnswerFillsTheAuthData()
+	public void TheIntrosLineLoginFillsTheAuthDataAndAnAnswerWithoutATokenIsAskedAgainLater()
 	{
-		TestRun.Start();
-		Environment.SetEnvironmentVariable("LINE_GAMESERVER_PORT", "9123");
-		IntroLineApi.Instantiate();
-		Environment.SetEnvironmentVariable("LINE_GAMESERVER_PORT", null);
-		TestRun.Frames(1);
+		using var server = new ServerSide();
+		Game.Start(server);
+		TestRun.Until(() => SIntro._eState == State.S05_EFFECTTING);
 		var auth = SharedData.stAuthLine;
-		Assert.Equal(("local", AndroidJava.LinePlugin.AccessToken, "127.0.0.1", 9123, "http://127.0.0.1", 1, Defines.E_AUTH_TYPE.LINE, true),
+		Assert.Equal(("local", AndroidJava.LinePlugin.AccessToken, "127.0.0.1", server.Port, "http://127.0.0.1", 1, Defines.E_AUTH_TYPE.LINE, true),
 			(auth.mid, auth.accessToken, auth.GAMESERVER_ADDRESS, auth.GAMESERVER_PORT, auth.CDNSERVER_HTTP, auth.iUseLineCDN, auth.eAuthType, auth.bAuthIsLine));
-	}
 
-	[Fact]
-	public void LineLoginAnswerWithoutATokenKeepsTheDataAndAsksAgainLater()
-	{
-		TestRun.Start();
-		IntroLineApi.Instantiate();
-		TestRun.Frames(1);
-		string first = SharedData.stAuthLine.accessToken;
-		// An answer without a token, as the plugin gives for a failed login.
+		// An answer without a token, as the plugin gives for a failed login: the data stays, and 3 s later the login
+		// is asked again.
+		string first = auth.accessToken;
 		AndroidJavaStandIn.UnitySendMessage("IntroLineApi", "OnLineLogin", "mid=other&port=1");
 		TestRun.Frames(1);
 		Assert.Equal(("local", first), (SharedData.stAuthLine.mid, SharedData.stAuthLine.accessToken));

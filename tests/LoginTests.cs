@@ -85,68 +85,26 @@ public class LoginTests
 		}
 	}
 
-	// Players as the team-creation replies carry them: two texts, then fixed fields (here zero but the license
-	// number), the position (i: 0 and 1 forwards, 2 and 3 midfielders, 4 and 5 defenders) and ability bytes, the
-	// card grade and, in the pre-create reply, the formation index.
-	static COut Players(COut o, int count, bool formationIndex)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			o.AddString("").AddString("P" + i).Push(new byte[5]).Push(100 + i).Push(0).Push(new byte[6]).Push((byte)(new byte[] { 0, 1, 6, 3, 12, 13 }[i % 6])).Push(new byte[3]).Push(0).Push(new byte[37]);
-			if (formationIndex)
-				o.Push((byte)i);
-		}
-		return o;
-	}
-
-	// Team creation's first page: the guide's two lines, then the name typed on the keyboard and reserved.
-	static STeamCreate ReserveName(ServerSide server, string name)
-	{
-		var team = Game.TeamCreation(server);
-		Game.Tap("btnArrR 8001");
-		Game.Tap("btnArrR 8001");
-		Game.Type(name);
-		Game.Tap("P1/btnOK 9990");
-		return team;
-	}
-
 	[Fact]
 	public void TeamCreationReservesTheNameTakesTwoStarsAndAPackAndCreatesTheTeam()
 	{
 		using var server = new ServerSide();
-		var team = ReserveName(server, "FC 서울");
-		var reserve = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestReserveTeamName__));
-		reserve.Pop(out int len, out byte[] sent);
+		var team = Game.TeamCreation(server);
+		Game.ReserveName(server, "FC 서울").Pop(out int len, out byte[] sent);
 		Assert.Equal((9, "FC 서울"), (len, Text(sent)));
 
-		byte[] name = Encoding.UTF8.GetBytes("FC 서울");
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(0).Push(name.Length, name)
-			.Block(offer => Players(offer.Push(6), 6, false).Push((short)2).Push((short)1).Push((short)1).Push((short)2).Push((short)2)));
-		TestRun.Until(() => team._iPage == 2);
+		Game.OfferStars(server, "FC 서울");
 		Assert.Equal(new[] { "P0", "P1", "P2", "P3", "P4", "P5" }, team._listPlayer6.Select(p => p.strPlayerName));
 		Assert.Equal(new[] { (0, 1, 1), (1, 2, 2) }, team._listPlayerPack.Select(p => (p._iIndex, (int)p._sNation, (int)p._sEmblem)));
 
-		// Page 2: two stars of different positions (the list is in position order: defenders first), page 3: the
-		// second pack; its next asks for the squad.
-		Game.Tap("btnArrR 8001");
-		Game.Tap("P2/List/Scroll/Line0 1001");
-		Game.Tap("P2/List/Scroll/Line2 1001");
-		Game.Tap("btnRight 7002");
-		Game.Tap("btnArrR 8001");
-		Game.Tap("P3/List/Scroll/Line1 1004");
-		Game.Tap("btnRight 7002");
-		var pre = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPreCreateTeam__));
-		pre.Pop(out int first).Pop(out int second).Pop(out short pack);
+		Game.PickStarsAndPack(server, 1).Pop(out int first).Pop(out int second).Pop(out short pack);
 		Assert.Equal((team._listPlayer6Select[0].iLicenseNumber, team._listPlayer6Select[1].iLicenseNumber, (short)1), (first, second, pack));
 		Assert.NotEqual(team._listPlayer6Select[0].GetPosAbCategory(), team._listPlayer6Select[1].GetPosAbCategory());
 
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Players(squad, 18, true)));
-		TestRun.Until(() => team._iPage == 4);
+		Game.MakeSquad(server);
 		Assert.Equal(Enumerable.Range(100, 18), team._listPlayer.Select(p => p.iLicenseNumber));
 
-		// Pages 4 and 5: complete asks for the team; the reply shows the made team's page, and its popup goes home.
-		Game.Tap("btnArrR 8001");
-		Game.Tap("btnRight 7002");
+		// The last page: complete asks for the team; the reply shows the made team, and its popup goes home.
 		Game.Tap("btnArrR 8001");
 		Game.Tap("btnRight 7003");
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestCreateTeam__));
@@ -161,8 +119,8 @@ public class LoginTests
 	public void ARefusedNameStaysOnTheNamePageAndACreateFailureIsToastedWithItsError()
 	{
 		using var server = new ServerSide();
-		var team = ReserveName(server, "Taken");
-		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestReserveTeamName__));
+		var team = Game.TeamCreation(server);
+		Game.ReserveName(server, "Taken");
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(10005).Push(0, new byte[0]).Push(0, new byte[0]));
 		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(PopupError)) != null);
 		Assert.Equal(1, team._iPage);

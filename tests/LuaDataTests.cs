@@ -1,5 +1,3 @@
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using Defines;
 using DynamicData;
@@ -7,26 +5,14 @@ using Xunit;
 
 public class LuaDataTests
 {
-	// An asset bundle as the patch leaves it in persistentDataPath: a zip whose entry is the text asset.
-	static void Bundle(string path, string asset, string lua)
-	{
-		using var zip = ZipFile.Open(path, ZipArchiveMode.Create);
-		using var entry = new StreamWriter(zip.CreateEntry(asset).Open());
-		entry.Write(lua);
-	}
-
 	[Fact]
 	public void PatchedLuaBundlesRunOverTheBuiltInDataAndTheItemListFollowsThem()
 	{
-		string dir = TestRun.Start();
-		Bundle(dir + "/lua1.android.unity3d", "fcmm.lua.txt", "PATCH_NOTE = 'from lua1'");
-		Bundle(dir + "/item.android.unity3d", "item.lua.txt", "Item = { [0] = { [0] = 2, 0, 1, 0, 2, 1, 0, 0, 0, 0, 100, 0, 0, '', '', '', 0, 0, 0, 93, 0, 0, 0,"
+		using var server = new ServerSide();
+		Game.Start(server);
+		Game.ToLogin(server, true, "PATCH_NOTE = 'from lua1'", "Item = { [0] = { [0] = 2, 0, 1, 0, 2, 1, 0, 0, 0, 0, 100, 0, 0, '', '', '', 0, 0, 0, 93, 0, 0, 0,"
 			+ " '2000.01.01 00:00:00', '2099.12.31 23:59:59', 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, '', '' } } Item_count = 1");
-		Scene.Root();
-
-		// What Intro40Patch sets once the patch is done: SRoot loads the string tables, then the patched Lua.
-		StringData._bProcessLoading = StringData._bStartLoading = true;
-		TestRun.Until(() => !StringData._bProcessLoading && T3Lua.Instance._bLoadLua && T3Lua.Instance._bLoadItem);
+		TestRun.Until(() => T3Lua.Instance._bLoadLua && T3Lua.Instance._bLoadItem);
 		Assert.Equal("from lua1", T3Lua.GetString("PATCH_NOTE"));
 		Assert.Equal(new[] { 2 }, SharedData.listItems.Select(i => i._iItemID));
 	}

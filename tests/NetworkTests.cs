@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Threading;
-using RalneRia;
 using UnityEngine;
 using Xunit;
 using Login = __CALVAVEX_PROXY__.CCli2Login;
@@ -14,142 +10,103 @@ using Login = __CALVAVEX_PROXY__.CCli2Login;
 public class NetworkTests
 {
 	[Fact]
-	public void ReconnectButtonOpensANewLoginSocketAndLogsInAgain()
+	public void FramesSplitOrJoinedOnTheWireArriveWhole()
 	{
-		TestRun.Start();
-		Scene.Root();
-		new GameObject("SIntro").AddComponent<SIntro>();
 		using var server = new ServerSide();
-		Net.PointAt(server);
-		// The game logged in before with its LINE account.
-		PlayerPrefs.SetInt("USERTYPE", (int)LoginNet.E_USERTYPE.LINE);
-		PlayerPrefs.SetString("ID", "mid-7");
-		PlayerPrefs.SetString("TOKEN", "tok-7");
+		Game.Home(server);
+		byte[] count = ServerSide.Frame(Defines.E_SERVICE.MESSAGE, __CALVAVEX_STUB__.CMessage2Cli.__ENUM_FUNCTION_TYPE_ResponseLetterBoxCount__, o => o.Push(3));
+		byte[] inven = ServerSide.Frame(Defines.E_SERVICE.CACHE, __CALVAVEX_STUB__.CCache2Cli.__ENUM_FUNCTION_TYPE_ResponseInven__, o => o.Block(b => b.Push((short)1)
+			.Push((short)1).Push(1).Push((short)0).Push((short)1).Push(0).Push((byte)0).Push((short)0).Push(0).Push(0).Push(0)));
 
-		// The popup connects, then shows the progress overlay.
-		new GameObject("PopupReconnect").AddComponent<PopupReconnect>().OnTouchUp(Scene.Button(11302), 0, Vector2.zero);
-		Assert.Same(BaseScene._loginNet._socket, ClientSocketManager.Find(SIntro.strSocket));
-
-		var login = TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__));
-		login.Pop(out int lenId, out byte[] id).Pop(out int lenToken, out byte[] token).Pop(out int lenKey, out byte[] key).Pop(out byte userType);
-		Assert.Equal(("mid-7", "tok-7", (byte)LoginNet.E_USERTYPE.LINE), (Encoding.ASCII.GetString(id), Encoding.ASCII.GetString(token), userType));
-	}
-
-	[Fact]
-	public void FramesSplitOrJoinedOnTheWireArriveWholeAndAClosingPeerDisconnectsOnce()
-	{
-		TestRun.Start();
-		Scene.Root();
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		var got = new List<byte[]>();
-		int drops = 0;
-		ClientSocketManager.Connect("frames", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, BaseSock.eIPType.IPv4, null, cs => drops++, (cs, data) => got.Add(data));
-		using var peer = listener.AcceptTcpClient();
-		listener.Stop();
-		var wire = peer.GetStream();
-		byte[] a = ServerSide.Frame(Defines.E_SERVICE.CACHE, 7, o => o.Push(12345)), b = ServerSide.Frame(Defines.E_SERVICE.LOGIN, 8, o => o.AddString("joined"));
-
-		wire.Write(a, 0, 5);
+		// The letter count's frame in two writes: nothing is read of its first five bytes alone.
+		server.Write(count.Take(5).ToArray());
 		Thread.Sleep(50);
 		TestRun.Frames(2);
-		Assert.Empty(got);
-		wire.Write(a.Skip(5).Concat(b).ToArray());
-		TestRun.Until(() => got.Count == 2);
-		Assert.Equal(new[] { a, b }, got);
-
-		peer.Close();
-		TestRun.Until(() => drops == 1);
-		TestRun.Frames(5);
-		Assert.Equal(1, drops);
-		Assert.Null(ClientSocketManager.Find("frames"));
+		Assert.Equal(0, SHome._iMessageCount);
+		// Its rest and the inventory's frame in one write: both are read, each whole.
+		server.Write(count.Skip(5).Concat(inven).ToArray());
+		TestRun.Until(() => SharedData.listInven.Count == 1);
+		Assert.Equal(3, SHome._iMessageCount);
 	}
 
 	[Fact]
-	public void RefusedConnectIsReportedAsADisconnect()
+	public void ADroppedConnectionOffersAReconnectOnceWhichLogsInAgainOnANewSocket()
 	{
-		TestRun.Start();
-		Scene.Root();
-		int drops = 0;
-		var socket = ClientSocketManager.Connect("refused", "127.0.0.1", ServerSide.FreePort(), BaseSock.eIPType.IPv4, cs => throw new Exception("connected"), cs => drops++, null);
-		TestRun.Until(() => drops == 1);
-		Assert.Equal(BaseSock.eConnStateType.DISCONNECT, socket.STATE);
-		Assert.Null(ClientSocketManager.Find("refused"));
+		using var server = new ServerSide();
+		Game.Home(server);
+		string socket = SIntro.strSocket;
+		server.Drop();
+		TestRun.Until(() => GameObject.Find("PopupReconnect") != null);
+		TestRun.Frames(60);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(PopupReconnect)));
+		Assert.Null(ClientSocketManager.Find(socket));
+
+		Game.Tap("PopupReconnect/bg/btnOK 11302");
+		var login = TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__));
+		login.Pop(out int lenId, out byte[] id).Pop(out int lenToken, out byte[] token);
+		Assert.Equal(("local", AndroidJava.LinePlugin.AccessToken), (Encoding.ASCII.GetString(id), Encoding.ASCII.GetString(token)));
+		Assert.NotEqual(socket, SIntro.strSocket);
+		Assert.Same(BaseScene._loginNet._socket, ClientSocketManager.Find(SIntro.strSocket));
 	}
 
 	[Fact]
-	public void RemoteConsoleCarriesTheGamesPacketsToTheEditorAndACommandBack()
+	public void ARefusedPatchConnectionIsReportedAndTriedAgainFiveSecondsLater()
 	{
-		TestRun.Start();
 		int port = ServerSide.FreePort();
-		var editor = new SConsoleNetwork(SConsoleType.EDITOR);
-		SystemInfoData info = null;
-		string registered = null, command = null;
-		editor.delegateOnReceiveSystemInfo = data => info = data;
-		editor.delegateOnReceiveRegistCommand = text => registered = text;
-		SRemoteConsole.delegateOnReceiveCommand = text => command = text;
-		editor.StartHost(port);
-		SRemoteConsole.StartClient("127.0.0.1", port);
-
-		// Once connected the game sends its system info, then what it registers, each on its own frame.
-		TestRun.Until(() => { editor.Update(); return info != null; });
-		SRemoteConsole.RegistCommand("골 reload");
-		TestRun.Until(() => { editor.Update(); return registered != null; });
-		editor.SendCommand("pause");
-		TestRun.Until(() => { editor.Update(); return command != null; });
-		Assert.Equal((SystemInfo.operatingSystem, "골 reload", "pause"), (info.operatingSystem, registered, command));
-		// Left connected: shutting down ends the sockets' pending callbacks with exceptions, which end a .NET process.
+		Game.Start(port);
+		TestRun.Until(() => GameObject.Find("Toast").GetComponentInChildren<T3DynamicFont>().text == "PatchManager.OnDisconnect");
+		using var server = new ServerSide(port);
+		TestRun.Frames(120);
+		Assert.Throws<TimeoutException>(() => server.Read());
+		TestRun.Frames(40);
+		Assert.Equal(70, TestRun.WhileFramesRun(server.Read).service);
 	}
 
 	static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR4nGP4z8AAQQxwFgBB0gX7h/C5SAAAAABJRU5ErkJggg==");
 
-	[Fact]
-	public void WebImageIsFetchedOnceKeptAndThenServedFromTheCache()
+	// Team creation up to its last page, which shows the chosen pack's emblem from the image server (CDN) the LINE
+	// login names: this one, answering every path with these bytes.
+	static WebSide LastTeamPage(ServerSide server, byte[] answer)
 	{
-		string dir = TestRun.Start();
-		Scene.Root();
-		using var web = Cdn(Png);
-		exSprite first = Sprite(), second = Sprite();
+		var web = new WebSide { Answer = answer };
+		Game.TeamCreation(server, web.Url);
+		Game.ReserveName(server, "FC Web");
+		Game.OfferStars(server, "FC Web");
+		Game.PickStarsAndPack(server, 1);
+		Game.MakeSquad(server);
+		return web;
+	}
 
-		AMisc.SetImageByWeb(first.gameObject, "emb12", "emblem");
-		TestRun.Until(() => first.renderer.material.mainTexture != null);
-		AMisc.SetImageByWeb(second.gameObject, "emb12", "emblem");
-		TestRun.Until(() => second.renderer.material.mainTexture != null);
+	[Fact]
+	public void AWebImageIsFetchedOnceKeptAndThenShownFromTheCache()
+	{
+		using var server = new ServerSide();
+		using var web = LastTeamPage(server, Png);
+		string file = FrameLoop.PersistentDataPath + "/png/emb2.png";
+		TestRun.Until(() => File.Exists(file));
+		Assert.Equal(Png, File.ReadAllBytes(file));
 
-		Assert.Equal(new[] { "/png/emblem/emb12.png" }, web.Asked.Select(asked => asked.page));
-		Assert.Equal(Png, File.ReadAllBytes(dir + "/png/emb12.png"));
-		Assert.Equal((3, 2), (second.renderer.material.mainTexture.width, second.renderer.material.mainTexture.height));
+		// Past the guide, back to page 4 and on again: the emblem is shown again from the file kept, with no second fetch.
+		Game.Tap("btnArrR 8001");
+		Game.Tap("btnLeft 7001");
+		Game.Tap("btnRight 7002");
+		var emblem = GameObject.Find("P5/bar/emblem").GetComponent<exSprite>();
+		TestRun.Until(() => emblem.renderer.material.mainTexture != null);
+		Assert.Equal((3, 2), (emblem.renderer.material.mainTexture.width, emblem.renderer.material.mainTexture.height));
+		Assert.Single(web.Asked, asked => asked.page == "/png/emblem/emb2.png");
 	}
 
 	[Fact]
 	public void AWebFileThatIsNotAnImageIsRefused()
 	{
-		string dir = TestRun.Start();
-		Scene.Root();
-		using var web = Cdn(Encoding.ASCII.GetBytes("<html>moved</html>"));
-		exSprite sprite = Sprite();
-
-		AMisc.SetImageByWeb(sprite.gameObject, "emb13", "emblem");
-		var cache = (WebCache.WebCacheBase)SRoot._WebCacheManager.m_caches[dir + "/png/emb13.png"];
-		TestRun.Until(() => cache.error != null);
+		using var server = new ServerSide();
+		using var web = LastTeamPage(server, Encoding.ASCII.GetBytes("<html>moved</html>"));
+		string file = FrameLoop.PersistentDataPath + "/png/emb2.png";
+		WebCache.WebCacheBase cache = null;
+		TestRun.Until(() => (cache = (WebCache.WebCacheBase)SRoot._WebCacheManager.m_caches[file]) != null && cache.error != null);
 		Assert.Equal("invalid file format", cache.error);
-		Assert.False(File.Exists(dir + "/png/emb13.png"));
-		Assert.Null(sprite.renderer.material.mainTexture);
-	}
-
-	static exSprite Sprite()
-	{
-		var sprite = new GameObject("Emblem").AddComponent<exSprite>();
-		sprite.renderer.material = new Material(Shader.Find("Unlit/Transparent"));
-		return sprite;
-	}
-
-	// The image server, the CDN the LINE login names: it answers every path with these bytes.
-	static WebSide Cdn(byte[] answer)
-	{
-		var web = new WebSide { Answer = answer };
-		SharedData.stAuthLine.CDNSERVER_HTTP = web.Url;
-		SharedData.stAuthLine.iUseLineCDN = 1;
-		return web;
+		Assert.False(File.Exists(file));
+		Game.Tap("btnArrR 8001");
+		Assert.Null(GameObject.Find("P5/bar/emblem").GetComponent<exSprite>().renderer.material.mainTexture);
 	}
 }

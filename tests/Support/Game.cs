@@ -22,8 +22,15 @@ public static class Game
 	/// <summary>A new run whose LINE login gives the server side's port, started as the Player starts it.</summary>
 	public static string Start(ServerSide server, string dir = null)
 	{
+		return Start(server.Port, dir);
+	}
+
+	/// <summary>A new run whose LINE login gives that game server port and image server (CDN) address.</summary>
+	public static string Start(int port, string dir = null, string cdn = null)
+	{
 		dir = TestRun.Start(dir);
-		Environment.SetEnvironmentVariable("LINE_GAMESERVER_PORT", server.Port.ToString());
+		Environment.SetEnvironmentVariable("LINE_GAMESERVER_PORT", port.ToString());
+		Environment.SetEnvironmentVariable("LINE_CDNSERVER_HTTP", cdn);
 		Program.FirstScene();
 		return dir;
 	}
@@ -56,9 +63,10 @@ public static class Game
 
 	/// <summary>
 	/// The intro up to its login screen, its string tables loaded: the server side's patch gives no
-	/// files, or with bundles the game's asset bundles (the Lua ones with a chunk that changes nothing).
+	/// files, or with bundles the game's asset bundles (the Lua ones with these chunks, by default chunks that
+	/// change nothing).
 	/// </summary>
-	public static void ToLogin(ServerSide server, bool bundles = false)
+	public static void ToLogin(ServerSide server, bool bundles = false, string lua1 = "-- patched", string item = "-- patched")
 	{
 		AnswerVersion(server, bundles ? BUNDLES.Length : 0);
 		if (bundles)
@@ -74,7 +82,7 @@ public static class Game
 					using (var zip = ZipFile.Open(file, ZipArchiveMode.Create))
 						if (BUNDLES[i] == "lua1" || BUNDLES[i] == "item")
 							using (var text = new StreamWriter(zip.CreateEntry((BUNDLES[i] == "lua1" ? "fcmm" : "item") + ".lua.txt").Open()))
-								text.Write("-- patched");
+								text.Write(BUNDLES[i] == "lua1" ? lua1 : item);
 					o.Push(i + 1).AddString(new Uri(file).AbsoluteUri).AddString(BUNDLES[i] + ".android.unity3d").Push(0).Push(0, new byte[0]).Push((byte)0);
 				}
 			});
@@ -92,14 +100,58 @@ public static class Game
 	}
 
 	/// <summary>The game login of an account with no team: the team creation scene loads.</summary>
-	public static STeamCreate TeamCreation(ServerSide server)
+	public static STeamCreate TeamCreation(ServerSide server, string cdn = null)
 	{
-		Start(server);
+		Start(server.Port, null, cdn);
 		ToLogin(server, true);
 		LogIn(server);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push((int)Defines.E_LoginResult.NULL_CHARACTERINFO).Push(1700000000).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));
 		TestRun.Until(() => STeamCreate._this != null && !T3Loading.IsRun());
 		return STeamCreate._this;
+	}
+
+	/// <summary>Team creation's first page: the guide's two lines, then the name typed on the keyboard and reserved; gives the request.</summary>
+	public static CIn ReserveName(ServerSide server, string name)
+	{
+		Tap("btnArrR 8001");
+		Tap("btnArrR 8001");
+		Type(name);
+		Tap("P1/btnOK 9990");
+		return TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestReserveTeamName__));
+	}
+
+	/// <summary>
+	/// The name's reply offers six stars (licenses 100 to 105: two forwards, two midfielders, two defenders) and two
+	/// packs (Korea with emblem 1, England with emblem 2); page 2 opens.
+	/// </summary>
+	public static void OfferStars(ServerSide server, string name)
+	{
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(name);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(0).Push(bytes.Length, bytes)
+			.Block(offer => Team.Offered(offer.Push(6), 6, false).Push((short)2).Push((short)1).Push((short)1).Push((short)2).Push((short)2)));
+		TestRun.Until(() => STeamCreate._this._iPage == 2);
+	}
+
+	/// <summary>Pages 2 and 3: two stars of different positions and the pack at that place; page 3's next asks for the squad.</summary>
+	public static CIn PickStarsAndPack(ServerSide server, int pack)
+	{
+		Tap("btnArrR 8001");
+		Tap("P2/List/Scroll/Line0 1001");
+		Tap("P2/List/Scroll/Line2 1001");
+		Tap("btnRight 7002");
+		Tap("btnArrR 8001");
+		Tap("P3/List/Scroll/Line" + pack + " 1004");
+		Tap("btnRight 7002");
+		return TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPreCreateTeam__));
+	}
+
+	/// <summary>The squad's reply (18 players, licenses 100 to 117), then page 4's next: the last page, the made team's.</summary>
+	public static void MakeSquad(ServerSide server)
+	{
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Team.Offered(squad, 18, true)));
+		TestRun.Until(() => STeamCreate._this._iPage == 4);
+		Tap("btnArrR 8001");
+		Tap("btnRight 7002");
 	}
 
 	/// <summary>

@@ -12,15 +12,16 @@ using System.Threading;
 /// </summary>
 public sealed class ServerSide : IDisposable
 {
-	readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+	readonly TcpListener _listener;
 	// Every connection the game opens (the patch's, the login's ...); their frames come in one queue.
 	readonly BlockingCollection<(TcpClient client, byte service, ushort protocol, CIn fields)> _frames = new BlockingCollection<(TcpClient, byte, ushort, CIn)>();
 	readonly ConcurrentQueue<TcpClient> _clients = new ConcurrentQueue<TcpClient>();
 	volatile TcpClient _newest;
 	TcpClient _asking;
 
-	public ServerSide()
+	public ServerSide(int port = 0)
 	{
+		_listener = new TcpListener(IPAddress.Loopback, port);
 		_listener.Start();
 		// Threads of their own, not the pool's: the game's own work (WWW, sockets) runs on the pool.
 		Background(() =>
@@ -123,14 +124,27 @@ public sealed class ServerSide : IDisposable
 	/// <summary>A reply on the connection of the last frame read, else on the newest connection.</summary>
 	public void Send(byte service, ushort protocol, Action<COut> fields)
 	{
-		byte[] frame = Frame(service, protocol, fields);
+		Write(Frame(service, protocol, fields));
+	}
+
+	/// <summary>Bytes as they are, on the connection a reply goes to.</summary>
+	public void Write(byte[] bytes)
+	{
 		TcpClient client = _asking;
 		if (client == null)
 		{
 			TestRun.Until(() => _newest != null);
 			client = _newest;
 		}
-		client.GetStream().Write(frame, 0, frame.Length);
+		client.GetStream().Write(bytes, 0, bytes.Length);
+	}
+
+	/// <summary>Closes the connection a reply would go to, as a server that drops the game does.</summary>
+	public void Drop()
+	{
+		(_asking ?? _newest).Close();
+		_asking = null;
+		_newest = null;
 	}
 
 	/// <summary>A reply of the cache service, which answers most requests.</summary>

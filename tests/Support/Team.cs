@@ -31,6 +31,22 @@ public static class Team
 		return o.Push(0).Push((byte)grade).Push(0).Push((short)E_NATION.KOREA).Push((byte)0).Push((byte)0);
 	}
 
+	/// <summary>
+	/// Players as the team-creation replies carry them: two texts, then fixed fields (zero but the license number,
+	/// 100 on), the position (0 and 1 forwards, 2 and 3 midfielders, 4 and 5 defenders, and so on) and ability
+	/// bytes, the card grade and, in the squad's reply, the formation index.
+	/// </summary>
+	public static COut Offered(COut o, int count, bool formationIndex)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			o.AddString("").AddString("P" + i).Push(new byte[5]).Push(100 + i).Push(0).Push(new byte[6]).Push((byte)(new byte[] { 0, 1, 6, 3, 12, 13 }[i % 6])).Push(new byte[3]).Push(0).Push(new byte[37]);
+			if (formationIndex)
+				o.Push((byte)i);
+		}
+		return o;
+	}
+
 	public static void WritePlayers(COut o)
 	{
 		for (int i = 0; i < Players; i++)

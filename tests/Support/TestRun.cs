@@ -65,7 +65,7 @@ public static class TestRun
 		AndroidJava.LinePlugin.PurchasePaid = false;
 		SharedData.Init();
 		// What SIntro.GoIntro resets for a new login, and the asset bundles the last run loaded.
-		(AMiscGame._iAssetBundleType, AMiscGame._iAssetBundleType2, AMiscGame._iCompleteAsyncLoad, SHome._bInitHome, SHome._bOnceTutorial) = (0, 0, 0, false, false);
+		(AMiscGame._iAssetBundleType, AMiscGame._iAssetBundleType2, AMiscGame._iCompleteAsyncLoad, SHome._bInitHome, SHome._bOnceTutorial, SHome._iMessageCount) = (0, 0, 0, false, false, 0);
 		foreach (FieldInfo bundle in typeof(SharedData).GetFields(Static))
 			if (bundle.FieldType == typeof(WWW))
 				bundle.SetValue(null, null);
