@@ -1,90 +1,210 @@
-using System.Collections.Generic;
 using System.Linq;
 using Defines;
 using Xunit;
-using Proxy = __CALVAVEX_PROXY__.CCli2Cache;
-using Stub = __CALVAVEX_STUB__.CCache2Cli;
+using P = __CALVAVEX_PROXY__.CCli2Cache;
+using S = __CALVAVEX_STUB__.CCache2Cli;
 
+/// <summary>
+/// The card screen (SCard), opened from the home's main menu: a card's contract and release from its rear, its growth,
+/// and the power-up, fusion rate and evaluation replies the screen takes.
+/// </summary>
 public class CardTests
 {
-	[Fact]
-	public void GrowingAPositionSendsTheCardAndPositionAndTheReplyRaisesThatPosition()
+	// The card screen from the main menu's button, its list laid out and its first card chosen.
+	static SCard Open()
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Connect(server);
-		var screen = Scene.Part<SCard>("SCard");
-		(screen._stSelectPlayer, screen._iCardMenuGrowthPositionSelect) = (Rows.TeamPlayer(41), 13);
-		screen._scrCardPlayerRotation = Scene.Fill(Scene.Part<CardPlayerRotation>());
+		Game.Tap("SMainMenu/Bottom/btnCard 8601");
+		TestRun.Until(() => SCard._this != null && SCard._this._stSelectPlayer != null && !T3Loading.IsRun());
+		return SCard._this;
+	}
 
-		screen.OnTouchUp(Scene.Button(5841), 0, default);
+	static bool Shown(string text)
+	{
+		return Program.Screen().Any(line => line.EndsWith(": " + text));
+	}
 
-		server.ReadUntil(Proxy.__ENUM_FUNCTION_TYPE_RequestUpgradePos__).Pop(out long id).Pop(out byte position);
-		Assert.Equal((41L, (byte)13), (id, position));
-
-		Net.Reply(Stub.__ENUM_FUNCTION_TYPE_ResponseUpgradePos__, kOut => kOut.Push(41L).Push((byte)13).Push(72.9f).Push(500));
-
-		Assert.Equal(72, SharedData.stTeamInfo.listPlayer.Single().afPosAbValues[13]);
+	static CIn Asked(ServerSide server, ushort request)
+	{
+		return TestRun.WhileFramesRun(() => server.ReadUntil(request));
 	}
 
 	[Fact]
-	public void APowerUpReplyUpgradesTheCardEverywhereUsesUpTheOtherAndCapsTheFund()
+	public void AContractIsRenewedFromTheCardsRearForItsFund()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		Net.Connect(server);
-		var listed = Rows.TeamPlayer(41);
-		Rows.TeamPlayer(42);
-		var screen = SCard._this = Scene.Fill(Scene.Part<SCard>("SCard"));
-		screen._stSelectPlayer = listed.Clone();
-		screen._stSelectPlayer.aiAbValuesEnchant = new int[24];
+		Game.Home(server);
+		STPlayer chosen = Open()._stSelectPlayer;
 
-		Net.Reply(Stub.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, kOut => kOut.Push(1).Push(123456789).Push(700).Push(41L).Push(42L).Push((byte)3)
-			.Push(2, new byte[] { 5, 6 }).Push((byte)E_CARDGRADE.E_CARDGRADE_RARE).Push((byte)9).Push(2));
+		Game.Tap("_goCard2/PlayerRear/Bottom/btnContract 8941");
+		Assert.True(Shown("Renew this player's contract?"));
+		Game.Tap("Popup/bg/btnOK");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestContract__).Pop(out int _, out byte[] cards);
+		new CIn(cards).Pop(out ulong id);
+		Assert.Equal(chosen.ui64PlayerID, id);
 
-		foreach (var card in new[] { screen._stSelectPlayer, listed })
-			Assert.Equal((3, 5, 6, E_CARDGRADE.E_CARDGRADE_RARE, 9, 2), (card.iEnchantLevel, card.aiAbValuesEnchant[0], card.aiAbValuesEnchant[1], card.ePlayerCardGrade, card.iMaxCostLevel, card.iBonusEnchant));
-		Assert.Equal(new[] { listed }, SharedData.stTeamInfo.listPlayer);
-		Assert.Equal((99999999, 700), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseContract__, o => o.Push(99000).Block(b => b.Push(0).Push((short)1).Push(id).Push(1800000000)));
+		TestRun.Until(() => chosen.iLeftContractDays == 1800000000);
+		Assert.Equal(99000, SharedData.stTeamInfo.iFPoint);
+		Assert.True(Shown("99,000"));
+		Assert.True(Shown(chosen.GetPlayerName() + "'s contract is renewed."));
 	}
 
 	[Fact]
-	public void FusionRateAddsTheTablesInHundredthsAndTheEventBonusOnlyInItsWindow()
+	public void TooLittleFundForAContractShowsTheFundErrorAndLeavesTheCard()
 	{
-		TestRun.Start();
-		Assert.Equal(0, T3Lua.Instance.GetInterface().lua_dostring(
-			"CardProbability_count = 2 CardProbability = { {[1]=5, [2]=1000}, {[1]=6, [2]=2000} } " +
-			"CardEnchant_count = 2 CardEnchant = { {[1]=3, [2]=2, [3]=1500, [4]=2050}, {[1]=2, [2]=3, [3]=9000, [4]=9000} }"));
-		(SharedData.dicFusionRatePoten, SharedData.listFusionRateCard) = (null, null);
-		SharedData.dicFusionRatePotenPlus = new Dictionary<int, int> { [3] = 500 };
-		SharedData.PredictedServerTimeInSec = 1000;
-		var rate = new CardMenuFusionRate();
+		using var server = new ServerSide();
+		Game.Home(server);
+		STPlayer chosen = Open()._stSelectPlayer;
+		int contract = chosen.iLeftContractDays;
 
-		(SharedData.lTimeFusionRatePotenPlusStart, SharedData.lTimeFusionRatePotenPlusEnd) = (0, 999);
-		Assert.Equal(45, rate.GetFusionRate(5, 3, 2));
-		Assert.Equal(55, rate.GetFusionRate(6, 3, 2));
-		(SharedData.lTimeFusionRatePotenPlusStart, SharedData.lTimeFusionRatePotenPlusEnd) = (1000, 2000);
-		Assert.Equal(50, rate.GetFusionRate(5, 3, 2));
+		Game.Tap("_goCard2/PlayerRear/Bottom/btnContract 8941");
+		Game.Tap("Popup/bg/btnOK");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestContract__);
+		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyError__, o => o.Push(235));
+
+		TestRun.Until(() => Shown("Not enough FP."));
+		Assert.True(Shown("FP [235]"));
+		Assert.Equal((contract, Team.FPoint), (chosen.iLeftContractDays, SharedData.stTeamInfo.iFPoint));
 	}
 
 	[Fact]
-	public void AnEvaluationReplyPaysFromTheTeamsAssetsAndFillsTheCardsSlots()
+	public void OnlyACardOffTheLineUpsIsReleasedAndItGivesPoints()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		Net.Connect(server);
-		var bar = Scene.MainMenu()._scrStatusBar;
-		var screen = SCard._this = Scene.Fill(Scene.Part<SCard>("SCard"));
-		screen._stSelectPlayer = Rows.TeamPlayer(41);
-		var evaluation = CardMenuEvaluation._this = Scene.Part<CardMenuEvaluation>();
-		Scene.Set(evaluation, "_stPlayer", screen._stSelectPlayer.Clone());
-		var slots = new byte[] { 1, 4, 2, 0, 0, 0, 1, 7, 3, 0, 0, 0 };
+		// The team and one more forward kept off both line-ups, listed third among the forwards.
+		Game.Home(server, Team.Players + 1, o => o.Player(0).Player(1).Player(2).Player(3).Player(4).Player(5).Player(6).Player(7).Player(8)
+			.Player(9).Player(10).Player(11).Player(12).Player(13).Player(14).Player(15).Player(16).Player(17).Player(27, slot: 100));
+		SCard card = Open();
 
-		Net.Reply(Stub.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluation__, kOut => kOut.Push(41L).Push(30).Push(1200).Push(800)
-			.Block(b => b.Push(slots.Length).Push(slots)));
+		Game.Tap("_goCard2/PlayerRear/Bottom/btnRemove 8942");
+		Assert.True(Shown("A player in the line-up cannot be released."));
+		Game.Tap("Popup/bg/btnOK");
+		TestRun.Until(() => !Shown("A player in the line-up cannot be released."));
 
-		Assert.Equal((30, 1200, 800), (SharedData.stTeamInfo.iGPoint, SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
-		Assert.Equal(("30", "800"), (bar._dfontGP.text, bar._dfontDP.text));
-		Assert.Equal(slots.Select(b => (int)b), screen._stSelectPlayer.aiEvaluation);
+		var row = card._adapter.GetListGo().Single(go => ((STPlayer)go.GetComponent<T3BaseButton>()._obj).ui64PlayerID == 28);
+		Game.Tap(row.name + " 2000");
+		TestRun.Until(() => card._stSelectPlayer.ui64PlayerID == 28 && !iTween.IsPlaying(card._goCard1) && !iTween.IsPlaying(card._goCard2));
+		Game.Tap("_goCard1/PlayerRear/Bottom/btnRemove 8942");
+		Assert.True(Shown("Release this player?"));
+		Game.Tap("Popup/bg/btnOK");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestReleasePlayer__).Pop(out long released);
+		Assert.Equal(28, released);
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseReleasePlayer__, o => o.Push(105).Push(28L));
+		TestRun.Until(() => SharedData.stTeamInfo.listPlayer.Count == Team.Players);
+		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => p.ui64PlayerID == 28);
+		Assert.Equal(105, SharedData.stTeamInfo.iDPoint);
+		Assert.True(Shown("18"));
+		Assert.NotEqual(28UL, card._stSelectPlayer.ui64PlayerID);
+	}
+
+	// The growth buttons sit in the growth menu, which the layout's list of menus would hold (see the notes); the card
+	// screen takes their tags itself.
+	[Fact]
+	public void AStatGrowthRaisesTheAbilityTheServerNamesAndTheLevelItsCategoryGives()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		STPlayer chosen = Open()._stSelectPlayer;
+
+		Game.Tap("SCard/Growth/btnOffence 5871");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUpgradeStat__).Pop(out long id).Pop(out byte type);
+		Assert.Equal(((long)chosen.ui64PlayerID, (byte)1), (id, type));
+
+		// Offence at 45 weighs 45 of the data's 40 a level: level 2.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUpgradeStat__, o => o.Push(id).Push((byte)E_PLAYER_AB_TYPE.OFF_PASS).Push((byte)45).Push(90));
+		TestRun.Until(() => SharedData.stTeamInfo.iDPoint == 90);
+		Assert.Equal((45, 2), (chosen.aiAbValues[(int)E_PLAYER_AB_TYPE.OFF_PASS], chosen.iCostLevel));
+		Assert.Equal("CardEffectLevelUp", SCard._this._goEffect.name);
+		Assert.True(Shown("90"));
+	}
+
+	[Fact]
+	public void APositionGrowthRaisesThePositionAndTooFewPointsShowTheirError()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		STPlayer chosen = Open()._stSelectPlayer;
+
+		Game.Tap("SCard/Growth/btnPosition 5841");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUpgradePos__).Pop(out long id).Pop(out byte position);
+		Assert.Equal(((long)chosen.ui64PlayerID, (byte)0), (id, position));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUpgradePos__, o => o.Push(id).Push(position).Push(61.9f).Push(90));
+		TestRun.Until(() => SharedData.stTeamInfo.iDPoint == 90);
+		Assert.Equal(61, chosen.afPosAbValues[0]);
+
+		Game.Tap("SCard/Growth/btnPosition 5841");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUpgradePos__);
+		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyError__, o => o.Push(207));
+		TestRun.Until(() => Shown("Not enough DP."));
+		Assert.Equal((61, 90), (chosen.afPosAbValues[0], SharedData.stTeamInfo.iDPoint));
+	}
+
+	// The power-up is asked for from the power-up menu, which the layout's list of menus would hold; its reply comes to
+	// the card screen.
+	[Fact]
+	public void APowerUpReplyEnchantsTheCardUsesUpTheOtherAndCapsTheFundAndAFailureShowsItsEffect()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		SCard card = Open();
+		STPlayer chosen = card._stSelectPlayer;
+		ulong other = SharedData.stTeamInfo.listPlayer.First(p => p != chosen).ui64PlayerID;
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, o => o.Push(1).Push(123456789).Push(70).Push((long)chosen.ui64PlayerID).Push((long)other)
+			.Push((byte)3).Push(2, new byte[] { 5, 6 }).Push((byte)E_CARDGRADE.E_CARDGRADE_RARE).Push((byte)9).Push(2));
+		TestRun.Until(() => chosen.iEnchantLevel == 3);
+		Assert.Equal((5, 6, E_CARDGRADE.E_CARDGRADE_RARE, 9, 2), (chosen.aiAbValuesEnchant[0], chosen.aiAbValuesEnchant[1], chosen.ePlayerCardGrade, chosen.iMaxCostLevel, chosen.iBonusEnchant));
+		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => p.ui64PlayerID == other);
+		Assert.Equal((99999999, 70), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
+		Assert.Equal("CardEffectRare", card._goEffect.name);
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, o => o.Push(0).Push(5000).Push(70).Push((long)chosen.ui64PlayerID).Push(0L)
+			.Push((byte)3).Push(0, new byte[0]).Push((byte)E_CARDGRADE.E_CARDGRADE_RARE).Push((byte)9).Push(2));
+		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == 5000);
+		Assert.Equal("CardEffectPowerUpFail", card._goEffect.name);
+	}
+
+	// The event info is the home's notice; the rates come in hundredths of a percent.
+	static void EventInfo(ServerSide server, uint bonusFrom, uint bonusTo)
+	{
+		// Potential 5 gives 1000, target 3 from 2 gives 1500 and 2050, target 3's bonus 500 in its window.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, o => o.Block(b => b.Push(0).Push(0).Push(1).Push(5).Push(1000).Push(0)
+			.Push(1).Push(3).Push(1500).Push(2).Push(2050).Push(0).Push(0).Push(500).Push(0).Push(0).Push(0).Push(bonusFrom).Push(bonusTo)
+			.Push((short)0).Push((short)0).Push((short)0).Push(0).Push(0).Push(0)));
+		TestRun.Until(() => SharedData.lTimeFusionRatePotenPlusEnd == bonusTo);
+	}
+
+	[Fact]
+	public void TheFusionRateAddsTheEventInfosRatesAndItsBonusOnlyInItsWindow()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+
+		EventInfo(server, 1000, 2000);
+		Assert.Equal(45, new CardMenuFusionRate().GetFusionRate(5, 3, 2));
+		EventInfo(server, 1000, uint.MaxValue);
+		Assert.Equal(50, new CardMenuFusionRate().GetFusionRate(5, 3, 2));
+	}
+
+	// The evaluation is bought from the growth menu's evaluation panel, which the layout's list of menus would hold; its
+	// notices come to the card screen.
+	[Fact]
+	public void AnEvaluationNoticePaysFromTheTeamsAssetsOnTheCardScreen()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		STPlayer chosen = Open()._stSelectPlayer;
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluation__, o => o.Push((long)chosen.ui64PlayerID).Push(30).Push(98000).Push(80)
+			.Block(b => b.Push(12).Push(new byte[] { 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 })));
+		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == 98000);
+		Assert.Equal((30, 80), (SharedData.stTeamInfo.iGPoint, SharedData.stTeamInfo.iDPoint));
+		Assert.True(Shown("98,000") && Shown("30") && Shown("80"));
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluationCheck__, o => o.Push((long)chosen.ui64PlayerID).Block(b => b.Push(0).Push((byte)1))
+			.Push(30).Push(97000).Push(80));
+		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == 97000);
+		Assert.True(Shown("97,000"));
 	}
 }

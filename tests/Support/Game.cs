@@ -94,16 +94,17 @@ public static class Game
 
 	/// <summary>
 	/// From the start to the home of an account with a team (Team), its first replies answered: the
-	/// team's players, no matches, its base info, its inventory; the home is ready for a tap.
+	/// team's players (Team's, or these many written by players), no matches, its base info, its
+	/// inventory; the home is ready for a tap.
 	/// </summary>
-	public static SHome Home(ServerSide server)
+	public static SHome Home(ServerSide server, int count = Team.Players, Action<COut> players = null)
 	{
 		Start(server);
 		ToLogin(server, true);
 		LogIn(server);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push(0).Push(1700000000).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__));
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePlayersInfo2__, o => o.Push((byte)3).Push(0).Push(0).Push((short)Team.Players).Block(Team.WritePlayers));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePlayersInfo2__, o => o.Push((byte)3).Push(0).Push(0).Push((short)count).Block(players ?? Team.WritePlayers));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__));
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, o => o.Block(b => b.Push((byte)0).Push((ushort)0)));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestTeamBaseInfo2__));

@@ -16,13 +16,14 @@ public static class Team
 		E_PLAYER_POS_AB.CM, E_PLAYER_POS_AB.CM, E_PLAYER_POS_AB.RM, E_PLAYER_POS_AB.ST, E_PLAYER_POS_AB.ST, E_PLAYER_POS_AB.GK,
 		E_PLAYER_POS_AB.CB, E_PLAYER_POS_AB.RB, E_PLAYER_POS_AB.CDM, E_PLAYER_POS_AB.CAM, E_PLAYER_POS_AB.LWF, E_PLAYER_POS_AB.RWF };
 
-	/// <summary>Player i (0 to 17) as AMiscGame.CreatePlayer reads one.</summary>
-	public static COut Player(this COut o, int i, E_CARDGRADE grade = E_CARDGRADE.E_CARDGRADE_NORMAL)
+	/// <summary>Player i as AMiscGame.CreatePlayer reads one: placed at i in both line-ups (0 to 17), else at slot.</summary>
+	public static COut Player(this COut o, int i, E_CARDGRADE grade = E_CARDGRADE.E_CARDGRADE_NORMAL, int slot = -1)
 	{
-		E_PLAYER_POS_AB pos = Positions[i];
+		E_PLAYER_POS_AB pos = Positions[i % Positions.Length];
+		slot = slot < 0 ? i : slot;
 		o.Push((ulong)(i + 1)).AddString("P" + (1001 + i)).AddString("Player " + (1001 + i)).Push((byte)24).Push((byte)180).Push((byte)75)
 			.Push((ushort)E_NATION.KOREA).Push(1001 + i).Push((byte)1).Push((byte)5).Push(0).Push(30).Push(0).Push((byte)pos).Push((byte)60)
-			.Push((byte)100).Push((byte)i).Push((byte)i).Push((byte)0).Push(1001 + i).Push(0).Push(0).Push(0);
+			.Push((byte)100).Push((byte)slot).Push((byte)slot).Push((byte)0).Push(1001 + i).Push(0).Push(0).Push(0);
 		for (int p = 0; p < (int)E_PLAYER_POS_AB.MAX; p++)
 			o.Push((byte)(p == (int)pos ? 60 : 0));
 		// The abilities (20 of the 24, keepers without the defending four, the others without the keeping four), the

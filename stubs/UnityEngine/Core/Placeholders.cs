@@ -31,7 +31,9 @@ namespace UnityEngine
 		}
 
 		// A blank prefab: an asset object named like its file, holding the game's script named like it, never awake itself.
-		internal static GameObject BlankPrefab(string name)
+		// Its file is empty, or names on its lines (text after # is a comment) the children its layout holds that the
+		// code finds by walking the children rather than by Find.
+		internal static GameObject BlankPrefab(string name, string[] children)
 		{
 			GameObject go = new GameObject(name);
 			FrameLoop.Unregister(go);
@@ -40,6 +42,9 @@ namespace UnityEngine
 			Type script = FrameLoop.FindType(name, typeof(MonoBehaviour)) ?? ScriptEndingWith(name);
 			if (script != null)
 				go.AddComponent(script);
+			foreach (string line in children)
+				if (line.Split('#')[0].Trim().Length > 0)
+					go.transform.Find(line.Split('#')[0].Trim());
 			return go;
 		}
 

@@ -109,7 +109,7 @@ namespace UnityEngine
 		}
 	}
 
-	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip, an empty prefab a blank prefab; materials and the like nothing.
+	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip, a prefab a blank prefab (with the children its lines name); materials and the like nothing.
 	internal static class AssetFiles
 	{
 		internal static Object FromFile(string name, string extension, byte[] data)
@@ -134,7 +134,7 @@ namespace UnityEngine
 				texture.LoadImage(data);
 				return texture;
 			case ".prefab":
-				return data.Length == 0 ? Placeholders.BlankPrefab(name) : null;
+				return Placeholders.BlankPrefab(name, System.Text.Encoding.UTF8.GetString(data).Split('\n'));
 			case ".wav":
 			case ".ogg":
 			case ".mp3":

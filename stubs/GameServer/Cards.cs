@@ -1,0 +1,286 @@
+// Part of the stand-in for the game's server: the card screen (SCard), a card's growth (a stat or a position), its
+// power-up with another card of the team, its contract and release, and the evaluation bought for it; each paid from
+// the team's fund or points, which a request that finds too little fails with the result the game reads.
+using System;
+using System.Collections.Generic;
+using Defines;
+
+static partial class GameServer
+{
+	// What each costs or gives, the same as the data's tables (a1.lua.txt: PlayerGrowth_Stat_idx, PlayerGrowth_Pos_idx,
+	// PlayerContract, PlayerRelease, PlayerEnchant).
+	const int CARD_GROWTH_DP = 10;
+	const int CARD_CONTRACT_FP = 1000;
+	const int CARD_RELEASE_DP = 5;
+	const int CARD_POWERUP_FP = 1000;
+	const int CARD_EVALUATION_FP = 1000;
+	// A contract runs 30 days on from now, or from the end of the one running (STPlayer.iLeftContractDays holds its end,
+	// in seconds since 1970).
+	const int CARD_CONTRACT_SECONDS = 30 * 24 * 60 * 60;
+	// The results PopupError reads: too few points (DP), too little fund (FP).
+	const int RESULT_DP_SHORT = 207;
+	const int RESULT_FP_SHORT = 235;
+	// The slot a card off both line-ups holds (STPlayer.iTeamFormatIdx1/2).
+	const int CARD_RESERVE = 100;
+	// The first of the four abilities of each stat type SCard.UpGradeStat sends: 1 offence, 2 defence, 3 mental,
+	// 4 technique, 5 physical, 6 goalkeeping.
+	static readonly E_PLAYER_AB_TYPE[] CARD_STAT_FIRST = { E_PLAYER_AB_TYPE.END, E_PLAYER_AB_TYPE.OFF_SHOOT, E_PLAYER_AB_TYPE.DEF_TACKLE,
+		E_PLAYER_AB_TYPE.MEN_DECISION, E_PLAYER_AB_TYPE.TEC_DRIBBLE, E_PLAYER_AB_TYPE.PHY_VELOCITY, E_PLAYER_AB_TYPE.GK_HANDLING };
+	// The evaluation items CardMenuEvaluation buys (RequestBuyItem2): two evaluations, then a slot's check, paid or not.
+	const int CARD_EVALUATION_ITEM1 = 27001;
+	const int CARD_EVALUATION_ITEM2 = 27002;
+	const int CARD_EVALUATION_CHECK1 = 27003;
+	const int CARD_EVALUATION_CHECK2 = 27004;
+
+	static STPlayer CardOf(Team t, long i64PlayerID)
+	{
+		return t.listPlayer.Find(p => (long)p.ui64PlayerID == i64PlayerID);
+	}
+
+	// A request the team can't pay for: the result PopupError shows, the request done nothing.
+	static void CardShort(Session s, int iResult)
+	{
+		s.Reply("NotifyError", o => o.Push(iResult), "result " + iResult + (iResult == RESULT_DP_SHORT ? " (too few points)" : " (too little fund)"));
+	}
+
+	// The card's level as STPlayer.GetLevelExp finds it from the data: each category sum up to 80 weighs its value (but
+	// defence for a keeper, goalkeeping for the others), each 40 of the total a level, from 1 to its top.
+	static void CardLevel(STPlayer p)
+	{
+		int[] aiCategory = p.GetAbCategory();
+		int iTotal = 0;
+		for (int i = 0; i < aiCategory.Length; i++)
+		{
+			bool bSkipped = p.eBestPosAbType == E_PLAYER_POS_AB.GK ? i == (int)E_PLAYER_AB_TYPE_CATEGORY.DEF : i == (int)E_PLAYER_AB_TYPE_CATEGORY.GK;
+			if (!bSkipped && aiCategory[i] <= 80)
+				iTotal += aiCategory[i];
+		}
+		p.iCostLevel = Math.Max(1, Math.Min(p.iMaxCostLevel, Math.Min(10, iTotal / 40 + 1)));
+	}
+
+	/// <summary>A stat's growth: the lowest ability of that type goes up by one, for its points.</summary>
+	static string RequestUpgradeStat(Session s, CIn kIn)
+	{
+		long i64PlayerID;
+		byte byStat;
+		kIn.Pop(out i64PlayerID).Pop(out byStat);
+		string strFields = "card " + i64PlayerID + ", stat type " + byStat;
+		Team t = TeamOf(s);
+		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+		if (p == null || byStat < 1 || byStat >= CARD_STAT_FIRST.Length)
+			return strFields + ": no such card or stat, left unanswered";
+		if (t.iDPoint < CARD_GROWTH_DP)
+		{
+			CardShort(s, RESULT_DP_SHORT);
+			return strFields;
+		}
+
+		int iAb = (int)CARD_STAT_FIRST[byStat];
+		for (int i = iAb + 1; i < (int)CARD_STAT_FIRST[byStat] + 4; i++)
+			if (p.aiAbValues[i] < p.aiAbValues[iAb])
+				iAb = i;
+		p.aiAbValues[iAb]++;
+		CardLevel(p);
+		t.iDPoint -= CARD_GROWTH_DP;
+		s.Reply("ResponseUpgradeStat", o => o.Push(i64PlayerID).Push((byte)iAb).Push((byte)p.aiAbValues[iAb]).Push(t.iDPoint),
+			(E_PLAYER_AB_TYPE)iAb + " " + p.aiAbValues[iAb] + ", level " + p.iCostLevel + ", points " + t.iDPoint);
+		return strFields;
+	}
+
+	/// <summary>A position's growth: its value goes up by one, for its points.</summary>
+	static string RequestUpgradePos(Session s, CIn kIn)
+	{
+		long i64PlayerID;
+		byte byPos;
+		kIn.Pop(out i64PlayerID).Pop(out byPos);
+		string strFields = "card " + i64PlayerID + ", position " + byPos;
+		Team t = TeamOf(s);
+		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+		if (p == null || byPos >= p.afPosAbValues.Length)
+			return strFields + ": no such card or position, left unanswered";
+		if (t.iDPoint < CARD_GROWTH_DP)
+		{
+			CardShort(s, RESULT_DP_SHORT);
+			return strFields;
+		}
+
+		p.afPosAbValues[byPos]++;
+		if (byPos == (int)p.eBestPosAbType)
+			p.byBestPosValue = (byte)p.afPosAbValues[byPos];
+		t.iDPoint -= CARD_GROWTH_DP;
+		s.Reply("ResponseUpgradePos", o => o.Push(i64PlayerID).Push(byPos).Push((float)p.afPosAbValues[byPos]).Push(t.iDPoint),
+			(E_PLAYER_POS_AB)byPos + " " + p.afPosAbValues[byPos] + ", points " + t.iDPoint);
+		return strFields;
+	}
+
+	/// <summary>The contracts of the cards named (SCard sends one), each renewed for its fund.</summary>
+	static string RequestContract(Session s, CIn kIn)
+	{
+		int iLen;
+		byte[] abyCards;
+		kIn.Pop(out iLen, out abyCards);
+		CIn kCards = new CIn(abyCards);
+		List<STPlayer> listCard = new List<STPlayer>();
+		string strFields = "cards";
+		Team t = TeamOf(s);
+		for (int i = 0; i + 8 <= abyCards.Length; i += 8)
+		{
+			long i64PlayerID;
+			kCards.Pop(out i64PlayerID);
+			strFields += " " + i64PlayerID;
+			STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+			if (p != null)
+				listCard.Add(p);
+		}
+		if (listCard.Count == 0)
+			return strFields + ": no such card, left unanswered";
+		if (t.iFPoint < CARD_CONTRACT_FP * listCard.Count)
+		{
+			CardShort(s, RESULT_FP_SHORT);
+			return strFields;
+		}
+
+		int iNow = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		foreach (STPlayer p in listCard)
+			p.iLeftContractDays = Math.Max(iNow, p.iLeftContractDays) + CARD_CONTRACT_SECONDS;
+		t.iFPoint -= CARD_CONTRACT_FP * listCard.Count;
+		// The contracts' block: a count the card screen passes on unread, then each card and its contract's end.
+		s.Reply("ResponseContract", o => o.Push(t.iFPoint).Block(b =>
+		{
+			b.Push(0).Push((short)listCard.Count);
+			foreach (STPlayer p in listCard)
+				b.Push(p.ui64PlayerID).Push(p.iLeftContractDays);
+		}), "fund " + t.iFPoint + ", " + listCard.Count + " contracts to " + DateTimeOffset.FromUnixTimeSeconds(listCard[0].iLeftContractDays).ToString("yyyy-MM-dd"));
+		return strFields;
+	}
+
+	/// <summary>A card off both line-ups leaves the team, for points.</summary>
+	static string RequestReleasePlayer(Session s, CIn kIn)
+	{
+		long i64PlayerID;
+		kIn.Pop(out i64PlayerID);
+		string strFields = "card " + i64PlayerID;
+		Team t = TeamOf(s);
+		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+		if (p == null || p.iTeamFormatIdx1 != CARD_RESERVE || p.iTeamFormatIdx2 != CARD_RESERVE)
+			return strFields + ": no such card off the line-ups, left unanswered";
+
+		t.listPlayer.Remove(p);
+		t.iDPoint += CARD_RELEASE_DP;
+		s.Reply("ResponseReleasePlayer", o => o.Push(t.iDPoint).Push(i64PlayerID), "points " + t.iDPoint + ", " + t.listPlayer.Count + " cards left");
+		return strFields;
+	}
+
+	static string RequestPowerUp(Session s, CIn kIn)
+	{
+		return PowerUp(s, kIn, false);
+	}
+
+	static string RequestPowerUp2(Session s, CIn kIn)
+	{
+		return PowerUp(s, kIn, true);
+	}
+
+	// A card's power-up with another card off the line-ups, which it uses up, for its fund: one enchant level more (up to
+	// 6, 5 for an all-star card), each ability's enchant the level. The second form carries the result (1: success) and
+	// the limited edition's bonus level.
+	static string PowerUp(Session s, CIn kIn, bool bResult)
+	{
+		long i64PlayerID, i64PlayerIDConsumed;
+		kIn.Pop(out i64PlayerID).Pop(out i64PlayerIDConsumed);
+		string strFields = "card " + i64PlayerID + " with " + i64PlayerIDConsumed;
+		Team t = TeamOf(s);
+		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+		STPlayer pConsumed = t == null ? null : CardOf(t, i64PlayerIDConsumed);
+		int iTop = p != null && p.ePlayerCardGrade == E_CARDGRADE.E_CARDGRADE_ALLSTARPLAYER ? 5 : 6;
+		if (p == null || pConsumed == null || p == pConsumed || pConsumed.iTeamFormatIdx1 != CARD_RESERVE || pConsumed.iTeamFormatIdx2 != CARD_RESERVE || p.iEnchantLevel >= iTop)
+			return strFields + ": no such cards, or the card at its top, left unanswered";
+		if (t.iFPoint < CARD_POWERUP_FP)
+		{
+			CardShort(s, RESULT_FP_SHORT);
+			return strFields;
+		}
+
+		t.iFPoint -= CARD_POWERUP_FP;
+		t.listPlayer.Remove(pConsumed);
+		p.iEnchantLevel++;
+		byte[] abyEnchant = new byte[p.aiAbValuesEnchant.Length];
+		for (int i = 0; i < abyEnchant.Length; i++)
+			abyEnchant[i] = (byte)(p.aiAbValuesEnchant[i] = p.iEnchantLevel);
+		string strReply = "enchant " + p.iEnchantLevel + ", fund " + t.iFPoint + ", " + t.listPlayer.Count + " cards left";
+		if (bResult)
+			s.Reply("ResponsePowerUp2", o => o.Push(1).Push(t.iFPoint).Push(t.iDPoint).Push(i64PlayerID).Push(i64PlayerIDConsumed).Push((byte)p.iEnchantLevel)
+				.Bytes(abyEnchant).Push((byte)p.ePlayerCardGrade).Push((byte)p.iMaxCostLevel).Push(p.iBonusEnchant), "result 1, " + strReply);
+		else
+			s.Reply("ResponsePowerUp", o => o.Push(t.iFPoint).Push(t.iDPoint).Push(i64PlayerID).Push(i64PlayerIDConsumed).Push((byte)p.iEnchantLevel)
+				.Bytes(abyEnchant).Push((byte)p.ePlayerCardGrade).Push((byte)p.iMaxCostLevel), strReply);
+		return strFields;
+	}
+
+	/// <summary>
+	/// The card evaluation CardMenuEvaluation buys through RequestBuyItem2 (whose handler calls this first): true when the
+	/// store item is one of the evaluation's and the reply is sent. Its user data is the card, then the item (an
+	/// evaluation) or the slot and option (a check). An evaluation fills the card's first empty slot of four (three
+	/// values each: checked, ability, bonus), slot n raising the first ability of the n-th category, by 1 (27001) or 2
+	/// (27002); a check marks the slot checked. Each costs fund.
+	/// </summary>
+	static bool BuyCardEvaluation(Session s, int iStoreItemID, byte[] abyUserData)
+	{
+		if (iStoreItemID < CARD_EVALUATION_ITEM1 || iStoreItemID > CARD_EVALUATION_CHECK2)
+			return false;
+		Team t = TeamOf(s);
+		long i64PlayerID = 0;
+		if (abyUserData.Length >= 8)
+			new CIn(abyUserData).Pop(out i64PlayerID);
+		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+		if (p == null)
+		{
+			s.Note("evaluation of card " + i64PlayerID + ": no such card, left unanswered");
+			return true;
+		}
+		if (t.iFPoint < CARD_EVALUATION_FP)
+		{
+			CardShort(s, RESULT_FP_SHORT);
+			return true;
+		}
+		if (p.aiEvaluation == null || p.aiEvaluation.Length < 12)
+			Array.Resize(ref p.aiEvaluation, 12);
+
+		if (iStoreItemID == CARD_EVALUATION_ITEM1 || iStoreItemID == CARD_EVALUATION_ITEM2)
+		{
+			int iSlot = 0;
+			while (iSlot < 4 && 0 < p.aiEvaluation[iSlot * 3 + 2])
+				iSlot++;
+			if (iSlot == 4)
+			{
+				s.Note("evaluation of card " + i64PlayerID + ": no empty slot, left unanswered");
+				return true;
+			}
+			p.aiEvaluation[iSlot * 3] = 0;
+			p.aiEvaluation[iSlot * 3 + 1] = iSlot * 4;
+			p.aiEvaluation[iSlot * 3 + 2] = iStoreItemID == CARD_EVALUATION_ITEM1 ? 1 : 2;
+			t.iFPoint -= CARD_EVALUATION_FP;
+			s.Reply("ResponsePlayerEvaluation", o => o.Push(i64PlayerID).Push(t.iGPoint).Push(t.iFPoint).Push(t.iDPoint).Block(b =>
+			{
+				b.Push(p.aiEvaluation.Length);
+				foreach (int i in p.aiEvaluation)
+					b.Push((byte)i);
+			}), "card " + i64PlayerID + ", slot " + iSlot + ": " + (E_PLAYER_AB_TYPE)(iSlot * 4) + " +" + p.aiEvaluation[iSlot * 3 + 2] + ", fund " + t.iFPoint);
+			return true;
+		}
+
+		int iCheckSlot = -1;
+		if (abyUserData.Length >= 12)
+			new CIn(abyUserData).Pop(out i64PlayerID).Pop(out iCheckSlot);
+		if (iCheckSlot < 0 || iCheckSlot >= 4 || p.aiEvaluation[iCheckSlot * 3 + 2] <= 0)
+		{
+			s.Note("check of card " + i64PlayerID + ", slot " + iCheckSlot + ": no filled slot, left unanswered");
+			return true;
+		}
+		p.aiEvaluation[iCheckSlot * 3] = 1;
+		t.iFPoint -= CARD_EVALUATION_FP;
+		s.Reply("ResponsePlayerEvaluationCheck", o => o.Push(i64PlayerID).Block(b => b.Push(iCheckSlot).Push((byte)1)).Push(t.iGPoint).Push(t.iFPoint).Push(t.iDPoint),
+			"card " + i64PlayerID + ", slot " + iCheckSlot + " checked, fund " + t.iFPoint);
+		return true;
+	}
+}
