@@ -30,8 +30,9 @@ namespace UnityEngine
 			s_scenes.Clear();
 		}
 
-		// A blank prefab: an asset object named like its file, holding the game's script named like it, never awake itself.
-		internal static GameObject BlankPrefab(string name)
+		// A blank prefab: an asset object named like its file, holding the game's script named like it, and the children
+		// the code loading it finds by walking them (below), never awake itself.
+		internal static GameObject BlankPrefab(string name, string path)
 		{
 			GameObject go = new GameObject(name);
 			FrameLoop.Unregister(go);
@@ -40,7 +41,83 @@ namespace UnityEngine
 			Type script = FrameLoop.FindType(name, typeof(MonoBehaviour)) ?? ScriptEndingWith(name);
 			if (script != null)
 				go.AddComponent(script);
+			foreach (string child in Walked(path))
+				go.transform.Find(child);
 			return go;
+		}
+
+		// The names the game's code looks for among a prefab copy's children by walking them, not by Find (the name its
+		// walking helper is given, as AMisc.GetChild(go, "Expire"), or a name it compares a child's with), taken for the
+		// prefabs loaded by a path in the same class.
+		static Dictionary<string, HashSet<string>> s_walked;
+
+		static IEnumerable<string> Walked(string path)
+		{
+			lock (s_scenes)
+			{
+				if (s_walked == null)
+				{
+					s_walked = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+					List<MethodBase> walkers = new List<MethodBase>();
+					foreach (Assembly asm in Scripts())
+						foreach (Type type in FrameLoop.TypesOf(asm))
+							foreach (MethodBase m in Methods(type, false))
+								if (Array.Exists(m.GetParameters(), p => p.ParameterType == typeof(string)) && Calls(m, "GetChild") && Calls(m, "get_name"))
+									walkers.Add(m);
+					foreach (Assembly asm in Scripts())
+						foreach (Type type in FrameLoop.TypesOf(asm))
+						{
+							if (type.DeclaringType != null)
+								continue;
+							List<string> prefabs = new List<string>(), names = new List<string>();
+							foreach (Type t in Nested(type))
+								foreach (MethodBase m in Methods(t, true))
+								{
+									bool walks = Calls(m, "GetChild") && Calls(m, "get_name");
+									string constant = null;
+									foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+									{
+										MethodBase called = constant != null && (code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt) ? Resolve(() => m.Module.ResolveMethod(token)) : null;
+										if (called != null && called.DeclaringType == typeof(Resources) && called.Name == "Load")
+											prefabs.Add(constant);
+										else if (called != null && (walkers.Contains(called) || (walks && called.DeclaringType == typeof(string) && (called.Name == "CompareTo" || called.Name == "op_Equality" || called.Name == "Equals"))))
+											names.Add(constant);
+										constant = code == System.Reflection.Emit.OpCodes.Ldstr ? Resolve(() => m.Module.ResolveString(token)) : null;
+									}
+								}
+							foreach (string prefab in prefabs)
+							{
+								HashSet<string> set;
+								if (!s_walked.TryGetValue(prefab, out set))
+									s_walked[prefab] = set = new HashSet<string>();
+								set.UnionWith(names);
+							}
+						}
+				}
+				HashSet<string> walked;
+				return s_walked.TryGetValue(path.Replace('\\', '/'), out walked) ? walked : (IEnumerable<string>)new string[0];
+			}
+		}
+
+		static IEnumerable<Type> Nested(Type type)
+		{
+			yield return type;
+			foreach (Type nested in type.GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic))
+				foreach (Type t in Nested(nested))
+					yield return t;
+		}
+
+		// Whether a method body calls a method of that name.
+		static bool Calls(MethodBase m, string name)
+		{
+			foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+				if (code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt)
+				{
+					MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
+					if (called != null && called.Name == name)
+						return true;
+				}
+			return false;
 		}
 
 		// The script named like a prefab with a prefix (T3Loading for Loading, Intro03Logo for Logo): the only one whose

@@ -45,7 +45,7 @@ namespace UnityEngine
 				{
 					if (!s_loaded.TryGetValue(file, out asset) || asset == null)
 					{
-						asset = AssetFiles.FromFile(Path.GetFileNameWithoutExtension(fileName), Path.GetExtension(fileName), File.ReadAllBytes(file));
+						asset = AssetFiles.FromFile(Path.GetFileNameWithoutExtension(fileName), Path.GetExtension(fileName), File.ReadAllBytes(file), path);
 						if (asset != null)
 							s_loaded[file] = asset;
 					}
@@ -112,7 +112,7 @@ namespace UnityEngine
 	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip, an empty prefab a blank prefab; materials and the like nothing.
 	internal static class AssetFiles
 	{
-		internal static Object FromFile(string name, string extension, byte[] data)
+		internal static Object FromFile(string name, string extension, byte[] data, string path = null)
 		{
 			switch (extension.ToLowerInvariant())
 			{
@@ -134,7 +134,7 @@ namespace UnityEngine
 				texture.LoadImage(data);
 				return texture;
 			case ".prefab":
-				return data.Length == 0 ? Placeholders.BlankPrefab(name) : null;
+				return data.Length == 0 ? Placeholders.BlankPrefab(name, path ?? name) : null;
 			case ".wav":
 			case ".ogg":
 			case ".mp3":
