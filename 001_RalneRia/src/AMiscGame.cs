@@ -551,7 +551,8 @@ public class AMiscGame
     }
 
     /// <summary>
-    /// Writes fields in the same order the decoder reads them, up to the key-player indices.
+    /// Writes fields in the same order the decoder reads them, the auto change options last; they fill
+    /// the 3363 bits to the end.
     /// </summary>
     private static void FmtEncodePartialFormation(vsmMatchFormation.FmtFormation stFmt, int iPartialByteSize, ref byte[] abyData, bool bfileEncode = false)
     {
@@ -604,6 +605,17 @@ public class AMiscGame
         for (int i = 0; i < 23; i++)
         {
             BitStreamTextEncoding.BitStream_AddToStream(bsTmp, (int)stFmt.iKeyPlayerUniqueIndex[i], BitStreamTextEncoding.FMT_ENC_KeyPlayerIndex);
+        }
+
+        // 자동 교체
+        BitStreamTextEncoding.BitStream_AddToStream(bsTmp, stFmt.stAutoChange.iIsAllOptionEnable, BitStreamTextEncoding.FMT_ENC_AutoChangeEnabled);
+        for (int i = 0; i < 6; i++)
+        {
+            BitStreamTextEncoding.BitStream_AddToStream(bsTmp, stFmt.stAutoChange.astAutoChangeSet[i].iChangeSetEnabled, BitStreamTextEncoding.FMT_ENC_AutoChangeEnabled);
+            for (int j = 0; j < 6; j++)
+            {
+                BitStreamTextEncoding.BitStream_AddToStream(bsTmp, stFmt.stAutoChange.astAutoChangeSet[i].iChangeOption[j], BitStreamTextEncoding.FMT_ENC_AutoChangeOption);
+            }
         }
 
         byte[] pbyTmpPack = BitStreamTextEncoding.BitStream_MakeEncodedStringFromBitStream(bsTmp);

@@ -94,20 +94,21 @@ public static class Game
 
 	/// <summary>
 	/// From the start to the home of an account with a team (Team), its first replies answered: the
-	/// team's players, no matches, its base info, its inventory; the home is ready for a tap.
+	/// team's players (with more, those outside the squad), no matches, its base info (with these
+	/// team colours), its inventory; the home is ready for a tap.
 	/// </summary>
-	public static SHome Home(ServerSide server)
+	public static SHome Home(ServerSide server, int players = Team.Players, short[] colours = null)
 	{
 		Start(server);
 		ToLogin(server, true);
 		LogIn(server);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push(0).Push(1700000000).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__));
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePlayersInfo2__, o => o.Push((byte)3).Push(0).Push(0).Push((short)Team.Players).Block(Team.WritePlayers));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePlayersInfo2__, o => o.Push((byte)3).Push(0).Push(0).Push((short)players).Block(b => Team.WritePlayers(b, players)));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__));
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, o => o.Block(b => b.Push((byte)0).Push((ushort)0)));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestTeamBaseInfo2__));
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseTeamBaseInfo2__, o => o.Push(0).Block(Team.WriteBaseInfo));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseTeamBaseInfo2__, o => o.Push(0).Block(b => Team.WriteBaseInfo(b, colours ?? new short[4])));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestInven__));
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseInven__, o => o.Block(b => b.Push((short)0)));
 		TestRun.Until(() => SHome._bInitHome && !T3Loading.IsRun());

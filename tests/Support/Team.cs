@@ -11,18 +11,21 @@ public static class Team
 	public const int Players = 18;
 	public const string Name = "Test FC";
 	public const int FPoint = 100000, DPoint = 100;
+	// When the contracts end, as STPlayer.GetLeftContractDays reads them: 30 days after the game login's server time.
+	public const int ContractEnd = 1700000000 + 30 * 24 * 60 * 60;
 	public static readonly E_PLAYER_POS_AB[] Positions = {
 		E_PLAYER_POS_AB.GK, E_PLAYER_POS_AB.LB, E_PLAYER_POS_AB.CB, E_PLAYER_POS_AB.CB, E_PLAYER_POS_AB.RB, E_PLAYER_POS_AB.LM,
 		E_PLAYER_POS_AB.CM, E_PLAYER_POS_AB.CM, E_PLAYER_POS_AB.RM, E_PLAYER_POS_AB.ST, E_PLAYER_POS_AB.ST, E_PLAYER_POS_AB.GK,
 		E_PLAYER_POS_AB.CB, E_PLAYER_POS_AB.RB, E_PLAYER_POS_AB.CDM, E_PLAYER_POS_AB.CAM, E_PLAYER_POS_AB.LWF, E_PLAYER_POS_AB.RWF };
 
-	/// <summary>Player i (0 to 17) as AMiscGame.CreatePlayer reads one.</summary>
+	/// <summary>Player i as AMiscGame.CreatePlayer reads one: 0 to 17 in the squad at place i, the others outside it (place 100) in the same positions again.</summary>
 	public static COut Player(this COut o, int i, E_CARDGRADE grade = E_CARDGRADE.E_CARDGRADE_NORMAL)
 	{
-		E_PLAYER_POS_AB pos = Positions[i];
+		E_PLAYER_POS_AB pos = Positions[i % Players];
+		byte place = (byte)(i < Players ? i : 100);
 		o.Push((ulong)(i + 1)).AddString("P" + (1001 + i)).AddString("Player " + (1001 + i)).Push((byte)24).Push((byte)180).Push((byte)75)
-			.Push((ushort)E_NATION.KOREA).Push(1001 + i).Push((byte)1).Push((byte)5).Push(0).Push(30).Push(0).Push((byte)pos).Push((byte)60)
-			.Push((byte)100).Push((byte)i).Push((byte)i).Push((byte)0).Push(1001 + i).Push(0).Push(0).Push(0);
+			.Push((ushort)E_NATION.KOREA).Push(1001 + i).Push((byte)1).Push((byte)5).Push(0).Push(ContractEnd).Push(0).Push((byte)pos).Push((byte)60)
+			.Push((byte)100).Push(place).Push(place).Push((byte)0).Push(1001 + i).Push(0).Push(0).Push(0);
 		for (int p = 0; p < (int)E_PLAYER_POS_AB.MAX; p++)
 			o.Push((byte)(p == (int)pos ? 60 : 0));
 		// The abilities (20 of the 24, keepers without the defending four, the others without the keeping four), the
@@ -33,7 +36,12 @@ public static class Team
 
 	public static void WritePlayers(COut o)
 	{
-		for (int i = 0; i < Players; i++)
+		WritePlayers(o, Players);
+	}
+
+	public static void WritePlayers(COut o, int count)
+	{
+		for (int i = 0; i < count; i++)
 			o.Player(i);
 	}
 
@@ -52,11 +60,17 @@ public static class Team
 	/// <summary>The team's base info in an amateur league, its flags all clear, as LoginNet.ResponseTeamBaseInfo2 reads it.</summary>
 	public static void WriteBaseInfo(COut o)
 	{
+		WriteBaseInfo(o, new short[4]);
+	}
+
+	/// <summary>The base info with these team colours: the league line-up's two, then the free line-up's.</summary>
+	public static void WriteBaseInfo(COut o, short[] colours)
+	{
 		byte[] formation = Formation(), bits = new byte[64];
 		o.Push(0).Push(1).Push(1).Push(1).Push(0).Push(0).Push(1).Push(1).AddString(Name).Push((short)E_NATION.KOREA).Push((byte)0)
 			.Push((int)E_GAMESTYPE.AMALG).Push(1).Push(0).Push(0).Push(FPoint).Push(0).Push(DPoint).Push((short)30).Push(40)
 			.Push(formation.Length, formation).Push(formation.Length, formation).Push((short)1).Push((short)1).Push(bits.Length, bits).Push(bits.Length, bits)
-			.Push((short)0).Push((short)0).Push((short)0).Push((short)0).Push(bits.Length, bits).Push(bits.Length, bits).Push(bits.Length, bits)
+			.Push(colours[0]).Push(colours[1]).Push(colours[2]).Push(colours[3]).Push(bits.Length, bits).Push(bits.Length, bits).Push(bits.Length, bits)
 			.Push(0).Push((byte)0).Push(bits.Length, bits).Push(bits.Length, bits).Push(bits.Length, bits).Push(0).AddString("").Push(0);
 	}
 }

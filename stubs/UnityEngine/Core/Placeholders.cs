@@ -272,20 +272,48 @@ namespace UnityEngine
 					continue;
 				int n = Constant(il[i + 1]) + 1;
 				int local = Local(il[i + 1]);
-				// The loop's test of its counter against a constant: counter, constant, then the branch or comparison.
-				for (int j = 0; local >= 0 && j + 2 < il.Count; j++)
-					if (Local(il[j]) == local && Constant(il[j + 1]) >= 0)
+				n = Math.Max(n, Bound(il, local));
+				// A grid's cell: a local stored from two loops' counters as row * width + column.
+				for (int j = 5; local >= 0 && j < il.Count; j++)
+					if (Stored(il[j]) == local && il[j - 1].code == System.Reflection.Emit.OpCodes.Add && il[j - 3].code == System.Reflection.Emit.OpCodes.Mul && Constant(il[j - 4]) > 0)
 					{
-						string branch = il[j + 2].code.Name;
-						if (branch.StartsWith("blt") || branch.StartsWith("bge") || branch.StartsWith("clt"))
-							n = Math.Max(n, Constant(il[j + 1]));
-						else if (branch.StartsWith("ble") || branch.StartsWith("bgt") || branch.StartsWith("cgt"))
-							n = Math.Max(n, Constant(il[j + 1]) + 1);
+						int iRows = Bound(il, Local(il[j - 5])), iColumns = Bound(il, Local(il[j - 2]));
+						if (iRows > 0 && iColumns > 0)
+							n = Math.Max(n, (iRows - 1) * Constant(il[j - 4]) + iColumns);
 					}
 				int known;
 				if (n > 0 && (!s_reached.TryGetValue(f, out known) || known < n))
 					s_reached[f] = n;
 			}
+		}
+
+		// The constant a loop tests its counter against (counter, constant, then the branch or comparison), as a count.
+		static int Bound(List<(System.Reflection.Emit.OpCode code, int token)> il, int local)
+		{
+			int n = 0;
+			for (int j = 0; local >= 0 && j + 2 < il.Count; j++)
+				if (Local(il[j]) == local && Constant(il[j + 1]) >= 0)
+				{
+					string branch = il[j + 2].code.Name;
+					if (branch.StartsWith("blt") || branch.StartsWith("bge") || branch.StartsWith("clt"))
+						n = Math.Max(n, Constant(il[j + 1]));
+					else if (branch.StartsWith("ble") || branch.StartsWith("bgt") || branch.StartsWith("cgt"))
+						n = Math.Max(n, Constant(il[j + 1]) + 1);
+				}
+			return n;
+		}
+
+		// The local an stloc form writes, -1 for any other instruction.
+		static int Stored((System.Reflection.Emit.OpCode code, int token) op)
+		{
+			short v = op.code.Value;
+			if (v >= 0x0A && v <= 0x0D)
+				return v - 0x0A;
+			if (op.code == System.Reflection.Emit.OpCodes.Stloc_S)
+				return op.token & 0xFF;
+			if (op.code == System.Reflection.Emit.OpCodes.Stloc)
+				return op.token & 0xFFFF;
+			return -1;
 		}
 
 		// An element read or written, or a list's indexer.
@@ -396,6 +424,33 @@ namespace UnityEngine
 			}
 		}
 
+		static bool Serializable(Type ft)
+		{
+			return ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && !ft.IsAbstract && ft.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null;
+		}
+
+		// A new [Serializable] object as Unity's serializer gives it: no null in it where a [Serializable] class (or an
+		// array element of one) is serialized, down to the serializer's depth limit.
+		static object NewSerializable(Type type, int iDepth)
+		{
+			object o = Activator.CreateInstance(type);
+			if (iDepth >= 7)
+				return o;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)))
+					continue;
+				Type ft = f.FieldType;
+				if (Serializable(ft) && f.GetValue(o) == null)
+					f.SetValue(o, NewSerializable(ft, iDepth + 1));
+				else if (ft.IsArray && ft.GetArrayRank() == 1 && Serializable(ft.GetElementType()) && f.GetValue(o) is Array items)
+					for (int i = 0; i < items.Length; i++)
+						if (items.GetValue(i) == null)
+							items.SetValue(NewSerializable(ft.GetElementType(), iDepth + 1), i);
+			}
+			return o;
+		}
+
 		// Before its Awake, a component a placeholder gets has its unset references to a GameObject or component (but
 		// those it sets itself, below) set to children named like the fields, and its unset arrays and lists empty, as a prefab's are; its missing art (a
 		// renderer's material, an asset that new makes, such as a font or a sprite's atlas, a list of images) is blank.
@@ -428,8 +483,8 @@ namespace UnityEngine
 						else if (typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
 							f.SetValue(c, Activator.CreateInstance(ft));
 						// As Unity's serializer does, a field of a [Serializable] class of the game's holds a new one.
-						else if (ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && !ft.IsAbstract && ft.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-							f.SetValue(c, Activator.CreateInstance(ft));
+						else if (Serializable(ft))
+							f.SetValue(c, NewSerializable(ft, 0));
 					}
 				// Arrays and lists: as many children as the code reaches in them, else empty; a list of images holds one
 				// blank image.
