@@ -1,46 +1,36 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class ListTests
 {
-	/// <summary>The schedule result's goal adapter as that screen uses it; only the row prefab comes from here.</summary>
-	class GoalRows : ScheduleResult.EfficedentAdapter
-	{
-		public GameObject _goRow;
-
-		public override GameObject getShuttleView(ref GameObject goProto, int iShuttleIdx)
-		{
-			goProto = goProto ?? _goRow;
-			return base.getShuttleView(ref goProto, iShuttleIdx);
-		}
-	}
-
 	[Fact]
-	public void ShuttleListMakesItsRowsOnceAndRecyclesThemAsItScrolls()
+	public void TheSquadsBenchListShowsTheOthersTwoARowAndRecyclesItsRowsAsItScrolls()
 	{
-		TestRun.Start();
-		Scene.Root();
-		var view = Scene.Wake<T3ListViewShuttleVertical>("List", v => v.height = 270);
-		var adapter = new GoalRows { _goRow = new GameObject("GoalRow") };
-		adapter._goRow.AddComponent<exSprite>();
-		foreach (string path in new[] { "Goal/sprTimeBox/fontTime", "Goal/fontName", "Assist/fontName" })
-			Child(adapter._goRow, path).AddComponent<T3DynamicFont>();
+		using var server = new ServerSide();
+		// 60 players: 18 in the squad, 42 outside it, two to a row of the squad screen's bench list.
+		Game.Home(server, 60);
+		Game.Tap("SMainMenu/btnSquad 8602");
+		TestRun.Until(() => SSquad._this != null && SSquad._this._bTouchLock);
+		TestRun.Until(() => !SSquad._this._bTouchLock && !SSquad._this._scrSquadField._bSquadFieldPlayerMove);
+		T3ListViewShuttleVertical view = SSquad._this._scrSquadField._listView;
+		SquadPlayerReserve[] rows = view.GetComponentsInChildren<SquadPlayerReserve>();
+		ulong Id(SquadPlayer player) => player._stSquadFieldPlayer._stPlayer.ui64PlayerID;
 
-		view.SetAdapter(adapter);
-		adapter.SetName("Left");
-		adapter.SetData(Enumerable.Range(0, 20).Select(i => new ScheduleResult.STGoalPlayer(i + "'", "goal" + i, "")).ToList());
-		adapter.notifyDataSetChanged(true);
-		TestRun.Frames(2);
-		Assert.Equal(8, view.transform.Find("Scroll").childCount);
-		Assert.Equal(("goal0", "goal7"), (Goal("LeftLine0"), Goal("LeftLine7")));
+		// Eight row views for 21 rows, each showing two of those outside the squad.
+		Assert.Equal(Enumerable.Range(0, 8).Select(i => "SPE" + i), rows.Select(r => r.name));
+		Assert.Equal(Enumerable.Range(0, 8), rows.Select(r => r._iPosition));
+		ulong[] shown = rows.SelectMany(r => new[] { Id(r._scrSquadPlayerLeft), Id(r._scrSquadPlayerRight) }).ToArray();
+		Assert.Equal(16, shown.Distinct().Count());
+		Assert.All(shown, id => Assert.InRange(id, 19ul, 60ul));
 
-		// Scrolled down five rows: the five rows gone over the top come back as rows 8 to 12.
+		// Scrolled down five rows: the five row views gone over the top come back as rows 8 to 12.
+		ulong first = Id(rows[0]._scrSquadPlayerLeft);
 		view.SetPosition(5);
 		TestRun.Frames(2);
-		Assert.Equal(8, view.transform.Find("Scroll").childCount);
-		Assert.Equal(("goal8", "goal12", "goal5"), (Goal("LeftLine0"), Goal("LeftLine4"), Goal("LeftLine5")));
+		Assert.Equal(new[] { 8, 9, 10, 11, 12, 5, 6, 7 }, rows.Select(r => r._iPosition));
+		Assert.NotEqual(first, Id(rows[0]._scrSquadPlayerLeft));
+		Assert.Equal(8, view.GetComponentsInChildren<SquadPlayerReserve>().Length);
 	}
 
 	[Fact]
@@ -75,26 +65,5 @@ public class ListTests
 		stPlayer.aiAbValues[0] = iAbility;
 		stPlayer.SetPlayerName(strName);
 		return stPlayer;
-	}
-
-	static GameObject Child(GameObject root, string path)
-	{
-		Transform parent = root.transform;
-		foreach (string name in path.Split('/'))
-		{
-			Transform child = parent.Find(name);
-			if (null == child)
-			{
-				child = new GameObject(name).transform;
-				child.parent = parent;
-			}
-			parent = child;
-		}
-		return parent.gameObject;
-	}
-
-	static string Goal(string strRow)
-	{
-		return GameObject.Find(strRow + "/Goal/fontName").GetComponent<T3DynamicFont>().text;
 	}
 }
