@@ -148,13 +148,13 @@ static partial class GameServer
 			kData.Push(0f).Push(0).Text(t.strName).Push(t.iTeamID).Push(p.ui64PlayerID).Push(p.iLicenseNumber).Push((byte)p.iCostLevel).Push((byte)p.iMaxCostLevel)
 				.Push((byte)p.eBestPosAbType).Push((byte)p.iAge).Push((byte)p.iHeight).Push((byte)p.iWeight).Push((short)p.ePlayerNationID).Push(p.byPlayingClubID)
 				.Push((byte)p.ePlayerCardGrade).Push((short)p.iNationality).Push(p.iResID);
-			Abilities(kData, p, p.aiAbValues);
+			Abilities(kData, p.aiAbValues);
 			for (int i = 0; i < (int)E_PLAYER_POS_AB.MAX; i++)
 				kData.Push((byte)p.afPosAbValues[i]);
 			// No enchant, no team colours, no evaluation.
-			Abilities(kData, p, p.aiAbValuesEnchant);
-			Abilities(kData, p, new int[24]);
-			Abilities(kData, p, new int[24]);
+			Abilities(kData, p.aiAbValuesEnchant);
+			Abilities(kData, new int[24]);
+			Abilities(kData, new int[24]);
 			kData.Push(0);
 		}
 		byte[] aby = kData.ToArray();
@@ -162,15 +162,11 @@ static partial class GameServer
 		return "type " + iGamesType + ", " + iParam;
 	}
 
-	// Abilities as AMiscGame.SetPlayerStat reads them: a keeper's without the defending four, the others' without the keeping four.
-	static void Abilities(COut o, STPlayer p, int[] aiAb)
+	// Abilities as AMiscGame.SetPlayerStat's array form reads them: all 24, whatever the position.
+	static void Abilities(COut o, int[] aiAb)
 	{
-		E_PLAYER_AB_TYPE[] aeSkip = p.eBestPosAbType == E_PLAYER_POS_AB.GK
-			? new[] { E_PLAYER_AB_TYPE.DEF_TACKLE, E_PLAYER_AB_TYPE.DEF_POSITIONING, E_PLAYER_AB_TYPE.DEF_MARKING, E_PLAYER_AB_TYPE.DEF_CONCENTRATION }
-			: new[] { E_PLAYER_AB_TYPE.GK_HANDLING, E_PLAYER_AB_TYPE.GK_COMMUNICATION, E_PLAYER_AB_TYPE.GK_REFLEX, E_PLAYER_AB_TYPE.GK_GOALKICK };
-		for (int i = 0; i < aiAb.Length; i++)
-			if (!aeSkip.Contains((E_PLAYER_AB_TYPE)i))
-				o.Push((byte)aiAb[i]);
+		for (int i = 0; i < 24; i++)
+			o.Push((byte)aiAb[i]);
 	}
 
 	// The starting eleven in their places.
