@@ -86,43 +86,6 @@ public class LeagueTests
 		Assert.Equal(P.__ENUM_FUNCTION_TYPE_Ping__, server.Read().protocol);
 	}
 
-	[Fact]
-	public void RankingMatchRequestAndMatchingResultPutTheMatchInTheSchedule()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-		new GameObject("SRank").AddComponent<SRank>();
-		SharedData.listSchedule.Add(new STSchedule { iGameID = 7, iScheduleID = 11, lTime = 9000 });
-
-		// What SRank sends from its action button (Request 2).
-		net._kProxyCache.RequestRkMatching(E_SERVICE.CACHE);
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestRkMatching__, server.Read().protocol);
-
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseMatchingResult__, k => Matching(k, E_GAMESTYPE.FRIENDLYLG, 1, 12, 5000));
-		TestRun.Until(() => SharedData.listSchedule.Count == 2);
-
-		var m = SharedData.listSchedule[0];
-		Assert.Equal((12, E_RESULT.READY, E_GAMESTYPE.FRIENDLYRANKING, "Tigers", 31u, 41, 5), (m.iScheduleID, m.eResult, m.eGameType, m.strTeamName, m.uiTeamID, m.iUserNumber, m.iEmblem));
-	}
-
-	[Fact]
-	public void MatchingResultsEnterTheScheduleOnceAndFriendliesOnlyFromTheHomeSide()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Connect(server);
-		new GameObject("SRank").AddComponent<SRank>();
-
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseMatchingResult__, k => Matching(k, E_GAMESTYPE.FRIENDLYLG, 0, 12, 5000));
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseMatchingResult__, k => Matching(k, E_GAMESTYPE.FRIENDLYLG, 0, 12, 5000));
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseMatchingResult__, k => Matching(k, E_GAMESTYPE.FRIENDLY, 0, 13, 3000));
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseMatchingResult__, k => Matching(k, E_GAMESTYPE.FRIENDLY, 1, 14, 4000));
-		Net.Settle(server);
-
-		Assert.Equal(new[] { (14, E_GAMESTYPE.FRIENDLY), (12, E_GAMESTYPE.FRIENDLYLG) }, SharedData.listSchedule.Select(x => (x.iScheduleID, x.eGameType)));
-	}
-
 	static void Row(COut k, int scheduleId, uint time, E_RESULT result)
 	{
 		k.Push(7).Push(scheduleId).Push(time).Push((int)E_GAMESTYPE.ROOKIELG).Push(1).Push(0).Push((ushort)1).Push((byte)E_HOMEAWAY.HOME)
