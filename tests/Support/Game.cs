@@ -37,14 +37,14 @@ public static class Game
 
 	/// <summary>
 	/// A tap as the Player takes the line "path [tag]": the touch begins on one frame and ends on the next; then a
-	/// two thirds of a second for the screen to settle, as between a user's taps.
+	/// two thirds of a second (or the given frames) for the screen to settle, as between a user's taps.
 	/// </summary>
-	public static void Tap(string line)
+	public static void Tap(string line, int settle = 19)
 	{
 		GameObject go = Program.Take(line) ?? throw new InvalidOperationException("no active object to tap: " + line);
 		TestRun.Frames(1);
 		Input.Tap(go, TouchPhase.Ended);
-		TestRun.Frames(19);
+		TestRun.Frames(settle);
 	}
 
 	/// <summary>A line typed on the open on-screen keyboard, as the Player takes it.</summary>
