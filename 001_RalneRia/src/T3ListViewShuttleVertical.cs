@@ -46,7 +46,10 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 
 	public void SetAdapter(T3BaseShuttleAdapter adapter)
 	{
-		AddListener();
+		// A screen sets its list up from its own Awake, which may come before this view's: the view's Start adds
+		// the listener then.
+		if (null != _goRoot)
+			AddListener();
 
 		_Adapter = adapter;
 		// Data changes in the adapter rebuild the rows through this view.
