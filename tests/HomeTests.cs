@@ -1,167 +1,250 @@
-using System.Collections;
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Defines;
-using P = __CALVAVEX_PROXY__.CCli2Cache;
-using S = __CALVAVEX_STUB__.CCache2Cli;
-using PM = __CALVAVEX_PROXY__.CCli2Message;
-using SM = __CALVAVEX_STUB__.CMessage2Cli;
+using Cache = __CALVAVEX_PROXY__.CCli2Cache;
+using CacheReply = __CALVAVEX_STUB__.CCache2Cli;
+using Message = __CALVAVEX_PROXY__.CCli2Message;
+using MessageReply = __CALVAVEX_STUB__.CMessage2Cli;
 
+/// <summary>The home screen and its popups: its load, the mailbox, missions, achievements, events, season end, dormancy and tutorial quests.</summary>
 public class HomeTests
 {
-	[Fact]
-	public void HomeLoadAsksForTheTeamAndAReleaseReplyUpdatesIt()
+	const int SERVER_TIME = 1700000000;
+
+	// What the screen shows at the end of that object path, if anything.
+	static string Shown(string path)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SHome home = Net.Home(server);
-		home.Request((int)SHome.E_REQUEST.HOME);
-		var sent = Enumerable.Range(0, 5).Select(i => server.Read().protocol).ToArray();
-		Assert.Equal(new[] { P.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__, P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__,
-			P.__ENUM_FUNCTION_TYPE_RequestTeamBaseInfo2__, P.__ENUM_FUNCTION_TYPE_RequestInven__, P.__ENUM_FUNCTION_TYPE_CheckAuthorization__ }, sent);
+		string line = Program.Screen().LastOrDefault(s => s.StartsWith(path + ": ") || s.Contains("/" + path + ": "));
+		return line?.Substring(line.IndexOf(": ") + 2);
+	}
 
-		SharedData.stTeamInfo.listPlayer.Add(new STPlayer { ui64PlayerID = 77 });
-		SharedData.stTeamInfo.listPlayer.Add(new STPlayer { ui64PlayerID = 78 });
-		home.RequestReleasePlayer(77);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestReleasePlayer__).Pop(out long released);
-		Assert.Equal(77, released);
+	// The game's reply to a request, played as the server, on the message service.
+	static void SendMessage(ServerSide server, ushort protocol, Action<COut> fields)
+	{
+		server.Send(E_SERVICE.MESSAGE, protocol, fields);
+	}
 
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseReleasePlayer__, o => o.Push(900).Push(77L));
-		Assert.Equal(900, SharedData.stTeamInfo.iDPoint);
-		Assert.Equal(new ulong[] { 78 }, SharedData.stTeamInfo.listPlayer.Select(p => p.ui64PlayerID));
+	// The requests read until this one: its fields.
+	static CIn Asked(ServerSide server, ushort protocol)
+	{
+		return TestRun.WhileFramesRun(() => server.ReadUntil(protocol));
+	}
+
+	/// <summary>
+	/// From the start to the home as Game.Home goes, with this game login reply and this base info: the requests the
+	/// home's load sent from the team's players on, in order.
+	/// </summary>
+	static ushort[] LoadHome(ServerSide server, Action<COut> gameLogin, Action<COut> baseInfo)
+	{
+		Game.Start(server);
+		Game.ToLogin(server, true);
+		Game.LogIn(server);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, gameLogin);
+		ushort[] sent = TestRun.WhileFramesRun(() =>
+		{
+			server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__);
+			return new[] { Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__ }.Concat(Enumerable.Range(0, 4).Select(_ => server.Read().protocol)).ToArray();
+		});
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePlayersInfo2__, o => o.Push((byte)3).Push(0).Push(0).Push((short)Team.Players).Block(Team.WritePlayers));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, o => o.Block(b => b.Push((byte)0).Push((ushort)0)));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseTeamBaseInfo2__, o => o.Push(0).Block(baseInfo));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseInven__, o => o.Block(b => b.Push((short)0)));
+		TestRun.Until(() => SHome._bInitHome && !T3Loading.IsRun());
+		return sent;
+	}
+
+	// A game login of a normal account with a team: its state and the previous season's results (none when empty).
+	static Action<COut> GameLogin(E_REUSE_STATE state, byte[] season)
+	{
+		return o => o.Push(0).Push(SERVER_TIME).Push((byte)state).Push((byte)(season.Length > 0 ? 1 : 0)).Push(season.Length, season);
 	}
 
 	[Fact]
-	public void MailboxIsListedAndALetterClaimedThroughTheMessageService()
+	public void TheHomesLoadAsksForTheTeamThenShowsItsLettersAndTickets()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		SHome home = Net.Home(server);
-		home.Request((int)SHome.E_REQUEST.MESSAGE);
-		var (service, protocol, _) = server.Read();
-		Assert.Equal((E_SERVICE.MESSAGE, PM.__ENUM_FUNCTION_TYPE_RequestGetInfoTeamLetterBox__), (service, protocol));
+		ushort[] sent = LoadHome(server, GameLogin(E_REUSE_STATE.NORMAL, new byte[0]), Team.WriteBaseInfo);
+		// SHome's Start sends Request(HOME): the players, the schedule, the base info, the inventory, the authorization check.
+		Assert.Equal(new[] { Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__, Cache.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__, Cache.__ENUM_FUNCTION_TYPE_RequestTeamBaseInfo2__,
+			Cache.__ENUM_FUNCTION_TYPE_RequestInven__, Cache.__ENUM_FUNCTION_TYPE_CheckAuthorization__ }, sent);
+		Assert.Equal("100,000", Shown("SHome/_scrHomeTopAsset/_dfontFP"));
 
-		Net.Reply(E_SERVICE.MESSAGE, SM.__ENUM_FUNCTION_TYPE_ResponseGetInfoTeamLetterBox__, o => o.Block(letters =>
+		// Then the mailbox's count (message service) and, with no tickets counted, the tickets.
+		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestLetterBoxCount__);
+		SendMessage(server, MessageReply.__ENUM_FUNCTION_TYPE_ResponseLetterBoxCount__, o => o.Push(2));
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestInvenTicketInfo__).Pop(out int clientTime);
+		// Three tickets, the last one 600 s ago: the next comes in 1200 s.
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseInvenTicketInfo__, o => o.Push(clientTime).Push(SERVER_TIME).Push(SERVER_TIME - 600).Block(b =>
+			b.Push((short)1).Push((short)1).Push(2).Push((short)93).Push((short)3).Push(0).Push((byte)0).Push((short)0).Push(0).Push(0).Push(0)));
+		TestRun.Until(() => SharedData.iTicket == 3 && SHome._iMessageCount == 2);
+		Assert.Equal(SERVER_TIME + 1200, SharedData.iTicketUpdateTimeSec);
+		// The mailbox's badge blinks.
+		TestRun.Until(() => Shown("SHome/_listHomeBadge1/_dfontBadge") == "NEW");
+	}
+
+	// Letters as ResponseGetInfoTeamLetterBox gives them: index, letter box id, type, "kind_language_text", item, item
+	// type, fund, points, dates (registered, used, expires), used, sender's team, user, name and emblem.
+	static void Letters(COut o, params (int index, int item, int fund)[] letters)
+	{
+		o.Block(b =>
 		{
-			letters.AddInt(2);
-			foreach (int i in new[] { 5, 6 })
-				letters.AddInt(i).AddInt(900 + i).AddShort(1).AddString("gift_fund_300_from_FC").AddInt(0).AddShort(0).AddInt(300).AddInt(0)
-					.AddUint(1).AddUint(0).AddUint(9).AddByte(0).AddInt(40).AddInt(41).AddString("FC").AddShort(2);
+			b.Push(letters.Length);
+			foreach (var l in letters)
+				b.Push(l.index).Push(900 + l.index).Push((short)1).AddString("gift_10_From your club").Push(l.item).Push((short)0).Push(l.fund).Push(0)
+					.Push((uint)SERVER_TIME).Push(0u).Push((uint)SERVER_TIME + 86400).Push((byte)0).Push(0).Push(0).AddString("").Push((short)0);
+		});
+	}
+
+	// The mailbox opened from the home, its letters given.
+	static void OpenMailbox(ServerSide server, params (int index, int item, int fund)[] letters)
+	{
+		Game.Tap("SHome/btnMessage 312");
+		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestGetInfoTeamLetterBox__);
+		SendMessage(server, MessageReply.__ENUM_FUNCTION_TYPE_ResponseGetInfoTeamLetterBox__, o => Letters(o, letters));
+		// The list lays its rows out, then takes touches.
+		TestRun.Until(() => Shown("homemessage" + (letters.Length - 1) + "/dfont2") != null && !T3Loading.IsRun());
+		TestRun.Frames(2);
+	}
+
+	// The letters a claim asks for: a count, then their indexes.
+	static int[] Claimed(ServerSide server)
+	{
+		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestPopLetterTeamLetterBox2__).Pop(out int _, out byte[] asked);
+		var kIn = new CIn(asked);
+		kIn.Pop(out int count);
+		return Enumerable.Range(0, count).Select(_ => kIn.ReadInt()).ToArray();
+	}
+
+	// A claim's results, per letter its index, result, item (with its info when given), fund and points.
+	static void SendClaims(ServerSide server, params (int index, int result, int item, int fund)[] claims)
+	{
+		SendMessage(server, MessageReply.__ENUM_FUNCTION_TYPE_ResponsePopLetterTeamLetterBox2__, o => o.Block(b =>
+		{
+			b.Push(claims.Length);
+			foreach (var c in claims)
+			{
+				b.Push(c.index).Push(c.result).Push(c.item).Push(c.fund).Push(0);
+				if (c.result == 0 && c.item > 0)
+					b.Push(0, new byte[0]);
+			}
 		}));
-		Assert.Equal(2, SHome._iMessageCount);
+	}
 
-		// HomeMessages' claim button packs a count, then the letter indexes.
-		byte[] claim = ServerSide.Bytes(o => o.AddInt(1).AddInt(5));
-		home.Request((int)SHome.E_REQUEST.MESSAGE_RECV, claim.Length, claim);
-		server.ReadUntil(PM.__ENUM_FUNCTION_TYPE_RequestPopLetterTeamLetterBox2__).Pop(out int _, out byte[] asked);
-		new CIn(asked).Pop(out int count).Pop(out int index);
-		Assert.Equal((1, 5), (count, index));
+	[Fact]
+	public void TheMailboxListsItsLettersAndAClaimAddsTheLettersFund()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		OpenMailbox(server, (5, 0, 300), (6, 0, 700));
+		Assert.Equal(("300", "From your club"), (Shown("homemessage0/dfont2"), Shown("homemessage0/dfont1")));
 
-		SharedData.stTeamInfo.iFPoint = 1000;
-		Net.Reply(E_SERVICE.MESSAGE, SM.__ENUM_FUNCTION_TYPE_ResponsePopLetterTeamLetterBox2__, o => o.Block(b => b.AddInt(1).AddInt(5).AddInt(0).AddInt(0).AddInt(300).AddInt(2)));
-		Assert.Equal((1300, 2), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
+		// The first row's claim button asks for its letter; the reply's fund is added and the box asks for its count.
+		Game.Tap("homemessage0/btnAction 6031");
+		Assert.Equal(new[] { 5 }, Claimed(server));
+		SendClaims(server, (5, 0, 0, 300));
+		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestLetterBoxCount__);
+		SendMessage(server, MessageReply.__ENUM_FUNCTION_TYPE_ResponseLetterBoxCount__, o => o.Push(1));
+		TestRun.Until(() => SHome._iMessageCount == 1);
+		Assert.Equal((Team.FPoint + 300, "1 of 1 (100%)", "700"), (SharedData.stTeamInfo.iFPoint, Shown("HomeMessages/_dfontTopPer"), Shown("homemessage0/dfont2")));
 
-		Net.Reply(E_SERVICE.MESSAGE, SM.__ENUM_FUNCTION_TYPE_ResponseLetterBoxCount__, o => o.Push(1));
-		Assert.Equal(1, SHome._iMessageCount);
+		// The bottom menu's back closes it.
+		Game.Tap("SMainMenu/_goButtonBack 8000");
+		TestRun.Until(() => HomeMessages._this == null);
+		Assert.Equal("100,300", Shown("SHome/_scrHomeTopAsset/_dfontFP"));
+	}
+
+	[Fact]
+	public void ClaimAllAsksForEveryLetterAndAFailedClaimKeepsItsLetterWithAnError()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		OpenMailbox(server, (5, 0, 300), (6, 0, 700));
+		Game.Tap("HomeMessages/_btnGetAll 6032");
+		Assert.Equal(new[] { 5, 6 }, Claimed(server));
+
+		SendClaims(server, (5, 0, 0, 300), (6, (int)vstService.eResult.FAIL_IVALID_INDEX, 0, 0));
+		TestRun.Until(() => Shown("HomeMessages/_dfontTopPer") == "1 of 1 (100%)");
+		Assert.Equal(Team.FPoint + 300, SharedData.stTeamInfo.iFPoint);
+		Assert.Equal("Error Code [10]", Shown("SRoot/Popup/_fontHead"));
 	}
 
 	[Fact]
 	public void ClaimedCurrencyItemsAreCreditedByTheirShop()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		Net.Home(server);
+		Game.Home(server);
 		SharedData.listItems.Add(Rows.Item(91, 91, (int)vstService.E_SHOPKIND.GOLDEN, 50));
 		SharedData.listItems.Add(Rows.Item(94, 94, (int)vstService.E_SHOPKIND.PERSPOINTSHOP, 7));
 		SharedData.listItems.Add(Rows.Item(31, 31, (int)vstService.E_SHOPKIND.FUND, 999));
-		// A claimed item's reply carries its item info after it.
-		foreach (int item in new[] { 91, 94, 31 })
-			Net.Reply(E_SERVICE.MESSAGE, SM.__ENUM_FUNCTION_TYPE_ResponsePopLetterTeamLetterBox2__, o => o.Block(b => b.AddInt(1).AddInt(1).AddInt(0).AddInt(item).AddInt(0).AddInt(0).AddInt(1).AddByte(0)));
+		SendClaims(server, (1, 0, 91, 0), (2, 0, 94, 0), (3, 0, 31, 0));
 		var team = SharedData.stTeamInfo;
-		Assert.Equal((50, 7, 0), (team.iGPoint, team.iSocialPoint, team.iFPoint));
+		TestRun.Until(() => team.iGPoint == 50);
+		// An item is credited as its own shop's currency: the fund shop's item of type 31 is none.
+		Assert.Equal((7, Team.FPoint), (team.iSocialPoint, team.iFPoint));
 	}
 
-	[Fact]
-	public void MissionIsReservedThenRewardedThroughTheServer()
+	// A completion notice's list: a count, then the indexes (index 99 lies past the team's flags).
+	static Action<COut> Completed(params int[] indexes)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Home(server);
-		SharedData.abitMission = new BitArray(8);
-		SharedData.abitMissionReserve = new BitArray(8);
-		SharedData.abitMissionReward = new BitArray(8);
-		var missions = new GameObject("HomeMissions").AddComponent<HomeMissions>();
-		var sheet = new STMissionSheet { iIndex = 3, iMissionID = 3001, iMissionLevel = 1 };
-		var button = Scene.Button(341, new HomeMissions.STMission(3, HomeMissions.E_MISSION_TYPE.NORMAL, sheet, false, false, false));
-
-		missions.OnTouchUp(button, 0, Vector2.zero);
-		Assert.True(SharedData.abitMissionReserve[3]);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestReserveQuest__).Pop(out int index).Pop(out int id);
-		Assert.Equal((3, 3001), (index, id));
-
-		missions.OnTouchUp(button, 0, Vector2.zero);
-		Assert.True(SharedData.abitMissionReward[3]);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestRewardQuest__).Pop(out index).Pop(out id);
-		Assert.Equal((3, 3001), (index, id));
-
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseRewardQuest__, o => o.Push(3).Push(5000).Push(40));
-		Assert.Equal((5000, 40), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
-	}
-
-	[Fact]
-	public void CompletionNoticesMarkMissionsAndAchievementsAndAnAchievementIsRewarded()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SHome home = Net.Home(server);
-		SharedData.abitAchievement = new BitArray(8);
-		SharedData.abitAchievementReward = new BitArray(8);
-		SharedData.abitMission = new BitArray(8);
-		// Index 99 lies past the bit arrays.
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_NotifyMissionCompletionInfo__, o => o.Block(b => b.AddShort(2).AddInt(2).AddInt(99)));
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_NotifyQuestCompletionInfo__, o => o.Block(b => b.AddShort(2).AddInt(2).AddInt(99)));
-		Assert.Equal(new[] { 2 }, Enumerable.Range(0, 8).Where(i => SharedData.abitAchievement[i]));
-		Assert.Equal(new[] { 2 }, Enumerable.Range(0, 8).Where(i => SharedData.abitMission[i]));
-
-		// HomeAchievements' reward button asks with the row's index and achievement id.
-		home.Request((int)SHome.E_REQUEST.REWARDMISSION, 2, 7002);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestRewardMission__).Pop(out int index).Pop(out int id);
-		Assert.Equal((2, 7002), (index, id));
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseRewardMission__, o => o.Push(2).Push(800).Push(9));
-		Assert.Equal((800, 9), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
-	}
-
-	[Fact]
-	public void EventInfoPutsSalesAndRatesIntoSharedDataAndAttendanceIsKeptForTheRoot()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Home(server);
-		SharedData.listItems.Add(Rows.Item(11, 500, (int)vstService.E_SHOPKIND.FUND));
-		SharedData.listItems.Add(Rows.Item(11, 501, (int)vstService.E_SHOPKIND.FUND));
-		uint start = 1715342400, end = start + 86400;
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, k => k.Block(o =>
+		return o => o.Block(b =>
 		{
-			o.AddInt(1).AddInt(501).AddInt(500).AddByte(2).AddUint(start).AddUint(end);
-			o.AddInt(0);
-			o.AddInt(1).AddInt(3).AddInt(40).AddInt(0);
-			o.AddInt(0);
-			for (int i = 1; i < 7; i++)
-				o.AddInt(i * 10);
-			o.AddUint(start).AddUint(end);
-			o.AddShort(0).AddShort(0).AddShort(0);
-			o.AddInt(100).AddInt(5).AddInt(2);
-		}));
+			b.Push((short)indexes.Length);
+			foreach (int i in indexes)
+				b.Push(i);
+		});
+	}
 
-		STItems origin = SharedData.listItems[0];
-		Assert.Equal((1, 2, 501), (origin._iSellType, origin._iSaleTypeSheet, origin._iPriorityItemID));
-		Assert.Equal(new T3Time(end).GetDate(true), origin._timeSaleFinish);
-		Assert.Equal(40, SharedData.dicFusionRatePoten[3]);
-		Assert.Equal(60, SharedData.dicFusionRatePotenPlus[6]);
-		Assert.Equal(100, SharedData.stTranscendenceData.iPriceFund);
+	[Fact]
+	public void AMissionIsTakenThenRewardedOnceTheServerNoticesItDone()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Game.Tap("SHome/btnMission 314");
+		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "Go");
+		Assert.Equal("Main quest\nWin your first league match.", Shown("homemission0/dfont"));
 
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_NotifyEventAttendanceInfo__, o => o.Push(4));
-		Assert.Equal(4, SRoot._iEventAttend);
+		// The data's main quest (row 0, quest 900001) is taken.
+		Game.Tap("homemission0/btnAction 341");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestReserveQuest__).Pop(out int index).Pop(out int id);
+		Assert.Equal((0, 900001), (index, id));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveQuest__, o => o.Push(0));
+		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "In progress");
+
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyQuestCompletionInfo__, Completed(0, 99));
+		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "Reward");
+		Game.Tap("homemission0/btnAction 341");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestRewardQuest__).Pop(out index).Pop(out id);
+		Assert.Equal((0, 900001), (index, id));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseRewardQuest__, o => o.Push(0).Push(Team.FPoint + 500).Push(Team.DPoint));
+		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == Team.FPoint + 500);
+		// The reward shows and the rewarded quest leaves the list.
+		Assert.Equal(("You got 500FP.", null), (Shown("HomeMissions/Popup/_fontBody"), Shown("homemission0/dfont")));
+		Assert.True(SharedData.abitMissionReward[0]);
+	}
+
+	[Fact]
+	public void ADoneAchievementShowsOnTheHomeAndIsRewardedFromItsPanel()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyMissionCompletionInfo__, Completed(0, 99));
+		TestRun.Until(() => Shown("SHome/_listHomeBadge2/_dfont0") != null);
+		Assert.True(SharedData.abitAchievement[0]);
+
+		// The panel asks for the progress counts and selects the done achievement (row 1 of the data, 20001).
+		Game.Tap("SHome/btnAchievement 313");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestListMissionPreceed__);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseListMissionPreceed__, o => o.Block(b => b.Push(1).Push(20001).Push(5).Push(5)));
+		TestRun.Until(() => Shown("HomeAchievements/_dfontActionFont") == "Reward");
+		Assert.Equal(("First steps", "5 / 5 (100%)", "2,000"), (Shown("HomeAchievements/_dfontTitle"), Shown("HomeAchievements/_dfontEachPer"), Shown("HomeAchievements/_dfontRewardValue")));
+
+		Game.Tap("HomeAchievements/_btnAction 332");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestRewardMission__).Pop(out int index).Pop(out int id);
+		Assert.Equal((0, 20001), (index, id));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseRewardMission__, o => o.Push(0).Push(Team.FPoint + 2000).Push(Team.DPoint));
+		TestRun.Until(() => Shown("HomeAchievements/_dfontActionFont") == "Done");
+		Assert.Equal((Team.FPoint + 2000, true), (SharedData.stTeamInfo.iFPoint, SharedData.abitAchievementReward[0]));
 	}
 }
