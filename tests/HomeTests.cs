@@ -247,4 +247,170 @@ public class HomeTests
 		TestRun.Until(() => Shown("HomeAchievements/_dfontActionFont") == "Done");
 		Assert.Equal((Team.FPoint + 2000, true), (SharedData.stTeamInfo.iFPoint, SharedData.abitAchievementReward[0]));
 	}
+
+	[Fact]
+	public void TheEventInfoOfTheLoginPutsItsSalesAndRatesIntoSharedData()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		// The game login asked for the running events; the reply puts the fused item 2's sale on its origin, item 1
+		// (rows of the data's item table).
+		uint start = SERVER_TIME, end = start + 86400;
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, k => k.Block(o =>
+		{
+			o.Push(1).Push(2).Push(1).Push((byte)2).Push(start).Push(end);
+			o.Push(0);
+			o.Push(1).Push(3).Push(40).Push(0);
+			o.Push(0);
+			for (int i = 1; i < 7; i++)
+				o.Push(i * 10);
+			o.Push(start).Push(end);
+			o.Push((short)0).Push((short)0).Push((short)0);
+			o.Push(100).Push(5).Push(2);
+		}));
+		TestRun.Until(() => SharedData.stTranscendenceData?.iPriceFund == 100);
+
+		STItems origin = SharedData.listItems.Find(i => i._iItemID == 1);
+		Assert.Equal((1, 2, 2), (origin._iSellType, origin._iSaleTypeSheet, origin._iPriorityItemID));
+		Assert.Equal(new T3Time(end).GetDate(true), origin._timeSaleFinish);
+		Assert.Equal((40, 60), (SharedData.dicFusionRatePoten[3], SharedData.dicFusionRatePotenPlus[6]));
+	}
+
+	[Fact]
+	public void AnAttendanceNoticeShowsTheStampsOfTheDaysAttended()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyEventAttendanceInfo__, o => o.Push(4));
+		Transform[] stamps = null;
+		TestRun.Until(() =>
+		{
+			var attend = (EventAttend)UnityEngine.Object.FindObjectOfType(typeof(EventAttend));
+			stamps = attend == null ? null : Enumerable.Range(0, attend.transform.childCount).Select(attend.transform.GetChild).Where(t => t.name.StartsWith("stamp")).ToArray();
+			return stamps?.Length > 0;
+		});
+		Assert.Equal(new[] { "stamp1", "stamp2", "stamp3", "stamp4" }, stamps.Select(t => t.name));
+		// The day's stamp comes down after 1.2 s.
+		Assert.False(stamps[3].gameObject.activeSelf);
+		TestRun.Until(() => stamps[3].gameObject.activeSelf);
+		Assert.Equal(0, SRoot._iEventAttend);
+	}
+
+	[Fact]
+	public void TheLineEventShowsItsStagesAndAClearedStagesRewardIsClaimed()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		// An error answer shows no popup.
+		Game.Tap("SHome/btnEvent 324");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestLineEventInfo__);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseLineEventInfo__, o => o.Push(10001).Push(0, new byte[0]).Push(0, new byte[0]).Push(0, new byte[0]));
+		TestRun.Until(() => !T3Loading.IsRun());
+		TestRun.Frames(2);
+		Assert.Null(Shown("Home5thEvent/_dfontHead"));
+
+		// Progress 3 and 120 golden balls; stages 0 and 2 cleared, stage 0's reward taken.
+		Game.Tap("SHome/btnEvent 324");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestLineEventInfo__);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseLineEventInfo__, o => o.Push(0).Block(b => b.Push(3).Push(120).Push(5)).Push(1, new byte[] { 0x05 }).Push(1, new byte[] { 0x01 }));
+		TestRun.Until(() => Shown("Home5thEvent/_dfontHead") == "LINE event");
+		Assert.Equal(("3/5", null), (Shown("Home5thEvent/_dfontProgress"), Shown("Home5thEvent/_dfontGoldenball")));
+
+		Game.Tap("Home5thEvent/_goBtnReward2 50003");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestLineEventReward__).Pop(out int stage);
+		Assert.Equal(2, stage);
+		Game.Tap("Home5thEvent/_goBtnClose 50006");
+		Assert.Null(Shown("Home5thEvent/_dfontHead"));
+	}
+
+	// Season results as ResponseGameLogin's previous season info holds them: the results, the next league, its level,
+	// the move (1 up, 255 down), then each result's golden balls.
+	static byte[] Season(byte move)
+	{
+		var o = new COut();
+		o.Push(3);
+		foreach (var (type, rank, fp, dp) in new[] { (E_GAMESTYPE.PROLG, 4, 800, 30), (E_GAMESTYPE.REDCUP, 2, 500, 40), (E_GAMESTYPE.USER, 7, 0, 0) })
+			o.Push((short)2024).Push((short)9).Push((int)type).Push(1).Push((byte)2).Push(3).Push(4).Push(rank)
+				.Push((short)9).Push((short)1).Push((short)2).Push(10f).Push((short)5).Push((short)6).Push(fp).Push(dp);
+		o.Push((int)E_GAMESTYPE.AMALG).Push(1).Push(move).Push(0).Push(0).Push(12);
+		return o.ToArray();
+	}
+
+	[Fact]
+	public void AGameLoginAfterASeasonShowsItsResultsWithTheDemotionOfTheServersMinusOne()
+	{
+		using var server = new ServerSide();
+		LoadHome(server, GameLogin(E_REUSE_STATE.NORMAL, Season(255)), Team.WriteBaseInfo);
+		var popup = (SeasonResults)UnityEngine.Object.FindObjectOfType(typeof(SeasonResults));
+		Assert.Equal(("Season 2024, week 9", "800", "30"), (Shown("SeasonResults/_dfontSeasonResult"), Shown("SeasonResults/_dfontLeagueFP"), Shown("SeasonResults/_dfontLeagueDP")));
+		// The cup's runner-up and its points; the ranking's golden balls come after the season's totals, in order.
+		Assert.Equal(("Rank 2", "40", "12"), (Shown("SeasonResults/_dfontCupRank"), Shown("SeasonResults/_dfontCupDPoint"), Shown("SeasonResults/_dfontRankFPoint")));
+		// The server's -1 comes as the byte 255: a demotion, with its rain.
+		Assert.Equal("Relegated.", Shown("SeasonResults/_dfontLeagueNextResult"));
+		Assert.NotNull(popup.transform.Find("rain"));
+		TestRun.Until(() => popup._goPopup.transform.localPosition.y == 0f);
+	}
+
+	[Fact]
+	public void AGameLoginOfADormantAccountShowsTheDormantRewardInsteadOfTheSeason()
+	{
+		using var server = new ServerSide();
+		LoadHome(server, GameLogin(E_REUSE_STATE.REUSE_SUSPENSION, Season(0)), Team.WriteBaseInfo);
+		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(SeasonResults)));
+		Assert.Equal(("Welcome back", "Your reward is in the mailbox."), (Shown("DormantReward/_dfontTitle"), Shown("DormantReward/_dfontDescription")));
+
+		// Its back button takes it away.
+		Game.Tap("DormantReward/btnBack 7777");
+		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(DormantReward)) == null);
+	}
+
+	// Team's base info (Team.WriteBaseInfo) in this league, with these tutorial flags taken and done.
+	static Action<COut> BaseInfo(E_GAMESTYPE type, byte tutorialTaken, byte tutorialDone)
+	{
+		byte[] formation = Team.Formation(), bits = new byte[64];
+		return o => o.Push(0).Push(1).Push(1).Push(1).Push(0).Push(0).Push(1).Push(1).AddString(Team.Name).Push((short)E_NATION.KOREA).Push((byte)0)
+			.Push((int)type).Push(1).Push(0).Push(0).Push(Team.FPoint).Push(0).Push(Team.DPoint).Push((short)30).Push(40)
+			.Push(formation.Length, formation).Push(formation.Length, formation).Push((short)1).Push((short)1).Push(bits.Length, bits).Push(bits.Length, bits)
+			.Push((short)0).Push((short)0).Push((short)0).Push((short)0).Push(bits.Length, bits).Push(bits.Length, bits).Push(bits.Length, bits)
+			.Push(0).Push((byte)0).Push(1, new[] { tutorialTaken }).Push(1, new[] { tutorialDone }).Push(1, new byte[1]).Push(0).AddString("").Push(0);
+	}
+
+	[Fact]
+	public void ARookieTakesATutorialQuestAndItsCompletionNoticeMarksThoseTutorialsDone()
+	{
+		using var server = new ServerSide();
+		LoadHome(server, GameLogin(E_REUSE_STATE.NORMAL, new byte[0]), BaseInfo(E_GAMESTYPE.ROOKIELG, 0, 0));
+		Game.Tap("SHome/btnMission 314");
+		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "Go");
+		Assert.Equal("Tutorial\nClaim your welcome letter.", Shown("homemission0/dfont"));
+
+		Game.Tap("homemission0/btnAction 341");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestReserveTutorialQuest__).Pop(out int id);
+		Assert.Equal(101001, id);
+		// The first tutorial's place, 0.
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTutorialQuest__, o => o.Push(0));
+		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "In progress");
+
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyTutorialQuestCompletionInfo__, Completed(0, 5));
+		TestRun.Until(() => SharedData.abitTutorial[5]);
+		Assert.Equal(new[] { 0, 5 }, Enumerable.Range(0, SharedData.abitTutorial.Length).Where(i => SharedData.abitTutorial[i]));
+	}
+
+	[Fact]
+	public void ATakenAndDoneTutorialQuestIsRewarded()
+	{
+		using var server = new ServerSide();
+		LoadHome(server, GameLogin(E_REUSE_STATE.NORMAL, new byte[0]), BaseInfo(E_GAMESTYPE.ROOKIELG, 1, 1));
+		Game.Tap("SHome/btnMission 314");
+		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "Reward");
+
+		Game.Tap("homemission0/btnAction 341");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestTutorialReward__).Pop(out int id);
+		Assert.Equal(101001, id);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseTutorialReward__, o => o.Push(101001).Push(Team.FPoint + 300).Push(Team.DPoint).Push(0u, new byte[0]));
+		// The reward shows and the mailbox is asked for its count.
+		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestLetterBoxCount__);
+		Assert.True(SharedData.abitTutorialReward[0]);
+		Assert.Equal("You got 300FP.", Shown("HomeMissions/Popup/_fontBody"));
+	}
 }
