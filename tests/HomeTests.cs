@@ -55,7 +55,7 @@ public class HomeTests
 		return sent;
 	}
 
-	// A game login of a normal account with a team: its state and the previous season's results (none when empty).
+	// A game login of an account with a team: its reuse state and the previous season's results (none when empty).
 	static Action<COut> GameLogin(E_REUSE_STATE state, byte[] season)
 	{
 		return o => o.Push(0).Push(SERVER_TIME).Push((byte)state).Push((byte)(season.Length > 0 ? 1 : 0)).Push(season.Length, season);
@@ -84,21 +84,21 @@ public class HomeTests
 		TestRun.Until(() => Shown("SHome/_listHomeBadge1/_dfontBadge") == "NEW");
 	}
 
-	// Letters as ResponseGetInfoTeamLetterBox gives them: index, letter box id, type, "kind_language_text", item, item
-	// type, fund, points, dates (registered, used, expires), used, sender's team, user, name and emblem.
-	static void Letters(COut o, params (int index, int item, int fund)[] letters)
+	// Letters of fund as ResponseGetInfoTeamLetterBox gives them: index, letter box id, type, "kind_language_text", item,
+	// item type, fund, points, dates (registered, used, expires), used, sender's team, user, name and emblem.
+	static void Letters(COut o, params (int index, int fund)[] letters)
 	{
 		o.Block(b =>
 		{
 			b.Push(letters.Length);
 			foreach (var l in letters)
-				b.Push(l.index).Push(900 + l.index).Push((short)1).AddString("gift_10_From your club").Push(l.item).Push((short)0).Push(l.fund).Push(0)
+				b.Push(l.index).Push(900 + l.index).Push((short)1).AddString("gift_10_From your club").Push(0).Push((short)0).Push(l.fund).Push(0)
 					.Push((uint)SERVER_TIME).Push(0u).Push((uint)SERVER_TIME + 86400).Push((byte)0).Push(0).Push(0).AddString("").Push((short)0);
 		});
 	}
 
 	// The mailbox opened from the home, its letters given.
-	static void OpenMailbox(ServerSide server, params (int index, int item, int fund)[] letters)
+	static void OpenMailbox(ServerSide server, params (int index, int fund)[] letters)
 	{
 		Game.Tap("SHome/btnMessage 312");
 		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestGetInfoTeamLetterBox__);
@@ -137,7 +137,7 @@ public class HomeTests
 	{
 		using var server = new ServerSide();
 		Game.Home(server);
-		OpenMailbox(server, (5, 0, 300), (6, 0, 700));
+		OpenMailbox(server, (5, 300), (6, 700));
 		Assert.Equal(("300", "From your club"), (Shown("homemessage0/dfont2"), Shown("homemessage0/dfont1")));
 
 		// The first row's claim button asks for its letter; the reply's fund is added and the box asks for its count.
@@ -160,7 +160,7 @@ public class HomeTests
 	{
 		using var server = new ServerSide();
 		Game.Home(server);
-		OpenMailbox(server, (5, 0, 300), (6, 0, 700));
+		OpenMailbox(server, (5, 300), (6, 700));
 		Game.Tap("HomeMessages/_btnGetAll 6032");
 		Assert.Equal(new[] { 5, 6 }, Claimed(server));
 
