@@ -107,11 +107,15 @@ namespace UnityEngine
 			if ((object)under == null)
 				return null;
 			Transform t = under.transform;
+			bool made = false;
 			for (int i = first; i < parts.Length; i++)
 			{
 				Transform next = t.FindChild(parts[i], false);
-				if ((object)next == null && MadeByCode(parts[i]))
+				// The code's own objects are not made under a live object; under a part this lookup made, the layout is
+				// not known, and its object of that name is made (a list view's "Scroll" under the layout's "Group/List").
+				if ((object)next == null && !made && MadeByCode(parts[i]))
 					return null;
+				made |= (object)next == null;
 				t = next ?? Child(t, parts[i]);
 			}
 			return t.gameObject.activeInHierarchy ? t.gameObject : null;
@@ -265,7 +269,9 @@ namespace UnityEngine
 			List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
 			for (int i = 0; i + 2 < il.Count; i++)
 			{
-				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !Indexing(m, il[i + 2]))
+				// An index that is a constant less a value (_listSort[5 - _iSortType]) reaches as far as the constant.
+				bool bLess = i + 4 < il.Count && Constant(il[i + 1]) >= 0 && il[i + 3].code == System.Reflection.Emit.OpCodes.Sub && Indexing(m, il[i + 4]);
+				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !(bLess || Indexing(m, il[i + 2])))
 					continue;
 				FieldInfo f = Resolve(() => m.Module.ResolveField(il[i].token));
 				if (f == null || !(f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
