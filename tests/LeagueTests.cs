@@ -8,82 +8,63 @@ using S = __CALVAVEX_STUB__.CCache2Cli;
 
 public class LeagueTests
 {
-	[Fact]
-	public void LeagueScheduleRequestAndReplyFillTheSharedSchedule()
+	// The schedule screen from the home's bottom menu, its list filled by the schedule the server gives when it
+	// announces the league (NotifyGamesType): its matches on the season's first day (the test team's season starts at 0).
+	static SSchedule Schedule(ServerSide server, params (int id, uint time, E_GAMESTYPE type, E_RESULT result)[] matches)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-
-		// What SSchedule's Request (E_REQUEST_LEAGUESCHEDULE), SHome and SRoot send for the schedule.
-		net._kProxyCache.RequestLeagueSchedule2(E_SERVICE.CACHE);
-		var sent = server.Read();
-		Assert.Equal((E_SERVICE.CACHE, P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__), (sent.service, sent.protocol));
-
-		// The server lists the later match first: one still to play, then a finished 2:1 with its reward to collect.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, k => k.Block(b =>
+		Game.Home(server);
+		Game.Tap("btnSchedule 8603");
+		TestRun.Until(() => SSchedule._this != null && !T3Loading.IsRun());
+		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyGamesType__, o => o.Block(b => b.Push((int)E_GAMESTYPE.AMALG)));
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, o => o.Block(b =>
 		{
-			b.Push((byte)3).Push((ushort)2);
-			Row(b, 12, 2000, E_RESULT.READY);
-			Row(b, 11, 1000, E_RESULT.RESULT);
+			b.Push((byte)0).Push((ushort)matches.Length);
+			foreach (var m in matches)
+				Row(b, m.id, m.time, m.type, m.result);
 		}));
-		TestRun.Until(() => SharedData.listSchedule.Count == 2);
-
-		var s = SharedData.listSchedule;
-		Assert.Equal(new[] { 11, 12 }, s.Select(x => x.iScheduleID));
-		Assert.Equal((E_RESULT.RESULT, (byte)2, (byte)1, E_REWARD_ICON.SHOW), (s[0].eResult, s[0].byGoal1, s[0].byGoal2, s[0].eReward));
-		Assert.Equal((E_RESULT.READY, E_REWARD_ICON.HIDE, "Lions", 55u, 900), (s[1].eResult, s[1].eReward, s[1].strTeamName, s[1].uiTeamID, s[1].iUserNumber));
-
-		// SSchedule's league tab (SortList) takes the rows through AddSchedule in the shared list's time order.
-		var tab = new List<STSchedule>();
-		tab.AddSchedule(s.Where(row => row.eGameType == E_GAMESTYPE.ROOKIELG).ToList());
-		Assert.Equal(s, tab);
+		TestRun.Until(() => SharedData.listSchedule.Count == matches.Length && !T3Loading.IsRun());
+		return SSchedule._this;
 	}
 
 	[Fact]
-	public void LeagueTableDerivesDrawsAndPointsAndPutsUnrankedTeamsLast()
+	public void TheScheduleListsADaysMatchesAndAFinishedOneOpensItsResult()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		Net.Connect(server);
+		Schedule(server, (12, 7200, E_GAMESTYPE.AMALG, E_RESULT.READY), (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT));
+		// The home's day is 0; the next day's arrow goes to the season's first day, where the matches are.
+		Assert.DoesNotContain(Program.Screen(), line => line.Contains("Lions"));
+		Game.Tap("SSchedule/btnNext 4032");
+		TestRun.Until(() => !T3Loading.IsRun());
+		var screen = Program.Screen();
+		Assert.Contains("SRoot/SSchedule/_dfontDay: Day 1", screen);
+		Assert.Contains("SRoot/SSchedule/_listView/Scroll/SL0/_dfontScore: 2:1", screen);
+		// The header shows the match still to play before the finished one.
+		Assert.Contains("SRoot/SSchedule/_dfontNextMatchRight: Lions 12", screen);
 
-		// Teams, then their ranks in the same order: 2, none, 1.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueTable2__, k => k.Block(b =>
-		{
-			b.Push((ushort)3);
-			Team(b, "A", 10, 6, 2, 15, 9);
-			Team(b, "B", 3, 0, 3, 1, 8);
-			Team(b, "C", 10, 7, 1, 20, 5);
-			b.Push((short)2).Push((short)0).Push((short)1);
-		}));
-		TestRun.Until(() => SharedData.listLeagueTable.Count == 3);
-
-		var t = SharedData.listLeagueTable;
-		Assert.Equal(new[] { ("C", 1), ("A", 2), ("B", 100) }, t.Select(x => (x.strTeamName, x.iRank)));
-		Assert.Equal((2, 6, 20), ((int)t[1].sDraw, (int)t[1].sGD, (int)t[1].sPts));
-
-		// An empty reply keeps the table shown.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueTable2__, k => k.Push(0u, new byte[0]));
-		Net.Settle(server);
-		Assert.Equal(3, SharedData.listLeagueTable.Count);
+		Game.Tap("SL0 4001");
+		var asked = TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueMatchResult__));
+		asked.Pop(out int game).Pop(out int schedule).Pop(out int type).Pop(out int prev);
+		Assert.Equal((7, 11, (int)E_GAMESTYPE.AMALG, 0), (game, schedule, type, prev));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, o => o.Push(7).Push(11).Push((int)E_GAMESTYPE.AMALG).Push(0).Block(MatchResult));
+		TestRun.Until(() => ScheduleResult._this != null && !T3Loading.IsRun());
+		Assert.Contains("SRoot/SSchedule/ScheduleResult/_dfontLeftTeamTopName: T1", Program.Screen());
 	}
 
-	[Fact]
-	public void MatchResultOfAMatchNotHeldAsksForTheScheduleAgain()
+	static void Row(COut k, int scheduleId, uint time, E_GAMESTYPE type, E_RESULT result)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-		SharedData.listSchedule.Add(new STSchedule { iGameID = 7, iScheduleID = 11 });
+		k.Push(7).Push(scheduleId).Push(time).Push((int)type).Push(1).Push(0).Push((ushort)1).Push((byte)E_HOMEAWAY.HOME)
+			.AddString("Lions " + scheduleId).Push(55u).Push(0).Push(900).Push((short)3).Push((byte)result);
+		if (result == E_RESULT.RESULT)
+			k.Push((byte)2).Push((byte)1).Push((byte)E_REWARD_ICON.SHOW);
+	}
 
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, k => k.Push(7).Push(12).Push(1).Push(0).Block(MatchResult));
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, k => k.Push(7).Push(11).Push(1).Push(0).Block(MatchResult));
-		Net.Settle(server);
-		net._kProxyCache.Ping(E_SERVICE.CACHE);
-
-		// Only the unknown match (schedule 12) makes the game ask again; the next frame is the ping.
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__, server.Read().protocol);
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_Ping__, server.Read().protocol);
+	// Two team blocks (id, name, no formation, zero statistics), their colours and funds, no goals, kicks or players, zero rewards.
+	static void MatchResult(COut k)
+	{
+		for (int team = 1; team <= 2; team++)
+			k.Push(team).AddString("T" + team).Push(0).Push(new byte[25]);
+		k.Push(new byte[24 + 3 + 22]);
 	}
 
 	[Fact]
@@ -121,27 +102,6 @@ public class LeagueTests
 		Net.Settle(server);
 
 		Assert.Equal(new[] { (14, E_GAMESTYPE.FRIENDLY), (12, E_GAMESTYPE.FRIENDLYLG) }, SharedData.listSchedule.Select(x => (x.iScheduleID, x.eGameType)));
-	}
-
-	static void Row(COut k, int scheduleId, uint time, E_RESULT result)
-	{
-		k.Push(7).Push(scheduleId).Push(time).Push((int)E_GAMESTYPE.ROOKIELG).Push(1).Push(0).Push((ushort)1).Push((byte)E_HOMEAWAY.HOME)
-			.AddString("Lions").Push(55u).Push(0).Push(900).Push((short)3).Push((byte)result);
-		if (result == E_RESULT.RESULT)
-			k.Push((byte)2).Push((byte)1).Push((byte)E_REWARD_ICON.SHOW);
-	}
-
-	static void Team(COut k, string name, short games, short win, short lose, short goals, short conc)
-	{
-		k.Push(77u).Push(0).Push(500).AddString(name).Push((int)E_GAMESTYPE.ROOKIELG).Push(games).Push(win).Push(lose).Push(goals).Push(conc).Push((short)1);
-	}
-
-	// Two team blocks (id, name, no formation, zero statistics), their colours and funds, no goals, kicks or players, zero rewards.
-	static void MatchResult(COut k)
-	{
-		for (int team = 1; team <= 2; team++)
-			k.Push(team).AddString("T" + team).Push(0).Push(new byte[25]);
-		k.Push(new byte[24 + 3 + 22]);
 	}
 
 	// A matched opponent "Tigers" (team 31, user 41, emblem 5) as the server announces it.

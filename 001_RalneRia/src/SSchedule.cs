@@ -155,10 +155,11 @@ public class SSchedule : GameScene
             ScheduleList scheduleList = spriteCell.GetComponent<ScheduleList>();
             scheduleList.SetScheduleList(stData, iPosition);
 
+            // The row's match, which the row and result taps (4001, 4002) read back.
             T3BaseButton button = spriteCell.GetComponent<T3BaseButton>();
             if (null != button)
             {
-                button._obj = scheduleList;
+                button._obj = stData;
             }
         }
 

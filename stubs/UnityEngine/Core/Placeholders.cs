@@ -243,7 +243,8 @@ namespace UnityEngine
 		}
 
 		// How far the game's code reaches into a field holding an array or list: one past the largest constant index
-		// (an enum's too), or the constant that bounds the loop whose counter indexes it.
+		// (an enum's too), or the constant that bounds the loop whose counter indexes it; an element at least where
+		// it reads one by another index (a field's value, a counter no count of its own bounds).
 		static Dictionary<FieldInfo, int> s_reached;
 
 		static int Reached(FieldInfo field)
@@ -269,15 +270,19 @@ namespace UnityEngine
 			List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
 			for (int i = 0; i + 2 < il.Count; i++)
 			{
-				// An index that is a constant less a value (_listSort[5 - _iSortType]) reaches as far as the constant.
+				// An index that is a constant less a value (_listSort[5 - _iSortType]) reaches as far as the constant; one
+				// that is a field's value (_list[_iIndex]) reaches an element at least.
 				bool bLess = i + 4 < il.Count && Constant(il[i + 1]) >= 0 && il[i + 3].code == System.Reflection.Emit.OpCodes.Sub && Indexing(m, il[i + 4]);
-				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !(bLess || Indexing(m, il[i + 2])))
+				bool bField = i + 3 < il.Count && il[i + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[i + 2].code == System.Reflection.Emit.OpCodes.Ldfld && Indexing(m, il[i + 3]);
+				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !(bLess || bField || Indexing(m, il[i + 2])))
 					continue;
 				FieldInfo f = Resolve(() => m.Module.ResolveField(il[i].token));
 				if (f == null || !(f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
 					continue;
 				int n = Constant(il[i + 1]) + 1;
 				int local = Local(il[i + 1]);
+				if (bField || (local >= 0 && !BoundByCount(m, il, local, f)))
+					n = Math.Max(n, 1);
 				// The loop's test of its counter against a constant: counter, constant, then the branch or comparison.
 				for (int j = 0; local >= 0 && j + 2 < il.Count; j++)
 					if (Local(il[j]) == local && Constant(il[j + 1]) >= 0)
@@ -292,6 +297,23 @@ namespace UnityEngine
 				if (n > 0 && (!s_reached.TryGetValue(f, out known) || known < n))
 					s_reached[f] = n;
 			}
+		}
+
+		// A loop whose counter is tested against the field's own count or length (i < _list.Count), which reads no
+		// element of an empty one.
+		static bool BoundByCount(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local, FieldInfo f)
+		{
+			for (int j = 0; j + 3 < il.Count; j++)
+				if (Local(il[j]) == local && il[j + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[j + 2].code == System.Reflection.Emit.OpCodes.Ldfld
+					&& Resolve(() => m.Module.ResolveField(il[j + 2].token)) == f)
+				{
+					if (il[j + 3].code == System.Reflection.Emit.OpCodes.Ldlen)
+						return true;
+					MethodBase called = il[j + 3].code == System.Reflection.Emit.OpCodes.Callvirt ? Resolve(() => m.Module.ResolveMethod(il[j + 3].token)) : null;
+					if (called != null && called.Name == "get_Count")
+						return true;
+				}
+			return false;
 		}
 
 		// An element read or written, or a list's indexer.
