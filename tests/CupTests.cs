@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Defines;
@@ -8,40 +9,85 @@ using S = __CALVAVEX_STUB__.CCache2Cli;
 
 public class CupTests
 {
-	[Fact]
-	public void JoiningACupSendsItsIdsAndTheReplyMarksItJoined()
+	// The league screen from the home's bottom menu, then one of its cup buttons (5603 the system cups, 5604 the FA
+	// cups), its cups listed as the server gives them.
+	static SCup Cups(ServerSide server, string button, byte type, Action<COut> cups)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-		SCup._eCupType = E_CUP_TYPE.FA;
-		var cup = new GameObject("SCup").AddComponent<SCup>();
-		TestRun.Frames(1);
-		// The FA cup the screen lists (CupToday fills _listCup from ResponseCupInfo), open for registration.
-		cup._listCup = new List<STCupInfo> { new STCupInfo { iGAMESID = 301, eGAMESTYPE = E_GAMESTYPE.FACUP, eRealState = E_CUP_STATE.REGISTRATION, iJOINEDTEAMCOUNT = 4 } };
-
-		// What SCup sends when that cup is tapped (PARTICIPATION_IN_CUP).
-		net._kProxyCache.RequestParticipationInCup(E_SERVICE.CACHE, 301, (int)E_GAMESTYPE.FACUP);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestParticipationInCup__).Pop(out int gamesId).Pop(out int gamesType);
-		Assert.Equal((301, 141), (gamesId, gamesType));
-
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseParticipationInCup__, k => k.Push(301).Push(141).Push(5).Push(100));
-		TestRun.Until(() => cup._listCup[0].bJoin);
-		Assert.Equal(5, cup._listCup[0].iJOINEDTEAMCOUNT);
+		Game.Home(server);
+		Game.Tap("btnLeague 8604");
+		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(SLeague)) is SLeague league && !league._bLockTouch && !T3Loading.IsRun());
+		Game.Tap(button);
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupInfo__)).Pop(out byte asked);
+		Assert.Equal(type, asked);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseCupInfo__, o => o.Push(type).Block(cups));
+		TestRun.Until(() => SCup._this != null && GameObject.Find("ListToday/Scroll").transform.childCount > 0 && !T3Loading.IsRun());
+		return SCup._this;
 	}
 
 	[Fact]
-	public void CupsAreListedByStartDateThenByGameType()
+	public void AnFaCupIsJoinedFromItsCellAndItsFeeLeavesTheFund()
 	{
-		// ResponseCupInfo sorts the cups it hands to SCup with STCupInfo's own order.
-		var cups = new List<STCupInfo>
-		{
-			new STCupInfo { iGAMESID = 1, iSTARTDATE = 200, eGAMESTYPE = E_GAMESTYPE.GREENCUP },
-			new STCupInfo { iGAMESID = 2, iSTARTDATE = 100, eGAMESTYPE = E_GAMESTYPE.REDCUP },
-			new STCupInfo { iGAMESID = 3, iSTARTDATE = 200, eGAMESTYPE = E_GAMESTYPE.FACUP },
-		};
-		cups.Sort();
-		Assert.Equal(new[] { 2, 3, 1 }, cups.Select(c => c.iGAMESID));
+		using var server = new ServerSide();
+		SCup cup = Cups(server, "SLeague/btnFaCup 5604", 1, b => b.Push((short)1).FaCup(301, E_CUP_STATE.REGISTRATION, 100));
+		Assert.Equal("4", Program.Screen().At("SRoot/SLeague/SCup/L/ListToday/Scroll/Cell1/Body/fontPl1"));
+
+		Game.Tap("Cell1/Body/btnJoin 20000");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestParticipationInCup__)).Pop(out int id).Pop(out int type);
+		Assert.Equal((301, (int)E_GAMESTYPE.FACUP), (id, type));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseParticipationInCup__, o => o.Push(301).Push((int)E_GAMESTYPE.FACUP).Push(5).Push(1000));
+		TestRun.Until(() => cup._listCup[0].bJoin);
+		Assert.Equal((5, Team.FPoint - 1000), (cup._listCup[0].iJOINEDTEAMCOUNT, SharedData.stTeamInfo.iFPoint));
+	}
+
+	[Fact]
+	public void FaCupsAreListedByStartThenTypeWithoutThoseNotRunningAndOnlyAnOpenOneWithRoundsIsJoined()
+	{
+		using var server = new ServerSide();
+		SCup cup = Cups(server, "SLeague/btnFaCup 5604", 1, b => b.Push((short)4).FaCup(303, E_CUP_STATE.REGISTRATION, 200)
+			.FaCup(301, E_CUP_STATE.INPLAY, 100, type: E_GAMESTYPE.GREENCUP).FaCup(304, E_CUP_STATE.NONE, 50).FaCup(302, E_CUP_STATE.REGISTRATION, 100, rounds: 0));
+		Assert.Equal(new[] { 302, 301, 303 }, cup._listCup.Select(c => c.iGAMESID));
+
+		// A cup with no rounds and one in play not joined take no tap; the open one is joined.
+		Game.Tap("Cell1/Body/btnJoin 20000");
+		Game.Tap("Cell2/Body/btnJoin 20000");
+		Game.Tap("Cell3/Body/btnJoin 20000");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestParticipationInCup__)).Pop(out int id);
+		Assert.Equal(303, id);
+	}
+
+	[Fact]
+	public void TheSeasonTabListsTheTeamsRunInEachCupAndTheTodayTabGoesBackToTheCups()
+	{
+		using var server = new ServerSide();
+		Cups(server, "SLeague/btnFaCup 5604", 1, b => b.Push((short)1).FaCup(301, E_CUP_STATE.INPLAY, 100, join: true));
+		Game.Tap("SCup/btnSeason 10002");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupMatchInfo__)).Pop(out byte type);
+		Assert.Equal(1, type);
+
+		// Day 3 of cup 301: 3 played, 2 won, 1 on penalties, in the quarter-finals (rank 3: 8 teams).
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseCupMatchInfo__, o => o.Push((byte)1).Block(b => b.Push(1).Push(3).Push(301)
+			.Push((short)3).Push((short)2).Push((short)0).Push((short)0).Push((short)5).Push((short)2).Push((short)1).Push((short)0).Push((short)0).Push((short)6).Push((short)3)));
+		var screen = ShownTexts.With("Cell0/5font");
+		string row = "SRoot/SLeague/SCup/L/ListSeason/Scroll/Cell0/";
+		Assert.Equal(new[] { "3Day", "8", "4", "2", "1" }, new[] { "2font", "3cell/font", "4font", "5font", "6font" }.Select(text => screen.At(row + text)));
+		Assert.Null(GameObject.Find("SCup/L/ListToday"));
+
+		Game.Tap("SCup/btnToday 10001");
+		Assert.Null(GameObject.Find("SCup/L/ListSeason"));
+		Assert.NotNull(GameObject.Find("SCup/L/ListToday"));
+	}
+
+	[Fact]
+	public void ASystemCupsCellAsksForTheRoundTheCupIsIn()
+	{
+		using var server = new ServerSide();
+		Cups(server, "SLeague/btnCup 5603", 0, b => b.Push((short)1).Push((byte)E_CUP_STATE.INPLAY).Push(3).Push(213).Push((int)E_GAMESTYPE.AMA1LGCUP).Push(0).Push(0)
+			.AddString("League Cup").Push(3).Push(100).Push(200).Push(8).Push(8).Push((int)E_GAMESTYPE.AMALG).Push((int)E_GAMESTYPE.AMALG).Push(0).Push(8).Push(new byte[168]));
+		Assert.Equal("/8", Program.Screen().At("SRoot/SLeague/SCup/L/ListToday/Scroll/Cell1/Body/fontPl2"));
+
+		Game.Tap("Cell1/Body/btnJoin 20000");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupRoundInfo2__)).Pop(out int id).Pop(out int type).Pop(out int round);
+		Assert.Equal((213, (int)E_GAMESTYPE.AMA1LGCUP, 3), (id, type, round));
 	}
 
 	[Fact]
@@ -81,5 +127,17 @@ public class CupTests
 		Net.Settle(server);
 
 		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__, server.Read().protocol);
+	}
+}
+
+static class CupRows
+{
+	// An FA cup as ResponseCupInfo lists one (request type 1): its states, rounds, 4 teams in, its id and type, its
+	// start, 2 to 8 teams of any league, a fee of 1000, its own group, no rewards, joined or not.
+	public static COut FaCup(this COut b, int id, E_CUP_STATE state, int start, int rounds = 3, E_GAMESTYPE type = E_GAMESTYPE.FACUP, bool join = false)
+	{
+		return b.Push((byte)state).Push((byte)state).Push(rounds).Push(4).Push(1).Push(id).Push((int)type).Push(0).Push(0).AddString("Cup " + id).Push(rounds)
+			.Push(start).Push(start + 86400).Push(start).Push(start + 86400).Push(2).Push(8).Push((int)E_GAMESTYPE.AMALG).Push(3).Push((int)E_GAMESTYPE.PROLG).Push(2)
+			.Push(1000).Push((short)id).Push(new byte[168]).Push(join);
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Defines;
 using UnityEngine;
 using Xunit;
@@ -10,7 +11,7 @@ public class LeagueTests
 {
 	// The schedule screen from the home's bottom menu, its list filled by the schedule the server gives when it
 	// announces the league (NotifyGamesType): its matches on the season's first day (the test team's season starts at 0).
-	static SSchedule Schedule(ServerSide server, params (int id, uint time, E_GAMESTYPE type, E_RESULT result)[] matches)
+	static void Schedule(ServerSide server, params (int id, uint time, E_GAMESTYPE type, E_RESULT result)[] matches)
 	{
 		Game.Home(server);
 		Game.Tap("btnSchedule 8603");
@@ -24,7 +25,6 @@ public class LeagueTests
 				Row(b, m.id, m.time, m.type, m.result);
 		}));
 		TestRun.Until(() => SharedData.listSchedule.Count == matches.Length && !T3Loading.IsRun());
-		return SSchedule._this;
 	}
 
 	[Fact]
@@ -33,14 +33,13 @@ public class LeagueTests
 		using var server = new ServerSide();
 		Schedule(server, (12, 7200, E_GAMESTYPE.AMALG, E_RESULT.READY), (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT));
 		// The home's day is 0; the next day's arrow goes to the season's first day, where the matches are.
-		Assert.DoesNotContain(Program.Screen(), line => line.Contains("Lions"));
-		Game.Tap("SSchedule/btnNext 4032");
-		TestRun.Until(() => !T3Loading.IsRun());
-		var screen = Program.Screen();
-		Assert.Contains("SRoot/SSchedule/_dfontDay: Day 1", screen);
-		Assert.Contains("SRoot/SSchedule/_listView/Scroll/SL0/_dfontScore: 2:1", screen);
+		Assert.Empty(Rows());
+		Game.Tap("SSchedule/btnNextDay 4032");
+		var screen = ShownTexts.With("SL0/_dfontScore");
+		Assert.Equal(("Day 1", "2:1"), (screen.At("SRoot/SSchedule/_dfontDay"), screen.At("SRoot/SSchedule/_listView/Scroll/SL0/_dfontScore")));
+		Assert.Equal(new[] { "Lions 11", "Lions 12" }, Rows());
 		// The header shows the match still to play before the finished one.
-		Assert.Contains("SRoot/SSchedule/_dfontNextMatchRight: Lions 12", screen);
+		Assert.Equal("Lions 12", screen.At("SRoot/SSchedule/_dfontNextMatchRight"));
 
 		Game.Tap("SL0 4001");
 		var asked = TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueMatchResult__));
@@ -48,7 +47,97 @@ public class LeagueTests
 		Assert.Equal((7, 11, (int)E_GAMESTYPE.AMALG, 0), (game, schedule, type, prev));
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, o => o.Push(7).Push(11).Push((int)E_GAMESTYPE.AMALG).Push(0).Block(MatchResult));
 		TestRun.Until(() => ScheduleResult._this != null && !T3Loading.IsRun());
-		Assert.Contains("SRoot/SSchedule/ScheduleResult/_dfontLeftTeamTopName: T1", Program.Screen());
+		Assert.Equal("T1", ShownTexts.With("_dfontLeftTeamTopName").At("SRoot/SSchedule/ScheduleResult/_dfontLeftTeamTopName"));
+		// Its reward is no longer offered on the row.
+		Assert.Equal(E_REWARD_ICON.HIDE, SharedData.listSchedule.Single(m => m.iScheduleID == 11).eReward);
+	}
+
+	[Fact]
+	public void TheScheduleShowsOneCompetitionByItsTabAndOneDayOfTheSeasonAtATime()
+	{
+		using var server = new ServerSide();
+		Schedule(server, (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT), (12, 7200, E_GAMESTYPE.AMA1LGCUP, E_RESULT.READY), (13, 86400 + 3600, E_GAMESTYPE.AMALG, E_RESULT.READY));
+		Game.Tap("SSchedule/btnNextDay 4032");
+		Assert.Equal(new[] { "Lions 11", "Lions 12" }, Rows());
+		// The sort buttons stand in reverse order of their tabs: the cup tab's is the third.
+		Game.Tap("SSchedule/_listSort2 4024");
+		Assert.Equal(new[] { "Lions 12" }, Rows());
+		Game.Tap("SSchedule/_listSort4 4022");
+		Assert.Equal(new[] { "Lions 11" }, Rows());
+
+		// The days go no further than the last match's and no earlier than the first.
+		Game.Tap("SSchedule/btnNextDay 4032");
+		Game.Tap("SSchedule/btnNextDay 4032");
+		Assert.Equal(new[] { "Lions 13" }, Rows());
+		Assert.Equal("Day 2", Program.Screen().At("SRoot/SSchedule/_dfontDay"));
+		Game.Tap("SSchedule/btnPrevDay 4031");
+		Game.Tap("SSchedule/btnPrevDay 4031");
+		Assert.Equal(new[] { "Lions 11" }, Rows());
+		Assert.Equal("Day 1", Program.Screen().At("SRoot/SSchedule/_dfontDay"));
+	}
+
+	[Fact]
+	public void AResultForAMatchTheScheduleDoesNotHoldAsksForTheScheduleAgain()
+	{
+		using var server = new ServerSide();
+		Schedule(server, (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT));
+		Game.Tap("SSchedule/btnNextDay 4032");
+		ShownTexts.With("SL0/_dfontScore");
+		Game.Tap("SL0 4001");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueMatchResult__));
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, o => o.Push(7).Push(99).Push((int)E_GAMESTYPE.AMALG).Push(0).Block(MatchResult));
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__));
+		// The result is shown all the same; the tapped match keeps its reward.
+		TestRun.Until(() => ScheduleResult._this != null);
+		Assert.Equal(E_REWARD_ICON.SHOW, SharedData.listSchedule.Single().eReward);
+	}
+
+	[Fact]
+	public void TheLeagueTableRanksItsTeamsWithDrawsAndPointsMarksWhoGoesUpOrDownAndARowAsksForItsTeam()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Game.Tap("btnLeague 8604");
+		TestRun.Until(() => Object.FindObjectOfType(typeof(SLeague)) is SLeague league && !league._bLockTouch && !T3Loading.IsRun());
+		Game.Tap("SLeague/btnRegular 5601");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueTable2__));
+
+		// Teams, then their ranks in the same order: 2, none (the test team), 1.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueTable2__, k => k.Block(b =>
+		{
+			b.Push((ushort)3);
+			TableRow(b, "A", 41, 77, 10, 6, 2, 15, 9);
+			TableRow(b, Team.Name, 1, 1, 3, 0, 3, 1, 8);
+			TableRow(b, "C", 0, 78, 10, 7, 1, 20, 5);
+			b.Push((short)2).Push((short)0).Push((short)1);
+		}));
+		var screen = ShownTexts.With("RegularList2/_dfontTeamName");
+		string row = "SRoot/SLeague/SRegular/_listView/Scroll/RegularList1/";
+		Assert.Equal(new[] { "2", "A", "2", "6", "20" }, new[] { "_dfontRank", "_dfontTeamName", "_dfontDraw", "_dfontGD", "_dfontPTS" }.Select(text => screen.At(row + text)));
+		// The test team, unranked, comes last; the summary shows it with no rank and its own figures.
+		Assert.Equal(new[] { "C", "A", Team.Name }, SharedData.listLeagueTable.Take(3).Select(t => t.strTeamName));
+		Assert.Equal(("sc530", "-7"), (screen.At("SRoot/SLeague/SRegular/_scrRegularRank/_dfontRank"), screen.At("SRoot/SLeague/SRegular/_dfontInfoSub1GD")));
+		// The amateur league's first level sends its top two up and its bottom two down; the table is padded to 11 rows.
+		Assert.Equal(new[] { 1, 1, -1 }, SharedData.listLeagueTable.Take(3).Select(t => t.iUpDown));
+		Assert.Equal(11, SharedData.listLeagueTable.Count);
+
+		Game.Tap("RegularList1 25");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestOtherTeamInfo2__)).Pop(out int user).Pop(out int team);
+		Assert.Equal((41, 77), (user, team));
+	}
+
+	// The opponents' names in the schedule's rows, in their order (the rows padding the list show none).
+	static string[] Rows()
+	{
+		TestRun.Frames(5);
+		return Program.Screen().Select(line => Regex.Match(line, @"^SRoot/SSchedule/_listView/Scroll/SL(\d+)/_dfontTeamName: (.+)$")).Where(m => m.Success)
+			.OrderBy(m => int.Parse(m.Groups[1].Value)).Select(m => m.Groups[2].Value).ToArray();
+	}
+
+	static void TableRow(COut k, string name, int user, uint team, short games, short win, short lose, short goals, short conc)
+	{
+		k.Push(team).Push(0).Push(user).AddString(name).Push((int)E_GAMESTYPE.AMALG).Push(games).Push(win).Push(lose).Push(goals).Push(conc).Push((short)1);
 	}
 
 	static void Row(COut k, int scheduleId, uint time, E_GAMESTYPE type, E_RESULT result)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Defines;
 using UnityEngine;
@@ -28,14 +27,13 @@ public class RecordTests
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseTotalRecordInfo__, o => o.Block(b => b.Push(0).Push(2)
 			.Push((int)E_GAMESTYPE.PROLG).Push(3).Push((short)20).Push((short)11).Push((short)4).Push((short)30).Push((short)12).Push((short)37).Push((short)2)
 			.Push((int)E_GAMESTYPE.FACUP).Push(1).Push(new byte[14])));
-		var screen = Shown("RI1/dfontRecordName");
+		var screen = ShownTexts.With("RI1/dfontRecordName");
 		Assert.Contains("SRoot/SClubInfo/SRecordInfo/_dfontTeamName: Test FC - records", screen);
-		string row = "SRoot/SClubInfo/SRecordInfo/_listView/Scroll/RI0/";
+		string row = "SRoot/SClubInfo/SRecordInfo/_listView/Scroll/RI";
 		Assert.Equal(new[] { "Pro League 3", "20", "11", "4", "5", "55%" },
-			new[] { "dfontRecordName", "dfontTotal", "dfontWin", "dfontDraw", "dfontLose", "dfontRate" }.Select(text => Text(screen, row + text)));
+			new[] { "dfontRecordName", "dfontTotal", "dfontWin", "dfontDraw", "dfontLose", "dfontRate" }.Select(text => screen.At(row + "0/" + text)));
 		// A record of no games has no losses and a rate of 0.
-		Assert.Equal(("FA Cup", "0", "0%"), (Text(screen, "SRoot/SClubInfo/SRecordInfo/_listView/Scroll/RI1/dfontRecordName"),
-			Text(screen, "SRoot/SClubInfo/SRecordInfo/_listView/Scroll/RI1/dfontLose"), Text(screen, "SRoot/SClubInfo/SRecordInfo/_listView/Scroll/RI1/dfontRate")));
+		Assert.Equal(new[] { "FA Cup", "0", "0%" }, new[] { "dfontRecordName", "dfontLose", "dfontRate" }.Select(text => screen.At(row + "1/" + text)));
 	}
 
 	[Fact]
@@ -55,25 +53,12 @@ public class RecordTests
 				b.Push((short)year).Push((short)week).Push((int)E_GAMESTYPE.PROLG).Push(1).Push((byte)0).Push(2).Push(0).Push(4)
 					.Push((short)week).Push((short)1).Push((short)2).Push(3f).Push((short)7).Push((short)4);
 		}));
-		var screen = Shown("RI2/dfontSeason");
+		var screen = ShownTexts.With("RI2/dfontSeason");
 		string info = "SRoot/SClubInfo/SResultInfo/";
 		Assert.Equal(new[] { "Test FC - history", "14-5 SEASON", "Pro League 2", "5", "1", "2", "3" },
-			new[] { "_dfontTeamName", "_dfontTSeason", "_dfontTLeague", "_dfontBWin", "_dfontBDraw", "_dfontBLose", "_dfontBGD" }.Select(text => Text(screen, info + text)));
-		Assert.Equal(new[] { "14-5", "14-3", "13-9" }, Enumerable.Range(0, 3).Select(i => Text(screen, info + "_listView/Scroll/RI" + i + "/dfontSeason")));
+			new[] { "_dfontTeamName", "_dfontTSeason", "_dfontTLeague", "_dfontBWin", "_dfontBDraw", "_dfontBLose", "_dfontBGD" }.Select(text => screen.At(info + text)));
+		Assert.Equal(new[] { "14-5", "14-3", "13-9" }, Enumerable.Range(0, 3).Select(i => screen.At(info + "_listView/Scroll/RI" + i + "/dfontSeason")));
 		// The list is padded to 12 rows; the padding rows are drawn empty and dimmed.
 		Assert.Equal(0.25f, GameObject.Find(info + "_listView/Scroll/RI3").GetComponent<exSprite>().color.a);
-	}
-
-	// The shown texts once one at a path ending so is among them (the list's rows are filled over frames).
-	static List<string> Shown(string end)
-	{
-		List<string> screen = null;
-		try { TestRun.Until(() => (screen = Program.Screen()).Any(line => line.Contains(end + ": "))); } catch (System.Exception) { throw new System.Exception(string.Join("\n", screen.Where(l => l.Contains("Info/")))); }
-		return screen;
-	}
-
-	static string Text(List<string> screen, string path)
-	{
-		return screen.First(line => line.StartsWith(path + ": ")).Substring(path.Length + 2);
 	}
 }
