@@ -245,14 +245,16 @@ static partial class GameServer
 		{
 			for (int i = 0; i < 2; i++)
 			{
-				// Its goals and those it conceded, then the match's statistics, all zero.
+				// In the team's formation (the opponent's too), its goals and those it conceded, then the match's statistics, all zero.
 				b.Push(aTeam[i].iID).Text(aTeam[i].strName).Bytes(t.abyFormation1 ?? new byte[0]).Push(abyGoal[i]).Push(abyGoal[1 - i]).Push(new byte[23]);
 			}
 			for (int i = 0; i < 2; i++)
 				b.Push((short)0).Push((short)0).Push(0).Push(0);
 			b.Push((byte)0).Push((byte)0).Push((byte)0);
-			b.Push((byte)(m.eReward == E_REWARD_ICON.SHOW ? 1 : 0)).Push((byte)0).Push(aTeam[0].iUser).Push(aTeam[1].iUser).Push(aTeam[0].sEmblem).Push(aTeam[1].sEmblem)
-				.Push(0).Push(0);
+			// The team's reward: 0 while the schedule still offers it, else paid.
+			for (int i = 0; i < 2; i++)
+				b.Push((byte)(aTeam[i].iID == t.iTeamID && m.eReward != E_REWARD_ICON.SHOW ? 1 : 0));
+			b.Push(aTeam[0].iUser).Push(aTeam[1].iUser).Push(aTeam[0].sEmblem).Push(aTeam[1].sEmblem).Push(0).Push(0);
 		}), aTeam[0].strName + " " + m.byGoal1 + ":" + m.byGoal2 + " " + aTeam[1].strName);
 		return strFields;
 	}
@@ -266,28 +268,31 @@ static partial class GameServer
 		Team t = TeamOf(s);
 		if (t == null)
 			return "no team, left unanswered";
-		List<LeagueRow> list = Records(t);
+		List<(E_GAMESTYPE eType, int iLevel, LeagueRow r)> list = Records(t);
 		s.Reply("ResponseTotalRecordInfo", o => o.Block(b =>
 		{
 			b.Push(0).Push(list.Count);
-			foreach (LeagueRow r in list)
-				b.Push((int)r.uiTeamID).Push(r.iUserNumber).Push(r.sGames).Push(r.sWin).Push(r.sDraw).Push(r.sGoals).Push(r.sConc).Push((short)r.Points).Push((short)1);
+			foreach ((E_GAMESTYPE eType, int iLevel, LeagueRow r) in list)
+				b.Push((int)eType).Push(iLevel).Push(r.sGames).Push(r.sWin).Push(r.sDraw).Push(r.sGoals).Push(r.sConc).Push((short)r.Points).Push((short)1);
 		}), list.Count + " records, no titles");
 		return string.Empty;
 	}
 
-	// The team's record by league (game type and level, kept in a row's id and user number).
-	static List<LeagueRow> Records(Team t)
+	// The team's record in each league (game type and level) it played in.
+	static List<(E_GAMESTYPE, int, LeagueRow)> Records(Team t)
 	{
-		List<LeagueRow> list = new List<LeagueRow> { new LeagueRow { uiTeamID = (uint)t.eGameType, iUserNumber = t.iGameLevel } };
+		List<(E_GAMESTYPE eType, int iLevel, LeagueRow r)> list = new List<(E_GAMESTYPE, int, LeagueRow)> { (t.eGameType, t.iGameLevel, new LeagueRow()) };
 		foreach (STSchedule m in t.listSchedule)
 			if (m.eResult == E_RESULT.RESULT)
 			{
-				LeagueRow r = list.Find(x => x.uiTeamID == (uint)m.eGameType && x.iUserNumber == m.iGameLevel);
-				if (r == null)
-					list.Add(r = new LeagueRow { uiTeamID = (uint)m.eGameType, iUserNumber = m.iGameLevel });
+				int i = list.FindIndex(x => x.eType == m.eGameType && x.iLevel == m.iGameLevel);
+				if (i < 0)
+				{
+					i = list.Count;
+					list.Add((m.eGameType, m.iGameLevel, new LeagueRow()));
+				}
 				(int iGoals, int iConc) = Score(m);
-				r.Add(iGoals, iConc);
+				list[i].r.Add(iGoals, iConc);
 			}
 		return list;
 	}
@@ -302,8 +307,8 @@ static partial class GameServer
 	}
 
 	/// <summary>
-	/// A team's history of finished seasons (SResultInfo, for the team itself from the club screen): the seasons
-	/// stand-in teams play never end, so it is empty.
+	/// A team's history of finished seasons (SResultInfo, for the team itself from the club screen): no season of a
+	/// team here has ended, so it is empty.
 	/// </summary>
 	static string RequestOtherTeamHistory(Session s, CIn kIn)
 	{
