@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Defines;
 using UnityEngine;
 using Xunit;
@@ -8,95 +9,143 @@ using S = __CALVAVEX_STUB__.CCache2Cli;
 
 public class LeagueTests
 {
-	[Fact]
-	public void LeagueScheduleRequestAndReplyFillTheSharedSchedule()
+	// The schedule screen from the home's bottom menu, its list filled by the schedule the server gives when it
+	// announces the league (NotifyGamesType): its matches on the season's first day (the test team's season starts at 0).
+	static void Schedule(ServerSide server, params (int id, uint time, E_GAMESTYPE type, E_RESULT result)[] matches)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-
-		// What SSchedule's Request (E_REQUEST_LEAGUESCHEDULE), SHome and SRoot send for the schedule.
-		net._kProxyCache.RequestLeagueSchedule2(E_SERVICE.CACHE);
-		var sent = server.Read();
-		Assert.Equal((E_SERVICE.CACHE, P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__), (sent.service, sent.protocol));
-
-		// The server lists the later match first: one still to play, then a finished 2:1 with its reward to collect.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, k => k.Block(b =>
+		Game.Home(server);
+		Game.Tap("btnSchedule 8603");
+		TestRun.Until(() => SSchedule._this != null && !T3Loading.IsRun());
+		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyGamesType__, o => o.Block(b => b.Push((int)E_GAMESTYPE.AMALG)));
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueSchedule2__, o => o.Block(b =>
 		{
-			b.Push((byte)3).Push((ushort)2);
-			Row(b, 12, 2000, E_RESULT.READY);
-			Row(b, 11, 1000, E_RESULT.RESULT);
+			b.Push((byte)0).Push((ushort)matches.Length);
+			foreach (var m in matches)
+				Row(b, m.id, m.time, m.type, m.result);
 		}));
-		TestRun.Until(() => SharedData.listSchedule.Count == 2);
-
-		var s = SharedData.listSchedule;
-		Assert.Equal(new[] { 11, 12 }, s.Select(x => x.iScheduleID));
-		Assert.Equal((E_RESULT.RESULT, (byte)2, (byte)1, E_REWARD_ICON.SHOW), (s[0].eResult, s[0].byGoal1, s[0].byGoal2, s[0].eReward));
-		Assert.Equal((E_RESULT.READY, E_REWARD_ICON.HIDE, "Lions", 55u, 900), (s[1].eResult, s[1].eReward, s[1].strTeamName, s[1].uiTeamID, s[1].iUserNumber));
-
-		// SSchedule's league tab (SortList) takes the rows through AddSchedule in the shared list's time order.
-		var tab = new List<STSchedule>();
-		tab.AddSchedule(s.Where(row => row.eGameType == E_GAMESTYPE.ROOKIELG).ToList());
-		Assert.Equal(s, tab);
+		TestRun.Until(() => SharedData.listSchedule.Count == matches.Length && !T3Loading.IsRun());
 	}
 
 	[Fact]
-	public void LeagueTableDerivesDrawsAndPointsAndPutsUnrankedTeamsLast()
+	public void TheScheduleListsADaysMatchesAndAFinishedOneOpensItsResult()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		Net.Connect(server);
+		Schedule(server, (12, 7200, E_GAMESTYPE.AMALG, E_RESULT.READY), (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT));
+		// The home's day is 0; the next day's arrow goes to the season's first day, where the matches are.
+		Assert.Empty(Rows());
+		Game.Tap("SSchedule/btnNextDay 4032");
+		var screen = ShownTexts.With("SL0/_dfontScore");
+		Assert.Equal(("Day 1", "2:1"), (screen.At("SRoot/SSchedule/_dfontDay"), screen.At("SRoot/SSchedule/_listView/Scroll/SL0/_dfontScore")));
+		Assert.Equal(new[] { "Lions 11", "Lions 12" }, Rows());
+		// The header shows the match still to play before the finished one.
+		Assert.Equal("Lions 12", screen.At("SRoot/SSchedule/_dfontNextMatchRight"));
 
-		// Teams, then their ranks in the same order: 2, none, 1.
+		Game.Tap("SL0 4001");
+		var asked = TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueMatchResult__));
+		asked.Pop(out int game).Pop(out int schedule).Pop(out int type).Pop(out int prev);
+		Assert.Equal((7, 11, (int)E_GAMESTYPE.AMALG, 0), (game, schedule, type, prev));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, o => o.Push(7).Push(11).Push((int)E_GAMESTYPE.AMALG).Push(0).Block(MatchResult));
+		TestRun.Until(() => ScheduleResult._this != null && !T3Loading.IsRun());
+		Assert.Equal("T1", ShownTexts.With("_dfontLeftTeamTopName").At("SRoot/SSchedule/ScheduleResult/_dfontLeftTeamTopName"));
+		// Its reward is no longer offered on the row.
+		Assert.Equal(E_REWARD_ICON.HIDE, SharedData.listSchedule.Single(m => m.iScheduleID == 11).eReward);
+	}
+
+	[Fact]
+	public void TheScheduleShowsOneCompetitionByItsTabAndOneDayOfTheSeasonAtATime()
+	{
+		using var server = new ServerSide();
+		Schedule(server, (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT), (12, 7200, E_GAMESTYPE.AMA1LGCUP, E_RESULT.READY), (13, 86400 + 3600, E_GAMESTYPE.AMALG, E_RESULT.READY));
+		Game.Tap("SSchedule/btnNextDay 4032");
+		Assert.Equal(new[] { "Lions 11", "Lions 12" }, Rows());
+		// The sort buttons stand in reverse order of their tabs: the cup tab's is the third.
+		Game.Tap("SSchedule/_listSort2 4024");
+		Assert.Equal(new[] { "Lions 12" }, Rows());
+		Game.Tap("SSchedule/_listSort4 4022");
+		Assert.Equal(new[] { "Lions 11" }, Rows());
+
+		// The days go no further than the last match's and no earlier than the first.
+		Game.Tap("SSchedule/btnNextDay 4032");
+		Game.Tap("SSchedule/btnNextDay 4032");
+		Assert.Equal(new[] { "Lions 13" }, Rows());
+		Assert.Equal("Day 2", Program.Screen().At("SRoot/SSchedule/_dfontDay"));
+		Game.Tap("SSchedule/btnPrevDay 4031");
+		Game.Tap("SSchedule/btnPrevDay 4031");
+		Assert.Equal(new[] { "Lions 11" }, Rows());
+		Assert.Equal("Day 1", Program.Screen().At("SRoot/SSchedule/_dfontDay"));
+	}
+
+	[Fact]
+	public void AResultForAMatchTheScheduleDoesNotHoldAsksForTheScheduleAgain()
+	{
+		using var server = new ServerSide();
+		Schedule(server, (11, 3600, E_GAMESTYPE.AMALG, E_RESULT.RESULT));
+		Game.Tap("SSchedule/btnNextDay 4032");
+		ShownTexts.With("SL0/_dfontScore");
+		Game.Tap("SL0 4001");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueMatchResult__));
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, o => o.Push(7).Push(99).Push((int)E_GAMESTYPE.AMALG).Push(0).Block(MatchResult));
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__));
+		// The result is shown all the same; the tapped match keeps its reward.
+		TestRun.Until(() => ScheduleResult._this != null);
+		Assert.Equal(E_REWARD_ICON.SHOW, SharedData.listSchedule.Single().eReward);
+	}
+
+	[Fact]
+	public void TheLeagueTableRanksItsTeamsWithDrawsAndPointsMarksWhoGoesUpOrDownAndARowAsksForItsTeam()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Game.Tap("btnLeague 8604");
+		TestRun.Until(() => Object.FindObjectOfType(typeof(SLeague)) is SLeague league && !league._bLockTouch && !T3Loading.IsRun());
+		Game.Tap("SLeague/btnRegular 5601");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueTable2__));
+
+		// Teams, then their ranks in the same order: 2, none (the test team), 1.
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueTable2__, k => k.Block(b =>
 		{
 			b.Push((ushort)3);
-			Team(b, "A", 10, 6, 2, 15, 9);
-			Team(b, "B", 3, 0, 3, 1, 8);
-			Team(b, "C", 10, 7, 1, 20, 5);
+			TableRow(b, "A", 41, 77, 10, 6, 2, 15, 9);
+			TableRow(b, Team.Name, 1, 1, 3, 0, 3, 1, 8);
+			TableRow(b, "C", 0, 78, 10, 7, 1, 20, 5);
 			b.Push((short)2).Push((short)0).Push((short)1);
 		}));
-		TestRun.Until(() => SharedData.listLeagueTable.Count == 3);
+		var screen = ShownTexts.With("RegularList2/_dfontTeamName");
+		string row = "SRoot/SLeague/SRegular/_listView/Scroll/RegularList1/";
+		Assert.Equal(new[] { "2", "A", "2", "6", "20" }, new[] { "_dfontRank", "_dfontTeamName", "_dfontDraw", "_dfontGD", "_dfontPTS" }.Select(text => screen.At(row + text)));
+		// The test team, unranked, comes last; the summary shows it with no rank and its own figures.
+		Assert.Equal(new[] { "C", "A", Team.Name }, SharedData.listLeagueTable.Take(3).Select(t => t.strTeamName));
+		Assert.Equal(("sc530", "-7"), (screen.At("SRoot/SLeague/SRegular/_scrRegularRank/_dfontRank"), screen.At("SRoot/SLeague/SRegular/_dfontInfoSub1GD")));
+		// The amateur league's first level sends its top two up and its bottom two down; the table is padded to 11 rows.
+		Assert.Equal(new[] { 1, 1, -1 }, SharedData.listLeagueTable.Take(3).Select(t => t.iUpDown));
+		Assert.Equal(11, SharedData.listLeagueTable.Count);
 
-		var t = SharedData.listLeagueTable;
-		Assert.Equal(new[] { ("C", 1), ("A", 2), ("B", 100) }, t.Select(x => (x.strTeamName, x.iRank)));
-		Assert.Equal((2, 6, 20), ((int)t[1].sDraw, (int)t[1].sGD, (int)t[1].sPts));
-
-		// An empty reply keeps the table shown.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueTable2__, k => k.Push(0u, new byte[0]));
-		Net.Settle(server);
-		Assert.Equal(3, SharedData.listLeagueTable.Count);
+		Game.Tap("RegularList1 25");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestOtherTeamInfo2__)).Pop(out int user).Pop(out int team);
+		Assert.Equal((41, 77), (user, team));
 	}
 
-	[Fact]
-	public void MatchResultOfAMatchNotHeldAsksForTheScheduleAgain()
+	// The opponents' names in the schedule's rows, in their order (the rows padding the list show none).
+	static string[] Rows()
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-		SharedData.listSchedule.Add(new STSchedule { iGameID = 7, iScheduleID = 11 });
-
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, k => k.Push(7).Push(12).Push(1).Push(0).Block(MatchResult));
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, k => k.Push(7).Push(11).Push(1).Push(0).Block(MatchResult));
-		Net.Settle(server);
-		net._kProxyCache.Ping(E_SERVICE.CACHE);
-
-		// Only the unknown match (schedule 12) makes the game ask again; the next frame is the ping.
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__, server.Read().protocol);
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_Ping__, server.Read().protocol);
+		TestRun.Frames(5);
+		return Program.Screen().Select(line => Regex.Match(line, @"^SRoot/SSchedule/_listView/Scroll/SL(\d+)/_dfontTeamName: (.+)$")).Where(m => m.Success)
+			.OrderBy(m => int.Parse(m.Groups[1].Value)).Select(m => m.Groups[2].Value).ToArray();
 	}
 
-	static void Row(COut k, int scheduleId, uint time, E_RESULT result)
+	static void TableRow(COut k, string name, int user, uint team, short games, short win, short lose, short goals, short conc)
 	{
-		k.Push(7).Push(scheduleId).Push(time).Push((int)E_GAMESTYPE.ROOKIELG).Push(1).Push(0).Push((ushort)1).Push((byte)E_HOMEAWAY.HOME)
-			.AddString("Lions").Push(55u).Push(0).Push(900).Push((short)3).Push((byte)result);
+		k.Push(team).Push(0).Push(user).AddString(name).Push((int)E_GAMESTYPE.AMALG).Push(games).Push(win).Push(lose).Push(goals).Push(conc).Push((short)1);
+	}
+
+	static void Row(COut k, int scheduleId, uint time, E_GAMESTYPE type, E_RESULT result)
+	{
+		k.Push(7).Push(scheduleId).Push(time).Push((int)type).Push(1).Push(0).Push((ushort)1).Push((byte)E_HOMEAWAY.HOME)
+			.AddString("Lions " + scheduleId).Push(55u).Push(0).Push(900).Push((short)3).Push((byte)result);
 		if (result == E_RESULT.RESULT)
 			k.Push((byte)2).Push((byte)1).Push((byte)E_REWARD_ICON.SHOW);
-	}
-
-	static void Team(COut k, string name, short games, short win, short lose, short goals, short conc)
-	{
-		k.Push(77u).Push(0).Push(500).AddString(name).Push((int)E_GAMESTYPE.ROOKIELG).Push(games).Push(win).Push(lose).Push(goals).Push(conc).Push((short)1);
 	}
 
 	// Two team blocks (id, name, no formation, zero statistics), their colours and funds, no goals, kicks or players, zero rewards.
@@ -105,11 +154,5 @@ public class LeagueTests
 		for (int team = 1; team <= 2; team++)
 			k.Push(team).AddString("T" + team).Push(0).Push(new byte[25]);
 		k.Push(new byte[24 + 3 + 22]);
-	}
-
-	// A matched opponent "Tigers" (team 31, user 41, emblem 5) as the server announces it.
-	static void Matching(COut k, E_GAMESTYPE type, byte homeAway, int scheduleId, int time)
-	{
-		k.Push(homeAway).Push(31).AddString("Tigers").Push(41).Push((short)82).Push(1200).Push(3).Push((short)5).Push((int)type).Push(1).Push(7).Push(scheduleId).Push(time).Push(2);
 	}
 }

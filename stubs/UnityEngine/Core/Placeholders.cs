@@ -184,11 +184,15 @@ namespace UnityEngine
 			if ((object)under == null)
 				return null;
 			Transform t = under.transform;
+			bool made = false;
 			for (int i = first; i < parts.Length; i++)
 			{
 				Transform next = t.FindChild(parts[i], false);
-				if ((object)next == null && MadeByCode(parts[i]))
+				// The code's own objects are not made under a live object; under a part this lookup made, the layout is
+				// not known, and its object of that name is made (a list view's "Scroll" under the layout's "Group/List").
+				if ((object)next == null && !made && MadeByCode(parts[i]))
 					return null;
+				made |= (object)next == null;
 				t = next ?? Child(t, parts[i]);
 			}
 			return t.gameObject.activeInHierarchy ? t.gameObject : null;
@@ -315,7 +319,8 @@ namespace UnityEngine
 		}
 
 		// How far the game's code reaches into a field holding an array or list: one past the largest constant index
-		// (an enum's too), or the constant that bounds the loop whose counter indexes it.
+		// (an enum's too), or the constant that bounds the loop whose counter indexes it; an element at least where
+		// it reads one by another index (a field's value, a counter no count of its own bounds).
 		static Dictionary<FieldInfo, int> s_reached;
 
 		static int Reached(FieldInfo field)
@@ -340,7 +345,11 @@ namespace UnityEngine
 			List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
 			for (int i = 0; i + 2 < il.Count; i++)
 			{
-				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !Indexing(m, il[i + 2]))
+				// An index that is a constant less a value (_listSort[5 - _iSortType]) reaches as far as the constant; one
+				// that is a field's value (_list[_iIndex]) reaches an element at least.
+				bool bLess = i + 4 < il.Count && Constant(il[i + 1]) >= 0 && il[i + 3].code == System.Reflection.Emit.OpCodes.Sub && Indexing(m, il[i + 4]);
+				bool bField = i + 3 < il.Count && il[i + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[i + 2].code == System.Reflection.Emit.OpCodes.Ldfld && Indexing(m, il[i + 3]);
+				if (il[i].code != System.Reflection.Emit.OpCodes.Ldfld || !(bLess || bField || Indexing(m, il[i + 2])))
 					continue;
 				FieldInfo f = Resolve(() => m.Module.ResolveField(il[i].token));
 				if (f == null || !(f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
@@ -348,6 +357,8 @@ namespace UnityEngine
 				int n = Constant(il[i + 1]) + 1;
 				int local = Local(il[i + 1]);
 				n = Math.Max(n, Bound(il, local));
+				if (bField || (local >= 0 && !BoundByCount(m, il, local, f)))
+					n = Math.Max(n, 1);
 				// A grid's cell: a local stored from two loops' counters as row * width + column.
 				for (int j = 5; local >= 0 && j < il.Count; j++)
 					if (Stored(il[j]) == local && il[j - 1].code == System.Reflection.Emit.OpCodes.Add && il[j - 3].code == System.Reflection.Emit.OpCodes.Mul && Constant(il[j - 4]) > 0)
@@ -389,6 +400,23 @@ namespace UnityEngine
 			if (op.code == System.Reflection.Emit.OpCodes.Stloc)
 				return op.token & 0xFFFF;
 			return -1;
+		}
+
+		// A loop whose counter is tested against the field's own count or length (i < _list.Count), which reads no
+		// element of an empty one.
+		static bool BoundByCount(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local, FieldInfo f)
+		{
+			for (int j = 0; j + 3 < il.Count; j++)
+				if (Local(il[j]) == local && il[j + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[j + 2].code == System.Reflection.Emit.OpCodes.Ldfld
+					&& Resolve(() => m.Module.ResolveField(il[j + 2].token)) == f)
+				{
+					if (il[j + 3].code == System.Reflection.Emit.OpCodes.Ldlen)
+						return true;
+					MethodBase called = il[j + 3].code == System.Reflection.Emit.OpCodes.Callvirt ? Resolve(() => m.Module.ResolveMethod(il[j + 3].token)) : null;
+					if (called != null && called.Name == "get_Count")
+						return true;
+				}
+			return false;
 		}
 
 		// An element read or written, or a list's indexer.
