@@ -33,7 +33,7 @@ public class LuaDataTests
 		StringData.ChangeLanguage(LanguageType.ENG);
 		StringData.ChangeLanguage(LanguageType.THAI);
 		Assert.Empty(StringData.dicNetworkMsg);
-		Assert.Equal("670", StringData.GetStringFromGameText("670"));
+		Assert.Equal("950", StringData.GetStringFromGameText("950"));
 		Assert.Equal("AUTH_FAIL", StringData.GetStringFromGameText("AUTH_FAIL"));
 	}
 }

@@ -140,7 +140,7 @@ static partial class GameServer
 			return strFields;
 		}
 
-		int iNow = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		int iNow = Now();
 		foreach (STPlayer p in listCard)
 			p.iLeftContractDays = Math.Max(iNow, p.iLeftContractDays) + CARD_CONTRACT_SECONDS;
 		t.iFPoint -= CARD_CONTRACT_FP * listCard.Count;

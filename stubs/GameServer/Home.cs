@@ -63,7 +63,7 @@ static partial class GameServer
 		s.Reply("ResponseTeamBaseInfo2", o => o.Push(iRevision).Block(b =>
 		{
 			b.Push(0).Push(t.iSeasonYear).Push(t.iSeasonWeek).Push(t.iSeasonYear).Push(0).Push(0).Push(t.iTeamID).Push(t.iTeamID).Text(t.strName)
-				.Push(t.sNation).Push((byte)0).Push((int)t.eGameType).Push(t.iGameLevel).Push(0).Push(t.iFamePoint).Push(t.iFPoint).Push(0).Push(t.iDPoint)
+				.Push(t.sNation).Push((byte)0).Push((int)t.eGameType).Push(t.iGameLevel).Push(0).Push(t.iFamePoint).Push(t.iFPoint).Push(t.iSalaryCap).Push(t.iDPoint)
 				.Push(t.sMaxPlayerCount).Push(t.iMaxInvenSlotCount).Bytes(t.abyFormation1).Bytes(t.abyFormation2).Push(t.sUniform).Push(t.sEmblem)
 				.Bytes(t.abyMission).Bytes(t.abyAchievement);
 			foreach (short sColor in t.asTeamColor)

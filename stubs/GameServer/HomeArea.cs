@@ -67,7 +67,8 @@ static partial class GameServer
 			uiRegDate = uiNow, uiExpireDate = uiNow + 30 * 86400 };
 	}
 
-	static int Now()
+	// Now, in seconds since 1970.
+	internal static int Now()
 	{
 		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}

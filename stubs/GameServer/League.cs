@@ -338,7 +338,7 @@ static partial class GameServer
 	// This week's start and end, as the cups give them (seconds since 1970).
 	static (int, int) CupWeek()
 	{
-		int iNow = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		int iNow = Now();
 		int iStart = iNow - iNow % (24 * 60 * 60);
 		return (iStart, iStart + 7 * 24 * 60 * 60);
 	}

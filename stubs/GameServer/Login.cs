@@ -74,7 +74,7 @@ static partial class GameServer
 		int iResult = bTeam ? RESULT_OK : RESULT_NULL_CHARACTERINFO;
 		// Server time in seconds since 1970 (T3Time), a normal account, no new season and so no
 		// previous season's results.
-		int iTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		int iTime = Now();
 		s.Reply("ResponseGameLogin", o => o.Push(iResult).Push(iTime).Push(REUSE_STATE_NORMAL).Push((byte)0).Push(0, new byte[0]),
 			"result " + iResult + (bTeam ? " (home)" : " (no team: team creation)") + ", time " + iTime + ", state " + REUSE_STATE_NORMAL + ", new season 0, previous season 0 bytes");
 		return "account " + s.account.strID;

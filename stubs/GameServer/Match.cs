@@ -36,11 +36,6 @@ static partial class GameServer
 
 	static int _iLastScheduleID = 1000;
 
-	static int Now()
-	{
-		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-	}
-
 	/// <summary>
 	/// A match made by matching: put in the team's schedule as the game's own record, started at once
 	/// (NotifyMatchStart, as the server sends it when a match's time comes), the team at home.
@@ -219,11 +214,6 @@ static partial class GameServer
 
 	// The levels' thresholds: a team plays a level of a lower league than its own, or of its own at its level or lower.
 	static readonly (E_GAMESTYPE eType, int iLevel)[] WC_THRESHOLDS = { (E_GAMESTYPE.ROOKIELG, 1), (E_GAMESTYPE.AMALG, 1), (E_GAMESTYPE.PROLG, 1) };
-
-	static bool Bit(byte[] aby, int i)
-	{
-		return (aby[i / 8] >> (i % 8) & 1) != 0;
-	}
 
 	/// <summary>The three levels (NORMAL, HARD, HELL), none with a hidden stage, each cleared once its continents are.</summary>
 	static string RequestWcLevelInfo(Session s, CIn kIn)

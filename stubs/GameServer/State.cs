@@ -39,6 +39,8 @@ sealed partial class Team
 	public int iFPoint;
 	public int iDPoint;
 	public int iFamePoint;
+	// The sum of the squad's 18 cost levels a swap may reach (SSquad).
+	public int iSalaryCap = 150;
 	public int iGPoint;
 	public int iSocialPoint;
 	public short sMaxPlayerCount = 30;
@@ -79,7 +81,8 @@ static partial class GameServer
 		stPlayer.iNationality = (int)eNation;
 		stPlayer.iCostLevel = 1;
 		stPlayer.iMaxCostLevel = 5;
-		stPlayer.iLeftContractDays = 30;
+		// The contract's end, in seconds since 1970: 30 days on.
+		stPlayer.iLeftContractDays = GameServer.Now() + 30 * 86400;
 		stPlayer.eBestPosAbType = ePos;
 		stPlayer.byBestPosValue = 60;
 		stPlayer.iHealth = 100;

@@ -130,6 +130,8 @@ static partial class GameServer
 		stFmt.widthRate = 3.9f;
 		for (int i = 0; i < stFmt.stAutoChange.astAutoChangeSet.Length; i++)
 			stFmt.stAutoChange.astAutoChangeSet[i] = new PLAYER_AUTO_CHANGE_SET();
+		for (int i = 0; i < stFmt.iKeyPlayerUniqueIndex.Length; i++)
+			stFmt.iKeyPlayerUniqueIndex[i] = KEY_PLAYER_NONE;
 		return stFmt;
 	}
 }
