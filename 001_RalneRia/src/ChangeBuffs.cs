@@ -162,12 +162,13 @@ public class ChangeBuffs : GameScene
 	
 	override public void Start()
 	{
+		// The adapter comes first: base.Start runs PreStart, whose tween-in fills the list through it.
+		_adapter = new EfficedentAdapter();
+		_listView.SetAdapter(_adapter);
+
 		base.Start();
 		
 		SMainMenu._this._scrStatusBar.SetVisibleHelp(false);
-		
-		_adapter = new EfficedentAdapter();
-		_listView.SetAdapter(_adapter);
 	}
 
 	override public void OnTouchUp( T3BaseButton button, int iTouchIdx, Vector2 vec2Hit )

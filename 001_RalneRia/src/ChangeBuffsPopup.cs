@@ -34,10 +34,11 @@ public class ChangeBuffsPopup : T3Popup
 		if( _goPrefab == null)
 		{
 			// The prefab is instantiated and held in _goPrefab, so the same instance is reused and
-			// reparented on every later call.
-			_goPrefab = (GameObject)Instantiate(Resources.Load( "Prefab/ClubInfo/ChangeBuffsPopup" ));	
-
+			// reparented on every later call. The open popups are cleared first: the new one adds
+			// itself to them in its Awake.
 			SMainMenu._this.ClearPopup();
+
+			_goPrefab = (GameObject)Instantiate(Resources.Load( "Prefab/ClubInfo/ChangeBuffsPopup" ));	
 		}
 		if(_goPrefab == null)
 			return null;

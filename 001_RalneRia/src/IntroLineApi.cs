@@ -120,6 +120,9 @@ public class IntroLineApi : MonoBehaviour
 		}
 		else
 		{
+			// The loading the billing check showed ends with the store's answer; the failure popup
+			// closes through the main menu, which waits while loading runs.
+			AMisc.Progress(false, true, -1);
 			Defines.STItems stItem = SharedData.listItems.Find(row => row._strPurchaseID_android == strProductID);
 			SShop._this.ResponseBillingPurchasingFailded(null != stItem ? stItem._iItemID : 0);
 		}

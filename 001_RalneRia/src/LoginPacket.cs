@@ -292,8 +292,11 @@ public class ShopPopupBuy : T3Popup
 
 		T3BaseObject.SetParent( _goPrefab, goParent );
 		_stItems = stItem;
-		// The one-buy flag is cleared on open and again when the close tween completes.
-		ShopList._this._bOnebuyButton = false;
+		// The one-buy flag is cleared on open and again when the close tween completes; the club's
+		// emblem and kit screens open this popup with no shop list.
+		if( null != ShopList._this ) {
+			ShopList._this._bOnebuyButton = false;
+		}
 		ShopPopupBuy script = _goPrefab.GetComponent<ShopPopupBuy>();
 		script.SetPreStartParams( aParam );
 		return script;
