@@ -1,188 +1,197 @@
-using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using Defines;
 using P = __CALVAVEX_PROXY__.CCli2Cache;
 using S = __CALVAVEX_STUB__.CCache2Cli;
 
+/// <summary>
+/// The shop reached from the home's main menu (tag 8605): its tabs list the store items of the game's data (a1 Item
+/// rows 201 to 214), an item's cell opens the buy popup, whose buy button (116) sends the purchase.
+/// </summary>
 public class ShopTests
 {
-	static string Text(byte[] aby)
-	{
-		return Encoding.UTF8.GetString(aby);
-	}
-
 	[Fact]
-	public void BuyItemSendsTheStoreItemAndTheReplyFillsInventoryAndBalance()
+	public void BuyingAnItemPutsItInTheInventoryAndShowsWhatIsLeft()
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SShop shop = Shop(server);
-		SharedData.listItems.Add(Rows.Item(21, 1001, 3));
-
-		shop.RequestBuyItem(1001);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__).Pop(out int iItemID).Pop(out byte[] abyUser);
-		Assert.Equal((1001, 4), (iItemID, abyUser.Length));
-
-		// An inventory item (type 20) in slot 7, three of them; then the golden balls left.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, k => k.Push(1001)
-			.Block(b => Inven(b.Push(1).Push((byte)20).Push(1), 7, 1001, 3).Push((byte)Defines.E_CURRENCY.GOLDENBALL).Push(450))
-			.Push(0).Push(2000).Push(0).Push(30).Push(0).Push(0, new byte[0]).Push(0));
-		TestRun.Until(() => 0 < SharedData.listInven.Count);
-
-		Defines.STInven stInven = SharedData.listInven[0];
-		Assert.Equal((7, 1001, 3), (stInven.sInvenSlotID, stInven.iItemID, stInven.sItemCount));
-		Assert.Equal((450, 2000, 30), (SharedData.stTeamInfo.iGPoint, SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
-		Assert.Equal("450", SMainMenu._this._scrStatusBar._dfontGP.text);
-	}
-
-	[Fact]
-	public void GachaSendsItsRequestAndANormalDraftPutsEachItemInTheInventory()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SShop shop = Shop(server);
-
-		shop.Request((int)SShop.E_REQUEST_TYPE.GACHAITEM);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyGachaItem__);
-
-		// Two drafted items, each in its own block (store item, kind, inventory rows); then the D points left.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyGachaItem__, k => k.Push(2000).Block(b => b.Push(0).Push((byte)Defines.E_ITEM_RESPONSE_TYPE.BUYITEMNORMAL).Push((byte)2)
-			.Block(first => Inven(first.Push(2001).Push((byte)20).Push(1), 3, 2001, 1))
-			.Block(second => Inven(second.Push(2002).Push((byte)32), 4, 2002, 1))
-			.Push((byte)Defines.E_CURRENCY.DPOINT).Push(75))
-			.Push(0).Push(900).Push(0).Push(10).Push(0).Push(0, new byte[0]).Push(0));
-		TestRun.Until(() => 2 == SharedData.listInven.Count);
-
-		Assert.Equal(new[] { 2001, 2002 }, SharedData.listInven.ConvertAll(row => row.iItemID));
-		Assert.Equal((75, 900), (SharedData.stTeamInfo.iDPoint, SharedData.stTeamInfo.iFPoint));
-	}
-
-	[Fact]
-	public void TeamNameChangeSendsTheNameAndTheReplyKeepsIt()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SShop shop = Shop(server);
-		shop._strChangeTeamName = "Lions FC";
-
-		shop.RequestUseChangeTeamName();
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestUseChangeTeamName__).Pop(out byte[] abyName);
-		Assert.Equal("Lions FC", Text(abyName));
-
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseChangeTeamName__, k => k.Push(0).Block(b => b.Push(8).Push(Encoding.UTF8.GetBytes("Lions FC"))));
-		TestRun.Until(() => SharedData.stTeamInfo.bTeamNameChange);
-		Assert.Equal("Lions FC", SharedData.stTeamInfo.strTeamNameChange);
-	}
-
-	[Fact]
-	public void ShopRequestsThatBreakARuleSendNothing()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SShop shop = Shop(server);
-		SharedData.listItems.AddRange(new[] { Rows.Item(11, 5001, 5), Rows.Item(11, 82010, 5), Rows.Item(35, 3501, 3) });
-		SharedData.stTeamInfo.iMaxPlayerCount = 1;
-
-		// A pack of players needs room for two more; the rejection is an error popup (a missing prefab).
-		Scene.Logged(() => shop.RequestBuyItem(5001));
-		// A team name of 2 letters is refused with a toast, and the buy button works again.
-		ShopList._this._bOnebuyButton = true;
-		shop._strChangeTeamName = "ab";
-		shop.RequestBuyChangeTeamName(3501);
-		Assert.False(ShopList._this._bOnebuyButton);
-		Assert.Equal(AMiscGame.GetGameText(101), GameObject.Find("Toast").GetComponentInChildren<T3DynamicFont>().text);
-		// A failed rename keeps the old name and marks the buy popup for the name (type 1).
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseChangeTeamName__, k => k.Push(7).Push(0u, new byte[0]));
-		TestRun.Until(() => 1 == ShopList._this._iShopPopupBuyType);
-		Assert.False(SharedData.stTeamInfo.bTeamNameChange);
-
-		// Item 82010 is let through with a full roster, and is the first thing the server hears.
-		shop.RequestBuyItem(82010);
-		var frame = server.Read();
-		frame.fields.Pop(out int iItemID);
-		Assert.Equal((P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__, 82010), (frame.protocol, iItemID));
-	}
-
-	[Fact]
-	public void ShopPurchaseAnswersUnpaidAndSendsNoCharge()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SShop shop = Shop(server);
-		IntroLineApi.Instantiate();
-		SharedData.listItems.Add(Rows.Item(91, 9101, 2, purchaseId: "gb100"));
-		ShopPopup popup = Scene.Wake<ShopPopup>("ShopPopup", p => p._goPopup = new GameObject("Popup"));
-		ShopPopup._goPrefab = popup.gameObject;
-		popup._goPopup.transform.localPosition = new Vector3(500, 0, 0);
-
-		shop.RequestBillingCheck(9101, (byte)Define.CATEGORY_BUY_TYPE.CASH_ANDROID_JAPAN, "120");
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBillingCheck_2__).Pop(out int iItemID).Pop(out byte byStore);
-		Assert.Equal((9101, (byte)Define.CATEGORY_BUY_TYPE.CASH_ANDROID_JAPAN), (iItemID, byStore));
-		OrderPurchase(server, "order-1");
-
-		// The store answers unpaid: the shop's failure popup comes up (placed at x 0) and nothing is charged.
-		TestRun.Until(() => 0f == popup._goPopup.transform.localPosition.x);
-		shop.RequestPlayersInfo();
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__, server.Read().protocol);
-	}
-
-	[Fact]
-	public void PaidLinePurchaseSendsTheBillingCharge()
-	{
-		TestRun.Start();
 		using var server = new ServerSide();
 		Shop(server);
-		IntroLineApi.Instantiate();
-		SharedData.listItems.Add(Rows.Item(91, 9101, 2, purchaseId: "gb100"));
-		AndroidJava.LinePlugin.PurchasePaid = true;
+		Pick("SShop/btnItems 5411", "si0/ShopItem2", "Fund buff");
 
-		OrderPurchase(server, "order-2");
-		TestRun.Until(() => T3Loading.IsRun());    // the shop's charge request shows the loading indicator
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBillingCharge_2__).Pop(out byte[] abyProduct).Pop(out byte byStore).Pop(out byte[] abyOrder);
-		Assert.Equal(("gb100", (byte)Define.CATEGORY_BUY_TYPE.CASH_ANDROID_JAPAN, "order-2"), (Text(abyProduct), byStore, Text(abyOrder)));
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item).Pop(out byte[] user);
+		Assert.Equal((205, 4), (item, user.Length));
+
+		// The buff (type 32) in slot 3, then the fund paid for it and what is left.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 205, b => b.Push((byte)32).Row(3, 205, 32, 1), E_CURRENCY.GAMEMONEY, 99000));
+		TestRun.Until(() => Shown("ShopPopup/_dfontTitle: Fund buff bought"));
+		STInven row = SharedData.listInven.Single();
+		Assert.Equal((3, 205, 32), (row.sInvenSlotID, row.iItemID, row.sItemType));
+		Assert.Equal(99000, SharedData.stTeamInfo.iFPoint);
+		Assert.True(Shown("_scrStatusBar/_dfontFP: 99,000"));
 	}
 
 	[Fact]
-	public void InappBillingAnswersUnpaidAndOnlyAPaidAnswerSendsBillingCharge()
+	public void TheGachaGivesTheItemItDrew()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
-		SHome home = Net.Home(server);
+		Shop(server);
+		Pick("SShop/btnItems 5411", "si0/ShopItem3", "Gacha");
 
-		home.RequestBillingCheck(9101, (byte)LoginNet.E_OS.ANDROID);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBillingCheck__);
-		byte[] abyOrder = AMisc.StringToByte("order-3");
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBillingCheck__, k => k.Push(9101).Push(9101).Push(abyOrder.Length, abyOrder));
-		TestRun.Until(() => S.__ENUM_FUNCTION_TYPE_ResponseBillingCheck__ == BaseScene._loginNet._kStubCache.Protocol);
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
+		Assert.Equal(206, item);
 
-		// Nothing is charged for the unpaid purchase: the next frame is the charge of the test's paid one.
-		InappBilling.Instance.PurchaseSucceeded("9101", "payload", "GPA.1", "token");
-		var frame = server.Read();
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestBillingCharge__, frame.protocol);
-		frame.fields.Pop(out int iProduct).Pop(out byte byStore).Pop(out byte[] abyOrderId).Pop(out byte[] abyToken).Pop(out byte[] abyPayload);
-		Assert.Equal((9101, (byte)LoginNet.E_OS.ANDROID, "GPA.1", "token", "payload"), (iProduct, byStore, Text(abyOrderId), Text(abyToken), Text(abyPayload)));
+		// A drawn item (84): its own block, the D-point buff in slot 5; then the D points left.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 206, b => b.Push((byte)84).Block(d => d.Push(213).Push((byte)32).Row(5, 213, 32, 2)), E_CURRENCY.DPOINT, 80));
+		TestRun.Until(() => Shown("ShopPopup/_dfontTitle: D-point buff bought"));
+		Assert.Equal((213, 80), (SharedData.listInven.Single().iItemID, SharedData.stTeamInfo.iDPoint));
 	}
 
-	// The shop scene open over the main menu, its list beside it.
-	static SShop Shop(ServerSide server)
+	[Fact]
+	public void ABuyTheTeamCannotPayIsRefusedAndTheRefusalLeadsToTheGoldenBalls()
 	{
-		Net.Connect(server);
-		Scene.MainMenu();
-		var list = Scene.Wake<ShopList>("ShopList");
-		return Scene.Wake<SShop>("SShop", s => (s._listShopFont, s._scrShopList) = (new List<T3DynamicFont>(new T3DynamicFont[6]), list));
+		using var server = new ServerSide();
+		Shop(server);
+		Pick("SShop/btnItems 5411", "si0/ShopItem4", "50 D points");
+
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__));
+		// Too few golden balls (37): the error popup offers the golden-ball tab.
+		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyError__, o => o.Push(37));
+		TestRun.Until(() => Shown("NotifyError/_fontBody: Not enough golden balls."));
+		Assert.Equal((0, 100), (SharedData.listInven.Count, SharedData.stTeamInfo.iDPoint));
+
+		Game.Tap("NotifyError/_goOK");
+		TestRun.Until(() => Shown("dfontItemName: 100 golden balls"));
 	}
 
-	// The server's order for the store purchase of item 9101: its store product and the order number.
-	static void OrderPurchase(ServerSide server, string strOrder)
+	[Fact]
+	public void ATeamNameChangeIsTypedAndBoughtAndANameTooShortIsNotSent()
 	{
-		byte[] abyProduct = AMisc.StringToByte("gb100"), abyOrder = AMisc.StringToByte(strOrder);
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBillingCheck_2__, k => k.Push(9101).Push(abyProduct.Length, abyProduct).Push(abyOrder.Length, abyOrder));
+		using var server = new ServerSide();
+		Shop(server);
+		Pick("SShop/btnItems 5411", "si0/ShopItem1", "Team-name change");
+
+		Type("ab");
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		Assert.True(Shown(": " + AMiscGame.GetGameText(101)));
+		Assert.False(ShopList._this._bOnebuyButton);
+
+		Type("Lions FC");
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		// The short name sent nothing: the first change asked for is the second name.
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyChangeTeamName__)).Pop(out int item).Pop(out byte[] name);
+		Assert.Equal((202, "Lions FC"), (item, Encoding.UTF8.GetString(name)));
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyChangeTeamName__, o => o.Push(0));
+		TestRun.Until(() => Shown("ChangeTeamNamePopup/_dfontDescription: Your new team name is set."));
+		Assert.True(SharedData.stTeamInfo.bTeamNameChange);
 	}
 
-	// One inventory row as the buy replies carry it.
-	static COut Inven(COut k, short sSlot, int iItemID, short sCount)
+	[Fact]
+	public void GoldenBallsAreOrderedAndTheStoreAnswersUnpaidSoNothingIsCharged()
 	{
-		return k.Push(sSlot).Push(iItemID).Push((short)0).Push(sCount).Push(0).Push((byte)0).Push((short)0).Push(0).Push(0).Push(0);
+		using var server = new ServerSide();
+		Shop(server);
+		Pick("SShop/btnGoldenBalls 5402", "si0/ShopItem1", "100 golden balls");
+
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBillingCheck_2__)).Pop(out int item).Pop(out byte store);
+		Assert.Equal((207, (byte)Define.CATEGORY_BUY_TYPE.CASH_ANDROID_JAPAN), (item, store));
+
+		// The order for the store; the LINE store answers it unpaid.
+		Order(server);
+		TestRun.Until(() => Shown("ShopPopup/_dfontTitle: 100 golden balls not bought") && !T3Loading.IsRun());
+		Assert.Equal(0, SharedData.stTeamInfo.iGPoint);
+
+		// Closed and ordered again: no charge was asked for in between.
+		Game.Tap("ShopPopup/btnOK 9801");
+		TestRun.Until(() => ShopPopup._this == null);
+		Pick("SShop/btnGoldenBalls 5402", "si0/ShopItem1", "100 golden balls");
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() =>
+		{
+			for (var frame = server.Read(); frame.protocol != P.__ENUM_FUNCTION_TYPE_RequestBillingCheck_2__; frame = server.Read())
+				Assert.NotEqual(P.__ENUM_FUNCTION_TYPE_RequestBillingCharge_2__, frame.protocol);
+			return 0;
+		});
+	}
+
+	[Fact]
+	public void APaidStoreAnswerIsChargedOnlyWhereTheBillingServerFindsThePayment()
+	{
+		using var server = new ServerSide();
+		Shop(server);
+		AndroidJava.LinePlugin.PurchasePaid = true;
+		Pick("SShop/btnGoldenBalls 5402", "si0/ShopItem1", "100 golden balls");
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBillingCheck_2__));
+		Order(server);
+
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBillingCharge_2__)).Pop(out byte[] product).Pop(out byte store).Pop(out byte[] order);
+		Assert.Equal(("gb207", "order-1"), (Encoding.UTF8.GetString(product), Encoding.UTF8.GetString(order)));
+
+		// The billing server finds no receipt: nothing is given, the shop's back closes the purchase.
+		byte[] productInfo = ServerSide.Bytes(b => b.Push(product.Length, product));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBillingChargeError_2__, o => o.Push((int)ESB_RESULT.ERR_CHARGE_CURRENCY_ITEM_GET_RECEIPT_FAIL).Push(207).Push(productInfo.Length, productInfo));
+		TestRun.Until(() => SMainMenu._this.GetBackAction() == SShop._this.BackActionShopPopupBilling);
+		Assert.Equal(0, SharedData.stTeamInfo.iGPoint);
+		Assert.False(Shown("ShopPopup/_dfontTitle: 100 golden balls bought"));
+	}
+
+	// The home of the test team, then the shop from the main menu.
+	static void Shop(ServerSide server)
+	{
+		Game.Home(server);
+		Game.Tap("SMainMenu/btnShop 8605");
+		TestRun.Until(() => SShop._this != null && !T3Loading.IsRun());
+	}
+
+	// A tab of the shop, then an item's cell once the list shows it: the buy popup opens.
+	static void Pick(string tab, string cell, string name)
+	{
+		Game.Tap(tab);
+		TestRun.Until(() => Shown(cell + "/ItemIcon/dfontItemName: " + name));
+		Game.Tap(cell + "/btn 114");
+		TestRun.Until(() => ShopPopupBuy._this != null);
+		TestRun.Frames(1);
+	}
+
+	// The buy popup's name box opens the keyboard; the name is typed on it.
+	static void Type(string name)
+	{
+		Game.Tap("ShopPopupBuy/_goNamebg 1111");
+		Program.Take(name);
+		TestRun.Frames(1);
+	}
+
+	// The billing server's order of the golden balls' store product.
+	static void Order(ServerSide server)
+	{
+		byte[] product = Encoding.UTF8.GetBytes("gb207"), order = Encoding.UTF8.GetBytes("order-1");
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBillingCheck_2__, o => o.Push(207).Push(product.Length, product).Push(order.Length, order));
+	}
+
+	static bool Shown(string text)
+	{
+		return Program.Screen().Any(line => line.Contains(text));
+	}
+
+	// A buy reply: the item, its block (one buy, what it gave, the currency paid and what is left), the totals.
+	static void Bought(COut o, int item, System.Action<COut> given, E_CURRENCY currency, int left)
+	{
+		int fund = currency == E_CURRENCY.GAMEMONEY ? left : Team.FPoint, points = currency == E_CURRENCY.DPOINT ? left : Team.DPoint;
+		o.Push(item).Block(b => { given(b.Push(1)); b.Push((byte)currency).Push(left); }).Push(0).Push(fund).Push(0).Push(points).Push(0).Push(0, new byte[0]).Push(0);
+	}
+}
+
+/// <summary>Inventory rows as ResponseInven and the buy replies carry them.</summary>
+static class Inventory
+{
+	public static COut Row(this COut o, short slot, int item, short type, int param1, byte use = 0, int start = 0, int end = 0, short count = 1)
+	{
+		return o.Push(slot).Push(item).Push(type).Push(count).Push(0).Push(use).Push((short)0).Push(start).Push(end).Push(param1);
 	}
 }

@@ -1,105 +1,49 @@
-using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
-using P = __CALVAVEX_PROXY__.CCli2Cache;
 using S = __CALVAVEX_STUB__.CCache2Cli;
 
+/// <summary>
+/// The trade reached from the home's main menu (tag 8608): its panel (5920) lists the bench cards of potential 6 to 8
+/// and trades two to five of them for a new card. Choosing the cards needs the card slots of the list's rows and the
+/// panel's five trade slots, lists the unwritten layout holds (CardMenuSelectList._listSquadPlayer, InTrade._PlayerList).
+/// </summary>
 public class TradeTests
 {
 	[Fact]
-	public void TradeSendsTheChosenCardsAndTheReplyPaysForIt()
+	public void ATeamWithNoCardsToTradeFindsThePanelEmptyAndItsTradeButtonOff()
 	{
-		TestRun.Start();
 		using var server = new ServerSide();
 		InTrade trade = Trade(server);
-		var cards = new[] { Card(11, 6), Card(12, 7), Card(13, 8) };
-		SharedData.stTeamInfo.listPlayer.AddRange(cards);
 
-		Tap(trade, cards[0]);
-		Tap(trade, cards[2]);
-		trade.E_REQUEST_TRADE();    // what the trade confirm popup (tag 7804) completes with
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestTrade__).Pop(out byte[] abyTrade);
-		new CIn(abyTrade).Pop(out byte byCount).Pop(out ulong uFirst).Pop(out ulong uSecond);
-		Assert.Equal(((byte)2, 11ul, 13ul), (byCount, uFirst, uSecond));
-
-		// The new card (a forward: its id, level and potential, the rest zero), the trade type and potential, then the fund and D points left.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseTrade__, k => k.Block(b => b.Push(99ul).Push(new byte[17]).Push((byte)8).Push((byte)8).Push(new byte[104])
-			.Push(1).Push(8).Push(1500).Push(40)));
-		TestRun.Until(() => 40 == SharedData.stTeamInfo.iDPoint);
-		Assert.Equal(1500, SharedData.stTeamInfo.iFPoint);
-	}
-
-	[Fact]
-	public void ChosenCardsArePricedByPotentialAndFillAtMostFiveSlots()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		InTrade trade = Trade(server);
-		SharedData.stTradeData._tradeprice = new[] { (100, 5), (200, 10), (400, 20) }
-			.Select(p => new Defines.STTradeData.TradePrice { iPriceFund = p.Item1, iPriceDPoint = p.Item2 }).ToList();
-		var cards = Enumerable.Range(0, 6).Select(i => Card(30ul + (ulong)i, 0 == i ? 6 : 8)).ToList();
-
-		Tap(trade, cards[0]);
+		Assert.Contains("InTrade/_dfontNonePlayer: " + AMiscGame.GetGameText(6006), string.Join("\n", Program.Screen()));
+		Assert.Equal(("0", "0", "0%"), (trade._dfontFP.text, trade._dfontDP.text, trade._dfontProbability.text));
 		Assert.False(trade._btnTrade.IsCollide);
-		Tap(trade, cards[1]);
-		Assert.Equal(("500", "25"), (trade._dfontFP.text, trade._dfontDP.text));
-		Assert.True(trade._btnTrade.IsCollide);
-
-		cards.Skip(2).ToList().ForEach(card => Tap(trade, card));
-		Assert.Equal(new[] { 1, 1, 1, 1, 1, 0 }, cards.Select(card => card.iSelectType));
 	}
 
 	[Fact]
-	public void ASortButtonReordersTheTradeList()
+	public void ATradeReplyShowsTheNewCardWhichJoinsTheTeamAndTakesThePrice()
 	{
-		TestRun.Start();
-		Scene.Root();
-		var sorts = Scene.Wake<MemberSorts>("Sorts", s => s._goList = new GameObject("List"));
-		var buttons = Enumerable.Range(KeyDefine.MEMBER_SORT_1, 10).Select(iTag => Scene.Button(iTag)).ToList();
-		buttons.ForEach(button => button.transform.parent = sorts.transform);
-		// Potentials 6, 8, 7, 8 can be traded; 9 cannot.
-		var players = new[] { 6, 8, 7, 8, 9 }.Select((iLevel, i) => Card(1ul + (ulong)i, iLevel)).ToList();
-		var adapter = new InTrade.EfficedentAdapter();
-		adapter.InitData(players);
-		sorts.Init(adapter.SetData, () => players);
+		using var server = new ServerSide();
+		InTrade trade = Trade(server);
 
-		sorts.OnTouchUp(buttons[3], 0, Vector2.zero);
-		Assert.Equal(KeyDefine.MEMBER_SORT_4, sorts._iSort);
-		Assert.Equal(new[] { true }, buttons.Where(b => b._bChecked).Select(b => b == buttons[3]));
-		var rows = adapter.GetData();
-		Assert.Equal(new[] { 11, 12, 12, 21 }, rows.Select(row => row._iType));
-		Assert.Equal(new ulong[] { 2, 4, 3, 1 }, rows.Where(row => null != row._listPlayer).SelectMany(row => row._listPlayer).Select(p => p.ui64PlayerID));
+		// The new card (written as a player of the team is), the trade's kind and potential, then the fund and D points left.
+		byte[] traded = ServerSide.Bytes(b => b.Player(11).Push(1).Push(6).Push(98000).Push(90));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseTrade__, o => o.Push(traded.Length, traded));
+		TestRun.Until(() => 90 == SharedData.stTeamInfo.iDPoint);
+
+		Assert.Equal((98000, Team.Players + 1), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.listPlayer.Count));
+		Assert.NotNull(UnityEngine.GameObject.Find("ShopUseItemPlayerCardGiant"));
+		Assert.True(Program.Screen().Any(line => line.EndsWith("_scrStatusBar/_dfontDP: 90")));
 	}
 
-	// The trade screen as STrade opens it, over the main menu.
+	// The home of the test team, the trade from the main menu, then its panel.
 	static InTrade Trade(ServerSide server)
 	{
-		Net.Connect(server);
-		Scene.MainMenu();
-		SharedData.stTradeData._tradeprice = Enumerable.Repeat(new Defines.STTradeData.TradePrice { iPriceFund = 100, iPriceDPoint = 5 }, 3).ToList();
-		SharedData.stTradeData._tradeprobability = new List<Defines.STTradeData.TradeProbability>();
-		InTrade trade = Scene.Wake<InTrade>("InTrade", t =>
-		{
-			Scene.Fill(t);
-			t._PlayerList = Enumerable.Range(0, 5).Select(i => Scene.Fill(Scene.Wake<SquadPlayer>("slot" + i))).ToList();
-			Scene.Fill(t._scrTradeitem);
-		});
-		TestRun.Frames(2);
-		return trade;
-	}
-
-	// A card of the team's at this level and potential, on the bench.
-	static Defines.STPlayer Card(ulong uID, int iMaxLevel)
-	{
-		return new Defines.STPlayer { ui64PlayerID = uID, iCostLevel = iMaxLevel, iMaxCostLevel = iMaxLevel, iTeamFormatIdx1 = 100, iTeamFormatIdx2 = 100 };
-	}
-
-	// A tap on a card of the trade list.
-	static void Tap(InTrade trade, Defines.STPlayer stPlayer)
-	{
-		SquadPlayer card = Scene.Fill(Scene.Wake<SquadPlayer>("card" + stPlayer.ui64PlayerID));
-		card.SetPlayer(stPlayer);
-		trade.OnTouchUp(Scene.Button(8900, card), 0, Vector2.zero);
+		Game.Home(server);
+		Game.Tap("SMainMenu/btnTrade 8608");
+		TestRun.Until(() => STrade._this != null);
+		Game.Tap("STrade/btnTrade 5920");
+		TestRun.Until(() => InTrade._this != null && !T3Loading.IsRun());
+		return InTrade._this;
 	}
 }

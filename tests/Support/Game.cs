@@ -94,9 +94,10 @@ public static class Game
 
 	/// <summary>
 	/// From the start to the home of an account with a team (Team), its first replies answered: the
-	/// team's players, no matches, its base info, its inventory; the home is ready for a tap.
+	/// team's players, no matches, its base info, its inventory (empty, or the rows inventory writes after their
+	/// count); the home is ready for a tap.
 	/// </summary>
-	public static SHome Home(ServerSide server)
+	public static SHome Home(ServerSide server, Action<COut> inventory = null)
 	{
 		Start(server);
 		ToLogin(server, true);
@@ -109,7 +110,7 @@ public static class Game
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestTeamBaseInfo2__));
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseTeamBaseInfo2__, o => o.Push(0).Block(Team.WriteBaseInfo));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestInven__));
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseInven__, o => o.Block(b => b.Push((short)0)));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseInven__, o => o.Block(inventory ?? (b => b.Push((short)0))));
 		TestRun.Until(() => SHome._bInitHome && !T3Loading.IsRun());
 		return SHome._this;
 	}
