@@ -87,7 +87,7 @@ public class ShopTests
 
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyChangeTeamName__, o => o.Push(0));
 		TestRun.Until(() => Shown("ChangeTeamNamePopup/_dfontDescription: Your new team name is set."));
-		Assert.True(SharedData.stTeamInfo.bTeamNameChange);
+		Assert.Equal((true, "Lions FC"), (SharedData.stTeamInfo.bTeamNameChange, SharedData.stTeamInfo.strTeamNameChange));
 	}
 
 	[Fact]

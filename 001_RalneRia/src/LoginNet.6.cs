@@ -1041,9 +1041,10 @@ public partial class LoginNet : BaseNet
 
 	public override bool ResponseBuyChangeTeamName(int lResult)
 	{
-		// The progress indicator is hidden before the scene is handed the result.
+		// The progress indicator is hidden before the scene is handed the result. The reply carries
+		// no name: the change bought is the one the shop asked for.
 		AMisc.Progress(false);
-		((SShop)GetScene()).ResponseChangeTeamName(lResult, null);
+		((SShop)GetScene()).ResponseChangeTeamName(lResult, ((SShop)GetScene())._strChangeTeamName);
 		return true;
 	}
 	

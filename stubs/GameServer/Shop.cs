@@ -519,7 +519,9 @@ static partial class GameServer
 
 	/// <summary>
 	/// An inventory item used: the reply LoginNet reads for the item's type, built by the screen's part of the server
-	/// (club: buff, emblem, kit, team name; trade: a trade with an item). Item types of other screens are left unanswered.
+	/// (club: buff, emblem, kit, team name; trade: a trade with an item). The item types of other screens (the cards'
+	/// and squad's 20, 21, 23 to 26, 41) go to UseOtherItem, which their part of the server may implement; unanswered
+	/// until it does.
 	/// </summary>
 	static string RequestUseItem(Session s, CIn kIn)
 	{
@@ -547,8 +549,14 @@ static partial class GameServer
 		case 35:
 			return strFields + ", " + UseTeamName(s, t, stInven, abyUse);
 		}
-		return strFields + ": not stood in for, left unanswered";
+		string strUsed = null;
+		UseOtherItem(s, t, stInven, abyUse, ref strUsed);
+		return strFields + (strUsed == null ? ": not stood in for, left unanswered" : ", " + strUsed);
 	}
+
+	// The use of an item of another screen: replies as LoginNet.ResponseUseItem reads the item's type and says what it
+	// did in strUsed (left null: not stood in for).
+	static partial void UseOtherItem(Session s, Team t, STInven stInven, byte[] abyUse, ref string strUsed);
 
 	// A trade with a trade item (type 29, E_REQUEST_TRADE_ITEM): as a trade, and one fewer of the item; LoginNet reads
 	// the item's slot and what is left of it, the new card, the fund and points.
