@@ -46,8 +46,6 @@ public class T3ListViewShuttleVertical : T3ScrollViewVertical
 
 	public void SetAdapter(T3BaseShuttleAdapter adapter)
 	{
-		AddListener();
-
 		_Adapter = adapter;
 		// Data changes in the adapter rebuild the rows through this view.
 		_Adapter._delegateNotifyDataSetChanged = NotifyDataSetChanged;

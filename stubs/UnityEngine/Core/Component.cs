@@ -6,6 +6,8 @@ namespace UnityEngine
 	public partial class Component : Object
 	{
 		internal GameObject m_gameObject;
+		// The script a blank prefab holds because it is named like it (Placeholders.BlankPrefab), and its copies.
+		internal bool m_prefabScript;
 
 		public GameObject gameObject
 		{

@@ -133,6 +133,11 @@ namespace UnityEngine
 				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
 					if (t != null && GetComponent(t) == null)
 						AddComponent(t);
+			// Where the code adds to a blank prefab's copy the script the copy holds for being named like it, the layout
+			// held none: the held one goes first.
+			foreach (Component held in m_components.ToArray())
+				if (held.m_prefabScript && held.GetType() == componentType)
+					held.DestroyNow();
 			Component c;
 			try
 			{
@@ -410,6 +415,7 @@ namespace UnityEngine
 				if ((object)cc == null)
 					continue;
 				map[c] = cc;
+				cc.m_prefabScript = c.m_prefabScript;
 				Behaviour b = c as Behaviour;
 				if ((object)b != null)
 					((Behaviour)cc).m_enabled = b.m_enabled;

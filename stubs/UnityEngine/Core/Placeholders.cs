@@ -38,8 +38,9 @@ namespace UnityEngine
 			go.m_asset = true;
 			go.m_placeholder = true;
 			Type script = FrameLoop.FindType(name, typeof(MonoBehaviour)) ?? ScriptEndingWith(name);
-			if (script != null)
-				go.AddComponent(script);
+			Component held = script == null ? null : go.AddComponent(script);
+			if ((object)held != null)
+				held.m_prefabScript = true;
 			return go;
 		}
 

@@ -100,8 +100,11 @@ namespace UnityEngine
 			get { return m_children.Count; }
 		}
 
+		// On a placeholder, a child past the last is made blank (with those before it), as the layout holds them.
 		public Transform GetChild(int index)
 		{
+			while (index >= m_children.Count && index >= 0 && m_gameObject.IsPlaceholder)
+				Placeholders.Child(this, "child" + m_children.Count);
 			return m_children[index];
 		}
 
