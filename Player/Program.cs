@@ -52,9 +52,11 @@ public static class Program
 		return 0;
 	}
 
-	// The first scene's objects; in a scene every object exists before any Awake runs, the cameras' first.
+	// The first scene's objects; in a scene every object exists before any Awake runs, the cameras' first. The code
+	// loading the scene again (back to the intro) makes them again.
 	public static void FirstScene()
 	{
+		FrameLoop.SceneLayout("SIntro", FirstScene);
 		var goMainCamera = FrameLoop.SceneObject("Main Camera");
 		var goPopupCamera = FrameLoop.SceneObject("Popup Camera");
 		var goRoot = FrameLoop.SceneObject("SRoot");

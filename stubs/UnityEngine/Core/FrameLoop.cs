@@ -65,6 +65,14 @@ namespace UnityEngine
 			return Placeholders.SceneObject(name);
 		}
 
+		// Host side: how a scene the host lays out itself (the first scene) is made again when the code loads it by name.
+		public static void SceneLayout(string name, Action layout)
+		{
+			s_layouts[name] = layout;
+		}
+
+		static readonly Dictionary<string, Action> s_layouts = new Dictionary<string, Action>();
+
 		// Set by Application.Quit; Run stops, and the host ends with Quit().
 		public static bool QuitRequested { get; set; }
 
@@ -231,10 +239,16 @@ namespace UnityEngine
 					foreach (GameObject go in s_objects.ToArray())
 						if (!go.m_destroyed && (object)go.transform.m_parent == null && !go.m_dontDestroyOnLoad)
 							go.DestroyNow();
-				GameObject root = Placeholders.SceneObject(load.name);
-				Type script = FindType(load.name, typeof(MonoBehaviour));
-				if (script != null)
-					root.AddComponent(script);
+				Action layout;
+				if (s_layouts.TryGetValue(load.name, out layout))
+					layout();
+				else
+				{
+					GameObject root = Placeholders.SceneObject(load.name);
+					Type script = FindType(load.name, typeof(MonoBehaviour));
+					if (script != null)
+						root.AddComponent(script);
+				}
 				if (load.operation != null)
 					load.operation.m_done = true;
 			}
