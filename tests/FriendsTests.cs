@@ -1,8 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
-using UnityEngine;
 using Xunit;
 using Defines;
 using P = __CALVAVEX_PROXY__.CCli2Cache;
@@ -10,134 +9,191 @@ using S = __CALVAVEX_STUB__.CCache2Cli;
 
 public class FriendsTests
 {
-	[Fact]
-	public void LineAnswersReachTheFriendPanelWhichThenAsksTheServerForItsFriends()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Home(server);
-		SharedData._listFriendLine = null;
-		IntroLineApi.Instantiate();
-		TestRun.Until(() => SharedData.stAuthLine.eAuthType == E_AUTH_TYPE.LINE);
+	// The teams the server side holds as this team's: a friend, a team that asked it, one it asked.
+	const int FRIEND = 11, ASKER = 12, ASKED = 13;
 
-		var panel = LinePanel();
-		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestListFriend2__));
-		var profile = (STFriend)typeof(HomeFriendsLinePenel).GetField("_stFriendLineMyProfile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
-		Assert.Equal(SharedData.stAuthLine.mid, profile._strMid);
-		Assert.Empty(SharedData._listFriendLine);
+	// A friend record as the friend lists carry it (LoginNet.ResponseListFriend); the LINE lists add the invitation time.
+	static COut Friend(COut o, int team, string name, byte type, byte allow, byte allowType, string loginId = null, bool invite = false)
+	{
+		o.Push(team).Push(team + 100).AddString(loginId ?? "line@m" + team).AddString(name).Push((short)1).Push(1700000000)
+			.Push(type).Push(allow).Push(0).Push(0).Push(0).Push(0).Push(allowType);
+		return invite ? o.Push(0) : o;
 	}
 
-	[Fact]
-	public void ServerFriendsAreSyncedWithTheLineFriendList()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Home(server);
-		SharedData._listFriendLine = null;
-		SharedData.stAuthLine.eAuthType = E_AUTH_TYPE.LINE;
-		var api = IntroLineApi.Instantiate();
-		var panel = LinePanel();
-		// LINE's answers: friends a and b, of whom b plays the game.
-		api.OnLineFriends("display=2&total=2&mid=a&displayName=A&mid=b&displayName=B");
-		api.OnLineGameFriends("display=1&total=1&mid=b");
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestListFriend2__);
-		Assert.Equal(new[] { E_FRIEND_LINE_TYPE.E_FRIEND_LINE_FRIEND, E_FRIEND_LINE_TYPE.E_FRIEND_LINE_GAMEFRIEND }, SharedData._listFriendLine.Select(f => f._eFriendLineType));
-
-		// The server holds c, no longer a LINE friend, and d, a friend of another kind; 12 invites.
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseListFriend2__, o => o.Block(b => Friend(Friend(b.AddUint(2), 3, "line@c", 1), 4, "line@d", 2).AddByte(0).AddInt(12)));
-		Assert.Equal(new[] { "b" }, Mids(server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestAddPlatformFriend__)));
-		Assert.Equal(3, panel._listLineRewardGet.Count(go => go.activeSelf));
-
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseAddPlatformFriend__, o => o.Block(b => Friend(b.AddUint(1), 2, "line@b", 1).AddByte(0)));
-		Assert.Equal(new[] { "c" }, Mids(server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestDelPlatformFriend__)));
-	}
-
-	[Fact]
-	public void FriendActionsSendTheTeamTheyAreFor()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		SHome home = Net.Home(server);
-		// Each as its screen asks (the friend list's match, accept, delete and recommendation
-		// reject, the search popup's add), and state 25, the friend point.
-		var actions = new (int state, int team, ushort protocol)[]
-		{
-			((int)SHome.E_REQUEST.FRIEND_MATCH, 11, P.__ENUM_FUNCTION_TYPE_RequestFriendMatch__),
-			((int)SHome.E_REQUEST.FRIEND_ALLOW, 12, P.__ENUM_FUNCTION_TYPE_RequestAllowFriend__),
-			((int)SHome.E_REQUEST.FRIEND_DELETE, 13, P.__ENUM_FUNCTION_TYPE_RequestDelFriend__),
-			((int)SHome.E_REQUEST.FRIEND_REJECT, 14, P.__ENUM_FUNCTION_TYPE_RequestDelFriend__),
-			(E_SERVICE_HOME.FRIEND_TEAM_SEARCH, 15, P.__ENUM_FUNCTION_TYPE_RequestAddFriend__),
-			(25, 16, P.__ENUM_FUNCTION_TYPE_RequestSendFriendPoint__),
-		};
-		foreach (var action in actions)
-		{
-			home.Request(action.state, action.team);
-			var (_, protocol, fields) = server.Read();
-			fields.Pop(out int team);
-			Assert.Equal((action.protocol, action.team), (protocol, team));
-			// Not asked again when the scene's last request is replayed after a reconnect.
-			Assert.Equal(0, home._iRequestState);
-		}
-
-		byte[] name = Encoding.UTF8.GetBytes("FC 서울");
-		home.Request(E_SERVICE_HOME.TEAM_USE_CHECK, name.Length, name);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestSearchFriend__).Pop(out int _, out byte[] searched);
-		Assert.Equal(name, searched);
-		home.Request((int)SHome.E_REQUEST.LISTFRIEND);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestListFriend__);
-		Assert.Equal((int)SHome.E_REQUEST.LISTFRIEND, home._iRequestState);
-	}
-
-	[Fact]
-	public void FriendRepliesUpdateTheListAndBookTheFriendly()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Home(server);
-		var screen = new GameObject("HomeFriendsLine").AddComponent<HomeFriendsLine>();
-		var waiting = new STFriend { _iFriendTeamID = 11 };
-		var rival = new STFriend { _iFriendTeamID = 12, _iFriendUserNumber = 7, _strFriendTeamName = "Rivals", _sFriendEmblemID = 3, _byFriendAllow = 1 };
-		screen._listFriend = new List<STFriend> { waiting, rival };
-		screen._stFriendSelect = rival;
-
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseAllowFriend__, o => o.Push(11));
-		Assert.Equal(1, waiting._byFriendAllow);
-
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseFriendMatch__, o => o.Push(1).Push(12).Push(500).Push(600).Push((int)E_GAMESTYPE.USERFRIENDLY).Push(1715342400));
-		STSchedule match = Assert.Single(SharedData.listSchedule);
-		Assert.Equal((500, 600, E_RESULT.READY, E_HOMEAWAY.HOME, 12u, "Rivals"), (match.iGameID, match.iScheduleID, match.eResult, match.eHomeAway, match.uiTeamID, match.strTeamName));
-
-		// The next list counts the friendlies asked of each friend.
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseListFriend__, o => o.Block(b => b.AddUint(0).AddByte(0)));
-		Assert.Equal(1u, screen._dicLast24h[12]);
-
-		Net.Reply(S.__ENUM_FUNCTION_TYPE_ResponseDelFriend__, o => o.Push(12));
-		Assert.Equal(new[] { waiting }, screen._listFriend);
-	}
-
-	// The LINE friend panel with the reward counter it writes to; its Awake starts the LINE sync.
-	static HomeFriendsLinePenel LinePanel()
-	{
-		Scene.Wake<HomeFriendsLineReward>("HomeFriendsLineReward", reward => reward._dfontLineRewardCount = reward.gameObject.AddComponent<T3DynamicFont>());
-		return Scene.Wake<HomeFriendsLinePenel>("HomeFriendsLinePenel", panel =>
-		{
-			panel._scrHomeFriendsLinePopup = new GameObject("Popup").AddComponent<HomeFriendsLinePopup>();
-			panel._listLineRewardGet = Enumerable.Range(0, 6).Select(i => new GameObject("Get" + i)).ToList();
-		});
-	}
-
-	// A server friend record as the platform friend replies carry it.
-	static COut Friend(COut o, int team, string loginId, byte type)
-	{
-		o.AddInt(team).AddInt(team + 100).AddString(loginId).AddString("FC" + team).AddShort(1).AddInt(0);
-		return o.AddByte(type).AddByte(0).AddInt(0).AddInt(0).AddInt(0).AddInt(0).AddByte(0).AddInt(0);
-	}
-
-	// The LINE ids a platform friend request carries: a count, then each id with its length.
+	// The LINE ids a platform request carries: a count, then each id with its length.
 	static string[] Mids(CIn fields)
 	{
 		fields.Pop(out int _, out byte[] payload);
 		var kIn = new CIn(payload);
 		return Enumerable.Range(0, kIn.ReadInt()).Select(i => kIn.ReadString(kIn.ReadInt())).ToArray();
+	}
+
+	// The requests the game sent, read until each of these came, by protocol.
+	static Dictionary<ushort, CIn> ReadEach(ServerSide server, params ushort[] protocols)
+	{
+		var read = new Dictionary<ushort, CIn>();
+		TestRun.WhileFramesRun(() =>
+		{
+			while (!protocols.All(read.ContainsKey))
+			{
+				var frame = server.Read();
+				read[frame.protocol] = frame.fields;
+			}
+			return 0;
+		});
+		return read;
+	}
+
+	// The friends popup opened from the home's friends button: its list answered with a friend, a request it got and one
+	// it sent; the LINE sync (no LINE friends here) answered with the friend and an invitation count, to its end. Gives
+	// the LINE ids the sync deleted.
+	static string[] Open(ServerSide server, int invitations = 0)
+	{
+		Game.Home(server);
+		Game.Tap("SHome/btnFriends 311");
+		ReadEach(server, P.__ENUM_FUNCTION_TYPE_RequestListFriend__, P.__ENUM_FUNCTION_TYPE_RequestListFriend2__);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseListFriend__, o => o.Block(b =>
+		{
+			b.Push(3u);
+			Friend(b, FRIEND, "Rivals", 9, 1, 0);
+			Friend(b, ASKER, "Askers", 9, 0, 1);
+			Friend(b, ASKED, "Asked", 9, 0, 0);
+			b.Push((byte)7);
+		}));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseListFriend2__, o => o.Block(b => Friend(b.Push(1u), FRIEND, "Rivals", 1, 1, 0, "line@gone", true).Push((byte)0).Push(invitations)));
+		Assert.Empty(Mids(TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestAddPlatformFriend__))));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseAddPlatformFriend__, o => o.Block(b => b.Push(0u).Push((byte)0)));
+		string[] deleted = Mids(TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestDelPlatformFriend__)));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseDelPlatformFriend__, o => o.Push(0, new byte[0]));
+		// The delete's answer ends the sync: the LINE tab shows its (empty) list.
+		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/_scrLine/_dfontNoneFriend: No friends here yet."));
+		return deleted;
+	}
+
+	[Fact]
+	public void FriendsPopupListsTheTeamsFriendsAndItsLineSyncDropsFriendsLineNoLongerHas()
+	{
+		using var server = new ServerSide();
+		// The server's LINE friend that LINE no longer gives is deleted.
+		Assert.Equal(new[] { "gone" }, Open(server, 12));
+		// The invitations sent, as the server counts them (the layout's reward markers, an empty list here, are not lit).
+		Assert.Contains("SRoot/SHome/HomeFriendsLine/_scrLine/_scrHomeFriendsLineReward/_dfontLineRewardCount: Invitations sent: 12", Program.Screen());
+
+		// The friends tab shows the one friend, the received tab the team that asked.
+		Game.Tap("HomeFriendsLine/_grpCheck/_list0 6001");
+		TestRun.Frames(3);
+		Assert.Contains("SRoot/SHome/HomeFriendsLine/_grpCheck/_list0/child0: Friends\n<c:ffff00ff>1</c>/0", Program.Screen());
+		Assert.Contains(Program.Screen(), s => s.EndsWith("/Fcmm/dfontName: Rivals"));
+		Game.Tap("HomeFriendsLine/_grpCheck/_list1 6002");
+		TestRun.Frames(3);
+		Assert.Contains(Program.Screen(), s => s.EndsWith("/Fcmm/dfontName: Askers"));
+		Assert.DoesNotContain(Program.Screen(), s => s.EndsWith("/Fcmm/dfontName: Rivals"));
+	}
+
+	// The list cell showing that team: its path, for its buttons.
+	static string Cell(string name)
+	{
+		string shown = null;
+		TestRun.Until(() => (shown = Program.Screen().SingleOrDefault(s => s.EndsWith("/Fcmm/dfontName: " + name))) != null);
+		return shown.Substring(0, shown.IndexOf("/dfontName"));
+	}
+
+	[Fact]
+	public void ARequestIsAcceptedAFriendlyAskedOnceAndAFriendRemovedAfterTheConfirmation()
+	{
+		using var server = new ServerSide();
+		Open(server);
+
+		// The received tab's accept button: the team that asked becomes a friend.
+		Game.Tap("HomeFriendsLine/_grpCheck/_list1 6002");
+		Game.Tap(Cell("Askers") + "/btnAction1 6021");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestAllowFriend__)).Pop(out int allowed);
+		Assert.Equal(ASKER, allowed);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseAllowFriend__, o => o.Push(ASKER));
+		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/_grpCheck/_list0/child0: Friends\n<c:ffff00ff>2</c>/0"));
+		Game.Tap("HomeFriendsLine/_grpCheck/_list0 6001");
+
+		// A friend's friendly button: the match is booked at home.
+		Game.Tap(Cell("Rivals") + "/btnAction1 6021");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestFriendMatch__)).Pop(out int challenged);
+		Assert.Equal(FRIEND, challenged);
+		int time = SharedData.iServerTimeSec + 600;
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseFriendMatch__, o => o.Push(1).Push(FRIEND).Push(500).Push(600).Push((int)E_GAMESTYPE.USERFRIENDLY).Push(time));
+		TestRun.Until(() => SharedData.listSchedule.Count == 1);
+		STSchedule match = SharedData.listSchedule[0];
+		Assert.Equal((500, 600, E_RESULT.READY, E_HOMEAWAY.HOME, (uint)FRIEND, "Rivals"), (match.iGameID, match.iScheduleID, match.eResult, match.eHomeAway, match.uiTeamID, match.strTeamName));
+		// The friend can be asked again 18 hours after the match.
+		TestRun.Until(() => Program.Screen().Contains(Cell("Rivals") + "/fontMatchTime: Friendly in 18 h"));
+
+		// While that friendly waits, another friend's is not asked.
+		string askers = Cell("Askers");
+		Game.Tap(askers + "/btnAction1 6021");
+		Assert.Contains("SRoot/Toast: A friendly is already set.", Program.Screen());
+
+		// The remove button asks first; its confirmation removes the friend.
+		Game.Tap(askers + "/btnAction2 6022");
+		TestRun.Frames(20);
+		Game.Tap("PopupFriendDelete/bg/btnOK " + (int)T3Button.E_TAG.FRIEND_DELETE);
+		var sent = new List<ushort>();
+		CIn fields = TestRun.WhileFramesRun(() =>
+		{
+			while (true)
+			{
+				var frame = server.Read();
+				sent.Add(frame.protocol);
+				if (frame.protocol == P.__ENUM_FUNCTION_TYPE_RequestDelFriend__)
+					return frame.fields;
+			}
+		});
+		fields.Pop(out int removed);
+		Assert.Equal(ASKER, removed);
+		Assert.DoesNotContain(P.__ENUM_FUNCTION_TYPE_RequestFriendMatch__, sent);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseDelFriend__, o => o.Push(ASKER));
+		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/_grpCheck/_list0/child0: Friends\n<c:ffff00ff>1</c>/0"));
+		Assert.DoesNotContain(Program.Screen(), s => s.EndsWith("/Fcmm/dfontName: Askers"));
+	}
+
+	// The search popup's name box tapped, the name typed on the keyboard, and its OK.
+	static void Search(string name)
+	{
+		TestRun.Until(() => !T3Loading.IsRun());
+		Game.Tap("PopupFSearch/bg/box 6101");
+		Program.Take(name);
+		TestRun.Frames(2);
+		Game.Tap("PopupFSearch/bg/btnOK 6018");
+	}
+
+	[Fact]
+	public void TheSearchFindsATeamByNameAndAsksItToBeAFriendButNotTheTeamItself()
+	{
+		using var server = new ServerSide();
+		Open(server);
+		Game.Tap("HomeFriendsLine/btnSearch 6017");
+
+		// The team's own name is not searched; an unknown one is not found.
+		Search(Team.Name);
+		Search("Nobody");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestSearchFriend__)).Pop(out int _, out byte[] searched);
+		Assert.Equal("Nobody", Encoding.UTF8.GetString(searched));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseSearchFriend__, o => o.Push(searched.Length, searched).Block(b => b.Push((byte)10)));
+		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/PopupFSearch/_fontBody: No team of that name."));
+
+		// A team found, searched again: the popup offers it; its OK sends the friend request, and the team waits in the
+		// sent tab.
+		Game.Tap("PopupFSearch/bg/btnOK 6018");
+		TestRun.Until(() => !Program.Screen().Any(shown => shown.Contains("/PopupFSearch/")));
+		Game.Tap("HomeFriendsLine/btnSearch 6017");
+		Search("Other FC");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestSearchFriend__)).Pop(out int _, out searched);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseSearchFriend__, o => o.Push(searched.Length, searched).Block(b => b.Push((byte)1)
+			.Push(21).Push(121).AddString("line@m21").AddString("Other FC").Push((short)2).Push(1700000000).Push((int)E_GAMESTYPE.AMALG).Push(1).Push((short)1).Push((byte)0)));
+		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/PopupFSearch/_fontBody: Send a friend request to this team?"));
+		Game.Tap("PopupFSearch/bg/btnOK 6018");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestAddFriend__)).Pop(out int asked);
+		Assert.Equal(21, asked);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseAddFriend__, o => o.Push(21));
+		TestRun.Until(() => !Program.Screen().Any(shown => shown.Contains("/PopupFSearch/")));
+		Game.Tap("HomeFriendsLine/_grpCheck/_list2 6003");
+		Cell("Other FC");
 	}
 }
