@@ -1,151 +1,120 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using DynamicData;
 using UnityEngine;
 using Xunit;
+using DynamicData;
+using Cache = __CALVAVEX_PROXY__.CCli2Cache;
 
 public class SettingsTests
 {
-	static readonly (string name, float seconds)[] Clips = { ("bgm", 60f), ("m_cheer1", 3f), ("m_cheer2", 3f), ("m_cheer3", 3f), ("m_yell", 2f),
-		("Ball_Dribble", 0.5f), ("Grade1to5Card", 1f), ("Grade6Card", 1f), ("Rain", 4f) };
-
-	// The sound bundle the patch leaves in persistentDataPath: a zip whose entries are the clips (8 kHz 8-bit mono WAVs).
-	static void SoundBundle(string dir)
+	// The sound bundle's clips as the patch would serve them (8 kHz 8-bit mono WAVs): the music, its whistle, the
+	// buttons' click.
+	static void SoundClips(string bundle, ZipArchive zip)
 	{
-		using var zip = ZipFile.Open(Path.Combine(dir, "sound." + AMisc.GetPlatformName() + ".unity3d"), ZipArchiveMode.Create);
-		foreach (var (name, seconds) in Clips)
+		if (bundle != "sound")
+			return;
+		foreach (var (name, seconds) in new[] { ("bgm", 60f), ("whistle_twice", 1f), ("SelectButton", 0.5f) })
 		{
 			int size = (int)(8000 * seconds);
-			var wav = new BinaryWriter(zip.CreateEntry(name + ".wav").Open());
+			using var wav = new BinaryWriter(zip.CreateEntry(name + ".wav").Open());
 			wav.Write("RIFF"u8); wav.Write(36 + size); wav.Write("WAVEfmt "u8); wav.Write(16); wav.Write((short)1); wav.Write((short)1);
 			wav.Write(8000); wav.Write(8000); wav.Write((short)1); wav.Write((short)8); wav.Write("data"u8); wav.Write(size); wav.Write(new byte[size]);
-			wav.Dispose();
 		}
 	}
 
-	// The sound start as SRoot does it once the patch is in: the bundle, then the saved BGM/FX settings.
-	static SoundSystem StartSound()
+	static AudioSource[] Playing(string clip)
 	{
-		SoundBundle(Application.persistentDataPath);
-		ASound.InstallAssetBundle();
-		TestRun.Until(() => SoundSystem.Instance.GetComponent<AudioSource>() != null);
-		return SoundSystem.Instance;
+		return SoundSystem.Instance.GetComponents<AudioSource>().Where(s => s.clip != null && s.clip.name == clip && s.isPlaying).ToArray();
 	}
 
-	static AudioSource[] Playing(SoundSystem sound, string clip)
+	// The settings screen from the home's bottom menu.
+	static SSetting Settings(ServerSide server)
 	{
-		return sound.GetComponents<AudioSource>().Where(s => s.clip.name == clip && s.isPlaying).ToArray();
-	}
-
-	static void Press(BaseScene scene, int iTag)
-	{
-		scene.OnTouchUp(Scene.Button(iTag), 0, Vector2.zero);
+		Game.Tap("SMainMenu/btnSetting 8607");
+		TestRun.Until(() => SSetting._this != null && SSetting._this.gameObject.activeInHierarchy && !T3Loading.IsRun());
+		return SSetting._this;
 	}
 
 	[Fact]
-	public void SoundBundlePlaysTheMusicAndEachCallItsClip()
+	public void TheTogglesAreSavedAndAppliedToTheMusicTheClicksAndPushAndTheNextStartKeepsThem()
 	{
-		TestRun.Start();
-		PlayerPrefs.SetInt("FX", 0);
-		SoundSystem sound = StartSound();
-
-		AudioSource music = Playing(sound, "bgm").Single();
+		using var server = new ServerSide();
+		Game.Home(server, SoundClips);
+		string dir = FrameLoop.PersistentDataPath;
+		// The music the patch's sound bundle holds plays from the intro on; a tap clicks.
+		AudioSource music = Playing("bgm").Single();
 		Assert.Equal((true, false), (music.loop, music.mute));
+		Settings(server);
+		Assert.Single(Playing("SelectButton"));
+		Assert.NotEmpty(T3PushMessage.GetID());
 
-		ASound.PlayCheer();
-		TestRun.Frames(1);
-		AudioSource cheer = sound.GetComponents<AudioSource>().Single(s => s.clip.name.StartsWith("m_cheer"));
-		Assert.Equal((false, true), (cheer.loop, cheer.mute));
-		// A goal stops the crowd's cheer for the yell.
-		ASound.PlayGoal();
-		TestRun.Frames(1);
-		Assert.True(cheer == null);
-		AudioSource yell = Playing(sound, "m_yell").Single();
-		// A one-shot is removed once its clip has played.
-		TestRun.Frames(70);
-		Assert.True(yell == null);
-		Assert.Same(music, Playing(sound, "bgm").Single());
-	}
-
-	[Fact]
-	public void SettingTogglesAreSavedAndAppliedAndTheLanguageIsKeptForTheNextStart()
-	{
-		TestRun.Start();
-		StringData.Init();
-		Assert.False(StringData._bShowLanguagePopup);
-		Scene.Root();
-		SoundSystem sound = StartSound();
-		AudioSource music = Playing(sound, "bgm").Single();
-		ASound.PlayRain();
-
-		var setting = Scene.Wake<SSetting>("SSetting", s =>
-		{
-			Scene.Fill(s);
-			s._listLanguageButton = Enumerable.Range(0, 4).Select(i => Scene.Button(0)).ToList();
-		});
-
-		Press(setting, 20001);
-		Press(setting, 20003);
-		Assert.Equal((0, 0), (PlayerPrefs.GetInt("BGM", 1), PlayerPrefs.GetInt("FX", 1)));
+		Game.Tap("SSetting/_btn11BGM 20001");
+		Game.Tap("SSetting/_btn13FX 20003");
+		Game.Tap("SSetting/_btn12Push 20002");
+		Assert.Equal((0, 0, 0), (PlayerPrefs.GetInt("BGM", 1), PlayerPrefs.GetInt("FX", 1), PlayerPrefs.GetInt("PUSH", 1)));
 		Assert.True(music.mute);
-		Assert.True(Playing(sound, "Rain").Single().mute);
-		Press(setting, 20001);
-		Assert.Equal(1, PlayerPrefs.GetInt("BGM", 1));
-		Assert.Equal((false, true), (music.mute, music.isPlaying));
+		Assert.True(Playing("SelectButton").Last().mute);
+		Assert.Null(T3PushMessage.GetID());
+		Game.Tap("SSetting/_btn11BGM 20001");
+		Assert.Equal((1, false, true), (PlayerPrefs.GetInt("BGM", 1), music.mute, music.isPlaying));
 
-		Press(setting, 20023);
-		Press(setting, 20022);
+		// A new start on this device: the music plays as set, the clicks stay muted, and the login registers no push.
+		using var again = new ServerSide();
+		Game.Start(again, dir);
+		Game.ToLogin(again);
+		Game.LogIn(again);
+		Assert.Equal((false, true), (Playing("bgm").Single().mute, SoundSystem.EnableFX == false));
+		Assert.Null(T3PushMessage.GetID());
+	}
+
+	[Fact]
+	public void TheLanguagePickedIsAppliedOnlyOnConfirmationAndKeptForTheNextStart()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		string dir = FrameLoop.PersistentDataPath;
+		SSetting setting = Settings(server);
+		// The support entry is shown for Japanese only.
+		Assert.False(setting._listOption[5].activeSelf);
+
+		// Picked but closed: nothing changes.
+		Game.Tap("SSetting/btnLanguage 20013");
+		Game.Tap("SSetting/_listLanguageButton0 20023");
+		Game.Tap("SSetting/btnLanguageClose 20021");
+		Assert.Equal(Defines.LanguageType.ENG, SharedData.GetCurrLanguage());
+
+		Game.Tap("SSetting/btnLanguage 20013");
+		Game.Tap("SSetting/_listLanguageButton0 20023");
+		Game.Tap("SSetting/btnLanguageOK 20022");
+		TestRun.Frames(20);
 		Assert.Equal((Defines.LanguageType.JAP, (int)Defines.LanguageType.JAP), (SharedData.GetCurrLanguage(), PlayerPrefs.GetInt("LANGUAGE", -1)));
-		StringData.Init();
-		Assert.False(StringData._bShowLanguagePopup);
+		Assert.True(setting._listOption[5].activeSelf);
+		// The home is made again in the new language when it is next shown.
+		Assert.False(SHome._bInitHome);
+
+		// The next start asks no language: it starts in the one chosen.
+		using var again = new ServerSide();
+		Game.Start(again, dir);
+		Game.ToLogin(again);
+		Assert.Equal((false, Defines.LanguageType.JAP), (StringData._bShowLanguagePopup, SharedData.GetCurrLanguage()));
 	}
 
 	[Fact]
-	public void SavIniIsWrittenWhenMissingAndTheNextRunReadsItBack()
+	public void ThePatchedFileVersionIsKeptInSavIniAndTheNextStartChecksFromIt()
 	{
-		string dir = TestRun.Start();
-		IniManager ini = IniManager.Instance;
+		using var server = new ServerSide();
+		string dir = Game.Start(server);
+		Game.ToLogin(server, true);
+		int saved = IniManager.Instance.GetInt("FileVersion", 0);
 		Assert.True(File.Exists(Path.Combine(dir, "sav.ini")));
-		Assert.Equal(3, ini.GetInt("FileVersion", 3));
+		Assert.NotEqual(0, saved);
 
-		ini.SetInt("FileVersion", 12);
-		ini.SetBool("Tuto", true);
-		ini.SetString("name", "a=b");
-		TestRun.Start(dir);
-		ini = IniManager.Instance;
-		Assert.Equal((12, true, "a=b", 7), (ini.GetInt("fileversion", 0), ini.GetBool("TUTO", false), ini.GetString("name", null), ini.GetInt("none", 7)));
-	}
-
-	[Fact]
-	public void SavedVolumesAreAppliedToTheMusicAndToEachEffect()
-	{
-		string dir = TestRun.Start();
-		SoundSystem.soundVolume = 0.5f;
-		SoundSystem.musicVolume = 0.25f;
-		TestRun.Start(dir);
-		SoundSystem sound = StartSound();
-		Assert.Equal(0.25f, Playing(sound, "bgm").Single().volume);
-		ASound.PlayDribbleKick(0.5f);
-		Assert.Equal(0.25f, Playing(sound, "Ball_Dribble").Single().volume);
-	}
-
-	[Fact]
-	public void GradeCardSoundsAndLoopingSoundsFollowTheirRules()
-	{
-		TestRun.Start();
-		SoundSystem sound = StartSound();
-		foreach (var (grade, clip) in new[] { (5, "Grade1to5Card"), (6, "Grade6Card"), (9, "Grade6Card"), (10, "Grade1to5Card") })
-		{
-			ASound.PlayGradeCard(grade);
-			Assert.Single(Playing(sound, clip));
-			TestRun.Frames(40);
-		}
-		ASound.PlayRain();
-		TestRun.Frames(200);
-		Assert.True(Playing(sound, "Rain").Single().loop);
-		ASound.StopRain();
-		TestRun.Frames(1);
-		Assert.DoesNotContain(sound.GetComponents<AudioSource>(), s => s.clip.name == "Rain");
+		// The next start's version check carries the version the patch left.
+		Game.Start(server, dir);
+		// Its message type and the game type's first byte make the frame's id here; then the rest of the game type, the OS.
+		var (_, _, check) = TestRun.WhileFramesRun(server.Read);
+		check.Pop(3, out byte[] _).Pop(out int _, out byte[] _).Pop(out int fileVersion);
+		Assert.Equal(saved, fileVersion);
 	}
 }

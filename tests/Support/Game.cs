@@ -46,9 +46,10 @@ public static class Game
 
 	/// <summary>
 	/// The intro up to its login screen, its string tables loaded: the server side's patch gives no
-	/// files, or with bundles the game's asset bundles (the Lua ones with a chunk that changes nothing).
+	/// files, or with bundles the game's asset bundles (the Lua ones with a chunk that changes nothing,
+	/// the others with the entries given, by bundle name).
 	/// </summary>
-	public static void ToLogin(ServerSide server, bool bundles = false)
+	public static void ToLogin(ServerSide server, bool bundles = false, Action<string, ZipArchive> entries = null)
 	{
 		AnswerVersion(server, bundles ? BUNDLES.Length : 0);
 		if (bundles)
@@ -65,6 +66,8 @@ public static class Game
 						if (BUNDLES[i] == "lua1" || BUNDLES[i] == "item")
 							using (var text = new StreamWriter(zip.CreateEntry((BUNDLES[i] == "lua1" ? "fcmm" : "item") + ".lua.txt").Open()))
 								text.Write("-- patched");
+						else
+							entries?.Invoke(BUNDLES[i], zip);
 					o.Push(i + 1).AddString(new Uri(file).AbsoluteUri).AddString(BUNDLES[i] + ".android.unity3d").Push(0).Push(0, new byte[0]).Push((byte)0);
 				}
 			});
@@ -96,10 +99,10 @@ public static class Game
 	/// From the start to the home of an account with a team (Team), its first replies answered: the
 	/// team's players, no matches, its base info, its inventory; the home is ready for a tap.
 	/// </summary>
-	public static SHome Home(ServerSide server)
+	public static SHome Home(ServerSide server, Action<string, ZipArchive> entries = null)
 	{
 		Start(server);
-		ToLogin(server, true);
+		ToLogin(server, true, entries);
 		LogIn(server);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push(0).Push(1700000000).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__));
