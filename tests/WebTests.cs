@@ -1,66 +1,88 @@
-using System.IO;
+using System.Text;
 using UnityEngine;
 using Xunit;
+using DynamicData;
+using PM = __CALVAVEX_PROXY__.CCli2Message;
+using SM = __CALVAVEX_STUB__.CMessage2Cli;
 
 public class WebTests
 {
-	[Fact]
-	public void CustomerCentrePostsTheLoginToItsPage()
+	// The settings screen from the home's bottom menu, the customer-centre page's address (a Lua setting) on the web side.
+	static void Settings(ServerSide server, WebSide web)
 	{
-		TestRun.Start();
-		Scene.Root();
-		using var web = new WebSide();
+		Game.Home(server);
 		T3Lua.Instance.GetInterface().lua_dostring("URL_CUSTOMERCENTER = '" + web.Url + "/customercenter'");
-		PlayerPrefs.SetInt("USERTYPE", (int)LoginNet.E_USERTYPE.LINE);
-		PlayerPrefs.SetString("ID", "mid-3");
-		PlayerPrefs.SetString("TOKEN", "tok-3");
+		Game.Tap("SMainMenu/btnSetting 8607");
+		TestRun.Until(() => SSetting._this != null && !T3Loading.IsRun());
+	}
 
-		// The settings screen's customer-centre button adds this to its own object.
-		new GameObject("SSetting").AddComponent<CustomCenter>();
-		Assert.Equal(("/customercenter", "gameKey=" + T3Lua.GetInt("GAME_KEY") + "&userType=" + (int)LoginNet.E_USERTYPE.LINE + "&userID=mid-3&os=29&authToken=tok-3"),
-			web.Request(1));
+	// Back at the intro (its patch check answered), to its login screen; the login kept on this device cleared.
+	static void BackAtTheIntro(ServerSide server)
+	{
+		TestRun.Until(() => SIntro._this != null);
+		Game.ToLogin(server);
+		Assert.True(SHome._this == null);
+		Assert.Equal(0, PlayerPrefs.GetInt("WEB_NOTICE", -1));
 	}
 
 	[Fact]
-	public void AFailedNoticeIsClosedAndTheNoticeWaitsForTheNextDay()
+	public void TheSupportButtonPostsTheLoginToTheCustomerCentreWhoseWithdrawalSendsThePlayerToTheIntro()
 	{
-		TestRun.Start();
-		Scene.Root();
+		using var server = new ServerSide();
+		using var web = new WebSide();
+		Settings(server, web);
+		string token = PlayerPrefs.GetString("TOKEN");
+
+		// The user type is the one kept on the device (none before a logout: 0).
+		Game.Tap("SSetting/btnSupport 20004");
+		Assert.Equal(("/customercenter", "gameKey=29&userType=0&userID=local&os=29&authToken=" + token), web.Request(1));
+		TestRun.Frames(5);
+		Assert.NotNull(GameObject.Find("SSetting/T3Webview"));
+
+		// The page tells the game the account was closed, as the web view hands a page's message on.
+		AndroidJavaStandIn.UnitySendMessage("T3Webview", "OnReceivedMessage", "close?withdrawauth=1");
+		TestRun.Until(() => Program.Screen().Contains("SRoot/Toast: Your account was closed."));
+		BackAtTheIntro(server);
+	}
+
+	[Fact]
+	public void ACustomerCentrePageThatFailsToLoadSendsThePlayerToTheIntroFromWhichTheLoginGoesHomeAgain()
+	{
+		using var server = new ServerSide();
 		using var web = new WebSide { Status = 404 };
-		T3Lua.Instance.GetInterface().lua_dostring("URL_NOTICE = '" + web.Url + "/notice'");
-		PlayerPrefs.SetInt("USERTYPE", 2);
-		SharedData.iServerTimeSec = 1715342400;
-		var go = new GameObject("SRootNotice");
+		Settings(server, web);
+		Game.Tap("SSetting/btnSupport 20004");
+		web.Request(1);
+		BackAtTheIntro(server);
 
-		var notice = go.AddComponent<WebNotice>();
-		Assert.Equal("/notice?gameKey=" + T3Lua.GetInt("GAME_KEY") + "&marketNum=29&userType=2", web.Request(1).page);
-		TestRun.Until(() => notice == null);
-		Assert.Null(GameObject.Find("T3Webview"));
-		// The day it closed is kept (SRoot's server clock runs on meanwhile).
-		Assert.InRange(PlayerPrefs.GetInt("WEB_NOTICE"), 1715342400, SharedData.iServerTimeSec);
-
-		SharedData.iServerTimeSec += 60;
-		notice = go.AddComponent<WebNotice>();
-		TestRun.Frames(2);
-		Assert.True(notice == null);
-		Assert.Null(GameObject.Find("T3Webview"));
-
-		SharedData.iServerTimeSec += 86400;
-		go.AddComponent<WebNotice>();
-		web.Request(2);
+		// The intro's LINE login gives the account again: the login screen signs in with it.
+		Assert.Equal("local", PlayerPrefs.GetString("ID"));
+		Game.LogIn(server);
 	}
 
 	[Fact]
-	public void WebViewReportsTheLoadedPage()
+	public void TheCouponPopupSendsTheCodeOfItsTwoBoxesAndShowsTheServersAnswer()
 	{
-		string page = "file://" + Path.Combine(TestRun.Start(), "event.html");
-		File.WriteAllText(page.Substring(7), "<html>event</html>");
-		string loaded = null;
-		var view = T3Webview.Instantiate(new GameObject("WebEvent"));
-		view._delegateLoadComplete = url => loaded = url;
-		view._delegateError = text => loaded = text;
-		view.Load(page);
-		TestRun.Until(() => loaded != null);
-		Assert.Equal(page, loaded);
+		using var server = new ServerSide();
+		using var web = new WebSide();
+		Settings(server, web);
+		Game.Tap("SSetting/btnCoupon 20005");
+		TestRun.Until(() => !T3Loading.IsRun());
+		foreach (var (box, tag, typed) in new[] { ("fontTeamName", 10001, "ABCD"), ("fontTeamName2", 10002, "EFGHI") })
+		{
+			Game.Tap("PopupLineCoupon/bg/" + box + " " + tag);
+			Program.Take(typed);
+			TestRun.Frames(2);
+		}
+		Game.Tap("PopupLineCoupon/bg/btnOK 10005");
+		// Each box holds four letters.
+		TestRun.WhileFramesRun(() => server.ReadUntil(PM.__ENUM_FUNCTION_TYPE_RequestCoupon__)).Pop(out int _, out byte[] code);
+		Assert.Equal("ABCDEFGH", Encoding.UTF8.GetString(code));
+
+		foreach (var (result, shown) in new[] { (325, "No coupon of that code."), (0, "The coupon is used: see your mailbox.") })
+		{
+			server.Send(Defines.E_SERVICE.MESSAGE, SM.__ENUM_FUNCTION_TYPE_ResponseCoupon__, o => o.Push(code.Length, code).Push(result));
+			TestRun.Until(() => Program.Screen().Contains("SRoot/SSetting/PopupLineCoupon/bg/fontResult: " + shown));
+		}
 	}
 }

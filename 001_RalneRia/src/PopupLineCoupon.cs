@@ -103,6 +103,12 @@ public class PopupLineCoupon : T3Popup
 		return popupCoupon;
 	}
 	
+	// The opening tween's end (its oncomplete): touches were held while it ran.
+	private void OnCompleteIn()
+	{
+		T3Loading.SetRun(false);
+	}
+
 	TouchScreenKeyboard _touchKeyboard;
 	
 	private int _inputboxNumber = -1;

@@ -40,7 +40,14 @@ public static class Game
 	/// <summary>The patch's version check answered with this version, this many files and no full download.</summary>
 	public static void AnswerVersion(ServerSide server, int files)
 	{
-		TestRun.WhileFramesRun(server.Read);
+		// Past what an earlier scene sent, back at the intro.
+		TestRun.WhileFramesRun(() =>
+		{
+			while (server.Read().service != PATCH_SERVICE)
+			{
+			}
+			return 0;
+		});
 		server.Send(PATCH_SERVICE, (ushort)(5 | 1 << 8), o => o.Push(0).Push(0).Push((byte)0).Push(files).Push(0).AddString(T3Lua.GetString("APP_VERSION_A")));
 	}
 
