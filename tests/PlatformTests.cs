@@ -1,60 +1,81 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
 using Cache = __CALVAVEX_PROXY__.CCli2Cache;
+using Login = __CALVAVEX_PROXY__.CCli2Login;
+using LoginReply = __CALVAVEX_STUB__.CLogin2Cli;
 
 public class PlatformTests
 {
-	[Fact]
-	public void PushRegistersAndItsTokenGoesToTheServerThenSwitchingOffUnregisters()
+	// What the run logs while it does this.
+	static string Logged(Action run)
 	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Connect(server);
-
-		// After the login reply, with the player's push setting (on by default).
-		SSetting.SetPush(SSetting.GetPrefPush(), SRoot.OnRegister);
-		var token = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPushTokenInfo__));
-		token.Pop(out int length, out byte[] id).Pop(out byte language);
-		Assert.Equal((T3PushMessage.GetID(), (byte)Application.systemLanguage), (Encoding.ASCII.GetString(id), language));
-
-		SSetting.SetPush(0, SRoot.OnRegister);
-		Assert.Null(T3PushMessage.GetID());
-	}
-
-	[Fact]
-	public void LineAdsConnectTurnsOnTheSdkLogAndRunsTheGameHandler()
-	{
-		TestRun.Start();
-		bool handled = false;
-		LineAdsSdk.RequestConnect("key", "secret", "mid-7", () => handled = true);
-		Assert.True(handled);
-		Assert.True(LineAdsSdk.debug);
-	}
-
-	[Fact]
-	public void ArmorResultsOpenTheRootingOrCheatingPopupOrOnlyLog()
-	{
-		TestRun.Start();
-		var log = new List<(string text, string trace)>();
-		Application.RegisterLogCallback((text, trace, type) => log.Add((text, trace)));
-		ArmorPlugin.instance.InitGame();
-		TestRun.Frames(1);
-		Assert.Contains(log, l => l.text == "AirArmorCallback - AIR_CALLBACK_DONE : ");
-
-		// The SDK's answers come the way it sends them: UnitySendMessage to its callback object.
-		string[] answers = { "4:su found", "8:debugger", "2:classes.dex" };
-		var popups = answers.Select(answer =>
+		TextWriter console = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try
 		{
-			log.Clear();
-			AndroidJavaStandIn.UnitySendMessage("ArmorApi", "CallbackProxy", answer);
-			TestRun.Frames(1);
-			// Popups are prefabs, missing here: which one the listener opened shows in the failed instantiation.
-			var failed = log.FirstOrDefault(l => l.trace.Contains(".InstantiatePrefab("));
-			return failed.trace == null ? "none" : new[] { "PopupRooting", "PopupCheating" }.First(p => failed.trace.Contains(p + ".InstantiatePrefab("));
-		}).ToArray();
-		Assert.Equal(new[] { "PopupRooting", "PopupCheating", "none" }, popups);
+			run();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void TheLoginRegistersPushAndSendsItsTokenWithTheDevicesLanguage()
+	{
+		using var server = new ServerSide();
+		Game.Start(server);
+		Game.ToLogin(server, true);
+		Game.Tap("btnNormal");
+		TestRun.WhileFramesRun(() => server.ReadUntil(Login.__ENUM_FUNCTION_TYPE_RequestLoginEx__));
+		server.Send(Defines.E_SERVICE.LOGIN, LoginReply.__ENUM_FUNCTION_TYPE_ResponseLogin__, o => o.Push(0).AddString(AndroidJava.LinePlugin.AccessToken));
+		CIn token = TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPushTokenInfo__));
+		token.Pop(out int _, out byte[] id).Pop(out byte language);
+		Assert.Equal((T3PushMessage.GetID(), (byte)Application.systemLanguage), (Encoding.ASCII.GetString(id), language));
+		Assert.NotEmpty(T3PushMessage.GetID());
+	}
+
+	[Fact]
+	public void TheHomeConnectsLineAdsWithTheLineUserOnceAndStartsTheArmorCheck()
+	{
+		using var server = new ServerSide();
+		string log = Logged(() => Game.Home(server));
+		Assert.Single(log.Split('\n'), line => line.Trim() == "LineAdsSdk: connected locally for local");
+		Assert.Contains("Warning: AirArmorCallback - AIR_CALLBACK_DONE : ", log);
+
+		// Back at the home from the settings: no second connection.
+		log = Logged(() =>
+		{
+			Game.Tap("SMainMenu/btnSetting 8607");
+			TestRun.Until(() => SSetting._this != null && !T3Loading.IsRun());
+			Game.Tap("SMainMenu/_goButtonBack 8000");
+			TestRun.Until(() => SHome._this != null && SHome._this.gameObject.activeInHierarchy && !T3Loading.IsRun());
+		});
+		Assert.DoesNotContain("LineAdsSdk", log);
+	}
+
+	[Fact]
+	public void ArmorResultsOpenTheRootingOrTheCheatingPopupOrAreOnlyLogged()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		// The SDK's results come as it sends them: to its callback object, "<type>:<info>".
+		foreach (var (result, shown) in new[] { ("2:classes.dex", null), ("4:su found", "This device is rooted: the game cannot run safely."), ("8:debugger", "A tool that changes the game was found.") })
+		{
+			int popups = Program.Screen().Count(line => line.StartsWith("ArmorPlugin/Popup/_fontBody: "));
+			AndroidJavaStandIn.UnitySendMessage("ArmorApi", "CallbackProxy", result);
+			TestRun.Frames(3);
+			if (shown == null)
+				Assert.Equal(popups, Program.Screen().Count(line => line.StartsWith("ArmorPlugin/Popup/_fontBody: ")));
+			else
+				Assert.Contains("ArmorPlugin/Popup/_fontBody: " + shown, Program.Screen());
+		}
 	}
 }
