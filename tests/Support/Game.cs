@@ -57,16 +57,23 @@ public static class Game
 	/// <summary>The patch's version check answered with this version, this many files and no full download.</summary>
 	public static void AnswerVersion(ServerSide server, int files)
 	{
-		TestRun.WhileFramesRun(server.Read);
+		// Past what an earlier scene sent, back at the intro.
+		TestRun.WhileFramesRun(() =>
+		{
+			while (server.Read().service != PATCH_SERVICE)
+			{
+			}
+			return 0;
+		});
 		server.Send(PATCH_SERVICE, (ushort)(5 | 1 << 8), o => o.Push(0).Push(0).Push((byte)0).Push(files).Push(0).AddString(T3Lua.GetString("APP_VERSION_A")));
 	}
 
 	/// <summary>
 	/// The intro up to its login screen, its string tables loaded: the server side's patch gives no
 	/// files, or with bundles the game's asset bundles (the Lua ones with these chunks, by default chunks that
-	/// change nothing).
+	/// change nothing; the others with the entries given, by bundle name).
 	/// </summary>
-	public static void ToLogin(ServerSide server, bool bundles = false, string lua1 = "-- patched", string item = "-- patched")
+	public static void ToLogin(ServerSide server, bool bundles = false, string lua1 = "-- patched", string item = "-- patched", Action<string, ZipArchive> entries = null)
 	{
 		AnswerVersion(server, bundles ? BUNDLES.Length : 0);
 		if (bundles)
@@ -83,6 +90,8 @@ public static class Game
 						if (BUNDLES[i] == "lua1" || BUNDLES[i] == "item")
 							using (var text = new StreamWriter(zip.CreateEntry((BUNDLES[i] == "lua1" ? "fcmm" : "item") + ".lua.txt").Open()))
 								text.Write(BUNDLES[i] == "lua1" ? lua1 : item);
+						else
+							entries?.Invoke(BUNDLES[i], zip);
 					o.Push(i + 1).AddString(new Uri(file).AbsoluteUri).AddString(BUNDLES[i] + ".android.unity3d").Push(0).Push(0, new byte[0]).Push((byte)0);
 				}
 			});
@@ -158,12 +167,12 @@ public static class Game
 	/// From the start to the home of an account with a team (Team), its first replies answered: the
 	/// team's players (Team's, with more those outside the squad, or these many written by players), no
 	/// matches, its base info (with these team colours), its inventory (empty, or the rows inventory writes after
-	/// their count); the home is ready for a tap.
+	/// their count), the bundles' entries given; the home is ready for a tap.
 	/// </summary>
-	public static SHome Home(ServerSide server, int count = Team.Players, Action<COut> players = null, short[] colours = null, Action<COut> inventory = null)
+	public static SHome Home(ServerSide server, int count = Team.Players, Action<COut> players = null, short[] colours = null, Action<COut> inventory = null, Action<string, ZipArchive> entries = null)
 	{
 		Start(server);
-		ToLogin(server, true);
+		ToLogin(server, true, entries: entries);
 		LogIn(server);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push(0).Push(1700000000).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));
 		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__));
