@@ -175,9 +175,10 @@ public class HomeTests
 	{
 		using var server = new ServerSide();
 		Game.Home(server);
-		SharedData.listItems.Add(Rows.Item(91, 91, (int)vstService.E_SHOPKIND.GOLDEN, 50));
-		SharedData.listItems.Add(Rows.Item(94, 94, (int)vstService.E_SHOPKIND.PERSPOINTSHOP, 7));
-		SharedData.listItems.Add(Rows.Item(31, 31, (int)vstService.E_SHOPKIND.FUND, 999));
+		// Currency items as the item table's rows give them (type, id, shop, the amount as param 1).
+		foreach (var (type, shop, amount) in new[] { (91, vstService.E_SHOPKIND.GOLDEN, 50), (94, vstService.E_SHOPKIND.PERSPOINTSHOP, 7), (31, vstService.E_SHOPKIND.FUND, 999) })
+			SharedData.listItems.Add(new STItems(type, type, (int)shop, "item" + type, "", "", 0, 0, 3, "120", 0, 1, 0, 0, 0, amount, 0, 0, 0, 0,
+				"", "", "", "2000.01.01 00:00:00", "2099.12.31 23:59:59", 0, "", ""));
 		SendClaims(server, (1, 0, 91, 0), (2, 0, 94, 0), (3, 0, 31, 0));
 		var team = SharedData.stTeamInfo;
 		TestRun.Until(() => team.iGPoint == 50);

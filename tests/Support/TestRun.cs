@@ -46,21 +46,21 @@ public static class TestRun
 		FrameLoop.PersistentDataPath = dir;
 
 		// The lazily made singletons are made again on first use (T3Lua loads the Lua data again).
-		Scene.Set(typeof(T3Lua), "instance", null);
-		Scene.Set(typeof(IniManager), "instance", null);
+		typeof(T3Lua).GetField("instance", Static).SetValue(null, null);
+		typeof(IniManager).GetField("instance", Static).SetValue(null, null);
 		((Hashtable)typeof(IniManager).GetField("keyPairs", Static).GetValue(null)).Clear();
-		Scene.Set(typeof(CalvavexVMInterface.TeamColorScript), "_instance", null);
-		Scene.Set(typeof(SoundSystem), "_www", null);
-		Scene.Set(typeof(SoundSystem), "_fSfxVolume", 1f);
-		Scene.Set(typeof(SoundSystem), "_fMusicVolume", 1f);
+		typeof(CalvavexVMInterface.TeamColorScript).GetField("_instance", Static).SetValue(null, null);
+		typeof(SoundSystem).GetField("_www", Static).SetValue(null, null);
+		typeof(SoundSystem).GetField("_fSfxVolume", Static).SetValue(null, 1f);
+		typeof(SoundSystem).GetField("_fMusicVolume", Static).SetValue(null, 1f);
 		// No socket names used yet, no screen state, the language not chosen (ENG), no string table loaded.
 		(SIntro.strSocket, SIntro._iSocketCnt, SRoot._iLoginCount, SIntro._eState) = ("login", 0, 0, SIntro.E_STATE.NONE);
-		Scene.Set(typeof(Intro03Logo), "TIME_LOGO", 1f);
+		typeof(Intro03Logo).GetField("TIME_LOGO", Static).SetValue(null, 1f);
 		BaseScene._loginNet = null;
 		SRoot._iEventAttend = 0;
 		SRoot._WebCacheManager = new WebCache.WebCacheManager();
 		AMisc._dicProgress.Clear();
-		Scene.Set(typeof(AMisc), "_scrLoading", null);
+		typeof(AMisc).GetField("_scrLoading", Static).SetValue(null, null);
 		T3Loading._this = null;
 		AndroidJava.LinePlugin.PurchasePaid = false;
 		SharedData.Init();
@@ -72,7 +72,7 @@ public static class TestRun
 			if (bundle.FieldType == typeof(WWW))
 				bundle.SetValue(null, null);
 		(SharedData.iServerTimeSec, SharedData.iReserve, SRoot._fTimeLast) = (0, 0, 0f);
-		Scene.Set(typeof(SharedData), "eCurrLanguage", Defines.LanguageType.ENG);
+		typeof(SharedData).GetField("eCurrLanguage", Static).SetValue(null, Defines.LanguageType.ENG);
 		(StringData._bStartLoading, StringData._bProcessLoading, StringData._bCompleteLoading, StringData._bShowLanguagePopup) = (false, false, false, false);
 		foreach (FieldInfo table in typeof(StringData).GetFields(Static))
 			(table.GetValue(null) as IDictionary)?.Clear();
