@@ -36,7 +36,7 @@ public class HomeTests
 	/// From the start to the home as Game.Home goes, with this game login reply and this base info: the requests the
 	/// home's load sent from the team's players on, in order.
 	/// </summary>
-	static ushort[] LoadHome(ServerSide server, Action<COut> gameLogin, Action<COut> baseInfo)
+	internal static ushort[] LoadHome(ServerSide server, Action<COut> gameLogin, Action<COut> baseInfo)
 	{
 		Game.Start(server);
 		Game.ToLogin(server, true);
@@ -56,7 +56,7 @@ public class HomeTests
 	}
 
 	// A game login of an account with a team: its reuse state and the previous season's results (none when empty).
-	static Action<COut> GameLogin(E_REUSE_STATE state, byte[] season)
+	internal static Action<COut> GameLogin(E_REUSE_STATE state, byte[] season)
 	{
 		return o => o.Push(0).Push(SERVER_TIME).Push((byte)state).Push((byte)(season.Length > 0 ? 1 : 0)).Push(season.Length, season);
 	}
@@ -365,7 +365,7 @@ public class HomeTests
 	}
 
 	// Team's base info (Team.WriteBaseInfo) in this league, with these tutorial flags taken and done.
-	static Action<COut> BaseInfo(E_GAMESTYPE type, byte tutorialTaken, byte tutorialDone)
+	internal static Action<COut> BaseInfo(E_GAMESTYPE type, byte tutorialTaken, byte tutorialDone)
 	{
 		byte[] formation = Team.Formation(), bits = new byte[64];
 		return o => o.Push(0).Push(1).Push(1).Push(1).Push(0).Push(0).Push(1).Push(1).AddString(Team.Name).Push((short)E_NATION.KOREA).Push((byte)0)
@@ -380,6 +380,8 @@ public class HomeTests
 	{
 		using var server = new ServerSide();
 		LoadHome(server, GameLogin(E_REUSE_STATE.NORMAL, new byte[0]), BaseInfo(E_GAMESTYPE.ROOKIELG, 0, 0));
+		// The rookie's first tutorial starts over the home; its first page is laid out before the tap.
+		TestRun.Until(() => Shown("tugirl/textbg/font") == "Welcome to your club, coach. Tap to go on.");
 		Game.Tap("SHome/btnMission 314");
 		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "Go");
 		Assert.Equal("Tutorial\nClaim your welcome letter.", Shown("homemission0/dfont"));
@@ -390,6 +392,8 @@ public class HomeTests
 		// The first tutorial's place, 0.
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTutorialQuest__, o => o.Push(0));
 		TestRun.Until(() => Shown("homemission0/btnAction/dfont") == "In progress");
+		// Taking it moves the running tutorial on.
+		TestRun.Until(() => Shown("tugirl/textbg/font") == "This step waits for its own button.");
 
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyTutorialQuestCompletionInfo__, Completed(0, 5));
 		TestRun.Until(() => SharedData.abitTutorial[5]);

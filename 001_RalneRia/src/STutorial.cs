@@ -920,7 +920,7 @@ public class STutorial : PopupScene
 		}
 
 		// Past the last page the static references are cleared, so IsRun returns false once this
-		// object is destroyed.
+		// object is destroyed, and _bRun, so the back key goes back a scene again.
 		if (_iPage >= _listPage.Count)
 		{
 			_listPage.Clear();
@@ -931,6 +931,8 @@ public class STutorial : PopupScene
 			_textGirlR = null;
 			
 			_goSTutorial = null;
+
+			_bRun = false;
 
 			Destroy(gameObject);
 
