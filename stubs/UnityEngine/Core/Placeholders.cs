@@ -38,7 +38,7 @@ namespace UnityEngine
 			FrameLoop.Unregister(go);
 			go.m_asset = true;
 			go.m_placeholder = true;
-			Type script = FrameLoop.FindType(name, typeof(MonoBehaviour)) ?? ScriptEndingWith(name);
+			Type script = FrameLoop.FindType(name, typeof(MonoBehaviour)) ?? ScriptEndingWith(name) ?? ScriptLoading(path);
 			Component held = script == null ? null : go.AddComponent(script);
 			if ((object)held != null)
 				held.m_prefabScript = true;
@@ -135,6 +135,46 @@ namespace UnityEngine
 						found = t;
 					}
 			return found;
+		}
+
+		// For a prefab no script is named like: the script whose own static method loads it by a path it builds from a
+		// constant (the folder and the name's start) and a name, and gives it back as that script
+		// (SWCContinent.InstantiatePrefab: "Prefab/WChallenge/SWChallenge" + a continent's name).
+		static List<(string prefix, Type script)> s_loading;
+
+		static Type ScriptLoading(string path)
+		{
+			lock (s_scenes)
+			{
+				if (s_loading == null)
+				{
+					s_loading = new List<(string, Type)>();
+					foreach (Assembly asm in Scripts())
+						foreach (Type type in FrameLoop.TypesOf(asm))
+							if (typeof(MonoBehaviour).IsAssignableFrom(type) && !type.IsAbstract)
+								foreach (MethodBase m in Methods(type, false))
+								{
+									if (!m.IsStatic || ((MethodInfo)m).ReturnType != type || !Calls(m, "Load"))
+										continue;
+									// A constant joined to a name by the next call, which begins the prefab's name past its folder.
+									string constant = null;
+									foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+										if (code == System.Reflection.Emit.OpCodes.Ldstr)
+											constant = Resolve(() => m.Module.ResolveString(token));
+										else if (constant != null && (code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt))
+										{
+											MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
+											if (called != null && called.DeclaringType == typeof(string) && called.Name == "Concat" && constant.IndexOf('/') > 0 && !constant.EndsWith("/"))
+												s_loading.Add((constant, type));
+											constant = null;
+										}
+								}
+				}
+				path = path.Replace('\\', '/');
+				List<(string prefix, Type script)> found = s_loading.FindAll(l => path.Length > l.prefix.Length && path.StartsWith(l.prefix, StringComparison.OrdinalIgnoreCase)
+					&& path.IndexOf('/', l.prefix.Length) < 0);
+				return found.Count > 0 && found.TrueForAll(l => l.script == found[0].script) ? found[0].script : null;
+			}
 		}
 
 		// A component type a placeholder can be given: one that AddComponent takes.
@@ -323,6 +363,9 @@ namespace UnityEngine
 		// (an enum's too), or the constant that bounds the loop whose counter indexes it; an element at least where
 		// it reads one by another index (a field's value, a counter no count of its own bounds).
 		static Dictionary<FieldInfo, int> s_reached;
+		// A list the code fills one element for each of another's, in a loop over that one's count (_listData.Add(...)
+		// and _listData[i] for i < _listStages.Count): that one holds as many as the code reaches in the list filled.
+		static List<(FieldInfo filled, FieldInfo from)> s_inStep;
 
 		static int Reached(FieldInfo field)
 		{
@@ -331,10 +374,17 @@ namespace UnityEngine
 				if (s_reached == null)
 				{
 					s_reached = new Dictionary<FieldInfo, int>();
+					s_inStep = new List<(FieldInfo, FieldInfo)>();
 					foreach (Assembly asm in Scripts())
 						foreach (Type type in FrameLoop.TypesOf(asm))
 							foreach (MethodBase m in Methods(type, false))
 								Reach(m);
+					foreach ((FieldInfo filled, FieldInfo from) in s_inStep)
+					{
+						int iFilled, iFrom;
+						if (s_reached.TryGetValue(filled, out iFilled) && (!s_reached.TryGetValue(from, out iFrom) || iFrom < iFilled))
+							s_reached[from] = iFilled;
+					}
 				}
 				int n;
 				return s_reached.TryGetValue(field, out n) ? n : 0;
@@ -358,8 +408,16 @@ namespace UnityEngine
 				int n = Constant(il[i + 1]) + 1;
 				int local = Local(il[i + 1]);
 				n = Math.Max(n, Bound(il, local));
-				if (bField || (local >= 0 && !BoundByCount(m, il, local, f)))
+				int iLeftOut = local >= 0 ? BoundByCount(m, il, local, f) : -1;
+				FieldInfo from = local >= 0 && Adds(m, il, f) ? CountBound(m, il, local) : null;
+				if (from != null && from != f)
+					s_inStep.Add((f, from));
+				if (bField || (local >= 0 && iLeftOut < 0))
 					n = Math.Max(n, 1);
+				// A loop over all but the last k (i < _list.Count - 1, the last one read apart) reads one only where it
+				// holds k + 1.
+				if (iLeftOut > 0)
+					n = Math.Max(n, iLeftOut + 1);
 				// A grid's cell: a local stored from two loops' counters as row * width + column.
 				for (int j = 5; local >= 0 && j < il.Count; j++)
 					if (Stored(il[j]) == local && il[j - 1].code == System.Reflection.Emit.OpCodes.Add && il[j - 3].code == System.Reflection.Emit.OpCodes.Mul && Constant(il[j - 4]) > 0)
@@ -404,17 +462,47 @@ namespace UnityEngine
 		}
 
 		// A loop whose counter is tested against the field's own count or length (i < _list.Count), which reads no
-		// element of an empty one.
-		static bool BoundByCount(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local, FieldInfo f)
+		// element of an empty one: how many it leaves out at the end (i < _list.Count - 1: 1), -1 for no such loop.
+		static int BoundByCount(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local, FieldInfo f)
 		{
+			int iLeftOut = -1;
 			for (int j = 0; j + 3 < il.Count; j++)
 				if (Local(il[j]) == local && il[j + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[j + 2].code == System.Reflection.Emit.OpCodes.Ldfld
 					&& Resolve(() => m.Module.ResolveField(il[j + 2].token)) == f)
 				{
-					if (il[j + 3].code == System.Reflection.Emit.OpCodes.Ldlen)
-						return true;
 					MethodBase called = il[j + 3].code == System.Reflection.Emit.OpCodes.Callvirt ? Resolve(() => m.Module.ResolveMethod(il[j + 3].token)) : null;
-					if (called != null && called.Name == "get_Count")
+					if (il[j + 3].code != System.Reflection.Emit.OpCodes.Ldlen && (called == null || called.Name != "get_Count"))
+						continue;
+					bool bLess = j + 5 < il.Count && Constant(il[j + 4]) > 0 && il[j + 5].code == System.Reflection.Emit.OpCodes.Sub;
+					iLeftOut = Math.Max(iLeftOut, bLess ? Constant(il[j + 4]) : 0);
+				}
+			return iLeftOut;
+		}
+
+		// The field whose count or length a loop tests its counter against, null for none.
+		static FieldInfo CountBound(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local)
+		{
+			for (int j = 0; j + 3 < il.Count; j++)
+				if (Local(il[j]) == local && il[j + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[j + 2].code == System.Reflection.Emit.OpCodes.Ldfld)
+				{
+					MethodBase called = il[j + 3].code == System.Reflection.Emit.OpCodes.Callvirt ? Resolve(() => m.Module.ResolveMethod(il[j + 3].token)) : null;
+					if (il[j + 3].code == System.Reflection.Emit.OpCodes.Ldlen || (called != null && called.Name == "get_Count"))
+						return Resolve(() => m.Module.ResolveField(il[j + 2].token));
+				}
+			return null;
+		}
+
+		// Whether the method adds to the list the field holds.
+		static bool Adds(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, FieldInfo f)
+		{
+			bool bLoaded = false;
+			foreach ((System.Reflection.Emit.OpCode code, int token) in il)
+				if (code == System.Reflection.Emit.OpCodes.Ldfld)
+					bLoaded |= Resolve(() => m.Module.ResolveField(token)) == f;
+				else if (bLoaded && code == System.Reflection.Emit.OpCodes.Callvirt)
+				{
+					MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
+					if (called != null && called.Name == "Add" && called.DeclaringType == f.FieldType)
 						return true;
 				}
 			return false;
