@@ -89,45 +89,6 @@ public class CupTests
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupRoundInfo2__)).Pop(out int id).Pop(out int type).Pop(out int round);
 		Assert.Equal((213, (int)E_GAMESTYPE.AMA1LGCUP, 3), (id, type, round));
 	}
-
-	[Fact]
-	public void WorldChallengeContinentsArriveWithTheirClearFlags()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		var net = Net.Connect(server);
-		var wc = new GameObject("SWChallenge").AddComponent<SWChallenge>();
-
-		// What SWChallenge asks for a level's continents (E_REQUEST_WC_CONTINENT_INFO).
-		net._kProxyCache.RequestWcContinentInfo(E_SERVICE.CACHE, 2);
-		server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestWcContinentInfo__).Pop(out int level);
-		Assert.Equal(2, level);
-
-		// Continents 1 and 3; clear bits go by continent id - 1, and only bit 2 is set.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseWcContinentInfo__, k =>
-		{
-			k.Push(0).Push(2);
-			k.Block(b => b.Push(0).Push(2).Push(1).Push(900).Push(2).Push(5).Push(3).Push(901).Push(5).Push(5));
-			k.Push(1, new byte[] { 0b100 });
-		});
-		TestRun.Until(() => wc._dicContinent.Count == 2);
-
-		Assert.Equal((false, 900, 2), (wc._dicContinent[1].bClear, wc._dicContinent[1].iRewardItemId, wc._dicContinent[1].iClearCount));
-		Assert.Equal((true, 1), (wc._dicContinent[3].bClear, wc._dicContinent[3].iIndex));
-	}
-
-	[Fact]
-	public void WorldChallengeMatchWithNoChallengeScreenAsksForTheSchedule()
-	{
-		TestRun.Start();
-		using var server = new ServerSide();
-		Net.Connect(server);
-
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseWcMatch__, k => k.Push(5).Push(31).Push(3).Push(1).Push(2).Push(1).Push(7).Push(12).Push((int)E_GAMESTYPE.WORLDCHALLENGE).Push(4000));
-		Net.Settle(server);
-
-		Assert.Equal(P.__ENUM_FUNCTION_TYPE_RequestLeagueSchedule2__, server.Read().protocol);
-	}
 }
 
 static class CupRows

@@ -15,9 +15,12 @@ sealed partial class Team
 	public byte[] abyWorldTourWon = new byte[2];
 	public byte[] abyWorldChallengeWon = new byte[(WC_LEVELS * WC_CONTINENTS * WC_NATIONS + 7) / 8];
 
-	public const int WC_LEVELS = 3;
-	public const int WC_CONTINENTS = 6;
-	public const int WC_NATIONS = 7;
+	// As many as the world challenge's screens hold: one level (NORMAL), two continents a level (a continent and the
+	// hidden stage's, the last), one nation's team a continent. The game numbers a level's continents by how many
+	// continent buttons it holds, and takes no more levels or teams than it has buttons.
+	public const int WC_LEVELS = 1;
+	public const int WC_CONTINENTS = 2;
+	public const int WC_NATIONS = 1;
 }
 
 static partial class GameServer
@@ -212,10 +215,11 @@ static partial class GameServer
 
 	// ---- SWChallenge: the world challenge ----
 
-	// The levels' thresholds: a team plays a level of a lower league than its own, or of its own at its level or lower.
-	static readonly (E_GAMESTYPE eType, int iLevel)[] WC_THRESHOLDS = { (E_GAMESTYPE.ROOKIELG, 1), (E_GAMESTYPE.AMALG, 1), (E_GAMESTYPE.PROLG, 1) };
+	// The levels' thresholds: a team plays a level of a lower league than its own, or of its own at its level or lower
+	// (NORMAL: every team).
+	static readonly (E_GAMESTYPE eType, int iLevel)[] WC_THRESHOLDS = { (E_GAMESTYPE.ROOKIELG, 1) };
 
-	/// <summary>The three levels (NORMAL, HARD, HELL), none with a hidden stage, each cleared once its continents are.</summary>
+	/// <summary>The levels (NORMAL), none with its hidden stage shown, each cleared once its continents but the hidden stage's are.</summary>
 	static string RequestWcLevelInfo(Session s, CIn kIn)
 	{
 		Team t = TeamOf(s);
@@ -250,7 +254,7 @@ static partial class GameServer
 		return Enumerable.Range((iContinentID - 1) * Team.WC_NATIONS, Team.WC_NATIONS).All(n => Bit(t.abyWorldChallengeWon, n));
 	}
 
-	/// <summary>A level's continents (six: five and the hidden stage's), their ids numbered across the levels.</summary>
+	/// <summary>A level's continents (the last the hidden stage's), their ids numbered across the levels.</summary>
 	static string RequestWcContinentInfo(Session s, CIn kIn)
 	{
 		int iLevel;
@@ -282,7 +286,7 @@ static partial class GameServer
 		return "World Challenge " + (iIndex + 1);
 	}
 
-	/// <summary>A continent's seven nations' teams; a team's challenge index numbers it across the whole challenge.</summary>
+	/// <summary>A continent's nations' teams; a team's challenge index numbers it across the whole challenge.</summary>
 	static string RequestWcTeamInfo(Session s, CIn kIn)
 	{
 		int iContinent;
