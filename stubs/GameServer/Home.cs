@@ -39,13 +39,18 @@ static partial class GameServer
 	/// <summary>Every player of the team (the list type 3 asks for, with their details).</summary>
 	static string RequestPlayersInfo2(Session s, CIn kIn)
 	{
+		return PlayersInfo(s, kIn, "ResponsePlayersInfo2");
+	}
+
+	static string PlayersInfo(Session s, CIn kIn, string strReply)
+	{
 		byte byType;
 		int iRevisionA, iRevisionB;
 		kIn.Pop(out byType).Pop(out iRevisionA).Pop(out iRevisionB);
 		Team team = TeamOf(s);
 		if (team == null)
 			return "type " + byType + ": no team, left unanswered";
-		s.Reply("ResponsePlayersInfo2", o => o.Push(byType).Push(iRevisionA).Push(iRevisionB).Push((short)team.listPlayer.Count).Block(b =>
+		s.Reply(strReply, o => o.Push(byType).Push(iRevisionA).Push(iRevisionB).Push((short)team.listPlayer.Count).Block(b =>
 		{
 			foreach (STPlayer p in team.listPlayer)
 				b.Player(p);
@@ -55,12 +60,17 @@ static partial class GameServer
 
 	static string RequestTeamBaseInfo2(Session s, CIn kIn)
 	{
+		return TeamBaseInfo(s, kIn, "ResponseTeamBaseInfo2");
+	}
+
+	static string TeamBaseInfo(Session s, CIn kIn, string strReply)
+	{
 		int iRevision;
 		kIn.Pop(out iRevision);
 		Team t = TeamOf(s);
 		if (t == null)
 			return "no team, left unanswered";
-		s.Reply("ResponseTeamBaseInfo2", o => o.Push(iRevision).Block(b =>
+		s.Reply(strReply, o => o.Push(iRevision).Block(b =>
 		{
 			b.Push(0).Push(t.iSeasonYear).Push(t.iSeasonWeek).Push(t.iSeasonYear).Push(0).Push(0).Push(t.iTeamID).Push(t.iTeamID).Text(t.strName)
 				.Push(t.sNation).Push((byte)0).Push((int)t.eGameType).Push(t.iGameLevel).Push(0).Push(t.iFamePoint).Push(t.iFPoint).Push(t.iSalaryCap).Push(t.iDPoint)
@@ -83,8 +93,7 @@ static partial class GameServer
 		{
 			b.Push((short)t.listInven.Count);
 			foreach (STInven i in t.listInven)
-				b.Push(i.sInvenSlotID).Push(i.iItemID).Push(i.sItemType).Push(i.sItemCount).Push(i.iInvenRegDate).Push(i.byIsuse).Push(i.sItemUseDay)
-					.Push(i.iItemUseStartDate).Push(i.iItemUseEndDate).Push(i.iParam1Value);
+				b.Inven(i);
 		}), t.listInven.Count + " items");
 		return string.Empty;
 	}

@@ -233,8 +233,7 @@ static partial class GameServer
 		{
 			b.Push((short)listTicket.Count);
 			foreach (STInven i in listTicket)
-				b.Push(i.sInvenSlotID).Push(i.iItemID).Push(i.sItemType).Push(i.sItemCount).Push(i.iInvenRegDate).Push(i.byIsuse).Push(i.sItemUseDay)
-					.Push(i.iItemUseStartDate).Push(i.iItemUseEndDate).Push(i.iParam1Value);
+				b.Inven(i);
 		}), iCount + " tickets, server time " + iNow + ", last ticket at " + t.iHomeTicketClock);
 		return "client time " + iCliTime;
 	}
@@ -417,40 +416,13 @@ static partial class GameServer
 	/// <summary>The team's players, the older request's form of RequestPlayersInfo2.</summary>
 	static string RequestPlayersInfo(Session s, CIn kIn)
 	{
-		byte byType;
-		int iRevisionA, iRevisionB;
-		kIn.Pop(out byType).Pop(out iRevisionA).Pop(out iRevisionB);
-		Team t = TeamOf(s);
-		if (t == null)
-			return "type " + byType + ": no team, left unanswered";
-		s.Reply("ResponsePlayersInfo", o => o.Push(byType).Push(iRevisionA).Push(iRevisionB).Push((short)t.listPlayer.Count).Block(b =>
-		{
-			foreach (STPlayer p in t.listPlayer)
-				b.Player(p);
-		}), t.listPlayer.Count + " players");
-		return "type " + byType;
+		return PlayersInfo(s, kIn, "ResponsePlayersInfo");
 	}
 
-	/// <summary>The team's base info, the older request's form of RequestTeamBaseInfo2 (the same fields).</summary>
+	/// <summary>The team's base info, the older request's form of RequestTeamBaseInfo2 (the same fields; its reader stops at the league colours).</summary>
 	static string RequestTeamBaseInfo(Session s, CIn kIn)
 	{
-		int iRevision;
-		kIn.Pop(out iRevision);
-		Team t = TeamOf(s);
-		if (t == null)
-			return "no team, left unanswered";
-		s.Reply("ResponseTeamBaseInfo", o => o.Push(iRevision).Block(b =>
-		{
-			b.Push(0).Push(t.iSeasonYear).Push(t.iSeasonWeek).Push(t.iSeasonYear).Push(0).Push(0).Push(t.iTeamID).Push(t.iTeamID).Text(t.strName)
-				.Push(t.sNation).Push((byte)0).Push((int)t.eGameType).Push(t.iGameLevel).Push(0).Push(t.iFamePoint).Push(t.iFPoint).Push(0).Push(t.iDPoint)
-				.Push(t.sMaxPlayerCount).Push(t.iMaxInvenSlotCount).Bytes(t.abyFormation1).Bytes(t.abyFormation2).Push(t.sUniform).Push(t.sEmblem)
-				.Bytes(t.abyMission).Bytes(t.abyAchievement);
-			foreach (short sColor in t.asTeamColor)
-				b.Push(sColor);
-			b.Bytes(t.abyMissionReward).Bytes(t.abyAchievementReward).Bytes(t.abyMissionReserve).Push(t.iSocialPoint).Push((byte)0)
-				.Bytes(t.abyTutorialReserve).Bytes(t.abyTutorial).Bytes(t.abyTutorialReward).Push(t.iGPoint).Text(t.strTeamNameChange).Push(0);
-		}), "team " + t.strName);
-		return "revision " + iRevision;
+		return TeamBaseInfo(s, kIn, "ResponseTeamBaseInfo");
 	}
 
 	/// <summary>The team's currencies as the settings screen shows them: golden balls, fund, points, social points (paid and free alike).</summary>
