@@ -466,30 +466,34 @@ namespace UnityEngine
 		static int BoundByCount(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local, FieldInfo f)
 		{
 			int iLeftOut = -1;
-			for (int j = 0; j + 3 < il.Count; j++)
-				if (Local(il[j]) == local && il[j + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[j + 2].code == System.Reflection.Emit.OpCodes.Ldfld
-					&& Resolve(() => m.Module.ResolveField(il[j + 2].token)) == f)
-				{
-					MethodBase called = il[j + 3].code == System.Reflection.Emit.OpCodes.Callvirt ? Resolve(() => m.Module.ResolveMethod(il[j + 3].token)) : null;
-					if (il[j + 3].code != System.Reflection.Emit.OpCodes.Ldlen && (called == null || called.Name != "get_Count"))
-						continue;
-					bool bLess = j + 5 < il.Count && Constant(il[j + 4]) > 0 && il[j + 5].code == System.Reflection.Emit.OpCodes.Sub;
-					iLeftOut = Math.Max(iLeftOut, bLess ? Constant(il[j + 4]) : 0);
-				}
+			foreach ((FieldInfo field, int iLess) in CountBounds(m, il, local))
+				if (field == f)
+					iLeftOut = Math.Max(iLeftOut, iLess);
 			return iLeftOut;
 		}
 
 		// The field whose count or length a loop tests its counter against, null for none.
 		static FieldInfo CountBound(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local)
 		{
+			foreach ((FieldInfo field, int iLess) in CountBounds(m, il, local))
+				return field;
+			return null;
+		}
+
+		// Each test of the counter against a field's count or length (i < _list.Count, i < _list.Count - k): the field,
+		// and how many the test leaves out at the end (k, else 0).
+		static IEnumerable<(FieldInfo field, int iLess)> CountBounds(MethodBase m, List<(System.Reflection.Emit.OpCode code, int token)> il, int local)
+		{
 			for (int j = 0; j + 3 < il.Count; j++)
 				if (Local(il[j]) == local && il[j + 1].code == System.Reflection.Emit.OpCodes.Ldarg_0 && il[j + 2].code == System.Reflection.Emit.OpCodes.Ldfld)
 				{
 					MethodBase called = il[j + 3].code == System.Reflection.Emit.OpCodes.Callvirt ? Resolve(() => m.Module.ResolveMethod(il[j + 3].token)) : null;
-					if (il[j + 3].code == System.Reflection.Emit.OpCodes.Ldlen || (called != null && called.Name == "get_Count"))
-						return Resolve(() => m.Module.ResolveField(il[j + 2].token));
+					if (il[j + 3].code != System.Reflection.Emit.OpCodes.Ldlen && (called == null || called.Name != "get_Count"))
+						continue;
+					bool bLess = j + 5 < il.Count && Constant(il[j + 4]) > 0 && il[j + 5].code == System.Reflection.Emit.OpCodes.Sub;
+					int iToken = il[j + 2].token;
+					yield return (Resolve(() => m.Module.ResolveField(iToken)), bLess ? Constant(il[j + 4]) : 0);
 				}
-			return null;
 		}
 
 		// Whether the method adds to the list the field holds.
