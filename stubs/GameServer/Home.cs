@@ -101,20 +101,15 @@ static partial class GameServer
 	/// <summary>The season's schedule: the team's matches, as LoginNet.ResponseLeagueSchedule2 reads them.</summary>
 	static string RequestLeagueSchedule2(Session s, CIn kIn)
 	{
+		return LeagueSchedule(s, "ResponseLeagueSchedule2");
+	}
+
+	static string LeagueSchedule(Session s, string strReply)
+	{
 		Team t = TeamOf(s);
 		if (t == null)
 			return "no team, left unanswered";
-		s.Reply("ResponseLeagueSchedule2", o => o.Block(b =>
-		{
-			b.Push((byte)0).Push((ushort)t.listSchedule.Count);
-			foreach (STSchedule m in t.listSchedule)
-			{
-				b.Push(m.iGameID).Push(m.iScheduleID).Push((uint)m.lTime).Push((int)m.eGameType).Push(m.iGameLevel).Push(m.iGameNode).Push(m.usRound)
-					.Push((byte)m.eHomeAway).Text(m.strTeamName).Push(m.uiTeamID).Push(m.iBJ).Push(m.iUserNumber).Push((short)m.iEmblem).Push((byte)m.eResult);
-				if (m.eResult == E_RESULT.RESULT)
-					b.Push(m.byGoal1).Push(m.byGoal2).Push((byte)m.eReward);
-			}
-		}), t.listSchedule.Count + " matches");
+		s.Reply(strReply, o => o.Block(b => ScheduleRows(b, t.listSchedule)), t.listSchedule.Count + " matches");
 		return string.Empty;
 	}
 }

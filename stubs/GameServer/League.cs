@@ -157,11 +157,7 @@ static partial class GameServer
 
 	static string RequestLeagueSchedule(Session s, CIn kIn)
 	{
-		Team t = TeamOf(s);
-		if (t == null)
-			return "no team, left unanswered";
-		s.Reply("ResponseLeagueSchedule", o => o.Block(b => ScheduleRows(b, t.listSchedule)), t.listSchedule.Count + " matches");
-		return string.Empty;
+		return LeagueSchedule(s, "ResponseLeagueSchedule");
 	}
 
 	/// <summary>Another team's league schedule: a team of this server's gives its matches; a computer-run team has none listed.</summary>
