@@ -48,8 +48,10 @@ public class LeagueTests
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseLeagueMatchResult__, o => o.Push(7).Push(11).Push((int)E_GAMESTYPE.AMALG).Push(0).Block(MatchResult));
 		TestRun.Until(() => ScheduleResult._this != null && !T3Loading.IsRun());
 		Assert.Equal("T1", ShownTexts.With("_dfontLeftTeamTopName").At("SRoot/SSchedule/ScheduleResult/_dfontLeftTeamTopName"));
-		// Its reward is no longer offered on the row.
+		// Its reward is no longer offered on the row: the result, showing none paid, asks for it.
 		Assert.Equal(E_REWARD_ICON.HIDE, SharedData.listSchedule.Single(m => m.iScheduleID == 11).eReward);
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestMatchReward__)).Pop(out game).Pop(out schedule);
+		Assert.Equal((7, 11), (game, schedule));
 	}
 
 	[Fact]

@@ -11,6 +11,8 @@ sealed partial class Team
 	public int iGameLevel = 1;
 	public int iSeasonYear = 1;
 	public int iSeasonWeek = 1;
+	// The season's first day: the team's making.
+	public int iSeasonStart = GameServer.Now();
 	// Mission, achievement and tutorial flags, one bit each (BitArray order: byte 0 holds bits 0 to 7).
 	public byte[] abyMission = new byte[64];
 	public byte[] abyAchievement = new byte[64];
@@ -72,7 +74,7 @@ static partial class GameServer
 			return "no team, left unanswered";
 		s.Reply(strReply, o => o.Push(iRevision).Block(b =>
 		{
-			b.Push(0).Push(t.iSeasonYear).Push(t.iSeasonWeek).Push(t.iSeasonYear).Push(0).Push(0).Push(t.iTeamID).Push(t.iTeamID).Text(t.strName)
+			b.Push(0).Push(t.iSeasonYear).Push(t.iSeasonWeek).Push(t.iSeasonYear).Push(t.iSeasonStart).Push(DayOfSeason(t)).Push(t.iTeamID).Push(t.iTeamID).Text(t.strName)
 				.Push(t.sNation).Push((byte)0).Push((int)t.eGameType).Push(t.iGameLevel).Push(0).Push(t.iFamePoint).Push(t.iFPoint).Push(t.iSalaryCap).Push(t.iDPoint)
 				.Push(t.sMaxPlayerCount).Push(t.iMaxInvenSlotCount).Bytes(t.abyFormation1).Bytes(t.abyFormation2).Push(t.sUniform).Push(t.sEmblem)
 				.Bytes(t.abyMission).Bytes(t.abyAchievement);
@@ -82,6 +84,13 @@ static partial class GameServer
 				.Bytes(t.abyTutorialReserve).Bytes(t.abyTutorial).Bytes(t.abyTutorialReward).Push(t.iGPoint).Text(t.strTeamNameChange).Push(0);
 		}), "team " + t.strName + ", fund " + t.iFPoint + ", points " + t.iDPoint + ", " + t.eGameType + " " + t.iGameLevel);
 		return "revision " + iRevision;
+	}
+
+	// Today's day of the season, the first being 1, in days as the game counts them (T3Time.GetTotalDayUTC: UTC+9), by
+	// which the schedule shows a day's matches.
+	static int DayOfSeason(Team t)
+	{
+		return (Now() + 32400) / 86400 - (t.iSeasonStart + 32400) / 86400 + 1;
 	}
 
 	static string RequestInven(Session s, CIn kIn)

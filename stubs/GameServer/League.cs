@@ -206,7 +206,7 @@ static partial class GameServer
 
 	/// <summary>
 	/// A finished match of the team's schedule, as LoginNet.ResponseLeagueMatchResult reads it: the two teams (home
-	/// first) with the score, no goal, kick or player rows; a match not finished or not in the schedule has no result.
+	/// first) with the score, no goal, kick or player rows; a match not started or not in the schedule has no result.
 	/// </summary>
 	static string RequestLeagueMatchResult(Session s, CIn kIn)
 	{
@@ -227,6 +227,9 @@ static partial class GameServer
 		if (t == null)
 			return strFields + ": no team, left unanswered";
 		STSchedule m = t.listSchedule.Find(x => x.iGameID == iGamesID && x.iScheduleID == iScheduleID);
+		// A started match whose result is asked for has been played to its end on the match screen.
+		if (m != null && m.eResult == E_RESULT.PLAY)
+			EndMatch(s, m);
 		if (m == null || m.eResult != E_RESULT.RESULT)
 		{
 			s.Reply(strReply, o => o.Push(iGamesID).Push(iScheduleID).Push(iGamesType).Push(iPrevSeason).Push(0), m == null ? "no such match" : "not finished: no result");

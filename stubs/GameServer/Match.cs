@@ -1,7 +1,7 @@
 // Part of the stand-in for the game's server: the matches (SRank's ranking matches and tables, the players' ranks and
 // best eleven, the world tour (STour), the world challenge (SWChallenge), and the match screens' match info, reward and
 // skip). The server plays no football: a match made by matching starts at once, its match info holds both lineups and
-// a 0:0 score, and a skipped match ends as that draw.
+// a 0:0 score, and a match skipped, or played to its end on the match screen, ends as that draw.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -138,7 +138,7 @@ static partial class GameServer
 		Team t = TeamOf(s);
 		if (t == null)
 			return "no team, left unanswered";
-		List<STPlayer> listBest = Starters(t);
+		List<STPlayer> listBest = Placed(t, 11);
 		COut kData = new COut();
 		kData.Push((byte)listBest.Count);
 		foreach (STPlayer p in listBest)
@@ -167,10 +167,10 @@ static partial class GameServer
 			o.Push((byte)aiAb[i]);
 	}
 
-	// The starting eleven in their places.
-	static List<STPlayer> Starters(Team t)
+	// The players of the first places, in their places: the starting eleven (11), or the match's squad of 18.
+	static List<STPlayer> Placed(Team t, int iPlaces)
 	{
-		return t.listPlayer.Where(p => p.iTeamFormatIdx1 < 11).OrderBy(p => p.iTeamFormatIdx1).ToList();
+		return t.listPlayer.Where(p => p.iTeamFormatIdx1 < iPlaces).OrderBy(p => p.iTeamFormatIdx1).ToList();
 	}
 
 	// ---- STour: the world tour ----
@@ -332,8 +332,8 @@ static partial class GameServer
 	// ---- SMatch: match info, reward, skip ----
 
 	/// <summary>
-	/// A match's info for the match screens and the engine: both teams' formations and lineups (the opponent fields the
-	/// team's own eleven) and a 0:0 score, in the layout MP1 reads and the engine takes (MatchInfoConverter's).
+	/// A match's info for the match screens and the engine: both teams' formations and squads of 18 (the opponent fields
+	/// the team's own) and a 0:0 score, in the layout MP1 reads and the engine takes (MatchInfoConverter's).
 	/// </summary>
 	static string RequestMatchInfo2(Session s, CIn kIn)
 	{
@@ -359,7 +359,7 @@ static partial class GameServer
 	static byte[] MatchInfo(Team t, STSchedule m)
 	{
 		FmtFormation fmt = AMiscGame.FmtDecodeFormation(t.abyFormation1);
-		List<STPlayer> listL = Starters(t);
+		List<STPlayer> listL = Placed(t, 18);
 		List<STPlayer> listR = listL.Select(p => { STPlayer r = p.Clone(); r.ui64PlayerID += RIVAL_PLAYER_ID; return r; }).ToList();
 		COut o = new COut();
 		// Match type, tick interval, timing, red card and foul thresholds, then the score (the engine's seed and type).
@@ -440,15 +440,24 @@ static partial class GameServer
 		STSchedule m = FindMatch(t, iGamesId, iScheduleId);
 		if (m == null)
 			return "match " + iGamesId + "/" + iScheduleId + ": no such match, left unanswered";
-		if (m.eResult != E_RESULT.RESULT)
-		{
-			m.eResult = E_RESULT.RESULT;
-			m.byGoal1 = 0;
-			m.byGoal2 = 0;
-			m.eReward = E_REWARD_ICON.SHOW;
-		}
+		EndMatch(s, m);
 		s.Reply("ResponseSkipMatch", o => o.Push(m.iGameID).Push(m.iScheduleID), "ended 0:0");
 		return "match " + iGamesId + "/" + iScheduleId;
+	}
+
+	/// <summary>
+	/// A match not yet finished ends as the draw the server gives every match, told to the team (NotifyLeagueResult, as
+	/// the server tells a match's end); its reward is then to collect.
+	/// </summary>
+	static void EndMatch(Session s, STSchedule m)
+	{
+		if (m.eResult == E_RESULT.RESULT)
+			return;
+		m.eResult = E_RESULT.RESULT;
+		m.byGoal1 = 0;
+		m.byGoal2 = 0;
+		m.eReward = E_REWARD_ICON.SHOW;
+		s.Reply("NotifyLeagueResult", o => o.Block(b => b.Push(m.iGameID).Push(m.iScheduleID).Push(m.byGoal1).Push(m.byGoal2)), "match " + m.iGameID + "/" + m.iScheduleID + " ended 0:0");
 	}
 
 	/// <summary>A finished match's reward: a draw earns nothing; the reward is then collected (the schedule's icon hidden).</summary>

@@ -91,12 +91,27 @@ public static class Game
 							using (var text = new StreamWriter(zip.CreateEntry((BUNDLES[i] == "lua1" ? "fcmm" : "item") + ".lua.txt").Open()))
 								text.Write(BUNDLES[i] == "lua1" ? lua1 : item);
 						else
+						{
+							PatchFiles(BUNDLES[i], zip);
 							entries?.Invoke(BUNDLES[i], zip);
+						}
 					o.Push(i + 1).AddString(new Uri(file).AbsoluteUri).AddString(BUNDLES[i] + ".android.unity3d").Push(0).Push(0, new byte[0]).Push((byte)0);
 				}
 			});
 		}
 		TestRun.Until(() => SIntro._eState == SIntro.E_STATE.S50_LOGIN && StringData._bCompleteLoading && !StringData._bProcessLoading);
+	}
+
+	// The server stand-in's plainest data for a bundle (stubs/GameServer/Patch/<bundle>/), as its patch hands it out.
+	static void PatchFiles(string bundle, ZipArchive zip)
+	{
+		DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory);
+		while (!Directory.Exists(Path.Combine(d.FullName, "stubs", "GameServer", "Patch")))
+			d = d.Parent;
+		string dir = Path.Combine(d.FullName, "stubs", "GameServer", "Patch", bundle);
+		if (Directory.Exists(dir))
+			foreach (string file in Directory.GetFiles(dir))
+				zip.CreateEntryFromFile(file, Path.GetFileName(file));
 	}
 
 	/// <summary>The login screen's button tapped and the login answered: the game asks for its game login next.</summary>

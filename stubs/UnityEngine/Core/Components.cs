@@ -75,12 +75,15 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 
+		// A clip of the missing art that the code names on a placeholder is a blank one.
 		public AnimationState this[string name]
 		{
 			get
 			{
 				AnimationState state;
-				return _states.TryGetValue(name, out state) ? state : null;
+				if (!_states.TryGetValue(name, out state) && gameObject.IsPlaceholder)
+					_states[name] = state = new AnimationState(name, 0f);
+				return state;
 			}
 		}
 

@@ -247,7 +247,10 @@ namespace UnityEngine
 					GameObject root = Placeholders.SceneObject(load.name);
 					Type script = FindType(load.name, typeof(MonoBehaviour));
 					if (script != null)
+					{
 						root.AddComponent(script);
+						Placeholders.HeldByScene(root, script);
+					}
 				}
 				if (load.operation != null)
 					load.operation.m_done = true;

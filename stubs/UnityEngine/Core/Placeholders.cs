@@ -177,17 +177,106 @@ namespace UnityEngine
 			}
 		}
 
+		// A scene's script that the code reaches only through its static instance, and by no name (SyncTime: no prefab,
+		// no string and no other type's code names it, but AiManager.SpentTime shows SyncTime._this): held by the scene
+		// whose own code calls a method that reads it (SMatch calls SpentTime), on a child named like it, awake as the
+		// scene loads.
+		static List<(Type script, HashSet<MethodBase> readers)> s_byInstance;
+
+		internal static void HeldByScene(GameObject scene, Type sceneScript)
+		{
+			lock (s_scenes)
+				if (s_byInstance == null)
+					s_byInstance = ReachedByInstance();
+			HashSet<MethodBase> called = new HashSet<MethodBase>();
+			foreach (MethodBase m in Methods(sceneScript, true))
+			{
+				called.Add(m);
+				foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+					if (code.OperandType == System.Reflection.Emit.OperandType.InlineMethod)
+						called.Add(Resolve(() => m.Module.ResolveMethod(token)));
+			}
+			foreach ((Type script, HashSet<MethodBase> readers) in s_byInstance)
+				if (readers.Overlaps(called))
+					scene.transform.Find(script.Name).gameObject.AddComponent(script);
+		}
+
+		static List<(Type, HashSet<MethodBase>)> ReachedByInstance()
+		{
+			Dictionary<Type, (FieldInfo instance, HashSet<MethodBase> readers)> candidates = new Dictionary<Type, (FieldInfo, HashSet<MethodBase>)>();
+			const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			foreach (Assembly asm in Scripts())
+				foreach (Type type in FrameLoop.TypesOf(asm))
+					if (typeof(MonoBehaviour).IsAssignableFrom(type) && !type.IsAbstract && type.BaseType.Assembly == typeof(Object).Assembly && !Resources.PrefabNames().Contains(type.Name))
+						foreach (FieldInfo f in type.GetFields(statics))
+							if (f.FieldType == type)
+								candidates[type] = (f, new HashSet<MethodBase>());
+			HashSet<Type> named = new HashSet<Type>();
+			foreach (Assembly asm in Scripts())
+				foreach (Type type in FrameLoop.TypesOf(asm))
+				{
+					Type outer = type;
+					while (outer.DeclaringType != null)
+						outer = outer.DeclaringType;
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | statics))
+						foreach (Type t in candidates.Keys)
+							if (t != outer && Involves(f.FieldType, t))
+								named.Add(t);
+					foreach (MethodBase m in Methods(type, true))
+						foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+						{
+							System.Reflection.Emit.OperandType operand = code.OperandType;
+							if (operand == System.Reflection.Emit.OperandType.InlineString)
+							{
+								string str = Resolve(() => m.Module.ResolveString(token));
+								named.UnionWith(new List<Type>(candidates.Keys).FindAll(t => t.Name == str));
+								continue;
+							}
+							if (operand != System.Reflection.Emit.OperandType.InlineField && operand != System.Reflection.Emit.OperandType.InlineMethod && operand != System.Reflection.Emit.OperandType.InlineType && operand != System.Reflection.Emit.OperandType.InlineTok)
+								continue;
+							MemberInfo member = Resolve(() => m.Module.ResolveMember(token));
+							foreach (KeyValuePair<Type, (FieldInfo instance, HashSet<MethodBase> readers)> c in candidates)
+							{
+								if (c.Key == outer || member == null)
+									continue;
+								if (member == c.Value.instance)
+								{
+									if (code == System.Reflection.Emit.OpCodes.Ldsfld)
+										c.Value.readers.Add(m);
+								}
+								else if (member.DeclaringType == c.Key || (member is Type mentioned && Involves(mentioned, c.Key)) || (member is FieldInfo field && Involves(field.FieldType, c.Key))
+									|| (member is MethodInfo method && method.IsGenericMethod && Array.Exists(method.GetGenericArguments(), a => Involves(a, c.Key))))
+									named.Add(c.Key);
+							}
+						}
+				}
+			List<(Type, HashSet<MethodBase>)> found = new List<(Type, HashSet<MethodBase>)>();
+			foreach (KeyValuePair<Type, (FieldInfo instance, HashSet<MethodBase> readers)> c in candidates)
+				if (!named.Contains(c.Key) && c.Value.readers.Count > 0)
+					found.Add((c.Key, c.Value.readers));
+			return found;
+		}
+
+		// Whether a type is that one, or an array or generic type of it.
+		static bool Involves(Type type, Type t)
+		{
+			return type == t || (type.HasElementType && Involves(type.GetElementType(), t)) || (type.IsGenericType && Array.Exists(type.GetGenericArguments(), a => Involves(a, t)));
+		}
+
 		// A component type a placeholder can be given: one that AddComponent takes.
 		static bool Concrete(Type type)
 		{
 			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && type != typeof(Transform);
 		}
 
-		// The component a placeholder lacks, added; null for a type that can't be added. As a scene's component has
-		// started long before the code finds it, it starts at once, with the components made for its fields, all
-		// awake first; those a component being filled gets start with it.
+		// The component a placeholder lacks, added; null for a type that can't be added, but a blank MeshRenderer for the
+		// engine's abstract Renderer (the 3D match's objects). As a scene's component has started long before the code
+		// finds it, it starts at once, with the components made for its fields, all awake first; those a component being
+		// filled gets start with it.
 		internal static Component Supply(GameObject go, Type type)
 		{
+			if (type == typeof(Renderer))
+				type = typeof(MeshRenderer);
 			if (!Concrete(type))
 				return null;
 			int iFirst = FrameLoop.BehaviourCount;
@@ -700,7 +789,7 @@ namespace UnityEngine
 						if (element == null || f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)))
 							continue;
 						IList items = f.GetValue(c) as IList;
-						bool bReference = element == typeof(GameObject) || element == typeof(Transform) || (Concrete(element) && !s_filling.Exists(element.IsAssignableFrom));
+						bool bReference = element == typeof(GameObject) || element == typeof(Transform) || element == typeof(Renderer) || (Concrete(element) && !s_filling.Exists(element.IsAssignableFrom));
 						bool bImage = typeof(Texture).IsAssignableFrom(element) && element.IsAssignableFrom(typeof(Texture2D));
 						if (!bReference && !bImage)
 						{

@@ -109,7 +109,7 @@ namespace UnityEngine
 		}
 	}
 
-	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip, an empty prefab a blank prefab; materials and the like nothing.
+	// What an asset file becomes: text and binary files a TextAsset, images a Texture2D, sounds an AudioClip, an empty prefab a blank prefab, an empty material a blank one; other materials and the like nothing.
 	internal static class AssetFiles
 	{
 		internal static Object FromFile(string name, string extension, byte[] data, string path = null)
@@ -135,6 +135,12 @@ namespace UnityEngine
 				return texture;
 			case ".prefab":
 				return data.Length == 0 ? Placeholders.BlankPrefab(name, path ?? name) : null;
+			case ".mat":
+				if (data.Length > 0)
+					return null;
+				Material material = new Material(Shader.Find(string.Empty));
+				material.name = name;
+				return material;
 			case ".wav":
 			case ".ogg":
 			case ".mp3":
