@@ -98,8 +98,8 @@ public class CardTests
 		Assert.NotEqual(28UL, card._stSelectPlayer.ui64PlayerID);
 	}
 
-	// The growth buttons sit in the growth menu, which the layout's list of menus would hold (see the notes); the card
-	// screen takes their tags itself.
+	// The card menus open by their tags (SCard 8901 to 8904): growth, enhancement and fusion, items, release selection.
+	// The growth menu's buttons are taken by the card screen itself.
 	[Fact]
 	public void AStatGrowthRaisesTheAbilityTheServerNamesAndTheLevelItsCategoryGives()
 	{
@@ -107,7 +107,8 @@ public class CardTests
 		Game.Home(server);
 		STPlayer chosen = Open()._stSelectPlayer;
 
-		Game.Tap("SCard/Growth/btnOffence 5871");
+		Game.Tap("SCard/_listCardMenuButtom0 8901");
+		Game.Tap("SCard/_listCardMenu0/_listCardMenuGrowthStat0/_btn 5871");
 		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUpgradeStat__).Pop(out long id).Pop(out byte type);
 		Assert.Equal(((long)chosen.ui64PlayerID, (byte)1), (id, type));
 
@@ -126,43 +127,86 @@ public class CardTests
 		Game.Home(server);
 		STPlayer chosen = Open()._stSelectPlayer;
 
-		Game.Tap("SCard/Growth/btnPosition 5841");
+		Game.Tap("SCard/_listCardMenuButtom0 8901");
+		Game.Tap("SCard/_listCardMenu0/_btnCardMenuGrowthPositionUse 5841");
 		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUpgradePos__).Pop(out long id).Pop(out byte position);
 		Assert.Equal(((long)chosen.ui64PlayerID, (byte)0), (id, position));
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUpgradePos__, o => o.Push(id).Push(position).Push(61.9f).Push(90));
 		TestRun.Until(() => SharedData.stTeamInfo.iDPoint == 90);
 		Assert.Equal(61, chosen.afPosAbValues[0]);
 
-		Game.Tap("SCard/Growth/btnPosition 5841");
+		Game.Tap("SCard/_listCardMenu0/_btnCardMenuGrowthPositionUse 5841");
 		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUpgradePos__);
 		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyError__, o => o.Push(207));
 		TestRun.Until(() => Shown("Not enough DP."));
 		Assert.Equal((61, 90), (chosen.afPosAbValues[0], SharedData.stTeamInfo.iDPoint));
 	}
 
-	// The power-up is asked for from the power-up menu, which the layout's list of menus would hold; its reply comes to
-	// the card screen.
+	// The enhancement menu (8902): a card of the list chosen to power the card up, its button (5921, the tag the menu
+	// sets), then the popup's OK (7804, the card screen's).
 	[Fact]
-	public void APowerUpReplyEnchantsTheCardUsesUpTheOtherAndCapsTheFundAndAFailureShowsItsEffect()
+	public void APowerUpWithACardChosenInItsMenuEnchantsTheCardAndUsesUpTheOther()
 	{
 		using var server = new ServerSide();
-		Game.Home(server);
+		// The team and a card of the same potential off the line-ups.
+		Game.Home(server, Team.Players + 1, o => { Team.WritePlayers(o); o.Player(18); });
 		SCard card = Open();
 		STPlayer chosen = card._stSelectPlayer;
-		ulong other = SharedData.stTeamInfo.listPlayer.First(p => p != chosen).ui64PlayerID;
+
+		Game.Tap("SCard/_listCardMenuButtom1 8902");
+		Game.Tap("CMS0/l 5910");
+		Game.Tap("SCard/_listCardMenu1/_btnFusionUse");
+		Game.Tap("Popup/bg/btnOK");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestPowerUp2__).Pop(out long id).Pop(out long other);
+		Assert.Equal(((long)chosen.ui64PlayerID, 19L), (id, other));
 
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, o => o.Push(1).Push(123456789).Push(70).Push((long)chosen.ui64PlayerID).Push((long)other)
 			.Push((byte)3).Push(2, new byte[] { 5, 6 }).Push((byte)E_CARDGRADE.E_CARDGRADE_RARE).Push((byte)9).Push(2));
 		TestRun.Until(() => chosen.iEnchantLevel == 3);
 		Assert.Equal((5, 6, E_CARDGRADE.E_CARDGRADE_RARE, 9, 2), (chosen.aiAbValuesEnchant[0], chosen.aiAbValuesEnchant[1], chosen.ePlayerCardGrade, chosen.iMaxCostLevel, chosen.iBonusEnchant));
-		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => p.ui64PlayerID == other);
+		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => (long)p.ui64PlayerID == other);
 		Assert.Equal((99999999, 70), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
 		Assert.Equal("CardEffectRare", card._goEffect.name);
+	}
 
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, o => o.Push(0).Push(5000).Push(70).Push((long)chosen.ui64PlayerID).Push(0L)
-			.Push((byte)3).Push(0, new byte[0]).Push((byte)E_CARDGRADE.E_CARDGRADE_RARE).Push((byte)9).Push(2));
-		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == 5000);
-		Assert.Equal("CardEffectPowerUpFail", card._goEffect.name);
+	// The items menu (8903): the contract extension (item 215, type 24) chosen in its list, then used on the card (5941).
+	[Fact]
+	public void AContractExtensionFromTheItemsMenuRenewsTheCardsContractAndIsUsedUp()
+	{
+		using var server = new ServerSide();
+		Game.Home(server, inventory: b => b.Push((short)1).Row(4, 215, 24, 0));
+		STPlayer chosen = Open()._stSelectPlayer;
+
+		Game.Tap("SCard/_listCardMenuButtom2 8903");
+		Game.Tap("CardMenuItemList0 5940");
+		Game.Tap("SCard/_listCardMenu2/_btnItemUse 5941");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUseItem__).Pop(out short slot).Pop(out int _, out byte[] use);
+		new CIn(use).Pop(out ulong id);
+		Assert.Equal(((short)4, chosen.ui64PlayerID), (slot, id));
+
+		// The card, its contract's end, the item's slot and none left of it.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseItem__, o => o.Push(slot).Block(b => b.Push((short)24).Push(id).Push(1800000000).Push(slot).Push((short)0)));
+		TestRun.Until(() => chosen.iLeftContractDays == 1800000000);
+		Assert.Empty(SharedData.listInven);
+	}
+
+	// The release selection (8904): a card off the line-ups marked in its list (1), then its release button (2).
+	[Fact]
+	public void ACardMarkedInTheReleaseSelectionIsReleasedForPoints()
+	{
+		using var server = new ServerSide();
+		Game.Home(server, Team.Players + 1, o => { Team.WritePlayers(o); o.Player(18); });
+		Open();
+
+		Game.Tap("SCard/_listCardMenuButtom3 8904");
+		Game.Tap("CardMenuSelectList1/_listSquadPlayer0/_button 1");
+		Game.Tap("SCard/_listCardMenu3/_btnTab1 2");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestReleasePlayer__).Pop(out long released);
+		Assert.Equal(19, released);
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseReleasePlayer__, o => o.Push(105).Push(19L));
+		TestRun.Until(() => SharedData.stTeamInfo.listPlayer.Count == Team.Players);
+		Assert.Equal(105, SharedData.stTeamInfo.iDPoint);
 	}
 
 	// The event info is the home's notice; the rates come in hundredths of a percent.

@@ -78,7 +78,7 @@ public class CupTests
 	}
 
 	[Fact]
-	public void ASystemCupsCellAsksForTheRoundTheCupIsIn()
+	public void ASystemCupsCellOpensTheBracketOfTheRoundTheCupIsIn()
 	{
 		using var server = new ServerSide();
 		Cups(server, "SLeague/btnCup 5603", 0, b => b.Push((short)1).Push((byte)E_CUP_STATE.INPLAY).Push(3).Push(213).Push((int)E_GAMESTYPE.AMA1LGCUP).Push(0).Push(0)
@@ -88,6 +88,21 @@ public class CupTests
 		Game.Tap("Cell1/Body/btnJoin 20000");
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupRoundInfo2__)).Pop(out int id).Pop(out int type).Pop(out int round);
 		Assert.Equal((213, (int)E_GAMESTYPE.AMA1LGCUP, 3), (id, type, round));
+
+		// Three matches not played yet, two a row of the bracket: the team against League Team 2, then teams 3 to 6.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseCupRoundInfo2__, o => o.Push(213).Push(type).Push(3).Block(b =>
+		{
+			b.Push((short)0).Push(3);
+			for (int i = 0; i < 3; i++)
+			{
+				b.Push(213).Push(i + 1).Push(0).Push(type).Push(1).Push(i).Push((short)3);
+				for (int team = 2 * i + 1; team <= 2 * i + 2; team++)
+					b.Push(0).Push((short)E_NATION.KOREA).Push(team).Push(0).AddString(team == 1 ? Team.Name : "League Team " + team).Push((short)team);
+				b.Push((byte)E_RESULT.NONE);
+			}
+		}));
+		TestRun.Until(() => Program.Screen().Any(line => line.EndsWith("/Cell1/L/TeamR/font: League Team 6")) && !T3Loading.IsRun());
+		Assert.Contains(Program.Screen(), line => line.EndsWith("/Cell0/L/TeamL/font: " + Team.Name));
 	}
 }
 

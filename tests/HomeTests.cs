@@ -167,7 +167,7 @@ public class HomeTests
 		SendClaims(server, (5, 0, 0, 300), (6, (int)vstService.eResult.FAIL_IVALID_INDEX, 0, 0));
 		TestRun.Until(() => Shown("HomeMessages/_dfontTopPer") == "1 of 1 (100%)");
 		Assert.Equal(Team.FPoint + 300, SharedData.stTeamInfo.iFPoint);
-		Assert.Equal("Error Code [10]", Shown("SRoot/Popup/_fontHead"));
+		Assert.Equal("Error Code [10]", Shown("SRoot/Popup/bg/fontHead"));
 	}
 
 	[Fact]
@@ -221,7 +221,7 @@ public class HomeTests
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseRewardQuest__, o => o.Push(0).Push(Team.FPoint + 500).Push(Team.DPoint));
 		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == Team.FPoint + 500);
 		// The reward shows and the rewarded quest leaves the list.
-		Assert.Equal(("You got 500FP.", null), (Shown("HomeMissions/Popup/_fontBody"), Shown("homemission0/dfont")));
+		Assert.Equal(("You got 500FP.", null), (Shown("HomeMissions/Popup/bg/fontBody"), Shown("homemission0/dfont")));
 		Assert.True(SharedData.abitMissionReward[0]);
 	}
 
@@ -416,6 +416,6 @@ public class HomeTests
 		// The reward shows and the mailbox is asked for its count.
 		Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestLetterBoxCount__);
 		Assert.True(SharedData.abitTutorialReward[0]);
-		Assert.Equal("You got 300FP.", Shown("HomeMissions/Popup/_fontBody"));
+		Assert.Equal("You got 300FP.", Shown("HomeMissions/Popup/bg/fontBody"));
 	}
 }

@@ -69,13 +69,13 @@ public class PlatformTests
 		// The SDK's results come as it sends them: to its callback object, "<type>:<info>".
 		foreach (var (result, shown) in new[] { ("2:classes.dex", null), ("4:su found", "This device is rooted: the game cannot run safely."), ("8:debugger", "A tool that changes the game was found.") })
 		{
-			int popups = Program.Screen().Count(line => line.StartsWith("ArmorPlugin/Popup/_fontBody: "));
+			int popups = Program.Screen().Count(line => line.StartsWith("ArmorPlugin/Popup/bg/fontBody: "));
 			AndroidJavaStandIn.UnitySendMessage("ArmorApi", "CallbackProxy", result);
 			TestRun.Frames(3);
 			if (shown == null)
-				Assert.Equal(popups, Program.Screen().Count(line => line.StartsWith("ArmorPlugin/Popup/_fontBody: ")));
+				Assert.Equal(popups, Program.Screen().Count(line => line.StartsWith("ArmorPlugin/Popup/bg/fontBody: ")));
 			else
-				Assert.Contains("ArmorPlugin/Popup/_fontBody: " + shown, Program.Screen());
+				Assert.Contains("ArmorPlugin/Popup/bg/fontBody: " + shown, Program.Screen());
 		}
 	}
 }

@@ -33,6 +33,30 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ATwoCardPacksCardsAreRevealedAndJoinTheTeamsCards()
+	{
+		using var server = new ServerSide();
+		Shop(server);
+		Pick("SShop/btnCards 5401", "si0/ShopItem2", "Player pack");
+
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
+		Assert.Equal(201, item);
+		// Two cards of potential 6 (type 11), then the fund left.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 201, b => b.Push((byte)11).Push(2).Player(18, potential: 6).Player(19, potential: 6), E_CURRENCY.GAMEMONEY, 95000));
+		TestRun.Until(() => GameObject.Find("ShopUseItemPlayerCard") != null && !T3Loading.IsRun());
+
+		// Kept, and back to the shop: the game asks for the team's cards again, the two among them.
+		Game.Tap("ShopUseItemPlayerCard/_goButtonConfirm 4044", 120);
+		Game.Tap("SMainMenu/_goButtonBack 8000");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestPlayersInfo2__));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayersInfo2__, o => o.Push((byte)3).Push(0).Push(0).Push((short)(Team.Players + 2))
+			.Block(b => { Team.WritePlayers(b); b.Player(18, potential: 6).Player(19, potential: 6); }));
+		TestRun.Until(() => SharedData.stTeamInfo.listPlayer.Count == Team.Players + 2 && GameObject.Find("ShopUseItemPlayerCard") == null);
+		Assert.Equal(new ulong[] { 19, 20 }, SharedData.stTeamInfo.listPlayer.Where(p => p.iMaxCostLevel == 6).Select(p => p.ui64PlayerID).OrderBy(id => id));
+	}
+
+	[Fact]
 	public void TheGachaGivesTheItemItDrew()
 	{
 		using var server = new ServerSide();
@@ -60,10 +84,10 @@ public class ShopTests
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__));
 		// Too few golden balls (37): the error popup offers the golden-ball tab.
 		server.Send(S.__ENUM_FUNCTION_TYPE_NotifyError__, o => o.Push(37));
-		TestRun.Until(() => Shown("NotifyError/_fontBody: Not enough golden balls."));
+		TestRun.Until(() => Shown("NotifyError/bg/fontBody: Not enough golden balls."));
 		Assert.Equal((0, 100), (SharedData.listInven.Count, SharedData.stTeamInfo.iDPoint));
 
-		Game.Tap("NotifyError/_goOK");
+		Game.Tap("NotifyError/bg/btnOK");
 		TestRun.Until(() => Shown("dfontItemName: 100 golden balls"));
 	}
 

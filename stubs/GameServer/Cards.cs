@@ -171,6 +171,29 @@ static partial class GameServer
 		return strFields;
 	}
 
+	// A contract extension (item type 24) used on a card from the card screen's items (SCard 5941): the contract runs
+	// 30 days more, as a renewed one, and the item is one fewer. LoginNet reads the card, its contract's end, the item's
+	// slot and how many are left of it.
+	static partial void UseOtherItem(Session s, Team t, STInven stInven, byte[] abyUse, ref string strUsed)
+	{
+		if (stInven.sItemType != 24)
+			return;
+		long i64PlayerID;
+		new CIn(abyUse).Pop(out i64PlayerID);
+		STPlayer p = CardOf(t, i64PlayerID);
+		if (p == null)
+		{
+			strUsed = "card " + i64PlayerID + ": no such card, left unanswered";
+			return;
+		}
+		p.iLeftContractDays = Math.Max(p.iLeftContractDays, Now()) + CARD_CONTRACT_SECONDS;
+		if (--stInven.sItemCount <= 0)
+			t.listInven.Remove(stInven);
+		byte[] abyInfo = ServerBytes(b => b.Push((short)24).Push(p.ui64PlayerID).Push(p.iLeftContractDays).Push(stInven.sInvenSlotID).Push(stInven.sItemCount));
+		s.Reply("ResponseUseItem", o => o.Push(stInven.sInvenSlotID).Bytes(abyInfo), "card " + i64PlayerID + "'s contract to " + DateTimeOffset.FromUnixTimeSeconds(p.iLeftContractDays).ToString("yyyy-MM-dd") + ", " + stInven.sItemCount + " left");
+		strUsed = "contract extension";
+	}
+
 	static string RequestPowerUp(Session s, CIn kIn)
 	{
 		return PowerUp(s, kIn, false);

@@ -47,6 +47,8 @@ static partial class GameServer
 	const short TICKET_ITEM_TYPE = 93;
 	const int TICKET_FULL = 5;
 	const int TICKET_REFILL_SEC = 1800;
+	// The trade's tiers, one a potential from 6 to 9 (TradeList's _listSquadPlayer6 to 9).
+	const int TRADE_TIERS = 4;
 	// Tutorial quests are numbered from 101001 (LoginNet.ResponseTutorialReward); bit i of the tutorial flags is 101001 + i.
 	const int FIRST_TUTORIAL_ID = 101001;
 	// An index that names nothing to claim (a letter not in the box, a quest not done).
@@ -85,8 +87,10 @@ static partial class GameServer
 
 	/// <summary>
 	/// The sales, fusion rates, trade lists and transcendence prices of the running events, as LoginNet.ResponseEventInfo
-	/// reads them: no event runs, so every list is empty and every rate and price 0. A team's first login of a day also
-	/// counts its attendance (NotifyEventAttendanceInfo: the days attended, which SRoot shows in EventAttend).
+	/// reads them: no event runs, so every list is empty and every rate and price 0, but for the four trade tiers that
+	/// TradeList.Start takes as always there (potentials 6 to 9, none in use, each with the ten blank players the reader
+	/// takes). A team's first login of a day also counts its attendance (NotifyEventAttendanceInfo: the days attended,
+	/// which SRoot shows in EventAttend).
 	/// </summary>
 	static string RequestEventInfo(Session s, CIn kIn)
 	{
@@ -95,8 +99,15 @@ static partial class GameServer
 			b.Push(0).Push(0).Push(0).Push(0);
 			for (int i = 1; i < 7; i++)
 				b.Push(0);
-			b.Push(0u).Push(0u).Push((short)0).Push((short)0).Push((short)0).Push(0).Push(0).Push(0);
-		}), "no event running");
+			b.Push(0u).Push(0u).Push((short)TRADE_TIERS);
+			for (int i = 0; i < TRADE_TIERS; i++)
+			{
+				b.Push(6 + i).Push((int)E_MODE.NOT_USE);
+				for (int j = 0; j < 10; j++)
+					b.OfferedPlayer(new STPlayer(), false).Push((short)0);
+			}
+			b.Push((short)0).Push((short)0).Push(0).Push(0).Push(0);
+		}), "no event running, " + TRADE_TIERS + " trade tiers not in use");
 		Team t = TeamOf(s);
 		int iToday = Now() / 86400;
 		if (t != null && t.iHomeAttendLastDay != iToday)

@@ -68,6 +68,7 @@ static partial class GameServer
 		new StoreItem { iItemID = 208, sItemType = 31, eCurrency = E_CURRENCY.GOLDENBALL, iPrice = 10, iCount = 50 },
 		new StoreItem { iItemID = 213, sItemType = 32, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = 2, iParam3 = BUFF_SECONDS },
 		new StoreItem { iItemID = 214, sItemType = 12, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 3000, iCount = 1, iPotential = 6 },
+		new StoreItem { iItemID = 215, sItemType = 24, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
 	};
 	// A trade's price for each card by its potential (6 to 8), as the game's Tradeprice rows give it.
 	static readonly Dictionary<int, (int iFund, int iDPoint)> TRADE_PRICE = new Dictionary<int, (int, int)> { { 6, (1000, 5) }, { 7, (2000, 10) }, { 8, (4000, 20) } };
@@ -177,6 +178,13 @@ static partial class GameServer
 			{
 				STInven stInven = NewInven(t, item, item.iParam1);
 				kOut.Inven(stInven);
+				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
+			}
+		case 24:
+			{
+				// A player item (the card screen's): its rows, one here.
+				STInven stInven = NewInven(t, item, 0);
+				kOut.Push(1).Inven(stInven);
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}
 		case 35:

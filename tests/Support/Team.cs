@@ -20,14 +20,14 @@ public static class Team
 
 	/// <summary>
 	/// Player i as AMiscGame.CreatePlayer reads one: 0 to 17 in the squad at place i, the others outside it (place 100)
-	/// in the same positions again, or at the slot given.
+	/// in the same positions again, or at the slot given; of potential 5, or the one given.
 	/// </summary>
-	public static COut Player(this COut o, int i, E_CARDGRADE grade = E_CARDGRADE.E_CARDGRADE_NORMAL, int slot = -1)
+	public static COut Player(this COut o, int i, E_CARDGRADE grade = E_CARDGRADE.E_CARDGRADE_NORMAL, int slot = -1, int potential = 5)
 	{
 		E_PLAYER_POS_AB pos = Positions[i % Players];
 		byte place = (byte)(slot >= 0 ? slot : i < Players ? i : 100);
 		o.Push((ulong)(i + 1)).AddString("P" + (1001 + i)).AddString("Player " + (1001 + i)).Push((byte)24).Push((byte)180).Push((byte)75)
-			.Push((ushort)E_NATION.KOREA).Push(1001 + i).Push((byte)1).Push((byte)5).Push(0).Push(ContractEnd).Push(0).Push((byte)pos).Push((byte)60)
+			.Push((ushort)E_NATION.KOREA).Push(1001 + i).Push((byte)1).Push((byte)potential).Push(0).Push(ContractEnd).Push(0).Push((byte)pos).Push((byte)60)
 			.Push((byte)100).Push(place).Push(place).Push((byte)0).Push(1001 + i).Push(0).Push(0).Push(0);
 		for (int p = 0; p < (int)E_PLAYER_POS_AB.MAX; p++)
 			o.Push((byte)(p == (int)pos ? 60 : 0));

@@ -13,6 +13,8 @@ namespace UnityEngine
 		// A placeholder (Placeholders.cs) gives what the code looks for; an asset (a prefab) is never active itself.
 		internal bool m_placeholder;
 		internal bool m_asset;
+		// What the code walks from a child of a prefab's copy that it finds by path: each child made under it holds these.
+		internal List<string> m_walkedUnder;
 		Transform _transform;
 
 		public GameObject() : this("New Game Object")
@@ -393,6 +395,7 @@ namespace UnityEngine
 			GameObject copy = new GameObject(name, null);
 			copy.m_activeSelf = m_activeSelf;
 			copy.m_placeholder = m_placeholder;
+			copy.m_walkedUnder = m_walkedUnder;
 			copy.layer = layer;
 			copy.tag = tag;
 			copy.hideFlags = hideFlags;

@@ -44,13 +44,19 @@ namespace UnityEngine
 				held.m_prefabScript = true;
 			foreach (string child in Walked(path))
 				go.transform.Find(child);
+			HashSet<string> under;
+			if (s_walkedUnder.TryGetValue(path.Replace('\\', '/'), out under) && under.Count > 0)
+				go.m_walkedUnder = new List<string>(under);
 			return go;
 		}
 
 		// The names the game's code looks for among a prefab copy's children by walking them, not by Find (the name its
 		// walking helper is given, as AMisc.GetChild(go, "Expire"), or a name it compares a child's with), taken for the
-		// prefabs loaded by a path in the same class.
+		// prefabs loaded by a path in the same class: nested as the walk goes, from the object the script walks (its own,
+		// the copy itself: T3Popup's bg, then bg's btnOK and its first child dfont). Those the code walks from a child
+		// of the copy that it finds by path (SRound's PK under Cell0/L, its font1) each such child made holds.
 		static Dictionary<string, HashSet<string>> s_walked;
+		static Dictionary<string, HashSet<string>> s_walkedUnder;
 
 		static IEnumerable<string> Walked(string path)
 		{
@@ -59,6 +65,7 @@ namespace UnityEngine
 				if (s_walked == null)
 				{
 					s_walked = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+					s_walkedUnder = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
 					List<MethodBase> walkers = new List<MethodBase>();
 					foreach (Assembly asm in Scripts())
 						foreach (Type type in FrameLoop.TypesOf(asm))
@@ -70,7 +77,7 @@ namespace UnityEngine
 						{
 							if (type.DeclaringType != null)
 								continue;
-							List<string> prefabs = new List<string>(), names = new List<string>();
+							List<string> prefabs = new List<string>(), names = new List<string>(), under = new List<string>();
 							foreach (Type t in Nested(type))
 								foreach (MethodBase m in Methods(t, true))
 								{
@@ -81,10 +88,10 @@ namespace UnityEngine
 										MethodBase called = constant != null && (code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt) ? Resolve(() => m.Module.ResolveMethod(token)) : null;
 										if (called != null && called.DeclaringType == typeof(Resources) && called.Name == "Load")
 											prefabs.Add(constant);
-										else if (called != null && (walkers.Contains(called) || (walks && called.DeclaringType == typeof(string) && (called.Name == "CompareTo" || called.Name == "op_Equality" || called.Name == "Equals"))))
-											names.Add(constant);
 										constant = code == System.Reflection.Emit.OpCodes.Ldstr ? Resolve(() => m.Module.ResolveString(token)) : null;
 									}
+									if (walks || Array.Exists(walkers.ToArray(), w => Calls(m, w.Name)))
+										Walk(m, walkers, walks, names, under);
 								}
 							foreach (string prefab in prefabs)
 							{
@@ -92,11 +99,132 @@ namespace UnityEngine
 								if (!s_walked.TryGetValue(prefab, out set))
 									s_walked[prefab] = set = new HashSet<string>();
 								set.UnionWith(names);
+								if (!s_walkedUnder.TryGetValue(prefab, out set))
+									s_walkedUnder[prefab] = set = new HashSet<string>();
+								set.UnionWith(under);
 							}
 						}
 				}
 				HashSet<string> walked;
 				return s_walked.TryGetValue(path.Replace('\\', '/'), out walked) ? walked : (IEnumerable<string>)new string[0];
+			}
+		}
+
+		// An object a walk reaches: the copy itself (no parent), one found by path, or a child with the name it was last
+		// compared with; a child taken by index is named like the one last compared among its parent's.
+		sealed class WalkedChild
+		{
+			public WalkedChild parent;
+			public string name;
+			public string last;
+			public bool found;
+
+			public string Path()
+			{
+				if (parent == null || name == null)
+					return parent == null ? string.Empty : null;
+				string path = parent.Path();
+				return path == null ? null : path.Length == 0 ? name : path + "/" + name;
+			}
+
+			public WalkedChild Root()
+			{
+				return parent == null ? this : parent.Root();
+			}
+		}
+
+		// The walks of a method, followed through its stack: each name compared with a walked child's (or given to a
+		// walking helper) as a path from the object walked, the copy's (names) or a child found by path (under);
+		// a name whose walk the method does not show stays at the top, as the walking helpers' do.
+		static void Walk(MethodBase m, List<MethodBase> walkers, bool walks, List<string> names, List<string> under)
+		{
+			WalkedChild self = new WalkedChild();
+			List<object> stack = new List<object>();
+			Dictionary<int, object> locals = new Dictionary<int, object>();
+			Dictionary<int, object> fields = new Dictionary<int, object>();
+			object Pop() { object o = stack.Count > 0 ? stack[stack.Count - 1] : null; if (stack.Count > 0) stack.RemoveAt(stack.Count - 1); return o; }
+			void Name(object subject, string name)
+			{
+				WalkedChild w = subject as WalkedChild;
+				if (w != null && w.parent != null)
+				{
+					w.name = w.parent.last = name;
+					string path = w.Path();
+					if (path != null)
+						(w.Root().found ? under : names).Add(path);
+					return;
+				}
+				names.Add(name);
+			}
+			foreach ((System.Reflection.Emit.OpCode code, int token) in Instructions(m))
+			{
+				int local = Local((code, token)), stored = Stored((code, token));
+				if (code == System.Reflection.Emit.OpCodes.Ldarg_0)
+					stack.Add(m.IsStatic ? null : self);
+				else if (code == System.Reflection.Emit.OpCodes.Ldstr)
+					stack.Add(Resolve(() => m.Module.ResolveString(token)));
+				else if (local >= 0)
+					stack.Add(locals.TryGetValue(local, out object value) ? value : null);
+				else if (stored >= 0)
+					locals[stored] = Pop();
+				else if (code == System.Reflection.Emit.OpCodes.Dup)
+					stack.Add(stack.Count > 0 ? stack[stack.Count - 1] : null);
+				else if (code == System.Reflection.Emit.OpCodes.Ldfld)
+					stack.Add(Pop() == self && fields.TryGetValue(token, out object value) ? value : null);
+				else if (code == System.Reflection.Emit.OpCodes.Stfld)
+				{
+					object value = Pop();
+					if (Pop() == self)
+						fields[token] = value;
+				}
+				else if (code == System.Reflection.Emit.OpCodes.Call || code == System.Reflection.Emit.OpCodes.Callvirt || code == System.Reflection.Emit.OpCodes.Newobj)
+				{
+					MethodBase called = Resolve(() => m.Module.ResolveMethod(token));
+					if (called == null)
+					{
+						stack.Clear();
+						continue;
+					}
+					object[] args = new object[called.GetParameters().Length + (called.IsStatic || code == System.Reflection.Emit.OpCodes.Newobj ? 0 : 1)];
+					for (int i = args.Length - 1; i >= 0; i--)
+						args[i] = Pop();
+					Type returns = called is MethodInfo info ? info.ReturnType : called.DeclaringType;
+					WalkedChild on = args.Length > 0 ? args[0] as WalkedChild : null;
+					if (called.Name == "get_transform" || called.Name == "get_gameObject")
+						stack.Add(args[0]);
+					else if (called.DeclaringType == typeof(Transform) && called.Name == "GetChild")
+						stack.Add(on == null ? null : new WalkedChild { parent = on, name = on.last });
+					else if (called.Name == "get_name")
+						stack.Add(new KeyValuePair<string, object>("name", on));
+					else if (walks && called.DeclaringType == typeof(string) && (called.Name == "CompareTo" || called.Name == "op_Equality" || called.Name == "Equals") && args.Length == 2)
+					{
+						for (int i = 0; i < 2; i++)
+							if (args[i] is string name && args[1 - i] is KeyValuePair<string, object> subject)
+								Name(subject.Value, name);
+						stack.Add(null);
+					}
+					else if (walkers.Contains(called) && args.Length == 2 && args[1] is string)
+					{
+						WalkedChild child = new WalkedChild { parent = on };
+						Name(on == null ? null : child, (string)args[1]);
+						stack.Add(on == null ? null : child);
+					}
+					else if (returns == typeof(Object) || returns == typeof(GameObject) || returns == typeof(Transform))
+						stack.Add(called.Name == "Instantiate" || called.Name == "Load" ? new WalkedChild() : new WalkedChild { found = true });
+					else if (returns != typeof(void))
+						stack.Add(null);
+				}
+				else
+				{
+					string pop = code.StackBehaviourPop.ToString(), push = code.StackBehaviourPush.ToString();
+					for (int i = pop == "Pop0" || pop == "Varpop" ? 0 : pop.Split('_').Length; i > 0; i--)
+						Pop();
+					for (int i = push == "Push0" || push == "Varpush" ? 0 : push.Split('_').Length; i > 0; i--)
+						stack.Add(null);
+					// Past a jump the stack is as the jump's target finds it: empty at a statement, the other arm of a ?:.
+					if (code.FlowControl == System.Reflection.Emit.FlowControl.Branch || code.FlowControl == System.Reflection.Emit.FlowControl.Return || code.FlowControl == System.Reflection.Emit.FlowControl.Throw)
+						stack.Clear();
+				}
 			}
 		}
 
@@ -197,16 +325,20 @@ namespace UnityEngine
 			return c;
 		}
 
-		// The child of that name, made blank where missing.
+		// The child of that name, made blank where missing; under a prefab's copy, holding what its code walks from it.
 		internal static Transform Child(Transform parent, string name)
 		{
 			GameObject go = new GameObject(name);
 			go.layer = parent.gameObject.layer;
 			go.transform.SetParent(parent, false);
+			if (parent.gameObject.m_walkedUnder != null)
+				foreach (string walked in parent.gameObject.m_walkedUnder)
+					go.transform.Find(walked);
 			return go.transform;
 		}
 
-		// What GameObject.Find makes where nothing matches: the path under the placeholder its first part names, else under the newest scene's object.
+		// What GameObject.Find makes where nothing matches: the path under the placeholder its first part names (the newest
+		// of that name, as a list's cell the code has just made), else under the newest scene's object.
 		internal static GameObject Make(string[] parts)
 		{
 			GameObject under = null;
@@ -217,7 +349,6 @@ namespace UnityEngine
 					{
 						under = go;
 						first = 1;
-						break;
 					}
 			for (int i = s_scenes.Count - 1; (object)under == null && i >= 0; i--)
 				if (!s_scenes[i].m_destroyed && s_scenes[i].activeInHierarchy)
@@ -389,6 +520,47 @@ namespace UnityEngine
 				int n;
 				return s_reached.TryGetValue(field, out n) ? n : 0;
 			}
+		}
+
+		// Where the rules above leave a list's size unknown and a job reaches further into it: the size the game's code and
+		// data imply, one row a field, with the line that implies it; a list of a base type names the class at each index.
+		static readonly (string strField, int iCount, string[] astrClass)[] s_implied =
+		{
+			// InTrade.SetProbability: if (list.Count == 5), the five cards a trade takes at the most.
+			("InTrade._PlayerList", 5, null),
+			// LoginNet.ResponseEventInfo: for (int j = 0; j < 10; ++j), the ten players of each trade tier that
+			// TradeList.Start's loops over _stPlayerlist[3] to [0] place in these.
+			("TradeList._listSquadPlayer6", 10, null),
+			("TradeList._listSquadPlayer7", 10, null),
+			("TradeList._listSquadPlayer8", 10, null),
+			("TradeList._listSquadPlayer9", 10, null),
+			// CardMenuSelect.EfficedentAdapter.SetData: if( 5 < iSize ) iSize = 5, the cards of a row of the release
+			// selection (the trade's rows hold three, InTrade.EfficedentAdapter.SetData: if (3 < num2)).
+			("CardMenuSelectList._listSquadPlayer", 5, null),
+			// CardMenuGrowth.SetStatus: for (; i < 4; i++) then _listCardMenuGrowthStat[i] once more, the fifth of its five
+			// stats (_aiAbType = new int[] {0, 3, 2, 4, 1}).
+			("CardMenuGrowth._listCardMenuGrowthStat", 5, null),
+			// CardMenuGrowth.SetPosition: SCard._this._iCardMenuGrowthPositionSelect = 15 (a keeper's) then
+			// _listCardMenuGrowthPosition[SCard._this._iCardMenuGrowthPositionSelect]: the sixteen positions.
+			("CardMenuGrowth._listCardMenuGrowthPosition", 16, null),
+			// SquadFieldMoveSub: row._iTeamFormatIdx >= 11 && row._iTeamFormatIdx < 18, then
+			// _listBtnSub[listTemp[i]._iTeamFormatIdx - 11]: the bench's seven of the 18-player squad.
+			("SquadFieldMoveSub._listBtnSub", 7, null),
+			// ShopUseItemPlayerCard.OnTouchUp: _iFilterPoten = aFilterPoten[button.iTag-4110] over new int[]{0, 4, 5, 6},
+			// the four filter buttons, tags 4110 to 4113.
+			("ShopUseItemPlayerCard._listFilter", 4, null),
+			// SCard.OnTouchUp and CardMenu(button.iTag - 8901): 0 (8901, profile) turns the card to its stats, as
+			// CardMenuGrowth's own stat tab does; 1 (8902) is the enhancement SCard checks the card's grade for, the
+			// power-up and fusion of CardMenuFusion; 2 (8903) keeps the card's side after an upgrade
+			// (CardEffectUpgradeTrue), as CardMenuItem's item use turns it itself; 3 (8904) rebuilds the card list when
+			// it closes (CardMenuBackAction2) and releases with type 1 (E_REQUEST_RELEASEPLAYER): CardMenuSelect's
+			// release selection.
+			("SCard._listCardMenu", 4, new[] { "CardMenuGrowth", "CardMenuFusion", "CardMenuItem", "CardMenuSelect" }),
+		};
+
+		static (string strField, int iCount, string[] astrClass) Implied(FieldInfo f)
+		{
+			return Array.Find(s_implied, row => row.strField == f.DeclaringType.Name + "." + f.Name);
 		}
 
 		static void Reach(MethodBase m)
@@ -711,12 +883,14 @@ namespace UnityEngine
 						int iCount = items == null ? 0 : items.Count;
 						if (iCount > 0 && (!ft.IsArray || Array.Exists((object[])items, o => o != null)))
 							continue;
-						iCount = bImage ? 1 : Math.Max(iCount, Reached(f));
+						(string strField, int iCount, string[] astrClass) implied = Implied(f);
+						iCount = bImage ? 1 : Math.Max(Math.Max(iCount, Reached(f)), implied.iCount);
 						if (items == null || ft.IsArray)
 							f.SetValue(c, items = ft.IsArray ? Array.CreateInstance(element, iCount) : (IList)Activator.CreateInstance(ft));
 						for (int i = 0; i < iCount; i++)
 						{
-							object item = !bReference ? new Texture2D(1, 1) : element == typeof(GameObject) ? c.transform.Find(f.Name + i).gameObject : (object)c.transform.Find(f.Name + i).gameObject.GetComponent(element);
+							Type held = implied.astrClass == null ? element : FrameLoop.FindType(implied.astrClass[i], element);
+							object item = !bReference ? new Texture2D(1, 1) : element == typeof(GameObject) ? c.transform.Find(f.Name + i).gameObject : (object)c.transform.Find(f.Name + i).gameObject.GetComponent(held);
 							if (ft.IsArray)
 								items[i] = item;
 							else
