@@ -153,9 +153,9 @@ public class CardTests
 		SCard card = Open();
 		STPlayer chosen = card._stSelectPlayer;
 
-		Game.Tap("SCard/_listCardMenuButtom1 8902");
-		Game.Tap("CMS0/l 5910");
-		Game.Tap("SCard/_listCardMenu1/_btnFusionUse");
+		Game.Tap("SCard/_listCardMenuButtom1 8902", 40);
+		Game.Tap("CMS0/l 5910", 40);
+		Game.Tap("SCard/_listCardMenu1/_btnFusionUse", 40);
 		Game.Tap("Popup/bg/btnOK");
 		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestPowerUp2__).Pop(out long id).Pop(out long other);
 		Assert.Equal(((long)chosen.ui64PlayerID, 19L), (id, other));

@@ -49,6 +49,10 @@ static partial class GameServer
 	const int TICKET_REFILL_SEC = 1800;
 	// The trade's tiers, one a potential from 6 to 9 (TradeList's _listSquadPlayer6 to 9).
 	const int TRADE_TIERS = 4;
+	// The power-up's rates: potentials 1 to 10, enchant levels up to 6 (a rare material counts as 6), in hundredths of a percent.
+	const int FUSION_TOP_POTENTIAL = 10;
+	const int FUSION_TOP_ENCHANT = 6;
+	const int FUSION_SURE = 10000;
 	// Tutorial quests are numbered from 101001 (LoginNet.ResponseTutorialReward); bit i of the tutorial flags is 101001 + i.
 	const int FIRST_TUTORIAL_ID = 101001;
 	// An index that names nothing to claim (a letter not in the box, a quest not done).
@@ -87,16 +91,23 @@ static partial class GameServer
 
 	/// <summary>
 	/// The sales, fusion rates, trade lists and transcendence prices of the running events, as LoginNet.ResponseEventInfo
-	/// reads them: no event runs, so every list is empty and every rate and price 0, but for the four trade tiers that
-	/// TradeList.Start takes as always there (potentials 6 to 9, none in use, each with the ten blank players the reader
-	/// takes). A team's first login of a day also counts its attendance (NotifyEventAttendanceInfo: the days attended,
+	/// reads them: no event runs, so every list is empty and every rate and price 0, but for what the screens take as
+	/// always there: the power-up's rates (CardMenuFusionRate.GetFusionRate: each potential's, 100% as the power-up here
+	/// always succeeds, and none more for each target and material enchant level) and the four trade tiers of
+	/// TradeList.Start (potentials 6 to 9, none in use, each with the ten blank players the reader takes). A team's first login of a day also counts its attendance (NotifyEventAttendanceInfo: the days attended,
 	/// which SRoot shows in EventAttend).
 	/// </summary>
 	static string RequestEventInfo(Session s, CIn kIn)
 	{
 		s.Reply("ResponseEventInfo", o => o.Block(b =>
 		{
-			b.Push(0).Push(0).Push(0).Push(0);
+			b.Push(0).Push(0).Push(FUSION_TOP_POTENTIAL);
+			for (int i = 1; i <= FUSION_TOP_POTENTIAL; i++)
+				b.Push(i).Push(FUSION_SURE).Push(0);
+			b.Push(FUSION_TOP_ENCHANT * (FUSION_TOP_ENCHANT + 1));
+			for (int i = 1; i <= FUSION_TOP_ENCHANT; i++)
+				for (int j = 0; j <= FUSION_TOP_ENCHANT; j++)
+					b.Push(i).Push(0).Push(j).Push(0);
 			for (int i = 1; i < 7; i++)
 				b.Push(0);
 			b.Push(0u).Push(0u).Push((short)TRADE_TIERS);
