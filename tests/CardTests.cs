@@ -150,6 +150,10 @@ public class CardTests
 		using var server = new ServerSide();
 		// The team and a card of the same potential off the line-ups.
 		Game.Home(server, Team.Players + 1, o => { Team.WritePlayers(o); o.Player(18); });
+		// The event info asked for at the login: potential 5's rate, and a first enchant's with a card of none.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, o => o.Block(b => b.Push(0).Push(0).Push(1).Push(5).Push(10000).Push(0)
+			.Push(1).Push(1).Push(0).Push(0).Push(0).Push(new byte[32]).Push((short)0).Push((short)0).Push((short)0).Push(0).Push(0).Push(0)));
+		TestRun.Until(() => SharedData.listFusionRateCard != null && SharedData.listFusionRateCard.Exists(r => r._iTargetEnchant == 1));
 		SCard card = Open();
 		STPlayer chosen = card._stSelectPlayer;
 

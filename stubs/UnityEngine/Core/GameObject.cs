@@ -199,7 +199,9 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (!c.m_destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
 					return c;
-			return null;
+			// A placeholder gives the one it lacks by its class's name as by its type.
+			Type named = IsPlaceholder ? FrameLoop.FindType(type, typeof(Component)) : null;
+			return named == null ? null : Placeholders.Supply(this, named);
 		}
 
 		public Component[] GetComponents(Type type)

@@ -90,7 +90,7 @@ namespace UnityEngine
 											prefabs.Add(constant);
 										constant = code == System.Reflection.Emit.OpCodes.Ldstr ? Resolve(() => m.Module.ResolveString(token)) : null;
 									}
-									if (walks || Array.Exists(walkers.ToArray(), w => Calls(m, w.Name)))
+									if (walks || walkers.Exists(w => Calls(m, w.Name)))
 										Walk(m, walkers, walks, names, under);
 								}
 							foreach (string prefab in prefabs)
