@@ -17,6 +17,11 @@ static partial class GameServer
 	// A contract runs 30 days on from now, or from the end of the one running (STPlayer.iLeftContractDays holds its end,
 	// in seconds since 1970).
 	const int CARD_CONTRACT_SECONDS = 30 * 24 * 60 * 60;
+
+	static void RenewContract(STPlayer p)
+	{
+		p.iLeftContractDays = Math.Max(Now(), p.iLeftContractDays) + CARD_CONTRACT_SECONDS;
+	}
 	// The results PopupError reads: too few points (DP), too little fund (FP).
 	const int RESULT_DP_SHORT = 207;
 	const int RESULT_FP_SHORT = 235;
@@ -140,9 +145,8 @@ static partial class GameServer
 			return strFields;
 		}
 
-		int iNow = Now();
 		foreach (STPlayer p in listCard)
-			p.iLeftContractDays = Math.Max(iNow, p.iLeftContractDays) + CARD_CONTRACT_SECONDS;
+			RenewContract(p);
 		t.iFPoint -= CARD_CONTRACT_FP * listCard.Count;
 		// The contracts' block: a count the card screen passes on unread, then each card and its contract's end.
 		s.Reply("ResponseContract", o => o.Push(t.iFPoint).Block(b =>
@@ -186,7 +190,7 @@ static partial class GameServer
 			strUsed = "card " + i64PlayerID + ": no such card, left unanswered";
 			return;
 		}
-		p.iLeftContractDays = Math.Max(p.iLeftContractDays, Now()) + CARD_CONTRACT_SECONDS;
+		RenewContract(p);
 		if (--stInven.sItemCount <= 0)
 			t.listInven.Remove(stInven);
 		byte[] abyInfo = ServerBytes(b => b.Push((short)24).Push(p.ui64PlayerID).Push(p.iLeftContractDays).Push(stInven.sInvenSlotID).Push(stInven.sItemCount));
