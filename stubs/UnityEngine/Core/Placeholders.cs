@@ -339,6 +339,9 @@ namespace UnityEngine
 						foreach (FieldInfo f in type.GetFields(statics))
 							if (f.FieldType == type)
 								candidates[type] = (f, new HashSet<MethodBase>());
+			Dictionary<string, Type> byName = new Dictionary<string, Type>();
+			foreach (Type t in candidates.Keys)
+				byName[t.Name] = t;
 			HashSet<Type> named = new HashSet<Type>();
 			foreach (Assembly asm in Scripts())
 				foreach (Type type in FrameLoop.TypesOf(asm))
@@ -356,8 +359,9 @@ namespace UnityEngine
 							System.Reflection.Emit.OperandType operand = code.OperandType;
 							if (operand == System.Reflection.Emit.OperandType.InlineString)
 							{
-								string str = Resolve(() => m.Module.ResolveString(token));
-								named.UnionWith(new List<Type>(candidates.Keys).FindAll(t => t.Name == str));
+								Type t;
+								if (byName.TryGetValue(Resolve(() => m.Module.ResolveString(token)) ?? string.Empty, out t))
+									named.Add(t);
 								continue;
 							}
 							if (operand != System.Reflection.Emit.OperandType.InlineField && operand != System.Reflection.Emit.OperandType.InlineMethod && operand != System.Reflection.Emit.OperandType.InlineType && operand != System.Reflection.Emit.OperandType.InlineTok)
