@@ -23,6 +23,16 @@ static partial class GameServer
 	// Outside the squad of 18, as the players info gives a place.
 	const int PLACE_NONE = 100;
 
+	// The squad's player item a new team holds: eleven contract extensions (item type 24, the Item row 216 of the game's
+	// data), as many as the squad's item menu uses on all the starters at once (SSquad.RequestUseItemPlayerItem:
+	// 11 <= _iItemCount); one used on a player is answered as on a card (Cards.cs). The shop does not sell it.
+	static readonly StoreItem SQUAD_ITEM = new StoreItem { iItemID = 216, sItemType = 24, eCurrency = E_CURRENCY.NOSELL, iCount = 11 };
+
+	static void GiveSquadItem(Team t)
+	{
+		NewInven(t, SQUAD_ITEM, 0);
+	}
+
 	static bool SquadFree(byte byLineUp)
 	{
 		return byLineUp == (byte)E_LINEUP.FREE;
@@ -116,7 +126,7 @@ static partial class GameServer
 	static string SquadSave(Session s, byte byLineUp, byte byAttack, byte byDefence, byte[] abyPlaces, byte[] abyCells, short sColor1, short sColor2, byte[] abyKeyPlayers, byte[] abyRuns)
 	{
 		string strFields = SquadLineUp(byLineUp) + ", attack " + byAttack + ", defence " + byDefence + ", " + abyPlaces.Length / 12 + " places, colours " + sColor1 + " and " + sColor2
-			+ (abyKeyPlayers == null ? string.Empty : ", " + abyKeyPlayers.Length / 4 + " key players") + (abyRuns == null ? string.Empty : ", " + abyRuns.Length / 3 + " runs");
+			+ (abyKeyPlayers == null ? string.Empty : ", key players " + SquadKeyPlayers(abyKeyPlayers)) + (abyRuns == null ? string.Empty : ", fixed points " + SquadRuns(abyRuns));
 		Team t = TeamOf(s);
 		if (t == null)
 			return strFields + ": no team, left unanswered";
@@ -141,6 +151,30 @@ static partial class GameServer
 		t.asTeamColor[iColor + 1] = Math.Max((short)0, sColor2);
 		s.Reply("ResponseTeamTacticAndPositionAndTeamColor", o => o.Push(byLineUp), SquadLineUp(byLineUp) + " kept: " + iPlaced + " players placed, " + SquadShape(stFmt));
 		return strFields;
+	}
+
+	// Each key-player slot's place in the line-up, "-" for nobody ("9 3 - ...").
+	static string SquadKeyPlayers(byte[] abyKeyPlayers)
+	{
+		CIn kIn = new CIn(abyKeyPlayers);
+		List<string> listPlace = new List<string>();
+		for (int i = 0; (i + 1) * 4 <= abyKeyPlayers.Length; i++)
+		{
+			int iPlace;
+			kIn.Pop(out iPlace);
+			listPlace.Add(iPlace < 0 ? "-" : iPlace.ToString());
+		}
+		return string.Join(" ", listPlace);
+	}
+
+	// The starters that run to a point of their own, by place: the line and column of the point ("place 9 to 1,2").
+	static string SquadRuns(byte[] abyRuns)
+	{
+		List<string> listRun = new List<string>();
+		for (int i = 0; (i + 1) * 3 <= abyRuns.Length; i++)
+			if (abyRuns[i * 3 + 2] != (byte)EFmtOverlapType.eFmtOvrTypeNone)
+				listRun.Add("place " + i + " to " + abyRuns[i * 3] + "," + abyRuns[i * 3 + 1]);
+		return listRun.Count == 0 ? "none" : string.Join(", ", listRun);
 	}
 
 	// The starters per line from the back, as the squad screen shows a formation ("4-4-2").

@@ -102,6 +102,7 @@ static partial class GameServer
 		team.listPlayer.AddRange(creation.listSquad);
 		team.abyFormation1 = team.abyFormation2 = AMiscGame.FmtEncodeFormation(Formation442());
 		GiveClubKit(team);
+		GiveSquadItem(team);
 		s.account.team = team;
 		s.account.creation = null;
 		s.Reply("ResponseCreateTeam", o => o.Push(RESULT_OK).Push(team.iFPoint).Push(team.iDPoint), "result 0, fund " + team.iFPoint + ", points " + team.iDPoint);

@@ -616,48 +616,69 @@ namespace UnityEngine
 		}
 
 		// Where the rules above leave a list's size unknown and a job reaches further into it: the size the game's code and
-		// data imply, one row a field, with the line that implies it; a list of a base type names the class at each index.
-		static readonly (string strField, int iCount, string[] astrClass)[] s_implied =
+		// data imply, one row a field, with the line that implies it; a list of a base type names the class at each index;
+		// a list of components the layout wires to the objects of another list of the same class names that list, and
+		// holds the components those objects hold.
+		static readonly (string strField, int iCount, string[] astrClass, string strOn)[] s_implied =
 		{
 			// InTrade.SetProbability: if (list.Count == 5), the five cards a trade takes at the most.
-			("InTrade._PlayerList", 5, null),
+			("InTrade._PlayerList", 5, null, null),
 			// LoginNet.ResponseEventInfo: for (int j = 0; j < 10; ++j), the ten players of each trade tier that
 			// TradeList.Start's loops over _stPlayerlist[3] to [0] place in these.
-			("TradeList._listSquadPlayer6", 10, null),
-			("TradeList._listSquadPlayer7", 10, null),
-			("TradeList._listSquadPlayer8", 10, null),
-			("TradeList._listSquadPlayer9", 10, null),
+			("TradeList._listSquadPlayer6", 10, null, null),
+			("TradeList._listSquadPlayer7", 10, null, null),
+			("TradeList._listSquadPlayer8", 10, null, null),
+			("TradeList._listSquadPlayer9", 10, null, null),
 			// CardMenuSelect.EfficedentAdapter.SetData: if( 5 < iSize ) iSize = 5, the cards of a row of the release
 			// selection (the trade's rows hold three, InTrade.EfficedentAdapter.SetData: if (3 < num2)).
-			("CardMenuSelectList._listSquadPlayer", 5, null),
+			("CardMenuSelectList._listSquadPlayer", 5, null, null),
 			// CardMenuGrowth.SetStatus: for (; i < 4; i++) then _listCardMenuGrowthStat[i] once more, the fifth of its five
 			// stats (_aiAbType = new int[] {0, 3, 2, 4, 1}).
-			("CardMenuGrowth._listCardMenuGrowthStat", 5, null),
+			("CardMenuGrowth._listCardMenuGrowthStat", 5, null, null),
 			// CardMenuGrowth.SetPosition: SCard._this._iCardMenuGrowthPositionSelect = 15 (a keeper's) then
 			// _listCardMenuGrowthPosition[SCard._this._iCardMenuGrowthPositionSelect]: the sixteen positions.
-			("CardMenuGrowth._listCardMenuGrowthPosition", 16, null),
+			("CardMenuGrowth._listCardMenuGrowthPosition", 16, null, null),
 			// SquadFieldMoveSub: row._iTeamFormatIdx >= 11 && row._iTeamFormatIdx < 18, then
 			// _listBtnSub[listTemp[i]._iTeamFormatIdx - 11]: the bench's seven of the 18-player squad.
-			("SquadFieldMoveSub._listBtnSub", 7, null),
+			("SquadFieldMoveSub._listBtnSub", 7, null, null),
 			// ShopUseItemPlayerCard.OnTouchUp: _iFilterPoten = aFilterPoten[button.iTag-4110] over new int[]{0, 4, 5, 6},
 			// the four filter buttons, tags 4110 to 4113.
-			("ShopUseItemPlayerCard._listFilter", 4, null),
+			("ShopUseItemPlayerCard._listFilter", 4, null, null),
 			// SCard.OnTouchUp and CardMenu(button.iTag - 8901): 0 (8901, profile) turns the card to its stats, as
 			// CardMenuGrowth's own stat tab does; 1 (8902) is the enhancement SCard checks the card's grade for, the
 			// power-up and fusion of CardMenuFusion; 2 (8903) keeps the card's side after an upgrade
 			// (CardEffectUpgradeTrue), as CardMenuItem's item use turns it itself; 3 (8904) rebuilds the card list when
 			// it closes (CardMenuBackAction2) and releases with type 1 (E_REQUEST_RELEASEPLAYER): CardMenuSelect's
 			// release selection.
-			("SCard._listCardMenu", 4, new[] { "CardMenuGrowth", "CardMenuFusion", "CardMenuItem", "CardMenuSelect" }),
+			("SCard._listCardMenu", 4, new[] { "CardMenuGrowth", "CardMenuFusion", "CardMenuItem", "CardMenuSelect" }, null),
 			// ScheduleResultBonus.Number(..., listNumber, ...): if (6 < i) { break; } over the digits it writes to
 			// listNumber[i], the seven digits of a match's reward in each of the four lists Update hands it.
-			("ScheduleResultBonus._listFPNumber", 7, null),
-			("ScheduleResultBonus._listFPBuffNumber", 7, null),
-			("ScheduleResultBonus._listDPNumber", 7, null),
-			("ScheduleResultBonus._listDPBuffNumber", 7, null),
+			("ScheduleResultBonus._listFPNumber", 7, null, null),
+			("ScheduleResultBonus._listFPBuffNumber", 7, null, null),
+			("ScheduleResultBonus._listDPNumber", 7, null, null),
+			("ScheduleResultBonus._listDPBuffNumber", 7, null, null),
+			// SSquad.OnTouchUp: case SQUAD_BUTTON_SUBOPTION_TIME_1 to _6, SetTimeIndex(button.iTag - SQUAD_BUTTON_SUBOPTION_TIME_1)
+			// over iTimeValue = new int[] { 10, 20, 30, 55, 65, 75 }: the six times; HEALTH_1 to _5 over { 90, 80, 70, 60, 50 },
+			// the five fitness levels; POS_1 to _5 over the five _strPosName; POSAB_1 to _5, the grades A to E. Each a
+			// button of the auto change set (SquadMenuSubItem.Start: _listTime[i]._obj = this).
+			("SquadMenuSubItem._listTime", 6, null, null),
+			("SquadMenuSubItem._listHealth", 5, null, null),
+			("SquadMenuSubItem._listPos", 5, null, null),
+			("SquadMenuSubItem._listPosAB", 5, null, null),
+			// SquadMenuStrategy.ChangeMenu: _listButtonMenu[_iSquadMenuStrategyType], the fixed points' tab (7200, ChangeMenu(0))
+			// and the tactics' (7201, ChangeMenu(1)), as _listMenuIn holds OverlappingIn and StrategyIn.
+			("SquadMenuStrategy._listButtonMenu", 2, null, null),
+			// SquadDesignation.doPenaltyKicker: doSelectSquadOfDesignation(findPlayerSquad[i], _listSquadDesignation[9 + i]) for i
+			// up to 4, the last of the fourteen slots _aiGroup = new int[] { 1, 3, 2, 7, 4, 4, 5, 5, 6, 6, 7, 7, 7, 7 } groups.
+			("SquadDesignation._listSquadDesignation", 14, null, null),
+			// SquadDesignation.Init: SquadPlayer squadPlayer = SSquad._this._scrSquadField._listFieldScr[i] for the eleven
+			// whose _stPlayer it sets from _listPlayerField[i], as SquadMenuStrategy.InitOverlapping reads
+			// _listFieldGo[i].GetComponent<SquadPlayer>() (and takes back the -2 the designation leaves in its _iIndex):
+			// the SquadPlayer of each _listFieldGo object.
+			("SquadField._listFieldScr", 0, null, "_listFieldGo"),
 		};
 
-		static (string strField, int iCount, string[] astrClass) Implied(FieldInfo f)
+		static (string strField, int iCount, string[] astrClass, string strOn) Implied(FieldInfo f)
 		{
 			return Array.Find(s_implied, row => row.strField == f.DeclaringType.Name + "." + f.Name);
 		}
@@ -982,14 +1003,16 @@ namespace UnityEngine
 						int iCount = items == null ? 0 : items.Count;
 						if (iCount > 0 && (!ft.IsArray || Array.Exists((object[])items, o => o != null)))
 							continue;
-						(string strField, int iCount, string[] astrClass) implied = Implied(f);
-						iCount = bImage ? 1 : Math.Max(Math.Max(iCount, Reached(f)), implied.iCount);
+						(string strField, int iCount, string[] astrClass, string strOn) implied = Implied(f);
+						IList on = implied.strOn == null ? null : t.GetField(implied.strOn, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c) as IList;
+						iCount = bImage ? 1 : on != null ? on.Count : Math.Max(Math.Max(iCount, Reached(f)), implied.iCount);
 						if (items == null || ft.IsArray)
 							f.SetValue(c, items = ft.IsArray ? Array.CreateInstance(element, iCount) : (IList)Activator.CreateInstance(ft));
 						for (int i = 0; i < iCount; i++)
 						{
 							Type held = implied.astrClass == null ? element : FrameLoop.FindType(implied.astrClass[i], element);
-							object item = !bReference ? new Texture2D(1, 1) : element == typeof(GameObject) ? c.transform.Find(f.Name + i).gameObject : (object)c.transform.Find(f.Name + i).gameObject.GetComponent(held);
+							GameObject go = !bReference ? null : on != null ? (GameObject)on[i] : c.transform.Find(f.Name + i).gameObject;
+							object item = !bReference ? new Texture2D(1, 1) : element == typeof(GameObject) ? go : (object)go.GetComponent(held);
 							if (ft.IsArray)
 								items[i] = item;
 							else
