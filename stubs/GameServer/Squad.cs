@@ -126,7 +126,7 @@ static partial class GameServer
 	static string SquadSave(Session s, byte byLineUp, byte byAttack, byte byDefence, byte[] abyPlaces, byte[] abyCells, short sColor1, short sColor2, byte[] abyKeyPlayers, byte[] abyRuns)
 	{
 		string strFields = SquadLineUp(byLineUp) + ", attack " + byAttack + ", defence " + byDefence + ", " + abyPlaces.Length / 12 + " places, colours " + sColor1 + " and " + sColor2
-			+ (abyKeyPlayers == null ? string.Empty : ", key players " + SquadKeyPlayers(abyKeyPlayers)) + (abyRuns == null ? string.Empty : ", fixed points " + SquadRuns(abyRuns));
+			+ (abyKeyPlayers == null ? string.Empty : ", key players " + SquadKeyPlayers(abyKeyPlayers)) + (abyRuns == null ? string.Empty : ", fixed points " + SquadRuns(abyRuns, abyCells));
 		Team t = TeamOf(s);
 		if (t == null)
 			return strFields + ": no team, left unanswered";
@@ -167,13 +167,19 @@ static partial class GameServer
 		return string.Join(" ", listPlace);
 	}
 
-	// The starters that run to a point of their own, by place: the line and column of the point ("place 9 to 1,2").
-	static string SquadRuns(byte[] abyRuns)
+	// The starters that run to a fixed point away from their own cell, by place: the point's line and column ("place 9 to
+	// 1,2").
+	static string SquadRuns(byte[] abyRuns, byte[] abyCells)
 	{
+		CIn kIn = new CIn(abyCells);
 		List<string> listRun = new List<string>();
-		for (int i = 0; (i + 1) * 3 <= abyRuns.Length; i++)
-			if (abyRuns[i * 3 + 2] != (byte)EFmtOverlapType.eFmtOvrTypeNone)
+		for (int i = 0; (i + 1) * 3 <= abyRuns.Length && (i + 1) * 8 <= abyCells.Length; i++)
+		{
+			int iLine, iColumn;
+			kIn.Pop(out iLine).Pop(out iColumn);
+			if (abyRuns[i * 3 + 2] != (byte)EFmtOverlapType.eFmtOvrTypeNone && (abyRuns[i * 3] != iLine || abyRuns[i * 3 + 1] != iColumn))
 				listRun.Add("place " + i + " to " + abyRuns[i * 3] + "," + abyRuns[i * 3 + 1]);
+		}
 		return listRun.Count == 0 ? "none" : string.Join(", ", listRun);
 	}
 
@@ -303,7 +309,7 @@ static partial class GameServer
 		int iLen;
 		byte[] abyOptions;
 		kIn.Pop(out byLineUp).Pop(out iLen, out abyOptions);
-		string strFields = SquadLineUp(byLineUp) + ", " + abyOptions.Length + " bytes";
+		string strFields = SquadLineUp(byLineUp) + ", " + SquadAutoChangeSets(abyOptions);
 		Team t = TeamOf(s);
 		if (t == null || abyOptions.Length < 1)
 			return strFields + ": no team or no options, left unanswered";
@@ -321,18 +327,27 @@ static partial class GameServer
 
 		COut kOptions = new COut();
 		kOptions.Push((byte)stFmt.stAutoChange.iIsAllOptionEnable);
-		List<string> listOn = new List<string>();
 		for (int i = 0; i < iSets; i++)
 		{
 			PLAYER_AUTO_CHANGE_SET stSet = stFmt.stAutoChange.astAutoChangeSet[i];
 			kOptions.Push((byte)stSet.iChangeSetEnabled);
 			for (int j = 0; j < 4; j++)
 				kOptions.Push((byte)stSet.iChangeOption[j]);
-			if (stSet.iChangeSetEnabled == 1)
-				listOn.Add("set " + (i + 1) + " (" + string.Join(" ", stSet.iChangeOption[0], stSet.iChangeOption[1], stSet.iChangeOption[2], stSet.iChangeOption[3]) + ")");
 		}
 		byte[] abyKept = kOptions.ToArray();
-		s.Reply("ResponseTacticAutoChangeOption", o => o.Push(byLineUp).Bytes(abyKept), "on: " + (listOn.Count == 0 ? "none" : string.Join(", ", listOn)));
+		s.Reply("ResponseTacticAutoChangeOption", o => o.Push(byLineUp).Bytes(abyKept), SquadAutoChangeSets(abyKept));
 		return strFields;
+	}
+
+	// The auto change sets turned on in the options' bytes, each with its time, fitness, position and grade options (the
+	// index of each in the squad screen's tables): "on: set 1 (time 4, fitness 2, position 1, grade 3)".
+	static string SquadAutoChangeSets(byte[] abyOptions)
+	{
+		List<string> listOn = new List<string>();
+		for (int i = 0; 1 + (i + 1) * 5 <= abyOptions.Length; i++)
+			if (abyOptions[1 + i * 5] == 1)
+				listOn.Add("set " + (i + 1) + " (time " + abyOptions[2 + i * 5] + ", fitness " + abyOptions[3 + i * 5] + ", position " + abyOptions[4 + i * 5]
+					+ ", grade " + abyOptions[5 + i * 5] + ")");
+		return "on: " + (listOn.Count == 0 ? "none" : string.Join(", ", listOn));
 	}
 }
