@@ -12,8 +12,10 @@ using UnityEngine;
 ///   OnLineFriends     display, total, then mid, displayName, pictureUrl once per friend
 ///   OnLineGameFriends as OnLineFriends
 ///   OnLinePurchase    result ("paid" or anything else for unpaid), productID, orderID
+///   OnLineLogout      nothing
 /// A login fills SharedData.stAuthLine and, in the intro, moves it on to S05_EFFECT; the profile
-/// and friend answers go to the open friend panel and the purchase answer to the shop.
+/// and friend answers go to the open friend panel, the purchase answer to the shop; a logout takes the game
+/// back to the intro, whose login starts again.
 /// </summary>
 public class IntroLineApi : MonoBehaviour
 {
@@ -126,6 +128,19 @@ public class IntroLineApi : MonoBehaviour
 			Defines.STItems stItem = SharedData.listItems.Find(row => row._strPurchaseID_android == strProductID);
 			SShop._this.ResponseBillingPurchasingFailded(null != stItem ? stItem._iItemID : 0);
 		}
+	}
+
+	/// <summary>
+	/// Cleared as a logout clears the stored login (CustomCenter's), then back to the intro; a logout the
+	/// intro itself asked for leaves it where it is.
+	/// </summary>
+	public void OnLineLogout(string strMessage)
+	{
+		if (null != SIntro._this)
+			return;
+
+		SIntro.InitLoginData();
+		SIntro.GoIntro();
 	}
 
 	static List<KeyValuePair<string, string>> Parse(string strMessage)

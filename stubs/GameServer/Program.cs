@@ -18,6 +18,7 @@ using System.Threading;
 ///   reads its fields, replies through the Session and gives what it read for the log.
 /// - Patch service 70 (Patchs.RequestPatch through ClientSocket.SendForPatch, Patchs.OnReceive):
 ///   a byte message type, then its fields (Patch.cs).
+/// - LINE service 0x4C: LINE's own question, which of its users' friends play (OnLineAsk, Social.cs).
 /// Every field is written with the game's COut and read with its CIn.
 /// </summary>
 static partial class GameServer
@@ -108,6 +109,8 @@ static partial class GameServer
 
 				if (byService == SERVICE_PATCH)
 					OnPatch(session, abyBody);
+				else if (byService == SERVICE_LINE)
+					OnLineAsk(session, abyBody);
 				else
 					OnRequest(session, byService, abyBody);
 			}

@@ -56,6 +56,8 @@ static partial class GameServer
 	const int RECOMMEND_MAX = 10;
 	// A friendly between friends is set this long after it is asked for.
 	const int FRIENDLY_DELAY = 600;
+	// LINE's own service: its question which friends play (OnLineAsk).
+	const byte SERVICE_LINE = 0x4C;
 
 	// The teams of every account but this team's, with their account.
 	static List<(Account, Team)> OtherTeams(Team me)
@@ -453,6 +455,27 @@ static partial class GameServer
 		}
 		s.Reply("ResponseDelPlatformFriend", o => o.Bytes(abyInfo), listMid.Count + " LINE ids");
 		return listMid.Count + " LINE ids, " + iRemoved + " removed";
+	}
+
+	/// <summary>
+	/// LINE's question (its stand-in's, for the friends who play): which of these mids have an account here, one that
+	/// signed in with LINE; answered on the service it came on with the same fields, the mids known.
+	/// </summary>
+	static void OnLineAsk(Session s, byte[] abyBody)
+	{
+		CIn kIn = new CIn(abyBody);
+		ushort ushAsk;
+		kIn.Pop(out ushAsk);
+		List<string> listMid = Mids(kIn.ReadBytes(abyBody.Length - 2));
+		List<string> listKnown;
+		lock (_lock)
+			listKnown = listMid.FindAll(strMid => _dicAccount.TryGetValue(strMid, out Account a) && a.strToken == null);
+		COut kOut = new COut();
+		kOut.Push(ushAsk).Push(listKnown.Count);
+		foreach (string strMid in listKnown)
+			kOut.Text(strMid);
+		s.Send(SERVICE_LINE, kOut.ToArray());
+		Log(s.strPeer, "<- LINE: which of " + listMid.Count + " friends play: " + (listKnown.Count == 0 ? "none" : string.Join(", ", listKnown)));
 	}
 
 	/// <summary>An invitation to a LINE friend: counted, and the friend kept as invited.</summary>

@@ -1,6 +1,11 @@
-// Stand-in for the LINE game SDK's Android plugin (Java class com.linecorp.LGFCMM.AndroidPlugin): one local account, no friends, no store; answers through UnitySendMessage.
+// Stand-in for the LINE game SDK's Android plugin (Java class com.linecorp.LGFCMM.AndroidPlugin): one local account, the friends a setting names, no store, no boards; answers through UnitySendMessage.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace AndroidJava
@@ -9,11 +14,14 @@ namespace AndroidJava
 	// with each value escaped by Uri.EscapeDataString:
 	//   OnLineLogin       mid, accessToken, address, port, cdn, authType (1: a LINE account)
 	//   OnLineProfile     mid, displayName, pictureUrl
-	//   OnLineFriends     display, total (no friends: 0 and 0)
-	//   OnLineGameFriends display, total (no friends: 0 and 0)
+	//   OnLineFriends     display, total, then mid and displayName once per friend of the page asked
+	//   OnLineGameFriends as OnLineFriends, for the friends who play
 	//   OnLinePurchase    result (paid or cancel), productID, orderID
-	// Settings, read at each login: LINE_MID (default "local"), LINE_GAMESERVER_ADDRESS (default
-	// 127.0.0.1), LINE_GAMESERVER_PORT (default 9000), LINE_CDNSERVER_HTTP (default http://<address>).
+	//   OnLineLogout      nothing (the account is logged out)
+	// Settings, read at each call: LINE_MID (default "local"), LINE_GAMESERVER_ADDRESS (default
+	// 127.0.0.1), LINE_GAMESERVER_PORT (default 9000), LINE_CDNSERVER_HTTP (default http://<address>),
+	// LINE_FRIENDS (the account's friends, "mid:display name" joined by commas; default none).
+	// A friend who plays is one whose mid the game server knows: LINE asks it (FriendsWhoPlay).
 	[AndroidJavaStandIn("com.linecorp.LGFCMM.AndroidPlugin")]
 	public class LinePlugin
 	{
@@ -36,6 +44,68 @@ namespace AndroidJava
 		static string Mid
 		{
 			get { return Setting("LINE_MID", "local"); }
+		}
+
+		// LINE_FRIENDS as pairs of mid and display name.
+		static List<KeyValuePair<string, string>> Friends()
+		{
+			List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();
+			foreach (string strFriend in Setting("LINE_FRIENDS", string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+			{
+				int iColon = strFriend.IndexOf(':');
+				if (0 < iColon)
+					list.Add(new KeyValuePair<string, string>(strFriend.Substring(0, iColon), strFriend.Substring(iColon + 1)));
+			}
+			return list;
+		}
+
+		// The page of friends from iStart (the first is 1), at most iCount of them, as the answers carry it.
+		static string FriendPage(List<KeyValuePair<string, string>> listFriend, int iStart, int iCount)
+		{
+			List<string> listPair = new List<string>();
+			int iFirst = Math.Max(iStart, 1) - 1;
+			int iShown = Math.Max(0, Math.Min(iCount, listFriend.Count - iFirst));
+			listPair.AddRange(new string[] { "display", iShown.ToString(), "total", listFriend.Count.ToString() });
+			for (int i = iFirst; i < iFirst + iShown; i++)
+				listPair.AddRange(new string[] { "mid", listFriend[i].Key, "displayName", listFriend[i].Value });
+			return Message(listPair.ToArray());
+		}
+
+		// The service and the one question LINE asks the game server: which of these mids it knows (a count, then
+		// each mid with its length; the answer the same, with the mids it knows).
+		const byte SERVICE_LINE = 0x4C;
+		const ushort ASK_KNOWN_MIDS = 1;
+
+		static List<KeyValuePair<string, string>> FriendsWhoPlay(List<KeyValuePair<string, string>> listFriend)
+		{
+			List<KeyValuePair<string, string>> listPlaying = new List<KeyValuePair<string, string>>();
+			using (TcpClient client = new TcpClient())
+			{
+				client.ReceiveTimeout = 10000;
+				client.Connect(Setting("LINE_GAMESERVER_ADDRESS", "127.0.0.1"), int.Parse(Setting("LINE_GAMESERVER_PORT", "9000")));
+				MemoryStream body = new MemoryStream();
+				BinaryWriter writer = new BinaryWriter(body);
+				writer.Write(ASK_KNOWN_MIDS);
+				writer.Write(listFriend.Count);
+				foreach (KeyValuePair<string, string> friend in listFriend)
+				{
+					byte[] abyMid = Encoding.UTF8.GetBytes(friend.Key);
+					writer.Write(abyMid.Length);
+					writer.Write(abyMid);
+				}
+				BinaryWriter frame = new BinaryWriter(client.GetStream());
+				frame.Write(SERVICE_LINE << 24 | (int)body.Length);
+				frame.Write(body.ToArray());
+
+				BinaryReader reader = new BinaryReader(client.GetStream());
+				reader.ReadInt32();
+				reader.ReadUInt16();
+				HashSet<string> setKnown = new HashSet<string>();
+				for (int i = reader.ReadInt32(); 0 < i; i--)
+					setKnown.Add(Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32())));
+				listPlaying.AddRange(listFriend.FindAll(friend => setKnown.Contains(friend.Key)));
+			}
+			return listPlaying;
 		}
 
 		static string Message(params string[] astrPairs)
@@ -81,7 +151,9 @@ namespace AndroidJava
 
 		static void _Line_Logout(bool bLine)
 		{
+			Debug.Log("LINE: logout of " + Mid);
 			AccessToken = string.Empty;
+			Answer("OnLineLogout", string.Empty);
 		}
 
 		// The login finishes inside _Line_Login, so none is ever in progress.
@@ -95,39 +167,63 @@ namespace AndroidJava
 			Answer("OnLineProfile", Message("mid", Mid, "displayName", Mid, "pictureUrl", string.Empty));
 		}
 
+		// iEnd is the page's size.
 		static void _Line_GetMyFriends(int iStart, int iEnd)
 		{
-			Answer("OnLineFriends", Message("display", "0", "total", "0"));
+			Answer("OnLineFriends", FriendPage(Friends(), iStart, iEnd));
 		}
 
+		// The game server is asked off the game's thread; the answer comes on a later frame, as LINE's does.
 		static void _Line_GetMyGameFriends(int iStart, int iEnd)
 		{
-			Answer("OnLineGameFriends", Message("display", "0", "total", "0"));
+			List<KeyValuePair<string, string>> listFriend = Friends();
+			if (listFriend.Count == 0)
+			{
+				Answer("OnLineGameFriends", FriendPage(listFriend, iStart, iEnd));
+				return;
+			}
+			Task.Run(() =>
+			{
+				List<KeyValuePair<string, string>> listPlaying;
+				try
+				{
+					listPlaying = FriendsWhoPlay(listFriend);
+				}
+				catch (Exception e)
+				{
+					Debug.Log("LINE: the game server did not say which friends play (" + e.Message + "): none");
+					listPlaying = new List<KeyValuePair<string, string>>();
+				}
+				Debug.Log("LINE: " + listPlaying.Count + " of " + listFriend.Count + " friends play");
+				Answer("OnLineGameFriends", FriendPage(listPlaying, iStart, iEnd));
+			});
 		}
 
+		// A message to a friend's LINE chat: nothing is sent from here.
 		static void _Line_SendMessage(string strToChannelID, string strEventType, string strTemplateId, string strFriendID, string strMsgs)
 		{
-			Debug.Log("LINE: no friend " + strFriendID + " to send " + strTemplateId + " to");
+			Debug.Log("LINE: message " + strTemplateId + " to " + strFriendID + ": " + strMsgs);
 		}
 
+		// The boards are LINE's own pages: nothing to show here.
 		static void _Line_ShowNotice()
 		{
-			Debug.Log("LINE: no notice board here");
+			Debug.Log("LINE: notice board shown");
 		}
 
 		static void _Line_GetNotice()
 		{
-			Debug.Log("LINE: no notice board here");
+			Debug.Log("LINE: notice board asked for: nothing new");
 		}
 
 		static void _Line_ShowBoard(string category)
 		{
-			Debug.Log("LINE: no board here: " + category);
+			Debug.Log("LINE: board " + category + " shown");
 		}
 
 		static void _Line_ShowBoardWithTermId(string category, string termid, string title)
 		{
-			Debug.Log("LINE: no board here: " + category + " " + termid);
+			Debug.Log("LINE: board " + category + " shown" + (string.IsNullOrEmpty(termid) ? string.Empty : ", term " + termid));
 		}
 
 		static void _Line_InAppPurchase(string txid, string productID, string price, string orderID, string cpId, bool bDebug, string currency)

@@ -1,4 +1,4 @@
-// Stand-in for the LINE Ads SDK's Android object (Java class com.linecorp.ads.sdk.android.LineAdsSdk): no ad server here, no offerwall to open.
+// Stand-in for the LINE Ads SDK's Android object (Java class com.linecorp.ads.sdk.android.LineAdsSdk): no ad server here; the offerwall opens with no offers.
 using UnityEngine;
 
 namespace AndroidJava
@@ -18,12 +18,13 @@ namespace AndroidJava
 
 		bool validOfferwall(string publisherId)
 		{
-			return false;
+			return true;
 		}
 
 		bool openOfferwall(string publisherId, int orientation)
 		{
-			return false;
+			Debug.Log("LineAdsSdk: offerwall " + publisherId + " opened (orientation " + orientation + "), no offers");
+			return true;
 		}
 
 		bool requestInstall()
