@@ -44,14 +44,35 @@ public class FriendsTests
 		return read;
 	}
 
+	// LINE's question to the game server, which of its friends play (LINE_FRIENDS): its service and id.
+	const byte LINE_SERVICE = 0x4C;
+	const ushort LINE_ASK = 1;
+
 	// The friends popup opened from the home's friends button: its list answered with a friend, a request it got and one
-	// it sent; the LINE sync (no LINE friends here) answered with the friend and an invitation count, to its end. Gives
-	// the LINE ids the sync deleted.
-	static string[] Open(ServerSide server, int invitations = 0)
+	// it sent; the LINE sync (LINE's friends these, those of them who play as the server side says) answered with the
+	// friend and an invitation count, to its end. Gives the LINE ids the sync deleted.
+	static string[] Open(ServerSide server, int invitations = 0, string friends = null, params string[] playing)
 	{
-		Game.Home(server);
+		Game.Home(server, friends: friends);
 		Game.Tap("SHome/btnFriends 311");
-		ReadEach(server, P.__ENUM_FUNCTION_TYPE_RequestListFriend__, P.__ENUM_FUNCTION_TYPE_RequestListFriend2__);
+		var read = new Dictionary<ushort, CIn>();
+		if (friends != null)
+		{
+			// LINE asks on a connection of its own; the answer goes back on it.
+			TestRun.WhileFramesRun(() =>
+			{
+				for (var frame = server.Read(); frame.service != LINE_SERVICE; frame = server.Read())
+					read[frame.protocol] = frame.fields;
+				return 0;
+			});
+			server.Send(LINE_SERVICE, LINE_ASK, o =>
+			{
+				o.Push(playing.Length);
+				foreach (string mid in playing)
+					o.AddString(mid);
+			});
+		}
+		ReadEach(server, new[] { P.__ENUM_FUNCTION_TYPE_RequestListFriend__, P.__ENUM_FUNCTION_TYPE_RequestListFriend2__ }.Where(p => !read.ContainsKey(p)).ToArray());
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseListFriend__, o => o.Block(b =>
 		{
 			b.Push(3u);
@@ -61,12 +82,14 @@ public class FriendsTests
 			b.Push((byte)7);
 		}));
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseListFriend2__, o => o.Block(b => Friend(b.Push(1u), FRIEND, "Rivals", 1, 1, 0, "line@gone", true).Push((byte)0).Push(invitations)));
-		Assert.Empty(Mids(TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestAddPlatformFriend__))));
+		// LINE's friends who play are asked to be added.
+		Assert.Equal(playing, Mids(TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestAddPlatformFriend__))));
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseAddPlatformFriend__, o => o.Block(b => b.Push(0u).Push((byte)0)));
 		string[] deleted = Mids(TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestDelPlatformFriend__)));
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseDelPlatformFriend__, o => o.Push(0, new byte[0]));
-		// The delete's answer ends the sync: the LINE tab shows its (empty) list.
-		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/_scrLine/_dfontNoneFriend: No friends here yet."));
+		// The delete's answer ends the sync: the LINE tab shows its list (of friends to invite), empty without LINE's.
+		if (friends == null)
+			TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/_scrLine/_dfontNoneFriend: No friends here yet."));
 		return deleted;
 	}
 
@@ -88,6 +111,35 @@ public class FriendsTests
 		TestRun.Frames(3);
 		Assert.Contains(Program.Screen(), s => s.EndsWith("/Fcmm/dfontName: Askers"));
 		Assert.DoesNotContain(Program.Screen(), s => s.EndsWith("/Fcmm/dfontName: Rivals"));
+	}
+
+	[Fact]
+	public void ALineFriendWhoDoesNotPlayIsInvitedAndOneWhoPlaysIsSentATicket()
+	{
+		using var server = new ServerSide();
+		// Of LINE's two friends the server side knows Aki's id: Aki plays, Ben is one to invite.
+		Open(server, 0, "m1:Aki,m2:Ben", "m1");
+		const string row = "HomeFriendsLine/_listView/Scroll/homefriend0/Line/";
+		Assert.Equal("Ben", ShownTexts.With(row + "_dfontFriendName").At("SRoot/SHome/" + row + "_dfontFriendName"));
+		Game.Tap(row + "_btnAction1 6811");
+		Assert.Contains("SRoot/SHome/HomeFriendsLine/_scrLine/_scrHomeFriendsLinePopup/_dfontDescription: Invite Ben to the game?", Program.Screen());
+		Game.Tap("HomeFriendsLine/_scrLine/_scrHomeFriendsLinePopup/btnOK 6822");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestInviteToFriend__)).Pop(out int _, out byte[] invited);
+		Assert.Equal("m2", Encoding.UTF8.GetString(invited));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseInviteToFriend__, o => o.Push(invited.Length, invited).Push(1));
+		// Counted, and Ben is not invited again for 30 days.
+		var screen = ShownTexts.With(row + "_dfontActionFont1Time");
+		Assert.Equal(("Invitations sent: 1", "30d 0h"), (screen.At("SRoot/SHome/HomeFriendsLine/_scrLine/_scrHomeFriendsLineReward/_dfontLineRewardCount"), screen.At("SRoot/SHome/" + row + "_dfontActionFont1Time")));
+
+		// The friends who play: Aki, sent a ticket.
+		Game.Tap("HomeFriendsLine/_scrLine/_btnFriend 6801");
+		Assert.Equal("Aki", ShownTexts.With(row + "_dfontFriendName").At("SRoot/SHome/" + row + "_dfontFriendName"));
+		Game.Tap(row + "_btnAction3 6813");
+		Game.Tap("HomeFriendsLine/_scrLine/_scrHomeFriendsLinePopup/btnOK 6822");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestSendPresentToFriend__)).Pop(out int _, out byte[] presented);
+		Assert.Equal("m1", Encoding.UTF8.GetString(presented));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseSendPresendToFriend__, o => o.Push(21));
+		TestRun.Until(() => Program.Screen().Contains("SRoot/SHome/HomeFriendsLine/_scrLine/_scrHomeFriendsLinePopup/_dfontDescription: The ticket was sent."));
 	}
 
 	// The list cell showing that team: its path, for its buttons.

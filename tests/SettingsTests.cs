@@ -5,6 +5,7 @@ using UnityEngine;
 using Xunit;
 using DynamicData;
 using Cache = __CALVAVEX_PROXY__.CCli2Cache;
+using CacheReply = __CALVAVEX_STUB__.CCache2Cli;
 
 public class SettingsTests
 {
@@ -116,5 +117,38 @@ public class SettingsTests
 		var (_, _, check) = TestRun.WhileFramesRun(server.Read);
 		check.Pop(3, out byte[] _).Pop(out int _, out byte[] _).Pop(out int fileVersion);
 		Assert.Equal(saved, fileVersion);
+	}
+
+	[Fact]
+	public void PurchaseInfoShowsEachCurrencyBoughtAndGivenAsTheServerCountsThemAndClosesOnItsOK()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		SSetting setting = Settings(server);
+		Game.Tap("SSetting/btnBuyInfo 20014");
+		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestProperty__));
+		// Golden balls 5 (2 bought), fund 1,200 (none bought), points 90 and social points 4 (7 points bought).
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseProperty__, o => o.Push(5).Push(2).Push(1200).Push(0).Push(90).Push(4).Push(7));
+		var screen = ShownTexts.With("SSetting/_listBuyInfoValue11");
+		Assert.Equal(new[] { "Bought", "2", "Given", "5", "Bought", "0", "Given", "1,200", "Bought", "7", "Given", "90" },
+			Enumerable.Range(0, 12).Select(i => screen.At("SRoot/SSetting/_listBuyInfoValue" + i)));
+		Assert.True(setting._goBuyInfoPopup.activeSelf);
+
+		Game.Tap("SSetting/btnBuyInfoOK 20031");
+		TestRun.Until(() => !setting._goBuyInfoPopup.activeSelf);
+	}
+
+	[Fact]
+	public void LINEsLogoutTakesTheGameBackToTheIntroWhoseLoginStartsAgain()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Settings(server);
+		string token = AndroidJava.LinePlugin.AccessToken;
+		Game.Tap("SSetting/btnLogout 20015");
+		// Back at the intro: its patch check, then its login screen with a new LINE login.
+		Game.ToLogin(server);
+		Assert.NotEqual(token, AndroidJava.LinePlugin.AccessToken);
+		Game.LogIn(server);
 	}
 }

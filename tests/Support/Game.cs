@@ -25,12 +25,13 @@ public static class Game
 		return Start(server.Port, dir);
 	}
 
-	/// <summary>A new run whose LINE login gives that game server port and image server (CDN) address.</summary>
-	public static string Start(int port, string dir = null, string cdn = null)
+	/// <summary>A new run whose LINE login gives that game server port and image server (CDN) address, and LINE these friends (LINE_FRIENDS).</summary>
+	public static string Start(int port, string dir = null, string cdn = null, string friends = null)
 	{
 		dir = TestRun.Start(dir);
 		Environment.SetEnvironmentVariable("LINE_GAMESERVER_PORT", port.ToString());
 		Environment.SetEnvironmentVariable("LINE_CDNSERVER_HTTP", cdn);
+		Environment.SetEnvironmentVariable("LINE_FRIENDS", friends);
 		Program.FirstScene();
 		return dir;
 	}
@@ -182,11 +183,11 @@ public static class Game
 	/// From the start to the home of an account with a team (Team), its first replies answered: the
 	/// team's players (Team's, with more those outside the squad, or these many written by players), no
 	/// matches, its base info (with these team colours), its inventory (empty, or the rows inventory writes after
-	/// their count), the bundles' entries given; the home is ready for a tap.
+	/// their count), the bundles' entries given, LINE's friends these; the home is ready for a tap.
 	/// </summary>
-	public static SHome Home(ServerSide server, int count = Team.Players, Action<COut> players = null, short[] colours = null, Action<COut> inventory = null, Action<string, ZipArchive> entries = null)
+	public static SHome Home(ServerSide server, int count = Team.Players, Action<COut> players = null, short[] colours = null, Action<COut> inventory = null, Action<string, ZipArchive> entries = null, string friends = null)
 	{
-		Start(server);
+		Start(server.Port, null, null, friends);
 		ToLogin(server, true, entries: entries);
 		LogIn(server);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, o => o.Push(0).Push(1700000000).Push((byte)Defines.E_REUSE_STATE.NORMAL).Push((byte)0).Push(0, new byte[0]));

@@ -66,6 +66,7 @@ public static class TestRun
 		SharedData.Init();
 		// What SIntro.GoIntro resets for a new login, and the asset bundles the last run loaded.
 		(AMiscGame._iAssetBundleType, AMiscGame._iAssetBundleType2, AMiscGame._iCompleteAsyncLoad, SHome._bInitHome, SHome._bOnceTutorial, SHome._iMessageCount) = (0, 0, 0, false, false, 0);
+		SharedData._listFriendLine = null;
 		// The home connects the ads SDK once a process.
 		typeof(SHome).GetField("_bLineAdsSdk", Static).SetValue(null, false);
 		foreach (FieldInfo bundle in typeof(SharedData).GetFields(Static))
