@@ -33,14 +33,15 @@ public class HomeTests
 	}
 
 	/// <summary>
-	/// From the start to the home as Game.Home goes, with this game login reply and this base info: the requests the
-	/// home's load sent from the team's players on, in order.
+	/// From the start to the home as Game.Home goes, with this game login reply (after what notices send) and this base
+	/// info: the requests the home's load sent from the team's players on, in order.
 	/// </summary>
-	internal static ushort[] LoadHome(ServerSide server, Action<COut> gameLogin, Action<COut> baseInfo)
+	internal static ushort[] LoadHome(ServerSide server, Action<COut> gameLogin, Action<COut> baseInfo, Action notices = null)
 	{
 		Game.Start(server);
 		Game.ToLogin(server, true);
 		Game.LogIn(server);
+		notices?.Invoke();
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseGameLogin__, gameLogin);
 		ushort[] sent = TestRun.WhileFramesRun(() =>
 		{
@@ -363,6 +364,100 @@ public class HomeTests
 		// Its back button takes it away.
 		Game.Tap("DormantReward/btnBack 7777");
 		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(DormantReward)) == null);
+	}
+
+	// The server's notice of events completed, by their codes.
+	static void SendCompletions(ServerSide server, params int[] codes)
+	{
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyEventCompletionInfo__, o => o.Block(b =>
+		{
+			b.Push((short)codes.Length);
+			foreach (int code in codes)
+				b.Push(code);
+		}));
+	}
+
+	[Fact]
+	public void AnEventCompletionNoticeShowsEachEventsPopupWhoseOKAsksForTheMailboxCount()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		// The friends event's second step, a code with no popup, the ranking event's third.
+		SendCompletions(server, 2, 7, 6);
+		TestRun.Until(() => Shown("EventRank2/_fontBody") != null);
+		Assert.Equal(("5 friends joined.", "First in the ranking."), (Shown("EventFriend2/_fontBody"), Shown("EventRank2/_fontBody")));
+
+		// Each OK asks for the mailbox's count, where the reward is (closing the popup is the layout's to allow).
+		foreach (string popup in new[] { "EventRank2", "EventFriend2" })
+		{
+			Game.Tap(popup + "/_goOK");
+			Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestLetterBoxCount__);
+		}
+	}
+
+	[Fact]
+	public void AReviewNoticeSendsToTheStoreOnlyOnce()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		SendCompletions(server, 9);
+		TestRun.Until(() => Shown("EventRewview1/_fontBody") == "Write a review in the store for a reward.");
+
+		// Its OK: the store's page and the mailbox's count asked.
+		string log = TestRun.Logged(() =>
+		{
+			Game.Tap("EventRewview1/_goOK");
+			Asked(server, Message.__ENUM_FUNCTION_TYPE_RequestLetterBoxCount__);
+		});
+		Assert.Contains("T3Tools: no browser here to open " + T3Lua.GetString("URL_ANDROID_LINE"), log);
+
+		// A later notice shows none.
+		int shown = Program.Screen().Count(line => line.Contains("EventRewview1/_fontBody: "));
+		SendCompletions(server, 9);
+		TestRun.Frames(10);
+		Assert.Equal(shown, Program.Screen().Count(line => line.Contains("EventRewview1/_fontBody: ")));
+	}
+
+	// A promotion as NotifyPromotionInfo carries it: its language (a SystemLanguage), id, title, image and page.
+	static void Promotion(COut o, SystemLanguage language, byte id, string page)
+	{
+		o.Push((int)language).Push(id).AddString("Promotion " + id).AddString("promo/banner" + id + ".png").AddString(page);
+	}
+
+	[Fact]
+	public void APromotionOfTheGamesLanguageShowsAtTheHomeOpensItsPageAndIsHiddenForTheDayOnRequest()
+	{
+		using var server = new ServerSide();
+		// An English promotion with its page, a Japanese one, an English one without a page.
+		LoadHome(server, GameLogin(E_REUSE_STATE.NORMAL, new byte[0]), BaseInfo(E_GAMESTYPE.AMALG, 1, 1), () =>
+			server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyPromotionInfo__, o => o.Block(b =>
+			{
+				Promotion(b.Push((short)3), SystemLanguage.English, 1, "http://127.0.0.1/promo1");
+				Promotion(b, SystemLanguage.Japanese, 2, "http://127.0.0.1/promo2");
+				Promotion(b, SystemLanguage.English, 3, "");
+			})));
+		TestRun.Until(() => GameObject.Find("EventLineImage(Clone)") != null);
+		var banner = (EventLineImage)UnityEngine.Object.FindObjectOfType(typeof(EventLineImage));
+		Assert.Contains("T3Tools: no browser here to open http://127.0.0.1/promo1", TestRun.Logged(() => Game.Tap("EventLineImage(Clone)/_sprAdv 9996")));
+
+		// Its OK: the next of the game's language, whose banner has no page to open; hidden for the day, then closed.
+		Game.Tap("EventLineImage(Clone)/btnOK 9999");
+		TestRun.Until(() => (UnityEngine.Object)UnityEngine.Object.FindObjectOfType(typeof(EventLineImage)) != banner);
+		Assert.False(((EventLineImage)UnityEngine.Object.FindObjectOfType(typeof(EventLineImage)))._sprAdv.GetComponent<T3Button>().IsCollide);
+		Game.Tap("EventLineImage(Clone)/_btnToday 10050");
+		Game.Tap("EventLineImage(Clone)/btnOK 9999");
+		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(EventLineImage)) == null);
+		Assert.Equal(SERVER_TIME, PlayerPrefs.GetInt("EVENT_LINE_IMAGE", 0));
+	}
+
+	[Fact]
+	public void TheMailboxsFreeCurrencyOpensTheLineAdsOfferwallOfTheTestPublisherOffTheRealServer()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		OpenMailbox(server, (5, 300));
+		string log = TestRun.Logged(() => Game.Tap("HomeMessages/btnFree 6033"));
+		Assert.Contains("LineAdsSdk: offerwall YOUR_LINE_ADS_PUBLISHER_ID_TEST opened", log);
 	}
 
 	// Team's base info (Team.WriteBaseInfo) in this league, with these tutorial flags taken and done.

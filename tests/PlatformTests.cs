@@ -10,23 +10,6 @@ using LoginReply = __CALVAVEX_STUB__.CLogin2Cli;
 
 public class PlatformTests
 {
-	// What the run logs while it does this.
-	static string Logged(Action run)
-	{
-		TextWriter console = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	[Fact]
 	public void TheLoginRegistersPushAndSendsItsTokenWithTheDevicesLanguage()
 	{
@@ -46,12 +29,12 @@ public class PlatformTests
 	public void TheHomeConnectsLineAdsWithTheLineUserOnceAndStartsTheArmorCheck()
 	{
 		using var server = new ServerSide();
-		string log = Logged(() => Game.Home(server));
+		string log = TestRun.Logged(() => Game.Home(server));
 		Assert.Single(log.Split('\n'), line => line.Trim() == "LineAdsSdk: connected locally for local");
 		Assert.Contains("Warning: AirArmorCallback - AIR_CALLBACK_DONE : ", log);
 
 		// Back at the home from the settings: no second connection.
-		log = Logged(() =>
+		log = TestRun.Logged(() =>
 		{
 			Game.Tap("SMainMenu/btnSetting 8607");
 			TestRun.Until(() => SSetting._this != null && !T3Loading.IsRun());

@@ -132,4 +132,21 @@ public static class TestRun
 			throw error;
 		return result;
 	}
+
+	/// <summary>What the run logs while it does this.</summary>
+	public static string Logged(Action run)
+	{
+		TextWriter console = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
 }
