@@ -366,24 +366,13 @@ public class HomeTests
 		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(DormantReward)) == null);
 	}
 
-	// The server's notice of events completed, by their codes.
-	static void SendCompletions(ServerSide server, params int[] codes)
-	{
-		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyEventCompletionInfo__, o => o.Block(b =>
-		{
-			b.Push((short)codes.Length);
-			foreach (int code in codes)
-				b.Push(code);
-		}));
-	}
-
 	[Fact]
 	public void AnEventCompletionNoticeShowsEachEventsPopupWhoseOKAsksForTheMailboxCount()
 	{
 		using var server = new ServerSide();
 		Game.Home(server);
 		// The friends event's second step, a code with no popup, the ranking event's third.
-		SendCompletions(server, 2, 7, 6);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyEventCompletionInfo__, Completed(2, 7, 6));
 		TestRun.Until(() => Shown("EventRank2/_fontBody") != null);
 		Assert.Equal(("5 friends joined.", "First in the ranking."), (Shown("EventFriend2/_fontBody"), Shown("EventRank2/_fontBody")));
 
@@ -400,7 +389,7 @@ public class HomeTests
 	{
 		using var server = new ServerSide();
 		Game.Home(server);
-		SendCompletions(server, 9);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyEventCompletionInfo__, Completed(9));
 		TestRun.Until(() => Shown("EventRewview1/_fontBody") == "Write a review in the store for a reward.");
 
 		// Its OK: the store's page and the mailbox's count asked.
@@ -413,7 +402,7 @@ public class HomeTests
 
 		// A later notice shows none.
 		int shown = Program.Screen().Count(line => line.Contains("EventRewview1/_fontBody: "));
-		SendCompletions(server, 9);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_NotifyEventCompletionInfo__, Completed(9));
 		TestRun.Frames(10);
 		Assert.Equal(shown, Program.Screen().Count(line => line.Contains("EventRewview1/_fontBody: ")));
 	}
