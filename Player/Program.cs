@@ -10,7 +10,8 @@ using UnityEngine;
 // loop for the given number of seconds. persistentDataPath is $UNITY_PERSISTENT_DATA_PATH, else
 // ./PersistentData. It stands in for the device's screen and touch with the lines of standard input:
 // "<path> [<tag>]" taps the object GameObject.Find(path) gives (its T3BaseButton taking the tag
-// first), "screen" prints the texts shown; while the on-screen keyboard is open, a line is typed on it.
+// first), "screen" prints the texts shown, "back" presses the device's back key for one frame, "pause" and
+// "resume" send the app to the background and back; while the on-screen keyboard is open, a line is typed on it.
 public static class Program
 {
 	static readonly ConcurrentQueue<string> s_lines = new ConcurrentQueue<string>();
@@ -69,13 +70,26 @@ public static class Program
 		goIntro.AddComponent<SIntroLine>();
 	}
 
-	// "screen", a line typed on the open keyboard, or a tap on "<path> [<tag>]": gives the object whose touch has begun.
+	// "screen", "back", "pause", "resume", a line typed on the open keyboard, or a tap on "<path> [<tag>]": gives the
+	// object whose touch has begun.
 	public static GameObject Take(string line)
 	{
 		if (line == "screen")
 		{
 			foreach (string shown in Screen())
 				Console.WriteLine("[screen] " + shown);
+			return null;
+		}
+		if (line == "back")
+		{
+			Console.WriteLine("[key] back");
+			Input.PressKey(KeyCode.Escape);
+			return null;
+		}
+		if (line == "pause" || line == "resume")
+		{
+			Console.WriteLine("[app] " + line);
+			FrameLoop.Pause(line == "pause");
 			return null;
 		}
 		// With the on-screen keyboard open, a line is what the user types on it.

@@ -29,6 +29,22 @@ public class CardTests
 	}
 
 	[Fact]
+	public void TheStatusBarsHelpShowsTheBundlesImageForTheScreenAndTheBackKeyClosesIt()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Open();
+		Game.Tap("SMainMenu/_scrStatusBar/_btnHelp 8700");
+		// The card screen is none of those with their own image: h6, in the language's bundle.
+		TestRun.Until(() => Help._this != null && Help._this._bg.renderer.material.mainTexture != null);
+		Assert.Equal("h6_ENG", Help._this._bg.renderer.material.mainTexture.name);
+
+		Program.Take("back");
+		TestRun.Until(() => Help._this == null);
+		Assert.NotNull(SCard._this);
+	}
+
+	[Fact]
 	public void AContractIsRenewedFromTheCardsRearForItsFund()
 	{
 		using var server = new ServerSide();

@@ -15,6 +15,12 @@ public class CupTests
 	{
 		Game.Home(server);
 		Game.Tap("btnLeague 8604");
+		return CupList(server, button, type, cups);
+	}
+
+	// A cup list from the league page's button.
+	static SCup CupList(ServerSide server, string button, byte type, Action<COut> cups)
+	{
 		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(SLeague)) is SLeague league && !league._bLockTouch && !T3Loading.IsRun());
 		Game.Tap(button);
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupInfo__)).Pop(out byte asked);
@@ -75,6 +81,21 @@ public class CupTests
 		Game.Tap("SCup/btnToday 10001");
 		Assert.Null(GameObject.Find("SCup/L/ListSeason"));
 		Assert.NotNull(GameObject.Find("SCup/L/ListToday"));
+	}
+
+	[Fact]
+	public void ASecondCupListFromTheSameLeaguePageOpensItsSeasonTab()
+	{
+		using var server = new ServerSide();
+		Action<COut> cups = b => b.Push((short)1).FaCup(301, E_CUP_STATE.INPLAY, 100, join: true);
+		SCup first = Cups(server, "SLeague/btnFaCup 5604", 1, cups);
+		Game.Tap("btnBack 8000");
+		TestRun.Until(() => first == null);
+
+		SCup second = CupList(server, "SLeague/btnFaCup 5604", 1, cups);
+		Game.Tap("SCup/btnSeason 10002");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupMatchInfo__));
+		Assert.Same(second.gameObject, GameObject.Find("SeasonBar").transform.parent.gameObject);
 	}
 
 	[Fact]

@@ -84,6 +84,39 @@ public class HomeTests
 		TestRun.Until(() => Shown("SHome/_listHomeBadge1/_dfontBadge") == "NEW");
 	}
 
+	[Fact]
+	public void TheBackKeyGoesBackAScreenAndAtTheHomeToastsThenQuitsOnASecondPress()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Game.Tap("SMainMenu/btnSetting 8607");
+		TestRun.Until(() => SSetting._this != null && !T3Loading.IsRun());
+		Program.Take("back");
+		TestRun.Until(() => UnityEngine.Object.FindObjectOfType(typeof(SSetting)) == null && SHome._this != null && !T3Loading.IsRun());
+
+		Program.Take("back");
+		TestRun.Until(() => Shown("SRoot/Toast") == "Press back again to quit.");
+		Assert.False(FrameLoop.QuitRequested);
+		Program.Take("back");
+		TestRun.Frames(1);
+		Assert.True(FrameLoop.QuitRequested);
+	}
+
+	[Fact]
+	public void AResumeChecksTheLoginAndAsksForTheHomesTicketsAgain()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestInvenTicketInfo__);
+		Program.Take("pause");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestInvenTicketInfo__);
+		// Back from the background: SRoot checks the cache's login, the home asks for the tickets.
+		Program.Take("resume");
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_CheckAuthorization__);
+		Asked(server, Cache.__ENUM_FUNCTION_TYPE_RequestInvenTicketInfo__).Pop(out int clientTime);
+		Assert.Equal(SharedData.iServerTimeSec, clientTime);
+	}
+
 	// Letters of fund as ResponseGetInfoTeamLetterBox gives them: index, letter box id, type, "kind_language_text", item,
 	// item type, fund, points, dates (registered, used, expires), used, sender's team, user, name and emblem.
 	static void Letters(COut o, params (int index, int fund)[] letters)

@@ -38,7 +38,7 @@ public class IntroTests
 		Game.Start(server);
 		TestRun.Until(() => SIntro._eState == State.S05_EFFECTTING);
 		var auth = SharedData.stAuthLine;
-		Assert.Equal(("local", AndroidJava.LinePlugin.AccessToken, "127.0.0.1", server.Port, "http://127.0.0.1", 1, Defines.E_AUTH_TYPE.LINE, true),
+		Assert.Equal(("local", AndroidJava.LinePlugin.AccessToken, "127.0.0.1", server.Port, "http://127.0.0.1:8080", 1, Defines.E_AUTH_TYPE.LINE, true),
 			(auth.mid, auth.accessToken, auth.GAMESERVER_ADDRESS, auth.GAMESERVER_PORT, auth.CDNSERVER_HTTP, auth.iUseLineCDN, auth.eAuthType, auth.bAuthIsLine));
 
 		// An answer without a token, as the plugin gives for a failed login: the data stays, and 3 s later the login

@@ -116,6 +116,27 @@ public class LoginTests
 	}
 
 	[Fact]
+	public void TheSquadPageRedrawsTheSquadFromTheSameStarsAndPack()
+	{
+		using var server = new ServerSide();
+		var team = Game.TeamCreation(server);
+		Game.ReserveName(server, "FC Redraw");
+		Game.OfferStars(server, "FC Redraw");
+		Game.PickStarsAndPack(server, 1).Pop(out int first).Pop(out int second).Pop(out short pack);
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Team.Offered(squad, 18, true)));
+		TestRun.Until(() => team._iPage == 4);
+		Game.Tap("btnArrR 8001");
+		var drawn = team._listPlayer;
+
+		Game.Tap("P4/btnNewPlayer 7100");
+		TestRun.WhileFramesRun(() => server.ReadUntil(Cache.__ENUM_FUNCTION_TYPE_RequestPreCreateTeam__)).Pop(out int first2).Pop(out int second2).Pop(out short pack2);
+		Assert.Equal((first, second, pack), (first2, second2, pack2));
+		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponsePreCreateTeam__, o => o.Push(0).Block(squad => Team.Offered(squad, 18, true)));
+		TestRun.Until(() => team._listPlayer != drawn && !T3Loading.IsRun());
+		Assert.Equal(4, team._iPage);
+	}
+
+	[Fact]
 	public void ARefusedNameStaysOnTheNamePageAndACreateFailureIsToastedWithItsError()
 	{
 		using var server = new ServerSide();

@@ -46,6 +46,26 @@ public class WebTests
 	}
 
 	[Fact]
+	public void TheCustomerCentresPageLoadsAndTheBackKeyClosesItOnTheSettings()
+	{
+		using var server = new ServerSide();
+		using var web = new WebSide();
+		Settings(server, web);
+		Game.Tap("SSetting/btnSupport 20004");
+		web.Request(1);
+		TestRun.Frames(5);
+		Assert.True(T3Loading.IsRun());
+
+		// The back key closes the page alone: the settings stay.
+		Program.Take("back");
+		TestRun.Until(() => GameObject.Find("SSetting/T3Webview") == null);
+		TestRun.Frames(5);
+		Assert.False(T3Loading.IsRun());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(SSetting)));
+		Assert.True(SIntro._this == null);
+	}
+
+	[Fact]
 	public void ACustomerCentrePageThatFailsToLoadSendsThePlayerToTheIntroFromWhichTheLoginGoesHomeAgain()
 	{
 		using var server = new ServerSide();

@@ -1,6 +1,6 @@
 // Stand-in for the game's server, which is not rebuilt: on 127.0.0.1:<port> it answers each request the game's
 // proxies send and its stubs read a reply for, with the plainest well-formed reply built from a small state of
-// its own (State.cs), and logs and leaves unanswered every other request.
+// its own (State.cs), and logs and leaves unanswered every other request; it also answers the game's web addresses (Web.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +47,7 @@ static partial class GameServer
 		TcpListener listener = new TcpListener(IPAddress.Loopback, iPort);
 		listener.Start();
 		Log("server", "listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + ", version " + _strVersion);
+		ServeWeb();
 		while (true)
 		{
 			Socket sock = listener.AcceptSocket();

@@ -13,7 +13,8 @@ namespace AndroidJava
 	//   OnLineGameFriends display, total (no friends: 0 and 0)
 	//   OnLinePurchase    result (paid or cancel), productID, orderID
 	// Settings, read at each login: LINE_MID (default "local"), LINE_GAMESERVER_ADDRESS (default
-	// 127.0.0.1), LINE_GAMESERVER_PORT (default 9000), LINE_CDNSERVER_HTTP (default http://<address>).
+	// 127.0.0.1), LINE_GAMESERVER_PORT (default 9000), LINE_CDNSERVER_HTTP (default http://<address>:8080, where
+	// the game server stand-in answers the game's web addresses).
 	[AndroidJavaStandIn("com.linecorp.LGFCMM.AndroidPlugin")]
 	public class LinePlugin
 	{
@@ -70,7 +71,7 @@ namespace AndroidJava
 				"accessToken", AccessToken,
 				"address", strAddress,
 				"port", Setting("LINE_GAMESERVER_PORT", "9000"),
-				"cdn", Setting("LINE_CDNSERVER_HTTP", "http://" + strAddress),
+				"cdn", Setting("LINE_CDNSERVER_HTTP", "http://" + strAddress + ":8080"),
 				"authType", "1"));
 		}
 

@@ -44,6 +44,9 @@ namespace UnityEngine
 				held.m_prefabScript = true;
 			foreach (string child in Walked(path))
 				go.transform.Find(child);
+			if (script != null)
+				foreach (string child in HiddenOnLookup(script))
+					go.transform.Find(child);
 			HashSet<string> under;
 			if (s_walkedUnder.TryGetValue(path.Replace('\\', '/'), out under) && under.Count > 0)
 				go.m_walkedUnder = new List<string>(under);
@@ -108,6 +111,42 @@ namespace UnityEngine
 				HashSet<string> walked;
 				return s_walked.TryGetValue(path.Replace('\\', '/'), out walked) ? walked : (IEnumerable<string>)new string[0];
 			}
+		}
+
+		// The objects a prefab's script looks up by a bare name, keeps in a field and hides at once (SCup.PreStart's
+		// SeasonBar, shown again with its season tab): the script's own, held by the prefab under its copy, as the
+		// layout holds them; one made under the scene instead would stay there hidden, and the next copy's lookup,
+		// finding only that inactive object, would give null.
+		static IEnumerable<string> HiddenOnLookup(Type script)
+		{
+			List<string> names = new List<string>();
+			foreach (MethodBase m in Methods(script, false))
+			{
+				List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>();
+				foreach ((System.Reflection.Emit.OpCode code, int token) op in Instructions(m))
+					if (op.code != System.Reflection.Emit.OpCodes.Nop)
+						il.Add(op);
+				// ldstr name, call GameObject.Find, stfld field; ldarg.0, ldfld field, ldc.i4.0, callvirt SetActive
+				for (int i = 0; i + 6 < il.Count; i++)
+				{
+					if (il[i].code != System.Reflection.Emit.OpCodes.Ldstr || il[i + 2].code != System.Reflection.Emit.OpCodes.Stfld || il[i + 4].code != System.Reflection.Emit.OpCodes.Ldfld
+						|| il[i + 2].token != il[i + 4].token || Constant(il[i + 5]) != 0 || !Names(m, il[i + 1], typeof(GameObject), "Find") || !Names(m, il[i + 6], typeof(GameObject), "SetActive"))
+						continue;
+					string name = Resolve(() => m.Module.ResolveString(il[i].token));
+					if (name != null && name.IndexOf('/') < 0)
+						names.Add(name);
+				}
+			}
+			return names;
+		}
+
+		// Whether an instruction calls that type's method of that name.
+		static bool Names(MethodBase m, (System.Reflection.Emit.OpCode code, int token) op, Type type, string name)
+		{
+			if (op.code != System.Reflection.Emit.OpCodes.Call && op.code != System.Reflection.Emit.OpCodes.Callvirt)
+				return false;
+			MethodBase called = Resolve(() => m.Module.ResolveMethod(op.token));
+			return called != null && called.DeclaringType == type && called.Name == name;
 		}
 
 		// An object a walk reaches: the copy itself (no parent), one found by path, or a child with the name it was last
