@@ -97,6 +97,21 @@ public class NetworkTests
 	}
 
 	[Fact]
+	public void OneWebImageOnSeveralCardsAtOnceIsShownOnEach()
+	{
+		using var server = new ServerSide();
+		using var web = new WebSide { Answer = Png };
+		Game.TeamCreation(server, web.Url);
+		Game.ReserveName(server, "FC Web");
+		// Six stars of one nation (Korea): each card loads the one flag file kept, at the same time.
+		Game.OfferStars(server, "FC Web", 1);
+		Game.Tap("btnArrR 8001");
+		var flags = Enumerable.Range(0, 6).Select(i => GameObject.Find("P2/List/Scroll/Line" + i + "/Top/Country").GetComponent<exSprite>()).ToArray();
+		TestRun.Until(() => flags.All(flag => flag.renderer.material.mainTexture != null));
+		Assert.Single(web.Asked, asked => asked.page == "/png/flag/clubinfo_nation_1.png");
+	}
+
+	[Fact]
 	public void AWebFileThatIsNotAnImageIsRefused()
 	{
 		using var server = new ServerSide();

@@ -16,6 +16,14 @@ public class WebTests
 		TestRun.Until(() => SSetting._this != null && !T3Loading.IsRun());
 	}
 
+	// The settings' support button: the customer centre's page posted to; gives what was posted.
+	static (string page, string form) CustomerCentre(ServerSide server, WebSide web)
+	{
+		Settings(server, web);
+		Game.Tap("SSetting/btnSupport 20004");
+		return web.Request(1);
+	}
+
 	// Back at the intro (its patch check answered), to its login screen; the login kept on this device cleared.
 	static void BackAtTheIntro(ServerSide server)
 	{
@@ -30,12 +38,9 @@ public class WebTests
 	{
 		using var server = new ServerSide();
 		using var web = new WebSide();
-		Settings(server, web);
-		string token = PlayerPrefs.GetString("TOKEN");
-
 		// The user type is the one kept on the device (none before a logout: 0).
-		Game.Tap("SSetting/btnSupport 20004");
-		Assert.Equal(("/customercenter", "gameKey=29&userType=0&userID=local&os=29&authToken=" + token), web.Request(1));
+		var posted = CustomerCentre(server, web);
+		Assert.Equal(("/customercenter", "gameKey=29&userType=0&userID=local&os=29&authToken=" + PlayerPrefs.GetString("TOKEN")), posted);
 		TestRun.Frames(5);
 		Assert.NotNull(GameObject.Find("SSetting/T3Webview"));
 
@@ -50,9 +55,7 @@ public class WebTests
 	{
 		using var server = new ServerSide();
 		using var web = new WebSide();
-		Settings(server, web);
-		Game.Tap("SSetting/btnSupport 20004");
-		web.Request(1);
+		CustomerCentre(server, web);
 		TestRun.Frames(5);
 		Assert.True(T3Loading.IsRun());
 
@@ -70,9 +73,7 @@ public class WebTests
 	{
 		using var server = new ServerSide();
 		using var web = new WebSide { Status = 404 };
-		Settings(server, web);
-		Game.Tap("SSetting/btnSupport 20004");
-		web.Request(1);
+		CustomerCentre(server, web);
 		BackAtTheIntro(server);
 
 		// The intro's LINE login gives the account again: the login screen signs in with it.

@@ -145,14 +145,14 @@ public static class Game
 	}
 
 	/// <summary>
-	/// The name's reply offers six stars (licenses 100 to 105: two forwards, two midfielders, two defenders) and two
-	/// packs (Korea with emblem 1, England with emblem 2); page 2 opens.
+	/// The name's reply offers six stars (licenses 100 to 105: two forwards, two midfielders, two defenders; of no nation
+	/// or the one given) and two packs (Korea with emblem 1, England with emblem 2); page 2 opens.
 	/// </summary>
-	public static void OfferStars(ServerSide server, string name)
+	public static void OfferStars(ServerSide server, string name, ushort nation = 0)
 	{
 		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(name);
 		server.Send(CacheReply.__ENUM_FUNCTION_TYPE_ResponseReserveTeamName__, o => o.Push(0).Push(bytes.Length, bytes)
-			.Block(offer => Team.Offered(offer.Push(6), 6, false).Push((short)2).Push((short)1).Push((short)1).Push((short)2).Push((short)2)));
+			.Block(offer => Team.Offered(offer.Push(6), 6, false, nation).Push((short)2).Push((short)1).Push((short)1).Push((short)2).Push((short)2)));
 		TestRun.Until(() => STeamCreate._this._iPage == 2);
 	}
 

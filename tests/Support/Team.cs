@@ -42,11 +42,11 @@ public static class Team
 	/// 100 on), the position (0 and 1 forwards, 2 and 3 midfielders, 4 and 5 defenders, and so on) and ability
 	/// bytes, the card grade and, in the squad's reply, the formation index.
 	/// </summary>
-	public static COut Offered(COut o, int count, bool formationIndex)
+	public static COut Offered(COut o, int count, bool formationIndex, ushort nation = 0)
 	{
 		for (int i = 0; i < count; i++)
 		{
-			o.AddString("").AddString("P" + i).Push(new byte[5]).Push(100 + i).Push(0).Push(new byte[6]).Push((byte)(new byte[] { 0, 1, 6, 3, 12, 13 }[i % 6])).Push(new byte[3]).Push(0).Push(new byte[37]);
+			o.AddString("").AddString("P" + i).Push(new byte[3]).Push(nation).Push(100 + i).Push(0).Push(new byte[6]).Push((byte)(new byte[] { 0, 1, 6, 3, 12, 13 }[i % 6])).Push(new byte[3]).Push(0).Push(new byte[37]);
 			if (formationIndex)
 				o.Push((byte)i);
 		}

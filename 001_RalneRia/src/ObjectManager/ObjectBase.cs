@@ -87,7 +87,7 @@ namespace ObjectManager
                 m_tf = tf;
                 m_gameobject = go;
 
-                m_file = File.Open(resourcename, FileMode.Open, FileAccess.Read);
+                m_file = File.Open(resourcename, FileMode.Open, FileAccess.Read, FileShare.Read);
 
                 m_contents = new byte[m_file.Length];
                 // Returns as soon as the read starts. The texture is built later in
