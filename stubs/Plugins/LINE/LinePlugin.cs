@@ -19,7 +19,8 @@ namespace AndroidJava
 	//   OnLinePurchase    result (paid or cancel), productID, orderID
 	//   OnLineLogout      nothing (the account is logged out)
 	// Settings, read at each call: LINE_MID (default "local"), LINE_GAMESERVER_ADDRESS (default
-	// 127.0.0.1), LINE_GAMESERVER_PORT (default 9000), LINE_CDNSERVER_HTTP (default http://<address>),
+	// 127.0.0.1), LINE_GAMESERVER_PORT (default 9000), LINE_CDNSERVER_HTTP (default http://<address>:8080, where
+	// the game server stand-in answers the game's web addresses),
 	// LINE_FRIENDS (the account's friends, "mid:display name" joined by commas; default none).
 	// A friend who plays is one whose mid the game server knows: LINE asks it (FriendsWhoPlay).
 	[AndroidJavaStandIn("com.linecorp.LGFCMM.AndroidPlugin")]
@@ -140,7 +141,7 @@ namespace AndroidJava
 				"accessToken", AccessToken,
 				"address", strAddress,
 				"port", Setting("LINE_GAMESERVER_PORT", "9000"),
-				"cdn", Setting("LINE_CDNSERVER_HTTP", "http://" + strAddress),
+				"cdn", Setting("LINE_CDNSERVER_HTTP", "http://" + strAddress + ":8080"),
 				"authType", "1"));
 		}
 
