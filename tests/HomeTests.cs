@@ -156,6 +156,29 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void ALetterWithALuckyBoxOpensItsBallsAndTheBallPickedShowsAndGivesItsItem()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		OpenMailbox(server, (5, 0));
+		Game.Tap("homemessage0/btnAction 6031");
+		Assert.Equal(new[] { 5 }, Claimed(server));
+
+		// The letter's lucky box (item 221, a buy of type 82): its five balls' items, then the item it gives in its own
+		// block, the fund buff (205, type 32) in slot 3; no currency paid.
+		byte[] info = ServerSide.Bytes(b => b.Push(1).Push((byte)82).Push((byte)5).Push(205).Push(213).Push(215).Push(203).Push(204)
+			.Block(g => g.Push(205).Push((byte)32).Row(3, 205, 32, 1)).Push((byte)0).Push(0));
+		SendMessage(server, MessageReply.__ENUM_FUNCTION_TYPE_ResponsePopLetterTeamLetterBox2__, o => o.Block(b => b.Push(1).Push(5).Push(0).Push(221).Push(0).Push(0).Push(info.Length, info)));
+		ShopUseItemLucky lucky = null;
+		TestRun.Until(() => (lucky = GameObject.Find("ShopUseItemLucky")?.GetComponent<ShopUseItemLucky>()) != null && lucky._dfontMent.gameObject.activeSelf);
+
+		// Its balls laid out, the second is picked (8102): it opens on the item the box gave, which is the team's.
+		Game.Tap("ShopUseItemLucky/_listBallButton1 8102");
+		TestRun.Until(() => Shown("Ball/Ball2/ItemIcon/dfontItemName") == "Fund buff");
+		Assert.Equal(205, SharedData.listInven.Single().iItemID);
+	}
+
+	[Fact]
 	public void ClaimAllAsksForEveryLetterAndAFailedClaimKeepsItsLetterWithAnError()
 	{
 		using var server = new ServerSide();

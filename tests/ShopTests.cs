@@ -36,14 +36,8 @@ public class ShopTests
 	public void ATwoCardPacksCardsAreRevealedAndJoinTheTeamsCards()
 	{
 		using var server = new ServerSide();
-		Shop(server);
-		Pick("SShop/btnCards 5401", "si0/ShopItem2", "Player pack");
-
-		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
-		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
-		Assert.Equal(201, item);
-		// Two cards of potential 6 (type 11), then the fund left.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 201, b => b.Push((byte)11).Push(2).Player(18, potential: 6).Player(19, potential: 6), E_CURRENCY.GAMEMONEY, 95000));
+		// Two cards of potential 6.
+		Assert.Equal(201, BuyPack(server, 6, 6));
 		TestRun.Until(() => GameObject.Find("ShopUseItemPlayerCard") != null && !T3Loading.IsRun());
 
 		// Kept, and back to the shop: the game asks for the team's cards again, the two among them.
@@ -54,6 +48,53 @@ public class ShopTests
 			.Block(b => { Team.WritePlayers(b); b.Player(18, potential: 6).Player(19, potential: 6); }));
 		TestRun.Until(() => SharedData.stTeamInfo.listPlayer.Count == Team.Players + 2 && GameObject.Find("ShopUseItemPlayerCard") == null);
 		Assert.Equal(new ulong[] { 19, 20 }, SharedData.stTeamInfo.listPlayer.Where(p => p.iMaxCostLevel == 6).Select(p => p.ui64PlayerID).OrderBy(id => id));
+	}
+
+	[Fact]
+	public void ARevealsPotentialFilterDiscardsTheCardsUpToItAndACardChosenIsDiscardedOnceConfirmed()
+	{
+		using var server = new ServerSide();
+		// Two cards: one of potential 5 (id 19), one of 6 (id 20).
+		BuyPack(server, 5, 6);
+
+		// While the cards are revealed, the filter of potential 5 (4112): the card of 5 is released once all are out.
+		ShopUseItemPlayerCard reveal = null;
+		TestRun.Until(() => (reveal = GameObject.Find("ShopUseItemPlayerCard")?.GetComponent<ShopUseItemPlayerCard>()) != null && reveal._dfontBuyCountCard.text == "1");
+		Game.Tap("ShopUseItemPlayerCard/_listFilter2 4112", 1);
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestReleasePlayer__)).Pop(out long filtered);
+		Assert.Equal(19, filtered);
+		TestRun.Until(() => reveal._dfontBuyCountCardSlot.text.StartsWith(Team.Players + 1 + "/"));
+
+		// The card of 6 chosen (4049) and discarded (4043): its popup's OK (4052, the code's tag) releases it too.
+		Game.Tap("InvenCard1/PlayerCard/btnTouch 4049", 40);
+		Game.Tap("ShopUseItemPlayerCard/_goButtonRemove 4043");
+		Game.Tap("Popup/bg/btnOK");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestReleasePlayer__)).Pop(out long discarded);
+		Assert.Equal(20, discarded);
+		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => p.ui64PlayerID > 18);
+	}
+
+	[Fact]
+	public void TheFreeRouletteSpinsAndStopsWhenTouchedOnTheItemItGave()
+	{
+		using var server = new ServerSide();
+		Shop(server);
+		Pick("SShop/btnItems 5411", "si1/ShopItem4", "Free roulette");
+
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
+		Assert.Equal(222, item);
+		// The roulette (83): its six items, a day to its next free spin, then the item it lands on in its own block, the
+		// fund buff in slot 3; nothing paid.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 222, b => b.Push((byte)83).Push((byte)6).Push(205).Push(213).Push(215).Push(203).Push(204).Push(201)
+			.Push(86400).Block(g => g.Push(205).Push((byte)32).Row(3, 205, 32, 1)), E_CURRENCY.GAMEMONEY, Team.FPoint));
+
+		// It spins by itself; its touch (7401) stops it, on the fund buff, shown won.
+		TestRun.Until(() => ShopUseItemRoulette._this is ShopUseItemRoulette roulette && roulette._goItems.transform.childCount == 6
+			&& roulette._goItems.transform.GetChild(0).localPosition.x < -616f);
+		Game.Tap("ShopUseItemRoulette/_sprTouch 7401");
+		TestRun.Until(() => Shown("ShopPopup/_dfontTitle: Fund buff won"));
+		Assert.Equal(205, SharedData.listInven.Single().iItemID);
 	}
 
 	[Fact]
@@ -171,6 +212,17 @@ public class ShopTests
 		Game.Home(server);
 		Game.Tap("SMainMenu/btnShop 8605");
 		TestRun.Until(() => SShop._this != null && !T3Loading.IsRun());
+	}
+
+	// The shop's pack bought, answered with two cards of these potentials (type 11) and the fund left; gives the item asked for.
+	static int BuyPack(ServerSide server, int first, int second)
+	{
+		Shop(server);
+		Pick("SShop/btnCards 5401", "si0/ShopItem2", "Player pack");
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 201, b => b.Push((byte)11).Push(2).Player(18, potential: first).Player(19, potential: second), E_CURRENCY.GAMEMONEY, 95000));
+		return item;
 	}
 
 	// A tab of the shop, then an item's cell once the list shows it: the buy popup opens.

@@ -46,12 +46,43 @@ public class TradeTests
 		Assert.NotNull(UnityEngine.GameObject.Find("ShopUseItemPlayerCardGiant"));
 	}
 
-	// The home of the test team (or of these players), the event info asked for at the login with the four trade tiers
+	[Fact]
+	public void ATradeWithTheChanceCardChosenOnItsItemPanelIsSentAsTheItemsUseAndTheItemGoes()
+	{
+		using var server = new ServerSide();
+		// Two cards of potential 6 off the line-ups and a trade chance card (item 220, type 29, its odds row 401) in slot 4.
+		InTrade trade = Trade(server, Team.Players + 2, o => { Team.WritePlayers(o); o.Player(18, potential: 6).Player(19, potential: 6); },
+			b => b.Push((short)1).Row(4, 220, 29, 401));
+		Game.Tap("TradeMenuSelectList1/_listSquadPlayer0/_button 8900");
+		Game.Tap("TradeMenuSelectList1/_listSquadPlayer1/_button 8900");
+
+		// The item button (5913, the code's tag) opens the item panel, the card is chosen on it (5915), and the button
+		// (now 5914) closes it: the card's 10% is added to the chance.
+		Game.Tap("InTrade/_btnBottom");
+		Game.Tap("PowerUpItemList0 5915");
+		Game.Tap("InTrade/_btnBottom");
+		Assert.Equal("10%", trade._dfontProbability.text);
+
+		Game.Tap("InTrade/_btnTrade 5921");
+		Game.Tap("Popup/bg/btnOK");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestUseItem__)).Pop(out short slot).Pop(out int _, out byte[] cards);
+		new CIn(cards).Pop(out byte count);
+		Assert.Equal(((short)4, (byte)2), (slot, count));
+
+		// The item's slot and none left of it, the new card, two unread counts, the fund and D points left.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseItem__, o => o.Push(slot).Block(b => b.Push((short)29).Push(slot).Push((short)0)
+			.Player(20, slot: 100, potential: 6).Push(0).Push(0).Push(98000).Push(90)));
+		TestRun.Until(() => 90 == SharedData.stTeamInfo.iDPoint);
+		Assert.Empty(SharedData.listInven);
+		Assert.Equal(21ul, SharedData.stTeamInfo.listPlayer.Single(p => p.ui64PlayerID > 18).ui64PlayerID);
+	}
+
+	// The home of the test team (or of these players and inventory), the event info asked for at the login with the four trade tiers
 	// the trade's list reads (potentials 6 to 9, none in use, ten blank players each), the trade from the main menu,
 	// then its panel.
-	static InTrade Trade(ServerSide server, int count = Team.Players, Action<COut> players = null)
+	static InTrade Trade(ServerSide server, int count = Team.Players, Action<COut> players = null, Action<COut> inventory = null)
 	{
-		Game.Home(server, count, players);
+		Game.Home(server, count, players, inventory: inventory);
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, o => o.Block(b =>
 		{
 			b.Push(new byte[48]).Push((short)4);

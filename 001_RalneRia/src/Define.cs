@@ -10,7 +10,11 @@ public class Define
 	/// Item type 35, the team-name item.
 	/// </summary>
 	public const int CATEGORY_CHANGER_TEAM_NAME = 35;
-	public const int CATEGORY_GET_FREE_ROULETEE = 0;
+	/// <summary>
+	/// Item type 83, the free roulette: the buy reply carries a store item's type, and LoginNet.ResponseBuyItem2
+	/// reads type 83 as the roulette's (BUYITEMFREEROULETTE).
+	/// </summary>
+	public const int CATEGORY_GET_FREE_ROULETEE = 83;
 	public const int JAPAN_ALLSTAR_ITEM = 1;
 	public const int EVENT_ALLSTAR_JAPAN = 2;
 

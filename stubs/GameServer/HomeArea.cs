@@ -17,16 +17,18 @@ sealed class HomeLetter
 	public string strMessage;
 	public int iFPoint;
 	public int iDPoint;
+	// The store item it hands out (0: none), given as bought when the letter is claimed.
+	public int iItemID;
 	public uint uiRegDate;
 	public uint uiExpireDate;
 }
 
 sealed partial class Team
 {
-	// The mailbox. A new team finds its welcome letter: index 1 and letter box 1001101 are the ones the home's
-	// tutorial claims and scrolls to (HomeMessages).
-	public List<HomeLetter> listHomeLetter = new List<HomeLetter> { GameServer.WelcomeLetter() };
-	public int iHomeLastLetterIndex = 1;
+	// The mailbox. A new team finds its welcome letter (index 1 and letter box 1001101 are the ones the home's
+	// tutorial claims and scrolls to, HomeMessages), then a letter with a lucky box.
+	public List<HomeLetter> listHomeLetter = new List<HomeLetter> { GameServer.WelcomeLetter(), GameServer.LuckyBoxLetter() };
+	public int iHomeLastLetterIndex = 2;
 	// The ticket clock: when the last ticket came (0: the team has not asked for its tickets yet).
 	public int iHomeTicketClock;
 	// Attendance: the days attended and the last day one was counted on (days since 1970).
@@ -71,6 +73,17 @@ static partial class GameServer
 		uint uiNow = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		return new HomeLetter { iIndex = 1, iLetterBoxID = 1001101, sLetterBoxType = 1, strMessage = "welcome_10_Welcome to the league", iFPoint = 1000,
 			uiRegDate = uiNow, uiExpireDate = uiNow + 30 * 86400 };
+	}
+
+	internal static HomeLetter LuckyBoxLetter()
+	{
+		HomeLetter l = WelcomeLetter();
+		l.iIndex = 2;
+		l.iLetterBoxID = 1001102;
+		l.strMessage = "gift_10_A lucky box for you";
+		l.iFPoint = 0;
+		l.iItemID = LUCKY_BOX_ITEM_ID;
+		return l;
 	}
 
 	// Now, in seconds since 1970.
@@ -150,7 +163,7 @@ static partial class GameServer
 		{
 			b.Push(t.listHomeLetter.Count);
 			foreach (HomeLetter l in t.listHomeLetter)
-				b.Push(l.iIndex).Push(l.iLetterBoxID).Push(l.sLetterBoxType).Text(l.strMessage).Push(0).Push((short)0).Push(l.iFPoint).Push(l.iDPoint)
+				b.Push(l.iIndex).Push(l.iLetterBoxID).Push(l.sLetterBoxType).Text(l.strMessage).Push(l.iItemID).Push(l.iItemID == 0 ? (short)0 : Store(l.iItemID).sItemType).Push(l.iFPoint).Push(l.iDPoint)
 					.Push(l.uiRegDate).Push(0u).Push(l.uiExpireDate).Push((byte)0).Push(0).Push(0).Text(string.Empty).Push((short)0);
 		}), t.listHomeLetter.Count + " letters");
 		return string.Empty;
@@ -168,7 +181,8 @@ static partial class GameServer
 
 	/// <summary>
 	/// Claims the letters the request names (a count, then their indexes): each one in the box gives the team its
-	/// fund and points, which the game adds to its totals, and leaves the box; one not there answers an invalid index.
+	/// fund and points, which the game adds to its totals, and its item, written as bought, and leaves the box; one not
+	/// there answers an invalid index.
 	/// </summary>
 	static string PopLetters(Session s, CIn kIn, string strReply)
 	{
@@ -188,7 +202,7 @@ static partial class GameServer
 			kLetters.Pop(out iIndex);
 			listIndex.Add(iIndex);
 		}
-		// Each letter's part of the reply: its index, the result, the item (none here), the fund and the points.
+		// Each letter's part of the reply: its index, the result, the item, the fund and the points, then the item's block.
 		COut kResults = new COut();
 		kResults.Push(listIndex.Count);
 		int iClaimed = 0;
@@ -204,7 +218,13 @@ static partial class GameServer
 			t.iFPoint += l.iFPoint;
 			t.iDPoint += l.iDPoint;
 			iClaimed++;
-			kResults.Push(iIndex).Push(RESULT_OK).Push(0).Push(l.iFPoint).Push(l.iDPoint);
+			kResults.Push(iIndex).Push(RESULT_OK).Push(l.iItemID).Push(l.iFPoint).Push(l.iDPoint);
+			if (l.iItemID != 0)
+			{
+				string strGiven;
+				kResults.Bytes(BuyInfo(t, Store(l.iItemID), out strGiven));
+				s.Note("letter " + iIndex + ": " + strGiven);
+			}
 		}
 		byte[] abyResults = kResults.ToArray();
 		s.Reply(strReply, o => o.Bytes(abyResults), "letters " + string.Join(",", listIndex) + ": " + iClaimed + " claimed, fund " + t.iFPoint + ", points " + t.iDPoint);

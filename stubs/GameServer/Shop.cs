@@ -19,14 +19,14 @@ sealed partial class Team
 sealed class StoreItem
 {
 	public int iItemID;
-	// The Item row's item type: 11 cards, 12 one card shown large, 31 D points, 32 buff, 33 emblem, 34 kit, 35 team-name change, 84 a drawn
-	// item, 91 golden balls.
+	// The Item row's item type: 11 cards, 12 one card shown large, 24 a contract extension, 29 a trade chance card, 31 D points, 32 buff, 33 emblem, 34 kit, 35 team-name change, 84 a drawn
+	// item, 82 a lucky box, 83 the free roulette, 91 golden balls.
 	public short sItemType;
 	public E_CURRENCY eCurrency;
 	public int iPrice;
 	// Cards of a pack, points or balls given, uses of an item.
 	public int iCount = 1;
-	// An emblem's or a kit's number, a buff's kind (1 fund, 2 D points).
+	// An emblem's or a kit's number, a buff's kind (1 fund, 2 D points), a trade chance card's row of the trade odds.
 	public int iParam1;
 	// A buff's time in seconds.
 	public int iParam3;
@@ -34,7 +34,7 @@ sealed class StoreItem
 	public int iPotential;
 	// A paid item's store product: only the store sells it, through billing.
 	public string strProductID;
-	// What a drawn item (type 84) draws from, in turn.
+	// What a drawn item (type 84) draws from, in turn; a lucky box's or the roulette's items.
 	public int[] aiPool;
 }
 
@@ -69,7 +69,19 @@ static partial class GameServer
 		new StoreItem { iItemID = 213, sItemType = 32, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = 2, iParam3 = BUFF_SECONDS },
 		new StoreItem { iItemID = 214, sItemType = 12, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 3000, iCount = 1, iPotential = 6 },
 		new StoreItem { iItemID = 215, sItemType = 24, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
+		new StoreItem { iItemID = 220, sItemType = 29, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = TRADE_CHANCE_ATTRIBUTE },
+		// A lucky box (82), handed out in a letter only: five balls of these items, the first the one picked.
+		new StoreItem { iItemID = 221, sItemType = 82, eCurrency = E_CURRENCY.NOSELL, aiPool = new[] { 205, 213, 215, 203, 204 } },
+		// The free roulette (83): it lands on the first of its items, six, as many as its strip needs to pass the
+		// middle (ShopUseItemRoulette.Update: 205 apart, each past -1000 put after the last).
+		new StoreItem { iItemID = 222, sItemType = 83, eCurrency = E_CURRENCY.GAMEMONEY, aiPool = new[] { 205, 213, 215, 203, 204, 201 } },
 	};
+	// The lucky box a new team's letter hands out.
+	const int LUCKY_BOX_ITEM_ID = 221;
+	// The free roulette's time to its next free spin, which its screen counts down.
+	const int ROULETTE_SECONDS = 24 * 60 * 60;
+	// The trade chance card's row of the trade odds (a1's TradeMaterialProbability), its param 1.
+	const int TRADE_CHANCE_ATTRIBUTE = 401;
 	// A trade's price for each card by its potential (6 to 8), as the game's Tradeprice rows give it.
 	static readonly Dictionary<int, (int iFund, int iDPoint)> TRADE_PRICE = new Dictionary<int, (int, int)> { { 6, (1000, 5) }, { 7, (2000, 10) }, { 8, (4000, 20) } };
 
@@ -181,15 +193,30 @@ static partial class GameServer
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}
 		case 24:
+		case 29:
 			{
-				// A player item (the card screen's): its rows, one here.
-				STInven stInven = NewInven(t, item, 0);
+				// A player item (the card screen's) or a trade chance card (the trade's): its rows, one here.
+				STInven stInven = NewInven(t, item, item.iParam1);
 				kOut.Push(1).Inven(stInven);
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}
 		case 35:
 			// LoginNet reads nothing more: the game goes on to use the change it bought.
 			return "item " + item.iItemID + " in slot " + NewInven(t, item, 0).sInvenSlotID;
+		case 82:
+		case 83:
+			{
+				// A lucky box's or the roulette's items, the roulette's time, then the item it gives, written as given.
+				StoreItem won = Store(item.aiPool[0]);
+				kOut.Push((byte)item.aiPool.Length);
+				foreach (int iItemID in item.aiPool)
+					kOut.Push(iItemID);
+				if (item.sItemType == 83)
+					kOut.Push(ROULETTE_SECONDS);
+				string strWon = null;
+				kOut.Block(b => strWon = Give(t, won, b.Push(won.iItemID).Push((byte)won.sItemType)));
+				return (item.sItemType == 82 ? "lucky box: " : "roulette: ") + item.aiPool.Length + " items, gave " + won.iItemID + ": " + strWon;
+			}
 		case 84:
 			{
 				StoreItem drawn = Store(item.aiPool[t.iShopGachaCnt++ % item.aiPool.Length]);
@@ -199,6 +226,20 @@ static partial class GameServer
 			}
 		}
 		return "nothing";
+	}
+
+	/// <summary>The item given and its block as LoginNet.ResponseBuyItem2 reads it: one buy, what it gave, the currency and what is left of it.</summary>
+	static byte[] BuyInfo(Team t, StoreItem item, out string strGiven)
+	{
+		string strGave = null;
+		byte[] abyInfo = ServerBytes(b =>
+		{
+			b.Push(1).Push((byte)item.sItemType);
+			strGave = Give(t, item, b);
+			b.Push((byte)item.eCurrency).Push(Points(t, item.eCurrency));
+		});
+		strGiven = strGave;
+		return abyInfo;
 	}
 
 	/// <summary>ResponseBuyItem and ResponseBuyItem2: the item, what it gave, the currency paid and what is left of it, the totals.</summary>
@@ -213,13 +254,8 @@ static partial class GameServer
 			return Refuse(s, iRefusal, "item " + iItemID);
 
 		Pay(t, item.eCurrency, item.iPrice);
-		string strGiven = null;
-		byte[] abyInfo = ServerBytes(b =>
-		{
-			b.Push(1).Push((byte)item.sItemType);
-			strGiven = Give(t, item, b);
-			b.Push((byte)item.eCurrency).Push(Points(t, item.eCurrency));
-		});
+		string strGiven;
+		byte[] abyInfo = BuyInfo(t, item, out strGiven);
 		s.Reply(strReply, o => o.Push(iItemID).Bytes(abyInfo).Push(0).Push(t.iFPoint).Push(0).Push(t.iDPoint).Push(0).Push(0, new byte[0]).Push(t.iGPoint),
 			strGiven + "; paid " + item.iPrice + " " + item.eCurrency + ", fund " + t.iFPoint + ", points " + t.iDPoint + ", balls " + t.iGPoint);
 		return "item " + iItemID;

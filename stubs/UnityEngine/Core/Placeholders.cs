@@ -642,6 +642,9 @@ namespace UnityEngine
 			// ShopUseItemPlayerCard.OnTouchUp: _iFilterPoten = aFilterPoten[button.iTag-4110] over new int[]{0, 4, 5, 6},
 			// the four filter buttons, tags 4110 to 4113.
 			("ShopUseItemPlayerCard._listFilter", 4, null),
+			// ShopUseItemLucky.OnTouchUp: _iSelectBallFirst = button.iTag - 8101 over tags 8101 to 8105, then
+			// _listBallShadow[_iSelectBallFirst]: the five balls' shadows (its loops over the balls run to 5).
+			("ShopUseItemLucky._listBallShadow", 5, null),
 			// SCard.OnTouchUp and CardMenu(button.iTag - 8901): 0 (8901, profile) turns the card to its stats, as
 			// CardMenuGrowth's own stat tab does; 1 (8902) is the enhancement SCard checks the card's grade for, the
 			// power-up and fusion of CardMenuFusion; 2 (8903) keeps the card's side after an upgrade
