@@ -11,7 +11,7 @@ public class LeagueTests
 {
 	// The schedule screen from the home's bottom menu, its list filled by the schedule the server gives when it
 	// announces the league (NotifyGamesType): its matches on the season's first day (the test team's season starts at 0).
-	static void Schedule(ServerSide server, params (int id, uint time, E_GAMESTYPE type, E_RESULT result)[] matches)
+	internal static void Schedule(ServerSide server, params (int id, uint time, E_GAMESTYPE type, E_RESULT result)[] matches)
 	{
 		Game.Home(server);
 		Game.Tap("btnSchedule 8603");
@@ -151,7 +151,7 @@ public class LeagueTests
 	}
 
 	// Two team blocks (id, name, no formation, zero statistics), their colours and funds, no goals, kicks or players, zero rewards.
-	static void MatchResult(COut k)
+	internal static void MatchResult(COut k)
 	{
 		for (int team = 1; team <= 2; team++)
 			k.Push(team).AddString("T" + team).Push(0).Push(new byte[25]);

@@ -75,10 +75,13 @@ static partial class GameServer
 
 	// ---- SRank: the ranking table and the ranking match ----
 
-	/// <summary>A rank record as LoginNet.ResponseLeagueRankingInfo reads one.</summary>
+	/// <summary>
+	/// A rank record as LoginNet.ResponseLeagueRankingInfo reads one; STRankTable takes its points (none) as the rank
+	/// shown and its two ratings as the row's user and team, which the row's tap asks for.
+	/// </summary>
 	static COut RankRecord(COut o, Team t, int iRank)
 	{
-		return o.Push(iRank).Push(t.iTeamID).Push(0).Push(t.iTeamID).Push(0).Push(0u).Push(0u).Text(t.strName)
+		return o.Push(iRank).Push(t.iTeamID).Push(0).Push(t.iTeamID).Push(0).Push((uint)t.iTeamID).Push((uint)t.iTeamID).Text(t.strName)
 			.Push((int)E_GAMESTYPE.FRIENDLYRANKING).Push(1).Push(t.sEmblem).Push((short)0);
 	}
 

@@ -44,6 +44,10 @@ namespace UnityEngine
 				held.m_prefabScript = true;
 			foreach (string child in Walked(path))
 				go.transform.Find(child);
+			HashSet<string> own;
+			if (script != null && s_walkedOwn.TryGetValue(script.Name, out own))
+				foreach (string child in own)
+					go.transform.Find(child);
 			HashSet<string> under;
 			if (s_walkedUnder.TryGetValue(path.Replace('\\', '/'), out under) && under.Count > 0)
 				go.m_walkedUnder = new List<string>(under);
@@ -57,6 +61,9 @@ namespace UnityEngine
 		// of the copy that it finds by path (SRound's PK under Cell0/L, its font1) each such child made holds.
 		static Dictionary<string, HashSet<string>> s_walked;
 		static Dictionary<string, HashSet<string>> s_walkedUnder;
+		// What a script walks from the objects of its own fields (MPGame's _btnPredict.SetText("font2", ...)), by the
+		// script's name: held by the blank prefab that holds it, under the children named like those fields.
+		static Dictionary<string, HashSet<string>> s_walkedOwn;
 
 		static IEnumerable<string> Walked(string path)
 		{
@@ -66,6 +73,7 @@ namespace UnityEngine
 				{
 					s_walked = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
 					s_walkedUnder = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+					s_walkedOwn = new Dictionary<string, HashSet<string>>();
 					List<MethodBase> walkers = new List<MethodBase>();
 					foreach (Assembly asm in Scripts())
 						foreach (Type type in FrameLoop.TypesOf(asm))
@@ -77,7 +85,7 @@ namespace UnityEngine
 						{
 							if (type.DeclaringType != null)
 								continue;
-							List<string> prefabs = new List<string>(), names = new List<string>(), under = new List<string>();
+							List<string> prefabs = new List<string>(), names = new List<string>(), under = new List<string>(), own = new List<string>();
 							foreach (Type t in Nested(type))
 								foreach (MethodBase m in Methods(t, true))
 								{
@@ -91,8 +99,10 @@ namespace UnityEngine
 										constant = code == System.Reflection.Emit.OpCodes.Ldstr ? Resolve(() => m.Module.ResolveString(token)) : null;
 									}
 									if (walks || walkers.Exists(w => Calls(m, w.Name)))
-										Walk(m, walkers, walks, names, under);
+										Walk(m, walkers, walks, names, under, own);
 								}
+							if (own.Count > 0)
+								s_walkedOwn[type.Name] = new HashSet<string>(own);
 							foreach (string prefab in prefabs)
 							{
 								HashSet<string> set;
@@ -118,6 +128,7 @@ namespace UnityEngine
 			public string name;
 			public string last;
 			public bool found;
+			public bool own;
 
 			public string Path()
 			{
@@ -136,7 +147,7 @@ namespace UnityEngine
 		// The walks of a method, followed through its stack: each name compared with a walked child's (or given to a
 		// walking helper) as a path from the object walked, the copy's (names) or a child found by path (under);
 		// a name whose walk the method does not show stays at the top, as the walking helpers' do.
-		static void Walk(MethodBase m, List<MethodBase> walkers, bool walks, List<string> names, List<string> under)
+		static void Walk(MethodBase m, List<MethodBase> walkers, bool walks, List<string> names, List<string> under, List<string> own)
 		{
 			WalkedChild self = new WalkedChild();
 			List<object> stack = new List<object>();
@@ -151,7 +162,7 @@ namespace UnityEngine
 					w.name = w.parent.last = name;
 					string path = w.Path();
 					if (path != null)
-						(w.Root().found ? under : names).Add(path);
+						(w.Root().found ? under : w.Root().own ? own : names).Add(path);
 					return;
 				}
 				names.Add(name);
@@ -170,7 +181,16 @@ namespace UnityEngine
 				else if (code == System.Reflection.Emit.OpCodes.Dup)
 					stack.Add(stack.Count > 0 ? stack[stack.Count - 1] : null);
 				else if (code == System.Reflection.Emit.OpCodes.Ldfld)
-					stack.Add(Pop() == self && fields.TryGetValue(token, out object value) ? value : null);
+				{
+					bool bSelf = Pop() == self;
+					FieldInfo f = bSelf && !m.IsStatic ? Resolve(() => m.Module.ResolveField(token)) : null;
+					if (bSelf && fields.TryGetValue(token, out object value))
+						stack.Add(value);
+					else if (f != null && f.DeclaringType.IsAssignableFrom(m.DeclaringType) && typeof(MonoBehaviour).IsAssignableFrom(m.DeclaringType) && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+						stack.Add(new WalkedChild { parent = new WalkedChild { own = true }, name = f.Name });
+					else
+						stack.Add(null);
+				}
 				else if (code == System.Reflection.Emit.OpCodes.Stfld)
 				{
 					object value = Pop();
@@ -203,7 +223,9 @@ namespace UnityEngine
 								Name(subject.Value, name);
 						stack.Add(null);
 					}
-					else if (walkers.Contains(called) && args.Length == 2 && args[1] is string)
+					// A walking helper given the object and a name (AMisc.GetChild(go, "Expire")), or one of a walked object's
+					// own, given the name first (_btnPredict.SetText("font2", ...)).
+					else if (walkers.Contains(called) && args.Length >= 2 && args[1] is string && (args.Length == 2 || on != null))
 					{
 						WalkedChild child = new WalkedChild { parent = on };
 						Name(on == null ? null : child, (string)args[1]);
@@ -657,6 +679,21 @@ namespace UnityEngine
 			("ScheduleResultBonus._listDPBuffNumber", 7, null),
 		};
 
+		// Where one script serves two prefabs and the code hands one of them what the other's fields need: the fields the
+		// first prefab's layout does not hold, by prefab and field, with the line that shows it.
+		static readonly (string strPrefab, string strField)[] s_unheld =
+		{
+			// MP2L/MP2R.OnTweenInComplete: a line-up out of a result takes Prefab/Match/CellLineup and
+			// CellLineup.Set(stPlayer, null), which reads the match's figures where _fontGoal is set: the plain line-up
+			// cell holds none of the result cell's (CellLineupResult) figures.
+			("CellLineup", "CellLineup._fontGoal"),
+		};
+
+		static bool Unheld(Component c, FieldInfo f)
+		{
+			return Array.Exists(s_unheld, row => row.strPrefab == c.gameObject.name && row.strField == f.DeclaringType.Name + "." + f.Name);
+		}
+
 		static (string strField, int iCount, string[] astrClass) Implied(FieldInfo f)
 		{
 			return Array.Find(s_implied, row => row.strField == f.DeclaringType.Name + "." + f.Name);
@@ -949,7 +986,7 @@ namespace UnityEngine
 						if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.GetValue(c) != null)
 							continue;
 						Type ft = f.FieldType;
-						if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && FieldsSetWhenUnset(type).Contains(f))
+						if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && (FieldsSetWhenUnset(type).Contains(f) || Unheld(c, f)))
 							continue;
 						if (ft == typeof(GameObject))
 							f.SetValue(c, c.transform.Find(f.Name).gameObject);
