@@ -150,10 +150,7 @@ public class CardTests
 		using var server = new ServerSide();
 		// The team and a card of the same potential off the line-ups.
 		Game.Home(server, Team.Players + 1, o => { Team.WritePlayers(o); o.Player(18); });
-		// The event info asked for at the login: potential 5's rate, and a first enchant's with a card of none.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, o => o.Block(b => b.Push(0).Push(0).Push(1).Push(5).Push(10000).Push(0)
-			.Push(1).Push(1).Push(0).Push(0).Push(0).Push(new byte[32]).Push((short)0).Push((short)0).Push((short)0).Push(0).Push(0).Push(0)));
-		TestRun.Until(() => SharedData.listFusionRateCard != null && SharedData.listFusionRateCard.Exists(r => r._iTargetEnchant == 1));
+		PowerUpInfo(server, 5, 0);
 		SCard card = Open();
 		STPlayer chosen = card._stSelectPlayer;
 
@@ -171,6 +168,82 @@ public class CardTests
 		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => (long)p.ui64PlayerID == other);
 		Assert.Equal((99999999, 70), (SharedData.stTeamInfo.iFPoint, SharedData.stTeamInfo.iDPoint));
 		Assert.Equal("CardEffectRare", card._goEffect.name);
+	}
+
+	// The event info asked for at the login: the potential's rate, a first enchant's with a card of none, and a transcendence
+	// for 1,000 fund and these many transcendence items.
+	static void PowerUpInfo(ServerSide server, int potential, int transcendItems)
+	{
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseEventInfo__, o => o.Block(b => b.Push(0).Push(0).Push(1).Push(potential).Push(10000).Push(0)
+			.Push(1).Push(1).Push(0).Push(0).Push(0).Push(new byte[32]).Push((short)0).Push((short)0).Push((short)0).Push(1000).Push(0).Push(transcendItems)));
+		TestRun.Until(() => SharedData.listFusionRateCard != null && SharedData.listFusionRateCard.Exists(r => r._iTargetEnchant == 1)
+			&& SharedData.stTranscendenceData.iItemCount == transcendItems);
+	}
+
+	// The enhancement menu's item panel (its bottom button, 5913 as the menu sets it): the power-up rate item (25001, type 25,
+	// +10%) chosen (5915), then the power-up as above, asked for with RequestUseItem of the item.
+	[Fact]
+	public void APowerUpWithARateItemUsesTheItemOnTheCardAndTheOther()
+	{
+		using var server = new ServerSide();
+		Game.Home(server, Team.Players + 1, o => { Team.WritePlayers(o); o.Player(18); }, inventory: b => b.Push((short)1).Row(4, 25001, 25, 0));
+		PowerUpInfo(server, 5, 0);
+		SCard card = Open();
+		STPlayer chosen = card._stSelectPlayer;
+
+		Game.Tap("SCard/_listCardMenuButtom1 8902", 40);
+		Game.Tap("SCard/_listCardMenu1/_btnBottom", 40);
+		Game.Tap("PowerUpItemList0 5915");
+		Assert.True(Shown("+10%"));
+		Game.Tap("SCard/_listCardMenu1/_btnFusionUse", 40);
+		Game.Tap("Popup/bg/btnOK");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUseItem__).Pop(out short slot).Pop(out int _, out byte[] use);
+		new CIn(use).Pop(out long id).Pop(out long other);
+		Assert.Equal(((short)4, (long)chosen.ui64PlayerID, 19L), (slot, id, other));
+
+		// The item's slot and none left, then the power-up's result: enchant 1.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseItem__, o => o.Push(slot).Block(b => b.Push((short)25).Push(slot).Push((short)0).Push(1).Push(99000).Push(Team.DPoint)
+			.Push(id).Push(other).Push((byte)1).Push(2, new byte[] { 1, 1 }).Push((byte)E_CARDGRADE.E_CARDGRADE_NORMAL).Push((byte)5).Push(0)));
+		TestRun.Until(() => chosen.iEnchantLevel == 1);
+		Assert.Empty(SharedData.listInven);
+		Assert.DoesNotContain(SharedData.stTeamInfo.listPlayer, p => (long)p.ui64PlayerID == other);
+		Assert.Equal("CardEffectPowerUp", card._goEffect.name);
+	}
+
+	// A card of potential 10 opens the enhancement menu on its transcendence tab (5917): the other card of potential 10 off
+	// the line-ups and the transcendence item (20001, type 20) taken with its button (5922, the menu's tag), then the
+	// popup's OK (7805, the card screen's).
+	[Fact]
+	public void ATranscendenceUsesTheItemOnTwoCardsOfPotentialTenAndMakesTheCardAnAllStar()
+	{
+		using var server = new ServerSide();
+		Game.Home(server, Team.Players + 2, o => { Team.WritePlayers(o); o.Player(18, potential: 10).Player(19, potential: 10); },
+			inventory: b => b.Push((short)1).Row(4, 20001, 20, 0));
+		PowerUpInfo(server, 10, 1);
+		SCard card = Open();
+		// The list sorted by potential, its first card chosen.
+		Game.Tap("SCard/_scrMemberSorts/btnSort 3100");
+		Game.Tap("SCard/_scrMemberSorts/_goList/btnPotential 3104");
+		Game.Tap("Line0 2000");
+		TestRun.Until(() => card._stSelectPlayer.iMaxCostLevel == 10 && !iTween.IsPlaying(card._goCard1) && !iTween.IsPlaying(card._goCard2));
+		long chosen = (long)card._stSelectPlayer.ui64PlayerID;
+
+		Game.Tap("SCard/_listCardMenuButtom1 8902", 40);
+		Game.Tap("SCard/_listCardMenu1/_btnTab2 5917", 40);
+		Game.Tap("SCard/_listCardMenu1/_btnFusionUse", 40);
+		Assert.True(Shown("Transcend this card with the card chosen?"));
+		Game.Tap("Popup/bg/btnOK");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestUseItem__).Pop(out short slot).Pop(out int _, out byte[] use);
+		new CIn(use).Pop(out long id).Pop(out long other);
+		Assert.Equal(((short)4, chosen, 39L - chosen), (slot, id, other));
+
+		// The item's slot and none left, the fund and points, the card and the one used up.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseItem__, o => o.Push(slot).Block(b => b.Push((short)20).Push((short)1).Push(slot).Push((short)0)
+			.Push(99000).Push(Team.DPoint).Push(id).Push(other)));
+		TestRun.Until(() => SharedData.stTeamInfo.listPlayer.Count == Team.Players + 1);
+		Assert.Equal(E_CARDGRADE.E_CARDGRADE_ALLSTARPLAYER, card._stSelectPlayer.ePlayerCardGrade);
+		Assert.Empty(SharedData.listInven);
+		Assert.Equal(99000, SharedData.stTeamInfo.iFPoint);
 	}
 
 	// The items menu (8903): the contract extension (item 215, type 24) chosen in its list, then used on the card (5941).
@@ -235,24 +308,39 @@ public class CardTests
 		Assert.Equal(50, new CardMenuFusionRate().GetFusionRate(5, 3, 2));
 	}
 
-	// The evaluation is bought from the growth menu's evaluation panel, which the layout's list of menus would hold; its
-	// notices come to the card screen.
+	// The growth menu's evaluation tab (5883): an evaluation bought from its first item slot (5891) and confirmed (5897),
+	// then the slot it filled checked (5893), each asked for with RequestBuyItem2 of its evaluation item.
 	[Fact]
-	public void AnEvaluationNoticePaysFromTheTeamsAssetsOnTheCardScreen()
+	public void AnEvaluationBoughtInTheGrowthMenuFillsASlotWhichIsThenChecked()
 	{
 		using var server = new ServerSide();
 		Game.Home(server);
 		STPlayer chosen = Open()._stSelectPlayer;
 
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluation__, o => o.Push((long)chosen.ui64PlayerID).Push(30).Push(98000).Push(80)
-			.Block(b => b.Push(12).Push(new byte[] { 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 })));
-		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == 98000);
-		Assert.Equal((30, 80), (SharedData.stTeamInfo.iGPoint, SharedData.stTeamInfo.iDPoint));
-		Assert.True(Shown("98,000") && Shown("30") && Shown("80"));
+		Game.Tap("SCard/_listCardMenuButtom0 8901");
+		Game.Tap("SCard/_listCardMenu0/_btnTab3 5883");
+		Game.Tap("SCard/_listCardMenu0/_goPenel3/_listEvaluationItemButton0 5891");
+		Assert.True(Shown("Evaluate this player for 1000 FP?"));
+		Game.Tap("SCard/_listCardMenu0/_goPenel3/_goEvaluationPopupPopup/btnOK 5897");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__).Pop(out int item).Pop(out int _, out byte[] user);
+		new CIn(user).Pop(out ulong id).Pop(out int evaluation);
+		Assert.Equal((27001, chosen.ui64PlayerID, 27001), (item, id, evaluation));
 
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluationCheck__, o => o.Push((long)chosen.ui64PlayerID).Block(b => b.Push(0).Push((byte)1))
-			.Push(30).Push(97000).Push(80));
-		TestRun.Until(() => SharedData.stTeamInfo.iFPoint == 97000);
-		Assert.True(Shown("97,000"));
+		// Slot 0 filled, not checked yet: ability 4 +1.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluation__, o => o.Push((long)id).Push(0).Push(99000).Push(Team.DPoint)
+			.Block(b => b.Push(12).Push(new byte[] { 0, 4, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 })));
+		TestRun.Until(() => chosen.aiEvaluation[2] == 1);
+		Assert.True(Shown("99,000"));
+
+		Game.Tap("SCard/_listCardMenu0/_goPenel3/_listEvaluationListButton0 5893");
+		Assert.True(Shown("Check this evaluation for 1000 FP?"));
+		Game.Tap("SCard/_listCardMenu0/_goPenel3/_goEvaluationPopupPopup/btnOK 5897");
+		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__).Pop(out item).Pop(out int _, out user);
+		new CIn(user).Pop(out id).Pop(out int slot).Pop(out int option);
+		Assert.Equal((27003, 0, 1), (item, slot, option));
+
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePlayerEvaluationCheck__, o => o.Push((long)id).Block(b => b.Push(0).Push((byte)1)).Push(0).Push(98000).Push(Team.DPoint));
+		TestRun.Until(() => chosen.aiEvaluation[0] == 1);
+		Assert.True(Shown("98,000"));
 	}
 }

@@ -1,6 +1,7 @@
 // Part of the stand-in for the game's server: the card screen (SCard), a card's growth (a stat or a position), its
-// power-up with another card of the team, its contract and release, and the evaluation bought for it; each paid from
-// the team's fund or points, which a request that finds too little fails with the result the game reads.
+// power-up with another card of the team (with a rate item or not), its transcendence, its contract and release, and the
+// evaluation bought for it; each paid from the team's fund or points, which a request that finds too little fails with
+// the result the game reads.
 using System;
 using System.Collections.Generic;
 using Defines;
@@ -14,6 +15,13 @@ static partial class GameServer
 	const int CARD_RELEASE_DP = 5;
 	const int CARD_POWERUP_FP = 1000;
 	const int CARD_EVALUATION_FP = 1000;
+	// A transcendence (as ResponseEventInfo gives its price): its fund, and the transcendence items it takes.
+	const int CARD_TRANSCEND_FP = 1000;
+	const int CARD_TRANSCEND_ITEMS = 1;
+	// The items the card menus use (their Item rows' type): a transcendence item, a contract extension, a power-up rate item.
+	const short ITEM_TRANSCEND = 20;
+	const short ITEM_CONTRACT = 24;
+	const short ITEM_POWERUP_RATE = 25;
 	// A contract runs 30 days on from now, or from the end of the one running (STPlayer.iLeftContractDays holds its end,
 	// in seconds since 1970).
 	const int CARD_CONTRACT_SECONDS = 30 * 24 * 60 * 60;
@@ -175,27 +183,86 @@ static partial class GameServer
 		return strFields;
 	}
 
-	// A contract extension (item type 24) used on a card from the card screen's items (SCard 5941): the contract runs
-	// 30 days more, as a renewed one, and the item is one fewer. LoginNet reads the card, its contract's end, the item's
-	// slot and how many are left of it.
+	// The card menus' items used on a card: a contract extension (type 24) from the card screen's items (SCard 5941), a
+	// power-up rate item (25) with the card to use up (SCard 7804) and a transcendence item (20) with the card to transcend
+	// with (7805). LoginNet reads each reply by the item's type.
 	static partial void UseOtherItem(Session s, Team t, STInven stInven, byte[] abyUse, ref string strUsed)
 	{
-		if (stInven.sItemType != 24)
-			return;
+		switch (stInven.sItemType)
+		{
+		case ITEM_CONTRACT:
+			strUsed = UseContractItem(s, t, stInven, abyUse);
+			break;
+		case ITEM_POWERUP_RATE:
+			strUsed = UsePowerUpItem(s, t, stInven, abyUse);
+			break;
+		case ITEM_TRANSCEND:
+			strUsed = UseTranscendItem(s, t, stInven, abyUse);
+			break;
+		}
+	}
+
+	// The contract runs 30 days more, as a renewed one, and the item is one fewer. LoginNet reads the card, its contract's
+	// end, the item's slot and how many are left of it.
+	static string UseContractItem(Session s, Team t, STInven stInven, byte[] abyUse)
+	{
 		long i64PlayerID;
 		new CIn(abyUse).Pop(out i64PlayerID);
 		STPlayer p = CardOf(t, i64PlayerID);
 		if (p == null)
-		{
-			strUsed = "card " + i64PlayerID + ": no such card, left unanswered";
-			return;
-		}
+			return "card " + i64PlayerID + ": no such card, left unanswered";
 		RenewContract(p);
-		if (--stInven.sItemCount <= 0)
-			t.listInven.Remove(stInven);
-		byte[] abyInfo = ServerBytes(b => b.Push((short)24).Push(p.ui64PlayerID).Push(p.iLeftContractDays).Push(stInven.sInvenSlotID).Push(stInven.sItemCount));
+		UseUp(t, stInven);
+		byte[] abyInfo = ServerBytes(b => b.Push(ITEM_CONTRACT).Push(p.ui64PlayerID).Push(p.iLeftContractDays).Push(stInven.sInvenSlotID).Push(stInven.sItemCount));
 		s.Reply("ResponseUseItem", o => o.Push(stInven.sInvenSlotID).Bytes(abyInfo), "card " + i64PlayerID + "'s contract to " + DateTimeOffset.FromUnixTimeSeconds(p.iLeftContractDays).ToString("yyyy-MM-dd") + ", " + stInven.sItemCount + " left");
-		strUsed = "contract extension";
+		return "contract extension";
+	}
+
+	// A power-up as RequestPowerUp2's, with the rate item one fewer (the power-up here always succeeds). LoginNet reads the
+	// item's slot and how many are left, then what ResponsePowerUp2 carries.
+	static string UsePowerUpItem(Session s, Team t, STInven stInven, byte[] abyUse)
+	{
+		long i64PlayerID, i64PlayerIDConsumed;
+		new CIn(abyUse).Pop(out i64PlayerID).Pop(out i64PlayerIDConsumed);
+		string strFields = "card " + i64PlayerID + " with " + i64PlayerIDConsumed;
+		string strLeft = Enchant(s, t, i64PlayerID, i64PlayerIDConsumed);
+		if (strLeft != null)
+			return strFields + strLeft;
+		UseUp(t, stInven);
+		STPlayer p = CardOf(t, i64PlayerID);
+		byte[] abyInfo = ServerBytes(b => b.Push(ITEM_POWERUP_RATE).Push(stInven.sInvenSlotID).Push(stInven.sItemCount).Enchanted(t, p, i64PlayerIDConsumed));
+		s.Reply("ResponseUseItem", o => o.Push(stInven.sInvenSlotID).Bytes(abyInfo), "result 1, enchant " + p.iEnchantLevel + ", fund " + t.iFPoint + ", " + stInven.sItemCount + " items left");
+		return strFields + ", power-up rate item";
+	}
+
+	// A card of potential 10 transcends with another of potential 10 off the line-ups, which it uses up, for the
+	// transcendence's fund and items: it becomes an all-star card. LoginNet reads the items' slots and how many are left
+	// of each, the fund and points, the card and the one used up.
+	static string UseTranscendItem(Session s, Team t, STInven stInven, byte[] abyUse)
+	{
+		long i64PlayerID, i64PlayerIDConsumed;
+		new CIn(abyUse).Pop(out i64PlayerID).Pop(out i64PlayerIDConsumed);
+		string strFields = "card " + i64PlayerID + " with " + i64PlayerIDConsumed;
+		STPlayer p = CardOf(t, i64PlayerID), pConsumed = CardOf(t, i64PlayerIDConsumed);
+		if (p == null || pConsumed == null || p == pConsumed || p.iMaxCostLevel != 10 || pConsumed.iMaxCostLevel != 10 || pConsumed.iTeamFormatIdx1 != CARD_RESERVE
+			|| pConsumed.iTeamFormatIdx2 != CARD_RESERVE || p.ePlayerCardGrade == E_CARDGRADE.E_CARDGRADE_ALLSTARPLAYER || stInven.sItemCount < CARD_TRANSCEND_ITEMS)
+			return strFields + ": no such cards of potential 10, or too few items, left unanswered";
+		if (t.iFPoint < CARD_TRANSCEND_FP)
+		{
+			CardShort(s, RESULT_FP_SHORT);
+			return strFields;
+		}
+
+		t.iFPoint -= CARD_TRANSCEND_FP;
+		t.listPlayer.Remove(pConsumed);
+		p.ePlayerCardGrade = E_CARDGRADE.E_CARDGRADE_ALLSTARPLAYER;
+		for (int i = 0; i < CARD_TRANSCEND_ITEMS; i++)
+			UseUp(t, stInven);
+		byte[] abyInfo = ServerBytes(b => b.Push(ITEM_TRANSCEND).Push((short)1).Push(stInven.sInvenSlotID).Push(stInven.sItemCount).Push(t.iFPoint).Push(t.iDPoint)
+			.Push(i64PlayerID).Push(i64PlayerIDConsumed));
+		s.Reply("ResponseUseItem", o => o.Push(stInven.sInvenSlotID).Bytes(abyInfo), "card " + i64PlayerID + " all-star, fund " + t.iFPoint + ", " + stInven.sItemCount + " items left, "
+			+ t.listPlayer.Count + " cards left");
+		return strFields + ", transcendence";
 	}
 
 	static string RequestPowerUp(Session s, CIn kIn)
@@ -209,38 +276,62 @@ static partial class GameServer
 	}
 
 	// A card's power-up with another card off the line-ups, which it uses up, for its fund: one enchant level more (up to
-	// 6, 5 for an all-star card), each ability's enchant the level. The second form carries the result (1: success) and
-	// the limited edition's bonus level.
+	// 6, 5 for an all-star card), each ability's enchant the level. Null when done; else what the log adds (a request the
+	// team can't pay for answered with its result).
+	static string Enchant(Session s, Team t, long i64PlayerID, long i64PlayerIDConsumed)
+	{
+		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
+		STPlayer pConsumed = t == null ? null : CardOf(t, i64PlayerIDConsumed);
+		int iTop = p != null && p.ePlayerCardGrade == E_CARDGRADE.E_CARDGRADE_ALLSTARPLAYER ? 5 : 6;
+		if (p == null || pConsumed == null || p == pConsumed || pConsumed.iTeamFormatIdx1 != CARD_RESERVE || pConsumed.iTeamFormatIdx2 != CARD_RESERVE || p.iEnchantLevel >= iTop)
+			return ": no such cards, or the card at its top, left unanswered";
+		if (t.iFPoint < CARD_POWERUP_FP)
+		{
+			CardShort(s, RESULT_FP_SHORT);
+			return "";
+		}
+
+		t.iFPoint -= CARD_POWERUP_FP;
+		t.listPlayer.Remove(pConsumed);
+		p.iEnchantLevel++;
+		for (int i = 0; i < p.aiAbValuesEnchant.Length; i++)
+			p.aiAbValuesEnchant[i] = p.iEnchantLevel;
+		return null;
+	}
+
+	// The enchant level and each ability's, as the power-up's replies carry them.
+	static byte[] EnchantBytes(STPlayer p)
+	{
+		return Array.ConvertAll(p.aiAbValuesEnchant, i => (byte)i);
+	}
+
+	// What a power-up's reply carries from its result on (ResponsePowerUp2, a rate item's ResponseUseItem): success, the
+	// fund and points left, the card and the one used up, the enchant levels, the grade, the potential and the limited
+	// edition's bonus level.
+	static COut Enchanted(this COut kOut, Team t, STPlayer p, long i64PlayerIDConsumed)
+	{
+		return kOut.Push(1).Push(t.iFPoint).Push(t.iDPoint).Push((long)p.ui64PlayerID).Push(i64PlayerIDConsumed).Push((byte)p.iEnchantLevel)
+			.Bytes(EnchantBytes(p)).Push((byte)p.ePlayerCardGrade).Push((byte)p.iMaxCostLevel).Push(p.iBonusEnchant);
+	}
+
+	// The power-up of the card screen (RequestPowerUp2 carries the result, 1: success, and the limited edition's bonus level).
 	static string PowerUp(Session s, CIn kIn, bool bResult)
 	{
 		long i64PlayerID, i64PlayerIDConsumed;
 		kIn.Pop(out i64PlayerID).Pop(out i64PlayerIDConsumed);
 		string strFields = "card " + i64PlayerID + " with " + i64PlayerIDConsumed;
 		Team t = TeamOf(s);
-		STPlayer p = t == null ? null : CardOf(t, i64PlayerID);
-		STPlayer pConsumed = t == null ? null : CardOf(t, i64PlayerIDConsumed);
-		int iTop = p != null && p.ePlayerCardGrade == E_CARDGRADE.E_CARDGRADE_ALLSTARPLAYER ? 5 : 6;
-		if (p == null || pConsumed == null || p == pConsumed || pConsumed.iTeamFormatIdx1 != CARD_RESERVE || pConsumed.iTeamFormatIdx2 != CARD_RESERVE || p.iEnchantLevel >= iTop)
-			return strFields + ": no such cards, or the card at its top, left unanswered";
-		if (t.iFPoint < CARD_POWERUP_FP)
-		{
-			CardShort(s, RESULT_FP_SHORT);
-			return strFields;
-		}
+		string strLeft = Enchant(s, t, i64PlayerID, i64PlayerIDConsumed);
+		if (strLeft != null)
+			return strFields + strLeft;
 
-		t.iFPoint -= CARD_POWERUP_FP;
-		t.listPlayer.Remove(pConsumed);
-		p.iEnchantLevel++;
-		byte[] abyEnchant = new byte[p.aiAbValuesEnchant.Length];
-		for (int i = 0; i < abyEnchant.Length; i++)
-			abyEnchant[i] = (byte)(p.aiAbValuesEnchant[i] = p.iEnchantLevel);
+		STPlayer p = CardOf(t, i64PlayerID);
 		string strReply = "enchant " + p.iEnchantLevel + ", fund " + t.iFPoint + ", " + t.listPlayer.Count + " cards left";
 		if (bResult)
-			s.Reply("ResponsePowerUp2", o => o.Push(1).Push(t.iFPoint).Push(t.iDPoint).Push(i64PlayerID).Push(i64PlayerIDConsumed).Push((byte)p.iEnchantLevel)
-				.Bytes(abyEnchant).Push((byte)p.ePlayerCardGrade).Push((byte)p.iMaxCostLevel).Push(p.iBonusEnchant), "result 1, " + strReply);
+			s.Reply("ResponsePowerUp2", o => o.Enchanted(t, p, i64PlayerIDConsumed), "result 1, " + strReply);
 		else
 			s.Reply("ResponsePowerUp", o => o.Push(t.iFPoint).Push(t.iDPoint).Push(i64PlayerID).Push(i64PlayerIDConsumed).Push((byte)p.iEnchantLevel)
-				.Bytes(abyEnchant).Push((byte)p.ePlayerCardGrade).Push((byte)p.iMaxCostLevel), strReply);
+				.Bytes(EnchantBytes(p)).Push((byte)p.ePlayerCardGrade).Push((byte)p.iMaxCostLevel), strReply);
 		return strFields;
 	}
 

@@ -93,8 +93,9 @@ static partial class GameServer
 	/// The sales, fusion rates, trade lists and transcendence prices of the running events, as LoginNet.ResponseEventInfo
 	/// reads them: no event runs, so every list is empty and every rate and price 0, but for what the screens take as
 	/// always there: the power-up's rates (CardMenuFusionRate.GetFusionRate: each potential's, 100% as the power-up here
-	/// always succeeds, and none more for each target and material enchant level) and the four trade tiers of
-	/// TradeList.Start (potentials 6 to 9, none in use, each with the ten blank players the reader takes). A team's first login of a day also counts its attendance (NotifyEventAttendanceInfo: the days attended,
+	/// always succeeds, and none more for each target and material enchant level), the four trade tiers of
+	/// TradeList.Start (potentials 6 to 9, none in use, each with the ten blank players the reader takes) and a
+	/// transcendence's price and items (CardMenuFusion). A team's first login of a day also counts its attendance (NotifyEventAttendanceInfo: the days attended,
 	/// which SRoot shows in EventAttend).
 	/// </summary>
 	static string RequestEventInfo(Session s, CIn kIn)
@@ -117,7 +118,7 @@ static partial class GameServer
 				for (int j = 0; j < 10; j++)
 					b.OfferedPlayer(new STPlayer(), false).Push((short)0);
 			}
-			b.Push((short)0).Push((short)0).Push(0).Push(0).Push(0);
+			b.Push((short)0).Push((short)0).Push(CARD_TRANSCEND_FP).Push(0).Push(CARD_TRANSCEND_ITEMS);
 		}), "no event running, " + TRADE_TIERS + " trade tiers not in use");
 		Team t = TeamOf(s);
 		int iToday = Now() / 86400;

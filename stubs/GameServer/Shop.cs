@@ -19,7 +19,7 @@ sealed partial class Team
 sealed class StoreItem
 {
 	public int iItemID;
-	// The Item row's item type: 11 cards, 12 one card shown large, 31 D points, 32 buff, 33 emblem, 34 kit, 35 team-name change, 84 a drawn
+	// The Item row's item type: 11 cards, 12 one card shown large, 20 and 25 the card menus' transcendence and power-up rate items, 31 D points, 32 buff, 33 emblem, 34 kit, 35 team-name change, 84 a drawn
 	// item, 91 golden balls.
 	public short sItemType;
 	public E_CURRENCY eCurrency;
@@ -69,6 +69,10 @@ static partial class GameServer
 		new StoreItem { iItemID = 213, sItemType = 32, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = 2, iParam3 = BUFF_SECONDS },
 		new StoreItem { iItemID = 214, sItemType = 12, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 3000, iCount = 1, iPotential = 6 },
 		new StoreItem { iItemID = 215, sItemType = 24, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
+		// The card menus' (Cards.cs): a power-up rate item, a transcendence item, a pack of two cards of potential 10.
+		new StoreItem { iItemID = 25001, sItemType = ITEM_POWERUP_RATE, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = 10 },
+		new StoreItem { iItemID = 20001, sItemType = ITEM_TRANSCEND, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
+		new StoreItem { iItemID = 11001, sItemType = 11, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 5000, iCount = 2, iPotential = 10 },
 	};
 	// A trade's price for each card by its potential (6 to 8), as the game's Tradeprice rows give it.
 	static readonly Dictionary<int, (int iFund, int iDPoint)> TRADE_PRICE = new Dictionary<int, (int, int)> { { 6, (1000, 5) }, { 7, (2000, 10) }, { 8, (4000, 20) } };
@@ -158,7 +162,8 @@ static partial class GameServer
 				{
 					// A pack's cards go to the bench.
 					STPlayer p = NewPlayer(SQUAD_POSITIONS[(t.listPlayer.Count + i) % SQUAD_POSITIONS.Length], 100, (E_NATION)t.sNation);
-					p.iCostLevel = p.iMaxCostLevel = item.iPotential;
+					p.iMaxCostLevel = item.iPotential;
+					CardLevel(p);
 					t.listPlayer.Add(p);
 					kOut.Player(p);
 				}
@@ -180,10 +185,12 @@ static partial class GameServer
 				kOut.Inven(stInven);
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}
+		case 20:
 		case 24:
+		case 25:
 			{
 				// A player item (the card screen's): its rows, one here.
-				STInven stInven = NewInven(t, item, 0);
+				STInven stInven = NewInven(t, item, item.iParam1);
 				kOut.Push(1).Inven(stInven);
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}

@@ -79,7 +79,6 @@ static partial class GameServer
 		stPlayer.iWeight = 75;
 		stPlayer.ePlayerNationID = eNation;
 		stPlayer.iNationality = (int)eNation;
-		stPlayer.iCostLevel = 1;
 		stPlayer.iMaxCostLevel = 5;
 		// The contract's end, in seconds since 1970: 30 days on.
 		stPlayer.iLeftContractDays = GameServer.Now() + 30 * 86400;
@@ -90,8 +89,11 @@ static partial class GameServer
 		stPlayer.iTeamFormatIdx2 = iFormatIdx;
 		stPlayer.ePlayerCardGrade = E_CARDGRADE.E_CARDGRADE_NORMAL;
 		stPlayer.afPosAbValues[(int)ePos] = 60;
+		// On the game's scale (STPlayer.GetLevelExp): four abilities of 5 make a category of 20, below the 80 where growth
+		// stops, and the five weighed ones level 3, below the top.
 		for (int i = 0; i < stPlayer.aiAbValues.Length; i++)
-			stPlayer.aiAbValues[i] = 50;
+			stPlayer.aiAbValues[i] = 5;
+		CardLevel(stPlayer);
 		stPlayer.aiEvaluation = new int[0];
 		return stPlayer;
 	}

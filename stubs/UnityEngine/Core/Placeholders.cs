@@ -636,6 +636,20 @@ namespace UnityEngine
 			// CardMenuGrowth.SetPosition: SCard._this._iCardMenuGrowthPositionSelect = 15 (a keeper's) then
 			// _listCardMenuGrowthPosition[SCard._this._iCardMenuGrowthPositionSelect]: the sixteen positions.
 			("CardMenuGrowth._listCardMenuGrowthPosition", 16, null),
+			// CardMenuEvaluation.SetEvaluation: SetItem(0, _aiEvaluationList[0]) and SetItem(1, _aiEvaluationList[1]), the two
+			// evaluations' slots (tags 5891, 5892) that SetItem(int iIndex, ...) fills.
+			("CardMenuEvaluation._listEvaluationItemButton", 2, null),
+			("CardMenuEvaluation._listEvaluationItemTitle", 2, null),
+			("CardMenuEvaluation._listEvaluationItemDescription", 2, null),
+			("CardMenuEvaluation._listEvaluationItemCurrencyValue", 2, null),
+			("CardMenuEvaluation._listEvaluationItemCurrencyType", 2, null),
+			// CardMenuEvaluation.SetPlayer: iIndex = i * 3 over aiEvaluation's four slots of three (ResponsePlayerEvaluation:
+			// for (int i = 0; i < 4; ++i)), a row each, tags 5893 to 5896 (button.iTag - 5893, the slot).
+			("CardMenuEvaluation._listEvaluationListBG", 4, null),
+			("CardMenuEvaluation._listEvaluationListCheck", 4, null),
+			("CardMenuEvaluation._listEvaluationListButton", 4, null),
+			("CardMenuEvaluation._listEvaluationListFont1", 4, null),
+			("CardMenuEvaluation._listEvaluationListFont2", 4, null),
 			// SquadFieldMoveSub: row._iTeamFormatIdx >= 11 && row._iTeamFormatIdx < 18, then
 			// _listBtnSub[listTemp[i]._iTeamFormatIdx - 11]: the bench's seven of the 18-player squad.
 			("SquadFieldMoveSub._listBtnSub", 7, null),
