@@ -5,8 +5,8 @@ using P = __CALVAVEX_PROXY__.CCli2Cache;
 using S = __CALVAVEX_STUB__.CCache2Cli;
 
 /// <summary>
-/// The card screen (SCard), opened from the home's main menu: a card's contract and release from its rear, its growth,
-/// and the power-up, fusion rate and evaluation replies the screen takes.
+/// The card screen (SCard), opened from the home's main menu: a card's contract and release from its rear, its growth
+/// and evaluation, its power-up (with a rate item or not) and transcendence, and the fusion rates the screen takes.
 /// </summary>
 public class CardTests
 {
