@@ -19,8 +19,8 @@ sealed partial class Team
 sealed class StoreItem
 {
 	public int iItemID;
-	// The Item row's item type: 11 cards, 12 one card shown large, 24 a contract extension, 29 a trade chance card, 31 D points, 32 buff, 33 emblem, 34 kit, 35 team-name change, 84 a drawn
-	// item, 82 a lucky box, 83 the free roulette, 91 golden balls.
+	// The Item row's item type: 11 cards, 12 one card shown large, 20 and 25 the card menus' transcendence and power-up rate items, 24 a contract extension,
+	// 29 a trade chance card, 31 D points, 32 buff, 33 emblem, 34 kit, 35 team-name change, 84 a drawn item, 82 a lucky box, 83 the free roulette, 91 golden balls.
 	public short sItemType;
 	public E_CURRENCY eCurrency;
 	public int iPrice;
@@ -75,6 +75,10 @@ static partial class GameServer
 		// The free roulette (83): it lands on the first of its items, six, as many as its strip needs to pass the
 		// middle (ShopUseItemRoulette.Update: 205 apart, each past -1000 put after the last).
 		new StoreItem { iItemID = 222, sItemType = 83, eCurrency = E_CURRENCY.GAMEMONEY, aiPool = new[] { 205, 213, 215, 203, 204, 201 } },
+		// The card menus' (Cards.cs): a power-up rate item, a transcendence item, a pack of two cards of potential 10.
+		new StoreItem { iItemID = 25001, sItemType = ITEM_POWERUP_RATE, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = 10 },
+		new StoreItem { iItemID = 20001, sItemType = ITEM_TRANSCEND, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
+		new StoreItem { iItemID = 11001, sItemType = 11, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 5000, iCount = 2, iPotential = 10 },
 	};
 	// The lucky box a new team's letter hands out.
 	const int LUCKY_BOX_ITEM_ID = 221;
@@ -170,7 +174,8 @@ static partial class GameServer
 				{
 					// A pack's cards go to the bench.
 					STPlayer p = NewPlayer(SQUAD_POSITIONS[(t.listPlayer.Count + i) % SQUAD_POSITIONS.Length], 100, (E_NATION)t.sNation);
-					p.iCostLevel = p.iMaxCostLevel = item.iPotential;
+					p.iMaxCostLevel = item.iPotential;
+					CardLevel(p);
 					t.listPlayer.Add(p);
 					kOut.Player(p);
 				}
@@ -192,7 +197,9 @@ static partial class GameServer
 				kOut.Inven(stInven);
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}
+		case 20:
 		case 24:
+		case 25:
 		case 29:
 			{
 				// A player item (the card screen's) or a trade chance card (the trade's): its rows, one here.
