@@ -98,6 +98,43 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ALuckyBoxBoughtOpensOnTheBallPickedAndItsRepurchaseBuysASecondBall()
+	{
+		using var server = new ServerSide();
+		Shop(server);
+		Pick("SShop/btnItems 5411", "si2/ShopItem1", "Lucky box");
+
+		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
+		Assert.Equal(221, item);
+		// The box (82): its five balls' items, then the item it gives in its own block, the fund buff in slot 3; 1,000 paid.
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 221, b => b.Push((byte)82).Push((byte)5).Push(205).Push(213).Push(215).Push(203).Push(204)
+			.Block(g => g.Push(205).Push((byte)32).Row(3, 205, 32, 1)), E_CURRENCY.GAMEMONEY, Team.FPoint - 1000));
+		ShopUseItemLucky lucky = null;
+		TestRun.Until(() => (lucky = GameObject.Find("ShopUseItemLucky")?.GetComponent<ShopUseItemLucky>()) != null && lucky._dfontMent.gameObject.activeSelf);
+
+		// A ball picked (8102) shows the item it gave; its popup closed, the box offers a second ball at the price of the
+		// item after the one given (the D-point buff's 1,000 fund): bought (8111), the balls are laid out again.
+		Game.Tap("ShopUseItemLucky/_listBallButton1 8102");
+		TestRun.Until(() => Shown("ShopPopup/_dfontTitle: Fund buff bought"));
+		Game.Tap("ShopPopup/btnOK 9801");
+		TestRun.Until(() => Shown("ShopUseItemLucky/_dfontGold: 1000") && lucky._goPopup.transform.localPosition.x == 0f);
+		Game.Tap("ShopUseItemLucky/_goPopup/btnBuy 8111");
+		TestRun.Until(() => !lucky.IsFirstItem());
+
+		// The second ball (8104) asks the server for its item (a gacha request), which answers with it in a normal draft's
+		// block, the D-point buff in slot 4, and the fund left.
+		Game.Tap("ShopUseItemLucky/_listBallButton3 8104");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyGachaItem__));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyGachaItem__, o => o.Push(213).Block(b => b.Block(d => d.Push((byte)E_ITEM_RESPONSE_TYPE.BUYITEMNORMAL).Push((byte)1)
+			.Block(g => g.Push(213).Push((byte)32).Row(4, 213, 32, 2))).Push((byte)E_CURRENCY.GAMEMONEY).Push(Team.FPoint - 2000))
+			.Push(0).Push(Team.FPoint - 2000).Push(0).Push(Team.DPoint).Push(0).Push(0, new byte[0]).Push(0));
+		TestRun.Until(() => Shown("ShopPopup/_dfontTitle: D-point buff bought"));
+		Assert.Equal(new[] { 205, 213 }, SharedData.listInven.Select(i => i.iItemID));
+		Assert.Equal(Team.FPoint - 2000, SharedData.stTeamInfo.iFPoint);
+	}
+
+	[Fact]
 	public void TheGachaGivesTheItemItDrew()
 	{
 		using var server = new ServerSide();

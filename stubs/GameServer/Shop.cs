@@ -13,6 +13,8 @@ sealed partial class Team
 	public int iShopOrderCnt;
 	// The gacha's draws so far: each draw takes the next item of its pool.
 	public int iShopGachaCnt;
+	// The lucky box last opened, whose second ball a gacha request buys (ShopUseItemLucky's repurchase).
+	public StoreItem luckyBox;
 }
 
 /// <summary>A store item as the server sells it; the game lists the Item row of the same id (Assets/Resources/Lua/a1).</summary>
@@ -70,8 +72,9 @@ static partial class GameServer
 		new StoreItem { iItemID = 214, sItemType = 12, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 3000, iCount = 1, iPotential = 6 },
 		new StoreItem { iItemID = 215, sItemType = 24, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
 		new StoreItem { iItemID = 220, sItemType = 29, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = TRADE_CHANCE_ATTRIBUTE },
-		// A lucky box (82), handed out in a letter only: five balls of these items, the first the one picked.
-		new StoreItem { iItemID = 221, sItemType = 82, eCurrency = E_CURRENCY.NOSELL, aiPool = new[] { 205, 213, 215, 203, 204 } },
+		// A lucky box (82), sold and handed out in a letter: five balls of these items, the first the one picked, the
+		// second the one its repurchase buys.
+		new StoreItem { iItemID = 221, sItemType = 82, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, aiPool = new[] { 205, 213, 215, 203, 204 } },
 		// The free roulette (83): it lands on the first of its items, six, as many as its strip needs to pass the
 		// middle (ShopUseItemRoulette.Update: 205 apart, each past -1000 put after the last).
 		new StoreItem { iItemID = 222, sItemType = 83, eCurrency = E_CURRENCY.GAMEMONEY, aiPool = new[] { 205, 213, 215, 203, 204, 201 } },
@@ -213,6 +216,8 @@ static partial class GameServer
 					kOut.Push(iItemID);
 				if (item.sItemType == 83)
 					kOut.Push(ROULETTE_SECONDS);
+				else
+					t.luckyBox = item;
 				string strWon = null;
 				kOut.Block(b => strWon = Give(t, won, b.Push(won.iItemID).Push((byte)won.sItemType)));
 				return (item.sItemType == 82 ? "lucky box: " : "roulette: ") + item.aiPool.Length + " items, gave " + won.iItemID + ": " + strWon;
@@ -293,19 +298,23 @@ static partial class GameServer
 		return Buy(s, "ResponseBuyItem2", iItemID);
 	}
 
-	/// <summary>The gacha: the drawn-item store item bought, its draw answered as a normal draft (one block per item drawn).</summary>
+	/// <summary>
+	/// The gacha: the drawn-item store item bought, its draw answered as a normal draft (one block per item drawn); with a
+	/// lucky box open, its second ball instead: the box's second item, bought at its own price, as the box's popup shows it.
+	/// </summary>
 	static string Gacha(Session s, string strReply)
 	{
 		Team t = TeamOf(s);
 		if (t == null)
 			return "no team, left unanswered";
-		StoreItem gacha = STORE.First(i => i.sItemType == 84);
+		StoreItem gacha = t.luckyBox != null ? Store(t.luckyBox.aiPool[1]) : STORE.First(i => i.sItemType == 84);
 		int iRefusal = Refusal(t, gacha);
 		if (iRefusal != 0)
 			return Refuse(s, iRefusal, "gacha " + gacha.iItemID);
 
 		Pay(t, gacha.eCurrency, gacha.iPrice);
-		StoreItem drawn = Store(gacha.aiPool[t.iShopGachaCnt++ % gacha.aiPool.Length]);
+		StoreItem drawn = t.luckyBox != null ? gacha : Store(gacha.aiPool[t.iShopGachaCnt++ % gacha.aiPool.Length]);
+		t.luckyBox = null;
 		string strGiven = null;
 		byte[] abyDraws = ServerBytes(b => b.Push((byte)E_ITEM_RESPONSE_TYPE.BUYITEMNORMAL).Push((byte)1)
 			.Block(d => strGiven = Give(t, drawn, d.Push(drawn.iItemID).Push((byte)drawn.sItemType))));
