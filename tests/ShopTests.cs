@@ -75,6 +75,19 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void APacksCardOfPotential9OffersTheLineTimelinePostWhichIsSentOnItsOK()
+	{
+		using var server = new ServerSide();
+		BuyPack(server, 6, 9);
+		TestRun.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(PopupTimeline)).Length > 0);
+		Game.Tap("PopupTimeline/Popup/btnOK 9001", 30);
+		// The post goes through the game server (type 0, a new star card), in the game's language.
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestPostSomethingToEs__)).Pop(out int type).Pop(out byte locale);
+		Assert.Equal((0, (byte)10), (type, locale));
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(PopupTimeline)));
+	}
+
+	[Fact]
 	public void TheFreeRouletteSpinsAndStopsWhenTouchedOnTheItemItGave()
 	{
 		using var server = new ServerSide();

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Linq;
 
 #pragma warning disable SYSLIB0050 // Unity's serializer honours [NonSerialized]
 
@@ -45,7 +46,7 @@ namespace UnityEngine
 			foreach (string child in Walked(path))
 				go.transform.Find(child);
 			if (script != null)
-				foreach (string child in HiddenOnLookup(script))
+				foreach (string child in HiddenOnLookup(script).Concat(FoundUnderOwnName(script)))
 					go.transform.Find(child);
 			HashSet<string> own;
 			if (script != null && s_walkedOwn.TryGetValue(script.Name, out own))
@@ -145,6 +146,27 @@ namespace UnityEngine
 					string name = Resolve(() => m.Module.ResolveString(il[i].token));
 					if (name != null && name.IndexOf('/') < 0)
 						names.Add(name);
+				}
+			}
+			return names;
+		}
+
+		// The children a prefab's script finds by a path from its copy's own name (PopupTimeline.InstantiatePrefab names its
+		// copy "PopupTimeline", then finds "PopupTimeline/Popup"): held by the prefab, as its layout holds them; a lookup
+		// does not make them, a child named like a prefab being one the code makes itself elsewhere.
+		static IEnumerable<string> FoundUnderOwnName(Type script)
+		{
+			List<string> names = new List<string>();
+			foreach (MethodBase m in Methods(script, false))
+			{
+				List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
+				for (int i = 0; i + 1 < il.Count; i++)
+				{
+					if (il[i].code != System.Reflection.Emit.OpCodes.Ldstr || !Names(m, il[i + 1], typeof(GameObject), "Find"))
+						continue;
+					string path = Resolve(() => m.Module.ResolveString(il[i].token));
+					if (path != null && path.StartsWith(script.Name + "/"))
+						names.Add(path.Substring(script.Name.Length + 1));
 				}
 			}
 			return names;
