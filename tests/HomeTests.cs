@@ -505,6 +505,16 @@ public class HomeTests
 		Assert.Contains("LineAdsSdk: offerwall YOUR_LINE_ADS_PUBLISHER_ID_TEST opened", log);
 	}
 
+	[Fact]
+	public void TheTermsButtonsOpenLINEsTermsBoardByTheirTermAndASecondPressWithinTwoSecondsIsDropped()
+	{
+		using var server = new ServerSide();
+		Game.Home(server);
+		string log = TestRun.Logged(() => { Game.Tap("SMainMenu/btnTerms1 6901"); Game.Tap("SMainMenu/btnTerms2 6902"); });
+		Assert.Contains("LINE: board terms shown, term LGFCMM_sikin", log);
+		Assert.DoesNotContain("LGAPP_ebiz_rules", log);
+	}
+
 	// Team's base info (Team.WriteBaseInfo) in this league, with these tutorial flags taken and done.
 	internal static Action<COut> BaseInfo(E_GAMESTYPE type, byte tutorialTaken, byte tutorialDone)
 	{
