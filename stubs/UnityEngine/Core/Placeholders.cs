@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Linq;
 
 #pragma warning disable SYSLIB0050 // Unity's serializer honours [NonSerialized]
 
@@ -46,7 +45,7 @@ namespace UnityEngine
 			foreach (string child in Walked(path))
 				go.transform.Find(child);
 			if (script != null)
-				foreach (string child in HiddenOnLookup(script).Concat(FoundUnderOwnName(script)))
+				foreach (string child in FoundByScript(script))
 					go.transform.Find(child);
 			HashSet<string> own;
 			if (script != null && s_walkedOwn.TryGetValue(script.Name, out own))
@@ -124,11 +123,13 @@ namespace UnityEngine
 			}
 		}
 
-		// The objects a prefab's script looks up by a bare name, keeps in a field and hides at once (SCup.PreStart's
-		// SeasonBar, shown again with its season tab): the script's own, held by the prefab under its copy, as the
-		// layout holds them; one made under the scene instead would stay there hidden, and the next copy's lookup,
-		// finding only that inactive object, would give null.
-		static IEnumerable<string> HiddenOnLookup(Type script)
+		// What a prefab's script looks up that its layout holds, held by the prefab under its copy: the objects it looks up
+		// by a bare name, keeps in a field and hides at once (SCup.PreStart's SeasonBar, shown again with its season tab;
+		// one made under the scene instead would stay there hidden, and the next copy's lookup, finding only that inactive
+		// object, would give null), and the children it finds by a path from its copy's own name
+		// (PopupTimeline.InstantiatePrefab names its copy "PopupTimeline", then finds "PopupTimeline/Popup", a child named
+		// like a prefab, which a lookup does not make).
+		static IEnumerable<string> FoundByScript(Type script)
 		{
 			List<string> names = new List<string>();
 			foreach (MethodBase m in Methods(script, false))
@@ -137,36 +138,20 @@ namespace UnityEngine
 				foreach ((System.Reflection.Emit.OpCode code, int token) op in Instructions(m))
 					if (op.code != System.Reflection.Emit.OpCodes.Nop)
 						il.Add(op);
-				// ldstr name, call GameObject.Find, stfld field; ldarg.0, ldfld field, ldc.i4.0, callvirt SetActive
-				for (int i = 0; i + 6 < il.Count; i++)
-				{
-					if (il[i].code != System.Reflection.Emit.OpCodes.Ldstr || il[i + 2].code != System.Reflection.Emit.OpCodes.Stfld || il[i + 4].code != System.Reflection.Emit.OpCodes.Ldfld
-						|| il[i + 2].token != il[i + 4].token || Constant(il[i + 5]) != 0 || !Names(m, il[i + 1], typeof(GameObject), "Find") || !Names(m, il[i + 6], typeof(GameObject), "SetActive"))
-						continue;
-					string name = Resolve(() => m.Module.ResolveString(il[i].token));
-					if (name != null && name.IndexOf('/') < 0)
-						names.Add(name);
-				}
-			}
-			return names;
-		}
-
-		// The children a prefab's script finds by a path from its copy's own name (PopupTimeline.InstantiatePrefab names its
-		// copy "PopupTimeline", then finds "PopupTimeline/Popup"): held by the prefab, as its layout holds them; a lookup
-		// does not make them, a child named like a prefab being one the code makes itself elsewhere.
-		static IEnumerable<string> FoundUnderOwnName(Type script)
-		{
-			List<string> names = new List<string>();
-			foreach (MethodBase m in Methods(script, false))
-			{
-				List<(System.Reflection.Emit.OpCode code, int token)> il = new List<(System.Reflection.Emit.OpCode, int)>(Instructions(m));
 				for (int i = 0; i + 1 < il.Count; i++)
 				{
+					// ldstr name, call GameObject.Find
 					if (il[i].code != System.Reflection.Emit.OpCodes.Ldstr || !Names(m, il[i + 1], typeof(GameObject), "Find"))
 						continue;
-					string path = Resolve(() => m.Module.ResolveString(il[i].token));
-					if (path != null && path.StartsWith(script.Name + "/"))
-						names.Add(path.Substring(script.Name.Length + 1));
+					string name = Resolve(() => m.Module.ResolveString(il[i].token));
+					if (name == null)
+						continue;
+					if (name.StartsWith(script.Name + "/"))
+						names.Add(name.Substring(script.Name.Length + 1));
+					// then stfld field; ldarg.0, ldfld field, ldc.i4.0, callvirt SetActive
+					else if (name.IndexOf('/') < 0 && i + 6 < il.Count && il[i + 2].code == System.Reflection.Emit.OpCodes.Stfld && il[i + 4].code == System.Reflection.Emit.OpCodes.Ldfld
+						&& il[i + 2].token == il[i + 4].token && Constant(il[i + 5]) == 0 && Names(m, il[i + 6], typeof(GameObject), "SetActive"))
+						names.Add(name);
 				}
 			}
 			return names;
@@ -721,7 +706,7 @@ namespace UnityEngine
 			// CardMenuGrowth.SetPosition: SCard._this._iCardMenuGrowthPositionSelect = 15 (a keeper's) then
 			// _listCardMenuGrowthPosition[SCard._this._iCardMenuGrowthPositionSelect]: the sixteen positions.
 			("CardMenuGrowth._listCardMenuGrowthPosition", 16, null, null),
-						// CardMenuEvaluation.SetEvaluation: SetItem(0, _aiEvaluationList[0]) and SetItem(1, _aiEvaluationList[1]), the two
+			// CardMenuEvaluation.SetEvaluation: SetItem(0, _aiEvaluationList[0]) and SetItem(1, _aiEvaluationList[1]), the two
 			// evaluations' slots (tags 5891, 5892) that SetItem(int iIndex, ...) fills.
 			("CardMenuEvaluation._listEvaluationItemButton", 2, null, null),
 			("CardMenuEvaluation._listEvaluationItemTitle", 2, null, null),
@@ -793,7 +778,7 @@ namespace UnityEngine
 			return Array.Exists(s_unheld, row => row.strPrefab == c.gameObject.name && row.strField == f.DeclaringType.Name + "." + f.Name);
 		}
 
-				static (string strField, int iCount, string[] astrClass, string strOn) Implied(FieldInfo f)
+		static (string strField, int iCount, string[] astrClass, string strOn) Implied(FieldInfo f)
 		{
 			return Array.Find(s_implied, row => row.strField == f.DeclaringType.Name + "." + f.Name);
 		}
