@@ -57,6 +57,8 @@ public static class TestRun
 		(SIntro.strSocket, SIntro._iSocketCnt, SRoot._iLoginCount, SIntro._eState) = ("login", 0, 0, SIntro.E_STATE.NONE);
 		typeof(Intro03Logo).GetField("TIME_LOGO", Static).SetValue(null, 1f);
 		BaseScene._loginNet = null;
+		// A tutorial the last run left running (the back key then skips going back a scene).
+		STutorial._bRun = false;
 		SRoot._iEventAttend = 0;
 		SRoot._WebCacheManager = new WebCache.WebCacheManager();
 		AMisc._dicProgress.Clear();
