@@ -350,8 +350,12 @@ public class AMisc
             }
             else
             {
-                chTemp[i] = chWord[i];
+                chTemp[i-iSeek] = chWord[i];
                 iTempWidth = 0;
+                if( i==chWord.Length-1 )
+                {
+                    strReturn += new string( chTemp, 0, i-iSeek+1 );
+                }
                 continue; 
             }
             
@@ -645,7 +649,10 @@ public class AMisc
 		Transform[] child = go.GetComponentsInChildren<Transform>();
 		for(int i=0;i<child.Length;++i)
 		{
-            UnityEngine.Object.Destroy( child[i].gameObject );
+            if( go != child[i].gameObject )
+            {
+                UnityEngine.Object.Destroy( child[i].gameObject );
+            }
 		}
 	}
 
