@@ -65,6 +65,8 @@ public class BaseSock
     {
         get { 
             GetLocalIPAddress();
+            if (_LocalIPAddress == null)
+                return string.Empty;
 
             Debug2.Log("_LocalIPAddress : " + _LocalIPAddress.ToString());
             return _LocalIPAddress.ToString(); 
@@ -182,6 +184,7 @@ public class BaseSock
         if (_Sock != null)
         {
             Disconnect(2);
+            OnDisconnect();
         }
 
         _strIP = ip;
