@@ -253,7 +253,7 @@ using UnityEngine;
 		
 		/// <summary>
 		/// Writes two lowercase hex digits per byte. textBuf must hold at least dataLen*2 bytes.
-		/// The final zero overwrites the last hex digit written.
+		/// A final zero is written after the last hex digit when textBuf has room for it.
 		/// </summary>
 		static public void HexEncoding(ref byte[] textBuf, byte[] data, int dataLen)
 		{
@@ -265,7 +265,7 @@ using UnityEngine;
 				textBuf[dataBufferIndex*2] = (byte)(sHex.ToCharArray()[0]);
 				textBuf[dataBufferIndex*2+1] = (byte)(sHex.ToCharArray()[1]);
 			}
-			textBuf[(dataBufferIndex*2)-1] = 0;
+			if(dataBufferIndex*2 < textBuf.Length) textBuf[dataBufferIndex*2] = 0;
 		}
 		
 		static public void HexDecoding(ref byte[] data, byte[] textBuf, int textLen)
