@@ -87,9 +87,8 @@ public class BroadCast : MonoBehaviour
 		// team 1, player 3, opponent 2 and kind 0 give 6 % 6 = 0.
 		int random = (iTeamNum + playerNum + oppPlayerNum + foulKind) % 6;
 		string offenderName = MPGame._this.FindPlayer(iTeamNum, playerNum).stPlayer.GetPlayerName();
-		// The victim is looked up with the offender's player number on the other team;
-		// oppPlayerNum only feeds the variant.
-		string victimName = MPGame._this.FindPlayer(MPGame.OppTeam(iTeamNum), playerNum).stPlayer.GetPlayerName();
+		// The victim is looked up with oppPlayerNum on the other team.
+		string victimName = MPGame._this.FindPlayer(MPGame.OppTeam(iTeamNum), oppPlayerNum).stPlayer.GetPlayerName();
 
 		switch( (Defines.eFOULKIND_TYPE)foulKind )
 		{
@@ -165,10 +164,9 @@ public class BroadCast : MonoBehaviour
 	{
 		string text = string.Empty;
 
-		// fTime is truncated to whole seconds before scaling. Since any integer times 1000 is
-		// divisible by 6 only when the integer is, the result is 0 in one second out of three. For
-		// example, 7.9 gives 7000 % 6 = 4.
-		int random = ((int)(fTime)*1000) % 6;
+		// fTime is scaled to milliseconds before truncation, so fractions of a second change the
+		// variant. For example, 7.9 gives 7900 % 6 = 4.
+		int random = ((int)(fTime*1000)) % 6;
 		int playmode = (int)ePlayMode;
 
 		string playerName = string.Empty;
@@ -467,12 +465,11 @@ public class BroadCast : MonoBehaviour
 			break;
 		}
 
-		// The condition here is written differently from the other methods: it draws when the text
-		// differs from the last one, and only stores _strLatestAnnMsg when it does not draw.
-		if (text.Length == 0 || (text.Length > 2 && _strLatestAnnMsg != text))
+		// An empty line or a repeat of the last one is skipped, and _strLatestAnnMsg is always
+		// stored.
+		if (text.Length != 0 && !(text.Length > 2 && _strLatestAnnMsg == text))
 			DrawBroadCast(iTeamNum, text);
-		else
-			_strLatestAnnMsg = text;
+		_strLatestAnnMsg = text;
 	}
 
 	/// <summary>
