@@ -54,7 +54,7 @@ public class CIn
         _stream = new MemoryStream(iBuffSize);
         _writer = new BinaryWriter(_stream);
         _stream.Write(abyData, 0, iBuffSize);
-        _stream.Position += iBuffSize;
+        _stream.Position = iBuffSize;
     }
 
     public BinaryWriter writer
