@@ -354,10 +354,9 @@ public class COut
     /// <returns>버퍼 레퍼런스</returns>
     public COut AddStringZero(string arg, string codepage = "utf-8")
     {
-        // The length is measured with the ASCII encoder while the body is written as UTF-8. The
-        // two agree only for ASCII text; for other text the prefix is smaller than the bytes that
-        // follow.
-        int n = StringToByte(arg).Length + 1; //Length of the string plus one for the Zero termination character
+        // The length is measured with the UTF-8 encoder, the same as the body, so the prefix
+        // matches the bytes that follow.
+        int n = StringToByteUTF8(arg).Length + 1; //Length of the string plus one for the Zero termination character
         // An empty string gets a prefix of 0 and no terminator, rather than a prefix of 1 followed
         // by a lone zero byte.
         if (n == 1)
@@ -623,10 +622,10 @@ public class COut
 	/// <returns>버퍼 레퍼런스</returns>
     public COut Push( char[] arg )
 	{
-		byte[] temp1	= new byte[arg.Length];
-		// BlockCopy counts bytes, and a char is two bytes, so this copies only the first
-		// arg.Length bytes, that is about half of the characters' data.
-		Buffer.BlockCopy( arg, 0, temp1, 0, arg.Length );
+		byte[] temp1	= new byte[arg.Length * sizeof(char)];
+		// BlockCopy counts bytes, and a char is two bytes, so the byte count is twice the number
+		// of characters.
+		Buffer.BlockCopy( arg, 0, temp1, 0, temp1.Length );
 
 		if( NetEndian.IsBigEndian )
 		{
@@ -687,8 +686,7 @@ public class COut
 
             for (int i = 0; i < buffer.Length; i++)
             {
-                buffer[i] = temp1[i + 1];
-                buffer[i + 1] = temp1[i];
+                buffer[i] = temp1[i];
             }
 
             temp1 = buffer;
@@ -711,12 +709,11 @@ public class COut
 		
         if (NetEndian.IsBigEndian)
         {
-            byte[] buffer = new byte[iLength];
+            byte[] buffer = new byte[temp1.Length];
 			
             for (int i = 0; i < buffer.Length; ++i)
             {
-                buffer[i] = temp1[i + 1];
-                buffer[i + 1] = temp1[i];
+                buffer[i] = temp1[i];
             }
             temp1 = buffer;
         }
@@ -917,10 +914,10 @@ public class COut
 
 		byte[] temp1	= BitConverter.GetBytes(arg);
 		
-		_writer.Write(temp1);
-		// Unlike the integer overloads, the position here is taken after the write, so it points
-		// just past the float rather than at its start.
+		// As with the integer overloads, the position here is taken before the write, so it
+		// points at the start of the float.
 		iRetPos			= (int)_stream.Position;
+		_writer.Write(temp1);
 		
 		return this;
 	}
@@ -942,9 +939,9 @@ public class COut
 
 		byte[] temp1	= BitConverter.GetBytes(arg);
 		
-		_writer.Write(temp1);
-		// As with float, this is the position after the 8 bytes, not their start.
+		// As with float, this is the position of the start of the 8 bytes.
 		iRetPos			= (int)_stream.Position;
+		_writer.Write(temp1);
 
 		return this;
 	}
@@ -984,9 +981,9 @@ public class COut
 		byte[] temp1	= new byte[arg.Length];
 		Buffer.BlockCopy( arg, 0, temp1, 0, arg.Length );
 
-		_writer.Write( temp1.Length );
+		_writer.Write( iLength );
 		// The position is taken after the length prefix, so it points at the start of the body.
-		// The prefix is arg.Length, while the body is cut to iLength bytes.
+		// The prefix is iLength, the same as the number of body bytes.
 		iRetPos			= (int)_stream.Position;
 
 		if( NetEndian.IsBigEndian )
@@ -1006,8 +1003,8 @@ public class COut
 	/// <returns>버퍼 레퍼런스</returns>
 	public COut Push( char[] arg, out int iRetPos )
 	{
-		byte[] temp1	= new byte[arg.Length];
-		Buffer.BlockCopy( arg, 0, temp1, 0, arg.Length );
+		byte[] temp1	= new byte[arg.Length * sizeof(char)];
+		Buffer.BlockCopy( arg, 0, temp1, 0, temp1.Length );
 
 		if( NetEndian.IsBigEndian )
 		{
@@ -1033,7 +1030,7 @@ public class COut
 		byte[] temp1	= new byte[arg.Length];
 		Buffer.BlockCopy( arg, 0, temp1, 0, arg.Length );
 
-		_writer.Write( temp1.Length );
+		_writer.Write( _encoder.GetByteCount( arg, 0, (int)iLength ) );
         iRetPos = (int)_stream.Position;
 
 		if( NetEndian.IsBigEndian )
@@ -1062,8 +1059,7 @@ public class COut
 
             for (int i = 0; i < buffer.Length; i++)
             {
-                buffer[i] = temp1[i + 1];
-                buffer[i + 1] = temp1[i];
+                buffer[i] = temp1[i];
             }
 
             temp1 = buffer;
@@ -1093,8 +1089,7 @@ public class COut
 
             for (int i = 0; i < buffer.Length; ++i)
             {
-                buffer[i] = temp1[i + 1];
-                buffer[i + 1] = temp1[i];
+                buffer[i] = temp1[i];
             }
             temp1 = buffer;
         }
@@ -1404,8 +1399,8 @@ public class COut
         //	OUTPUT
         //		리턴 타입 bool : 성공 여부
         //////////////////////////////////////////////////////////////////////////
-		byte[] bigin	= new byte[arg.Length];
-		Buffer.BlockCopy( arg, 0, bigin, 0, arg.Length );
+		byte[] bigin	= new byte[arg.Length * sizeof(char)];
+		Buffer.BlockCopy( arg, 0, bigin, 0, bigin.Length );
 
 		if( NetEndian.IsBigEndian )
 		{
