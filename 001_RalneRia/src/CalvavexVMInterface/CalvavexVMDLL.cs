@@ -148,6 +148,11 @@ namespace CalvavexVMInterface
         /// </summary>
         static Dictionary<string, IBindBase> _dicdelegateTmp = new Dictionary<string, IBindBase>();
 
+        /// <summary>
+        /// Bindings replaced in _dicdelegateTmp, kept so their delegates stay reachable.
+        /// </summary>
+        static List<IBindBase> _replacedBindings = new List<IBindBase>();
+
         /* 
 			C#中转函数,当(CalvavexVM脚本中或内部)调用到函数名为strFnName时,实际上只到这一层,再由其间接转换到注册的函数
 
@@ -256,16 +261,16 @@ namespace CalvavexVMInterface
         #region 内部包装classes
 
         /// <summary>
-        /// The first registration of a name wins. A later one under the same name is ignored here,
-        /// even though SetFunction has already been called natively.
+        /// The latest registration of a name replaces the earlier one here. The earlier binding is
+        /// kept so its delegate stays reachable for any handle that may still call it.
         /// </summary>
         static void AddDelegate(string strFnName, IBindBase Fn)
         {
             if (_dicdelegateTmp.ContainsKey(strFnName))
             {
-                return;
+                _replacedBindings.Add(_dicdelegateTmp[strFnName]);
             }
-            _dicdelegateTmp.Add(strFnName, Fn);
+            _dicdelegateTmp[strFnName] = Fn;
         }
         #endregion
 
