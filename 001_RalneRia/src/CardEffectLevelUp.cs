@@ -16,6 +16,7 @@ public class CardEffectLevelUp : CardEffectBase
 
 	private float _fTimeStar = 1f;
 	private bool _bUpdate = true;
+	private bool _bEnd = false;
 
 	void Destroy()
 	{
@@ -116,8 +117,9 @@ public class CardEffectLevelUp : CardEffectBase
 			}
 			else
 			{
-				if(0f >= _fTime)
+				if(!_bEnd && 0f >= _fTime)
 				{
+					_bEnd = true;
 					if(null != _delEffectEnd)
 						_delEffectEnd();
 				}
