@@ -79,6 +79,8 @@ public class CardEffectPosition : CardEffectBase
 		_fTime -= Time.deltaTime;
 		if(0f >= _fTime)
 		{
+			enabled = false;
+
 			// Restores the default camera depths of 9 for the card and 8 for the back when the
 			// effect ends.
 			SCard._this._cameraCard.depth = 9f;
