@@ -275,6 +275,8 @@ public class CardMenuEvaluation : PopupScene
 			int iOption							= (int)button._obj;
 			if(0 == iOption)
 			{
+				if(!_dicEvaluationItem.ContainsKey(_aiEvaluationList[2]))
+					break;
 				string strPopupDescription3		= string.Format(AMiscGame.GetGameText(5008), _dicEvaluationItem[_aiEvaluationList[2]].strCurrencyValue);
 				// The popup type is the slot index 0..3, taken from tags 5893..5896. Option 1
 				// marks a check that has to be paid for with item [2].
