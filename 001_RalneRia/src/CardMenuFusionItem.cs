@@ -277,7 +277,7 @@ public class CardMenuFusionItem : PopupScene
 	public void SetTranscendenceItemGroupList ()
 	{
 		// Transcendence mode uses type 20 items with no card-grade filter and no sort by bonus.
-		// _iIndex and _bSelect are left untouched.
+		// _bSelect is left untouched.
 		_listItemGroupList = new List<Defines.STItemGroupList>();
 		_listView.SetAdapter(_adapter);
 		_listItemGroupList.Clear();
@@ -314,6 +314,7 @@ public class CardMenuFusionItem : PopupScene
 				stItemGroupList._strItemName = string.Empty;
 				stItemGroupList._iResImageID = 0;
 				stItemGroupList._iItemType = 0;
+				stItemGroupList._iIndex = _listItemGroupList.Count;
 				_listItemGroupList.Add(stItemGroupList);
 			}
 
