@@ -49,8 +49,8 @@ public class CardMenuItem : CardMenu
                 SelectCell( _stItemGroupListSelect, true );
 
                 // The cast gives null for a button without a group, which skips rotation; a group
-                // is assumed to hold at least one inventory entry.
-                if( _stItemGroupListSelect != null )
+                // with no inventory entry skips it as well.
+                if( _stItemGroupListSelect != null && 0 < _stItemGroupListSelect._listInven.Count )
                     SelectItemCardRotate( _stItemGroupListSelect._listInven[ 0 ].iItemID );
 
                 break;
