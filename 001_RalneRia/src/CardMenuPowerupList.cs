@@ -271,6 +271,7 @@ public class CardMenuPowerupList : MonoBehaviour
 			_sprRightSelect.Commit();
 
 			// 선수 버튼
+			_btnRight.SetEnable(true);
 			_btnRight.SetCollide(true);
 
 			// 선수 하단 처리
