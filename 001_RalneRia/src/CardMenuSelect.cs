@@ -365,8 +365,6 @@ public class CardMenuSelect : CardMenu
 			{
 				if( 0 < _listPlayerSelect.Count )
 				{
-					_bRelease = false;
-					
 					_listPlayerSelect.Clear();
 					_stPlayer = SharedData.stTeamInfo.listPlayer.Find( element => element.ui64PlayerID == _stPlayer.ui64PlayerID );
 					
