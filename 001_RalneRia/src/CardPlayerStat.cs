@@ -193,6 +193,7 @@ public class CardPlayerStat : MonoBehaviour {
 			case (int)Defines.E_COUNTRY.AMERICA:
 			case (int)Defines.E_COUNTRY.CHINA:
 			case (int)Defines.E_COUNTRY.NETHERLANDS:
+			case (int)Defines.E_COUNTRY.PORTUGAL:
 			case (int)Defines.E_COUNTRY.NATION_KOREA:
 			case (int)Defines.E_COUNTRY.NATION_JAPAN:
 				AMisc.SetImageByWeb(_sprCountry.gameObject,"clubinfo_nation_"+iCountryIdx, "flag");
