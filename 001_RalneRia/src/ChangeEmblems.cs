@@ -313,10 +313,11 @@ public class ChangeEmblems : GameScene
             case E_EMBLEM_TYPE.E_USE:
                 COut out2 = new COut( 4 );
                 out2.AddInt( stEmblem._iInvenSlotID );
-                // Sends the slot of the emblem now in use as the first argument and the slot of
-                // the chosen one in the payload. The server answer arrives in
-                // ResponseUseItemEmblem as previous and next slot.
-                RequestUseItem( Defines.E_SERVICE.CACHE, (short)_stEmblemInuse._iInvenSlotID, out2.Length, out2.ToArray() );
+                // Sends the slot of the emblem now in use (-1 when no owned emblem is worn) as the
+                // first argument and the slot of the chosen one in the payload. The server answer
+                // arrives in ResponseUseItemEmblem as previous and next slot.
+                Defines.STInven stInvenWorn = SharedData.listInven.Find( element => element.sItemType == 33 && element.iParam1Value == SharedData.stTeamInfo.iEmblem );
+                RequestUseItem( Defines.E_SERVICE.CACHE, (short)( stInvenWorn != null ? stInvenWorn.sInvenSlotID : -1 ), out2.Length, out2.ToArray() );
                 break;
 
             case E_EMBLEM_TYPE.E_BUY:
@@ -372,12 +373,15 @@ public class ChangeEmblems : GameScene
 
         stInvenTemp = listEmb.Find( element => element.iParam1Value == SharedData.stTeamInfo.iEmblem );
         string strItemName = string.Empty;
-        // Needs exactly one owned emblem whose id matches the team emblem; if none exists,
-        // stInvenTemp is null and this line throws.
-        stItemsTemp = SharedData.listItems.Find( element => element._iItemID == stInvenTemp.iItemID );
-        if( null != stItemsTemp ) strItemName = stItemsTemp._strItemName;
-        _stEmblemInuse = new STEmblem( stInvenTemp.iItemID, stInvenTemp.sInvenSlotID, stInvenTemp.iParam1Value, strItemName, E_EMBLEM_TYPE.E_INUSE, -1, "-1", 0, 0 );
-        listEmblem.Add( _stEmblemInuse );
+        // Find returns null if no owned emblem matches the team emblem; then no worn entry is
+        // added.
+        if( null != stInvenTemp )
+        {
+            stItemsTemp = SharedData.listItems.Find( element => element._iItemID == stInvenTemp.iItemID );
+            if( null != stItemsTemp ) strItemName = stItemsTemp._strItemName;
+            _stEmblemInuse = new STEmblem( stInvenTemp.iItemID, stInvenTemp.sInvenSlotID, stInvenTemp.iParam1Value, strItemName, E_EMBLEM_TYPE.E_INUSE, -1, "-1", 0, 0 );
+            listEmblem.Add( _stEmblemInuse );
+        }
 
         // Every other owned emblem becomes a use candidate. The in-use emblem is filtered out by
         // emblem id so it is not listed twice.
@@ -593,10 +597,17 @@ public class ChangeEmblems : GameScene
         {
             button = GameObject.Find(strName + "/btnAction").GetComponent<T3BaseButton>();
             button.SetCollide(false);
-            // An empty slot gets a transparent background and icon and cannot be tapped. Its name
-            // and bonus text are not cleared here.
+            // An empty slot gets a transparent background and icon and cannot be tapped. Its
+            // emblem picture, name, bonus and button texts are cleared as well.
             AMisc.SetImage(strName + "/BG", AMiscGame._texTrans);
             AMisc.SetImage(strName + "/btnAction/FP", AMiscGame._texTrans);
+            AMisc.SetImage(strName + "/Emblem", AMiscGame._texTrans);
+            AMisc.SetTextDynamic(strName + "/Emblem/dfontName", string.Empty);
+            AMisc.SetTextDynamic(strName + "/Emblem/dfontBonusPlus", string.Empty);
+            AMisc.SetTextDynamic(strName + "/Emblem/dfontBonus", string.Empty);
+            AMisc.SetImage(strName + "/Emblem/BonusGold", "Images/New/Common/transparence");
+            AMisc.SetTextDynamic(strName + "/btnAction/dfont", string.Empty);
+            AMisc.SetTextDynamic(strName + "/btnAction/dfontAction", string.Empty);
         }
     }
 
