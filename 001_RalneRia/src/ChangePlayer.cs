@@ -39,6 +39,7 @@ public class ChangePlayer : MonoBehaviour
 		//  Card Layout
 		int[,] arr = { { 0, 0, 0 }, { -150, 150, 0 }, { -310, 0, 310 } };
 		
+		_listGO.RemoveAll( g => g == null );
 		_listGO.Add( gameObject );
 		for( int i = 0 ; i < _listGO.Count; ++ i )
 		{
@@ -57,7 +58,7 @@ public class ChangePlayer : MonoBehaviour
 			}
 			else
 			{
-				iCol = arr[_listGO.Count - 3 - 1, iCol];
+				iCol = arr[Mathf.Min( _listGO.Count - 3 * iRow, 3 ) - 1, iCol];
 			}
 			
 			GameObject go = _listGO[i];
