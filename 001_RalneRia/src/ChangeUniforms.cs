@@ -245,10 +245,10 @@ public class ChangeUniforms : GameScene
                             COut o1 = new COut(4);
                             o1.AddInt(stUniform._iInvenSlotID);
                             // The selected kit's slot goes in the payload and the worn kit's slot
-                            // is passed as the short argument, so _stUniformInuse must be set; it
-                            // stays null if the worn kit has no info entry, and stays from an
-                            // earlier InitUniform if no kit is worn.
-                            RequestUseItem(Defines.E_SERVICE.CACHE, (short)(_stUniformInuse._iInvenSlotID), o1.Length, o1.ToArray());
+                            // is passed as the short argument, looked up from the inventory; -1
+                            // when no owned kit is worn.
+                            Defines.STInven stInvenWorn = SharedData.listInven.Find(element => element.sItemType == 34 && element.iParam1Value == SharedData.stTeamInfo.iUniform);
+                            RequestUseItem(Defines.E_SERVICE.CACHE, (short)(stInvenWorn != null ? stInvenWorn.sInvenSlotID : -1), o1.Length, o1.ToArray());
 
                             break;
                         case E_UNIFORM_TYPE.E_BUY:
@@ -434,11 +434,11 @@ public class ChangeUniforms : GameScene
         List<STUniform> listUniforms = new List<STUniform>();
         // Item type 34 marks kits in the inventory and in the item list at line 396.
         List<Defines.STInven> listEmblemInven = SharedData.listInven.Where(row => row.sItemType == 34).ToList();
-        // Throws on the next line if no owned kit matches the team's current kit, because Find
-        // returns null.
+        // Find returns null if no owned kit matches the team's current kit; then no worn entry is
+        // added.
         Defines.STInven stInvenInuse = listEmblemInven.Find(element => element.iParam1Value == SharedData.stTeamInfo.iUniform);
 
-        if (SharedData.dicUniformInfo.ContainsKey(stInvenInuse.iParam1Value))
+        if (stInvenInuse != null && SharedData.dicUniformInfo.ContainsKey(stInvenInuse.iParam1Value))
         {
             string strName = string.Empty;
             Defines.STItems stItem = SharedData.listItems.Find(element => element._iItemID == stInvenInuse.iItemID);
