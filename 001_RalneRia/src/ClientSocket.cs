@@ -432,7 +432,7 @@ public class ClientSocket : BaseSock
                         // The flag is set before BeginSend, because the callback can run on
                         // another thread before BeginSend returns.
                         _delegateFlag = true;
-                        _Sock.BeginSend(_abyDummySendData, _iDummySendedDataCount, _iDummySendDataCount, 0, m_delegateSendCallback, this);
+                        _Sock.BeginSend(_abyDummySendData, _iDummySendedDataCount, _iDummySendDataCount - _iDummySendedDataCount, 0, m_delegateSendCallback, this);
                     }
                 }
             }
