@@ -60,10 +60,13 @@ public class ClientSocketManager
             {
                 return null;
             }
-            // An earlier socket with the same name is replaced in the map without being
-            // disconnected.
+            // An earlier socket with the same name is disconnected, then replaced in the map.
             if (m_cses.ContainsKey(name))
             {
+                ClientSocket old = m_cses[name];
+                old._eventDisconnected -= OnDisconnect;
+                old.Disconnect(0);
+                old.OnDisconnect();
                 m_cses[name] = cs;
             }
             else
