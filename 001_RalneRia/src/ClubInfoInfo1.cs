@@ -107,6 +107,7 @@ public class ClubInfoInfo1 : MonoBehaviour
 		AMisc.SetTextDynamic(_dfontLeageRank, "-");
 		AMisc.SetTextDynamic(_dfontCupRank, "-");
 		AMisc.SetTextDynamic(_dfontRankRank, "-");
+		_goDisqualify.SetActive(false);
 		
 		for(int i = 0; i < listLeagueResult.Count; ++i)
 		{
