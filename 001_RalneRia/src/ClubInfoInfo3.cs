@@ -80,12 +80,12 @@ public class ClubInfoInfo3 : MonoBehaviour
 		List<Defines.STPlayer> listLeagueMember = stTeamInfo.listPlayer.Where(row => row.iTeamFormatIdx1 < 18).ToList();
 		_dicLeagueData = AMiscGame.GetAbilityValue(listLeagueMember);
 		_dicLeagueDataPlus = AMiscGame.GetAbilityValuePlus(listLeagueMember);
-		_dicLeagueTeamColor = AMiscGame.GetTeamColorEffect(SharedData.stTeamInfo.iTeamColorLeague1, SharedData.stTeamInfo.iTeamColorLeague2);
+		_dicLeagueTeamColor = AMiscGame.GetTeamColorEffect(stTeamInfo.iTeamColorLeague1, stTeamInfo.iTeamColorLeague2);
 
 		List<Defines.STPlayer> listFreeMember = stTeamInfo.listPlayer.Where(row => row.iTeamFormatIdx2 < 18).ToList();
 		_dicFreeData = AMiscGame.GetAbilityValue(listFreeMember);
 		_dicFreeDataPlus = AMiscGame.GetAbilityValuePlus(listFreeMember);
-		_dicFreeTeamColor = AMiscGame.GetTeamColorEffect(SharedData.stTeamInfo.iTeamColorFree1, SharedData.stTeamInfo.iTeamColorFree2);
+		_dicFreeTeamColor = AMiscGame.GetTeamColorEffect(stTeamInfo.iTeamColorFree1, stTeamInfo.iTeamColorFree2);
 
 		SetStrength();
 		SetHexagon();
@@ -143,8 +143,9 @@ public class ClubInfoInfo3 : MonoBehaviour
 			_circleLeaguePlus.SetImage(_texPlus);
 			_circleLeaguePlus.Create(36, 57, 360);
 			_circleLeaguePlus.SetAngle(fLeagueStrengthPlusAngle);
-			// Unlike the base ring, the bonus ring's rotation is never reset, so each call adds to
-			// its previous rotation.
+			// Like the base ring, the bonus ring's rotation is reset before Rotate, so calls do not
+			// add to its previous rotation.
+			_circleLeaguePlus.transform.localRotation = Quaternion.Euler(Vector3.zero);
 			_circleLeaguePlus.transform.Rotate(0, 0, fLeagueStrengthPlusAngle);
 		}
 		{
@@ -177,6 +178,7 @@ public class ClubInfoInfo3 : MonoBehaviour
 			_circleFreePlus.SetImage(_texPlus);
 			_circleFreePlus.Create(36, 57, 360);
 			_circleFreePlus.SetAngle(fFreeStrengthPlusAngle);
+			_circleFreePlus.transform.localRotation = Quaternion.Euler(Vector3.zero);
 			_circleFreePlus.transform.Rotate(0, 0, fFreeStrengthPlusAngle);
 		}
 	}
