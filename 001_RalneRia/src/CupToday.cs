@@ -128,13 +128,13 @@ public class CupToday
 					if (iGBWin > 0)
 					{
 						AMisc.SetTextDynamic(go.name + "/Body/fontPr2", iGBWin.ToString("n0"));
-						AMisc.SetImage(goGB.name, "images/home/atlas_top_gb", false, new Vector3(0, 0, 0));
+						AMisc.SetImage(go.name + "/Body/btnReward", "images/home/atlas_top_gb", false, new Vector3(0, 0, 0));
 					}
 					else
 					{
 						// FA
 						AMisc.SetTextDynamic(go.name + "/Body/fontPr2", iFA.ToString("n0"));
-						AMisc.SetImage(goGB.name, "Images/home/atlas_top_fp", false, new Vector3(0, 0, 0));
+						AMisc.SetImage(go.name + "/Body/btnReward", "Images/home/atlas_top_fp", false, new Vector3(0, 0, 0));
 					}
 
 					// DP
@@ -173,9 +173,8 @@ public class CupToday
 					if (0 != cupinfo.iJOINEDTEAMCOUNT)
 					{
 						// The gauge is 270 wide at full. Here the ratio is multiplied by 270 and
-						// then clamped to 1, so any nonzero fill becomes 1, and the Max below then
-						// raises it to 2.
-						fGauge = Mathf.Min(1, 270 * ((float)cupinfo.iJOINEDTEAMCOUNT / (float)iMaxTeamCount));
+						// then clamped to 270.
+						fGauge = Mathf.Min(270, 270 * ((float)cupinfo.iJOINEDTEAMCOUNT / (float)iMaxTeamCount));
 					}
 					// The gauge never goes below 2, so an empty cup still shows a sliver.
 					AMisc.SetGauge(go.name + "/Body/Gauge", Mathf.Max(fGauge, 2f), colorGauge);			// 최소 치
@@ -322,7 +321,7 @@ public class CupToday
 					float fGaugeFA = 0.0f; // 270을 기준
 					if (0 != cupinfo.iJOINEDTEAMCOUNT)
 					{
-						fGaugeFA = Mathf.Min(1, 270 * ((float)cupinfo.iJOINEDTEAMCOUNT / (float)iMaxTeamCountFA));
+						fGaugeFA = Mathf.Min(270, 270 * ((float)cupinfo.iJOINEDTEAMCOUNT / (float)iMaxTeamCountFA));
 					}
 					AMisc.SetGauge(go.name + "/Body/Gauge", Mathf.Max(fGaugeFA, 2f), colorGaugeFA);			// 최소 치
 					break;
