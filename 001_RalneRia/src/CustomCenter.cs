@@ -40,9 +40,9 @@ public class CustomCenter : PopupScene
 		string strPost = string.Format("gameKey={0}&userType={1}&userID={2}&os={3}&authToken={4}",
 										gameKey,
 										(byte)((LoginNet.E_USERTYPE)PlayerPrefs.GetInt("USERTYPE")),
-										strID,
+										System.Uri.EscapeDataString(strID),
 										LoginNet.GetMarket(),
-										strAuthToken);
+										System.Uri.EscapeDataString(strAuthToken));
 										
 		_webLogin = T3Webview.Instantiate(this.gameObject);
 		_webLogin._delegateSuccess = Success;
