@@ -303,8 +303,8 @@ namespace Defines
         }
         
         /// <summary>
-        /// Slots 0-4 become the integer mean of their 4 values, truncated; for example,
-        /// 81+80+80+80=321 gives 80. Slot 5 is left as its raw 4-value sum.
+        /// Slots 0-5 become the integer mean of their 4 values, truncated; for example,
+        /// 81+80+80+80=321 gives 80.
         /// </summary>
         public int[] GetAbCategoryAverage()
         {
@@ -315,6 +315,7 @@ namespace Defines
             aiCategory[2] /= 4;
             aiCategory[3] /= 4;
             aiCategory[4] /= 4;
+            aiCategory[5] /= 4;
             
             return aiCategory;
         }
