@@ -88,7 +88,13 @@ public class EventShop : PopupScene
 			"time",
 			0.6f,
 			"delay",
-			0.2f
+			0.2f,
+			"oncompletetarget",
+			base.gameObject,
+			"oncomplete",
+			"OnTweenInComplete",
+			"oncompleteparams",
+			false
 		}));
 		this._bLockTouch = true;
 	}
