@@ -68,10 +68,11 @@ public class EvtMessage : MonoBehaviour
     			AMisc.PlayAni(stMPlayer.goPlayer.gameObject);
     			break;
     		}
-    		// Offside keeps iAdd at 50 and both delays at 0, so it slides in immediately and
-    		// straight back out.
+    		// Offside keeps iAdd at 50 and slides in immediately, holding like the other fouls
+    		// before sliding back out.
     		case MPGame.E_FOUL_TYPE.OFFSIDE:
     		{
+    			fDelay1 = 1.6f;
     			bIcon = true;
     			strType = "OFFSIDE";
     			AMisc.SetImage(name + "/icon", "Images/Match/msg_whistle");
