@@ -311,8 +311,8 @@ public class GOPlayer : GoBase
 		bool bHaveHighPolygonMesh = false;
 		        
         // The incoming race is zero-based and shifted to start at 1. Values outside 1..5, and the
-        // value 4, use race 1 for the textures. iBakRace keeps the shifted value unchanged for the
-        // high mesh name below.
+        // value 4, use race 1 for the textures. iBakRace keeps the shifted value for the high mesh
+        // name below, and values outside 1..5 use race 1 there.
         int iRace = stPlayer.iRace + 1;
         int iBakRace = iRace;
         if (iRace < 1 || iRace == 4 || iRace > 5)
@@ -321,7 +321,7 @@ public class GOPlayer : GoBase
         }
         if (iBakRace < 1 || iBakRace > 5)
         {
-            iRace = 1;
+            iBakRace = 1;
         }
 
         int originID = AMiscGame.GetOriginID(stPlayer.iLicenseNumber);
@@ -1580,6 +1580,7 @@ public class GOPlayer : GoBase
 		if(v == Vector3.zero) return;
 		
 		float fAngle = Vector3.Angle(v, vecV);
+		if (Vector3.Cross(v, vecV).y < 0) fAngle = -fAngle;
 
 		Quaternion targetRot;
 		
