@@ -42,6 +42,7 @@ public class HomeAchievements : PopupScene
 
 	private List<STAchievementData> _listAchievementData;
     private STAchievementData _stAchievementDataSelect;
+    private STAchievementData _stAchievementDataClaim;
 
     private List<List<STAchievementData>> _listAchievementDataSet;
 
@@ -362,9 +363,10 @@ public class HomeAchievements : PopupScene
         switch(button.iTag)
         {
         case 331:
-			// Hides the old selection highlight before switching; this needs the old row to have
+			// Hides the old selection highlight before switching; skipped when the old row has not
 			// been bound to a cell.
-			GameObject.Find (_stAchievementDataSelect.strCellName).transform.localScale = new Vector3 (0, 0, 0);
+			GameObject goSelectOld = null != _stAchievementDataSelect.strCellName ? GameObject.Find (_stAchievementDataSelect.strCellName) : null;
+			if (null != goSelectOld) goSelectOld.transform.localScale = new Vector3 (0, 0, 0);
 
             _stAchievementDataSelect = (STAchievementData)button._obj;
             SelectAchievement();
@@ -372,6 +374,7 @@ public class HomeAchievements : PopupScene
         case 332:
             // Button is disabled straight away so a second tap cannot send a second claim before
             // the response arrives.
+            _stAchievementDataClaim = _stAchievementDataSelect;
             SHome._this.Request(2, _stAchievementDataSelect.iIndex, _stAchievementDataSelect.iAchievementID);
 
             button.SetCollide(false);
@@ -419,22 +422,22 @@ public class HomeAchievements : PopupScene
 	}
 
     /// <summary>
-    /// The claim is applied to the row selected now, so the selection should not change between
-    /// request and response.
+    /// The claim is applied to the row that was selected when the claim was requested.
     /// </summary>
     public void ResponseRewardMission(int iIndex, int nTotalFund, int nTotalDPoint)
     {
-        if (null != _stAchievementDataSelect)
+        if (null != _stAchievementDataClaim)
         {
-            _stAchievementDataSelect.bReward = true;
+            _stAchievementDataClaim.bReward = true;
             // Writes the local state back to the shared arrays so other screens and later rebuilds
             // see the reward as claimed.
-            SharedData.abitAchievement[_stAchievementDataSelect.iIndex] = _stAchievementDataSelect.bProgress;
-            SharedData.abitAchievementReward[_stAchievementDataSelect.iIndex] = _stAchievementDataSelect.bReward;
+            SharedData.abitAchievement[_stAchievementDataClaim.iIndex] = _stAchievementDataClaim.bProgress;
+            SharedData.abitAchievementReward[_stAchievementDataClaim.iIndex] = _stAchievementDataClaim.bReward;
 
             SelectAchievement();
 
-            _scrRewardPopup.SetReward(_stAchievementDataSelect.stAchievementSheet);
+            _scrRewardPopup.SetReward(_stAchievementDataClaim.stAchievementSheet);
+            _stAchievementDataClaim = null;
             _scrRewardPopup.transform.localPosition = new Vector3 (_scrRewardPopup.transform.localPosition.x, 0, _scrRewardPopup.transform.localPosition.z);
         }
 
@@ -543,6 +546,7 @@ public class HomeAchievements : PopupScene
         {
             stAchievementData.strCellName = string.Format("{0}/Select", strName);
             scrButton._obj = stAchievementData;
+            scrButton.SetCollide(true);
 
             scrButton.SetImage("home_box_nor", "home_box_pre");
             scrButton.transform.localScale = new Vector3(1, 1, 1);
