@@ -143,9 +143,9 @@ public class HomeFriends : PopupScene
 
 		for( int i = 0; i < 5; i++ )
 		{
-			// Each tab button stores its request type as LISTFRIEND + index + 1, so the five tabs
-			// map to the five request values right after LISTFRIEND.
-			_grpCheck._list[i]._obj = SHome.E_REQUEST.LISTFRIEND + i + 1;
+			// Each tab button stores its request type as LISTFRIEND + index, so the five tabs
+			// map to the five request values starting at LISTFRIEND.
+			_grpCheck._list[i]._obj = SHome.E_REQUEST.LISTFRIEND + i;
 
 			T3DynamicFont dfontText = ((T3DynamicFont)_grpCheck._list[i].transform.GetChild(0).GetComponent<T3DynamicFont>());
 			AMisc.SetTextDynamic( dfontText, StringData.GetStringFromGameText(T3Lua.GetString("FRIEND_TAB", i + 1)) );
