@@ -617,7 +617,7 @@ public class HomeFriendsLinePenel : PopupScene
 			{
 				strText = StringData.dicGameText[1303].GetDesc();
 			}
-			string strOwner = _stFriendLineMyProfile._strDisplayName;
+			string strOwner = ( null != _stFriendLineMyProfile && null != _stFriendLineMyProfile._strDisplayName ) ? _stFriendLineMyProfile._strDisplayName : string.Empty;
 			LineSendMessage( "invite", stFind._strMid, strText, strOwner, string.Empty );
 		}
 		LineReward( false, iTotalInviteCount );
@@ -684,7 +684,7 @@ public class HomeFriendsLinePenel : PopupScene
 			{
 				strText = StringData.dicGameText[1303].GetDesc();
 			}
-			string strOwner = _stFriendLineMyProfile._strDisplayName;
+			string strOwner = ( null != _stFriendLineMyProfile && null != _stFriendLineMyProfile._strDisplayName ) ? _stFriendLineMyProfile._strDisplayName : string.Empty;
 			string strItem = string.Empty;
 			if( true == StringData.dicItemInfo.ContainsKey( 93001 ) )
 			{
@@ -716,10 +716,9 @@ public class HomeFriendsLinePenel : PopupScene
 				if( null != stFriendLine )
 				{
 					HomeFriendsLine._this._stFriendSelect = stFriendLine;
-					// The selected row is matched by team ID to copy server fields; rows with no
-					// team data may all share one default ID and match the wrong entry.
+					// The selected row is matched by platform ID to copy server fields.
 					Defines.STFriend stFriendTemp = SharedData._listFriendLine.Find( delegate( Defines.STFriend element ) {
-						return ( element._iFriendTeamID == stFriendLine._iFriendTeamID );
+						return ( 0 == element._strMid.CompareTo( stFriendLine._strMid ) );
 					});
 					if( null != stFriendTemp )
 					{
@@ -744,7 +743,7 @@ public class HomeFriendsLinePenel : PopupScene
 				Defines.STFriend stFriendLine = (Defines.STFriend)button._obj;
 				HomeFriendsLine._this._stFriendSelect = stFriendLine;
 				Defines.STFriend stFriendTemp = SharedData._listFriendLine.Find( delegate( Defines.STFriend element ) {
-					return ( element._iFriendTeamID == stFriendLine._iFriendTeamID );
+					return ( 0 == element._strMid.CompareTo( stFriendLine._strMid ) );
 				});
 				if( null != stFriendTemp )
 				{
@@ -768,7 +767,7 @@ public class HomeFriendsLinePenel : PopupScene
 				Defines.STFriend stFriendLine = (Defines.STFriend)button._obj;
 				HomeFriendsLine._this._stFriendSelect = stFriendLine;
 				Defines.STFriend stFriendTemp = SharedData._listFriendLine.Find( delegate( Defines.STFriend element ) {
-					return ( element._iFriendTeamID == stFriendLine._iFriendTeamID );
+					return ( 0 == element._strMid.CompareTo( stFriendLine._strMid ) );
 				});
 				if( null != stFriendTemp )
 				{
