@@ -283,7 +283,10 @@ public class HomeSheet
 						stMissionSheet.strDesc2 = string.Format(sTemplete, stMissionSheet.iReward);
 						break;
 					case E_QUEST_REWARD.LETTER_BOX_GROUP_ID:
-						stMissionSheet.strDesc2 = string.Format( sTemplete, StringData.dicItemInfo[stMissionSheet.iReward].GetDesc() );
+						if(StringData.dicItemInfo.ContainsKey(stMissionSheet.iReward))
+						{
+							stMissionSheet.strDesc2 = string.Format( sTemplete, StringData.dicItemInfo[stMissionSheet.iReward].GetDesc() );
+						}
 						break;
 					}
 
