@@ -76,12 +76,12 @@ public class HomeSystemBar : MonoBehaviour
 			string[] txts = strNoti.Split(new char[] {'_'});
 			Dictionary<string, string> _dicData = new Dictionary<string, string>();
 			int idx = 1;
-			while(idx < txts.Length)
+			while(idx + 1 < txts.Length)
 			{
 				string strKey = txts[idx++];
 				string param = txts[idx++];
 				
-				_dicData.Add(strKey, param);
+				_dicData[strKey] = param;
 			}
 			
 			// Keys are numeric MessengerKey values per language; other languages use COMMENT23. No
