@@ -201,6 +201,7 @@ public class InTrade : PopupScene {
 				}
 				for (int j = 0; j < this._SelectPlayerList.Count; j++) {
 					this._SelectPlayerList[j]._PlayerList.SetPlayer(this._SelectPlayerList[j]._PlayerList.gameObject.name, null);
+					this._SelectPlayerList[j]._PlayerList.gameObject.SetActive(false);
 					this._SelectPlayerList[j]._SelectPlayer = false;
 				}
 				this.SetPlayerList();
