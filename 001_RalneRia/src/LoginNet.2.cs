@@ -261,9 +261,8 @@ public partial class LoginNet : BaseNet {
                 // A row that matches the previous row's goal difference, points and goals takes
                 // the same rank. Otherwise the rank is its 1-based position, which skips numbers
                 // after a tie. For example, two teams tied for 2nd are followed by 4th. The
-                // starting values are all zero, so a first row with 0 points, 0 difference and 0
-                // goals gets rank 0 instead of 1.
-                if (nOldGD == stLeagueTable.sGD && nOldPts == stLeagueTable.sPts && nOldGoals == stLeagueTable.sGoals) {
+                // first row has no previous row to match, so it always takes rank 1.
+                if (i > 0 && nOldGD == stLeagueTable.sGD && nOldPts == stLeagueTable.sPts && nOldGoals == stLeagueTable.sGoals) {
                     stLeagueTable.iRank = nOldRank;
                 } else {
                     // The rank is cast to byte, so positions above 255 wrap.
