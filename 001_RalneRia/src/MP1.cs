@@ -843,11 +843,11 @@ public class MP1 : PopupScene {
             E_PLAYER_AB_TYPE_CATEGORY eKey = (E_PLAYER_AB_TYPE_CATEGORY)key;
             if(dic1.ContainsKey(eKey)) {
                 _aiBarDataLPlus[GetPosAB(eKey)] += dic1[eKey];
-                _aiGraphDataL[GetPosAB(eKey)] += dic1[eKey];
+                _aiGraphDataL[GetPosAB(eKey) < 2 ? GetPosAB(eKey) : 7 - GetPosAB(eKey)] += dic1[eKey];
             }
             if(dic2.ContainsKey(eKey)) {
                 _aiBarDataRPlus[GetPosAB(eKey)] += dic2[eKey];
-                _aiGraphDataR[GetPosAB(eKey)] += dic2[eKey];
+                _aiGraphDataR[GetPosAB(eKey) < 2 ? GetPosAB(eKey) : 7 - GetPosAB(eKey)] += dic2[eKey];
             }
         }
 
