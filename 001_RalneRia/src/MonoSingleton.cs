@@ -23,12 +23,17 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 				// Create new instance if one doesn't already exist.
 				if (m_Instance == null){
 					// We still don't have any running instances of the - so we create a new one
-					m_Instance = new GameObject(typeof(T).ToString(), typeof(T)).GetComponent<T>();
+					T created = new GameObject(typeof(T).ToString(), typeof(T)).GetComponent<T>();
+					// Awake has already claimed and initialized the new component if it ran.
+					bool initializedInAwake = m_Instance != null;
+					m_Instance = created;
 					
 					if (m_Instance == null){
 						Debug.LogError("Problem during the creation of " + typeof(T).ToString());
 					}
-					m_Instance.Initialize();
+					if (!initializedInAwake){
+						m_Instance.Initialize();
+					}
 				}
 			}
 
