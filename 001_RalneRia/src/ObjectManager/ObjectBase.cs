@@ -53,10 +53,12 @@ namespace ObjectManager
             m_name = resourcename;
             try
             {
-                FileStream file = File.Open(resourcename, FileMode.Open, FileAccess.Read);
-
-                byte[] contents = new byte[file.Length];
-                file.Read(contents, 0, (int)file.Length);
+                byte[] contents;
+                using (FileStream file = File.Open(resourcename, FileMode.Open, FileAccess.Read))
+                {
+                    contents = new byte[file.Length];
+                    file.Read(contents, 0, (int)file.Length);
+                }
              
                 Texture2D texture = new Texture2D(1, 1, tf, false);
 
