@@ -162,6 +162,8 @@ namespace Patch
                 }
                 else
                 {
+                    m_web.Dispose();
+                    m_web = null;
                     m_patchManager.StopPatch(m_fileversion);
                 }
             }
