@@ -125,7 +125,7 @@ public class Patchs : MonoBehaviour
     {
 		SetGauge("Patch/bar", iWidth, fProgress);
 		
-		if(iCur == iTotal && fProgress == 100)
+		if(iCur == iTotal && fProgress >= 1)
 			AMisc.SetTextDynamic("Patch/font", string.Format("{0} [{1}/{2}]", StringData.dicNetworkMsg[3].GetDesc(), iCur, iTotal));
 		else
 			AMisc.SetTextDynamic("Patch/font", string.Format("{0} [{1}/{2}]", StringData.dicNetworkMsg[2].GetDesc(), iCur, iTotal));
@@ -348,7 +348,7 @@ public class Patchs : MonoBehaviour
 			return 0;
 		}
 		
-		SetPatch(_iCurrent, _iTotal, BAR_LENGTH, 100);
+		SetPatch(_iCurrent, _iTotal, BAR_LENGTH, 1);
 		
 		string strError = www.error;
 		if(null != strError)
@@ -445,11 +445,11 @@ public class Patchs : MonoBehaviour
 		{
 			_bEnd = true;
 			_delegatePatchComplete();
-			SetPatch(_iCurrent, _iTotal, BAR_LENGTH, 100);
+			SetPatch(_iCurrent, _iTotal, BAR_LENGTH, 1);
 		}
 		else
 		{
-			SetPatch(_iCurrent, _iTotal, BAR_LENGTH, 100);
+			SetPatch(_iCurrent, _iTotal, BAR_LENGTH, 1);
 		}
 	}
 }
