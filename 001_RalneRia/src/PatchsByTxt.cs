@@ -169,6 +169,11 @@ public class PatchsByTxt : MonoBehaviour {
                             break;
                     }
                 }
+                else
+                {
+                    Debug2.Log(www.error);
+                    BaseScene.Toast(www.error, 3f);
+                }
                 www = null;
                 break;
             }
@@ -305,7 +310,7 @@ public class PatchsByTxt : MonoBehaviour {
 
     public void SetPatch(int iCur, int iTotal, int iWidth, float fProgress)
     {
-		SetGauge("Patch/bar", iWidth, fProgress);
+		SetGauge("Patch/bar", iWidth, Mathf.Min(fProgress, 1f));
 		
 		if(iCur == iTotal && fProgress == 100)
 			AMisc.SetTextDynamic("Patch/font", string.Format("{0} [{1}/{2}]", StringData.dicNetworkMsg[3].GetDesc(), iCur, iTotal));
