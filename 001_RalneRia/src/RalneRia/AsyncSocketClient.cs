@@ -126,11 +126,21 @@ namespace RalneRia {
 		private void _ReceiveCallback( IAsyncResult asyncResult_ ) {
 			var state = asyncResult_.AsyncState as SyncState;
 			if( state != null ) {
-				var readSize = state.socket.EndReceive( asyncResult_ );
-				// Zero bytes means the server closed the connection. The same buffer is reused by
-				// the next read, so receivers must copy what they keep.
+				int readSize;
+				try {
+					readSize = state.socket.EndReceive( asyncResult_ );
+				}
+				catch( Exception exception ) {
+					_SystemLog( string.Format( "RECEIVE_EXCEPTION \n {0}", exception.ToString() ) );
+					Shutdown();
+					return;
+				}
+				// Zero bytes means the server closed the connection. Receivers get their own copy
+				// of just the bytes read, since the buffer is reused by the next read.
 				if( readSize > 0 ) {
-					OnReceive( state.bufferByteArray );
+					var received = new byte[readSize];
+					Array.Copy( state.bufferByteArray, received, readSize );
+					OnReceive( received );
                     state.socket.BeginReceive(state.bufferByteArray, 0, state.bufferByteArray.Length, SocketFlags.None, _ReceiveCallback, state);
 				}
 				else {
