@@ -75,18 +75,20 @@ namespace RalneRia {
         {
 			// Clients are closed before the listener. The list is emptied so a later broadcast
 			// touches no closed socket.
-			foreach( var clientInfoData in _clientInfoList ) {
-				if( clientInfoData.socket != null ) {
-					try {
-						clientInfoData.socket.Shutdown( SocketShutdown.Both );
+			lock( _clientInfoList ) {
+				foreach( var clientInfoData in _clientInfoList ) {
+					if( clientInfoData.socket != null ) {
+						try {
+							clientInfoData.socket.Shutdown( SocketShutdown.Both );
+						}
+						catch( Exception exception ) {
+							UnityEngine.Debug.LogException( exception );
+						}
+						clientInfoData.socket.Close();
 					}
-					catch( Exception exception ) {
-						UnityEngine.Debug.LogException( exception );
-					}
-					clientInfoData.socket.Close();
 				}
+				_clientInfoList.Clear();
 			}
-			_clientInfoList.Clear();
 			if( _socketServer != null ) {
 				try {
 					// A listening socket is not Connected, so normally only Close runs here.
@@ -115,13 +117,21 @@ namespace RalneRia {
 		private void _AcceptCallback( IAsyncResult _asyncResult ) {
 			var serverSocket = (Socket)_asyncResult.AsyncState;
 			if( serverSocket != null ) {
-				Socket acceptedClient = serverSocket.EndAccept( _asyncResult );
+				Socket acceptedClient;
+				try {
+					acceptedClient = serverSocket.EndAccept( _asyncResult );
+				}
+				catch( ObjectDisposedException ) {
+					return;
+				}
 				if( acceptedClient != null ) {
 					ClientInfoData clientInfoData = new ClientInfoData();
 					clientInfoData.socket = acceptedClient;
 					// Registered before receiving starts, so a broadcast made on
 					// COMPLETE_ACCEPT_CLIENT already reaches this client.
-					_clientInfoList.Add( clientInfoData );
+					lock( _clientInfoList ) {
+						_clientInfoList.Add( clientInfoData );
+					}
 					
                     _ProcessNetworkEvent( NetworkEventType.COMPLETE_ACCEPT_CLIENT );
 					
@@ -145,10 +155,23 @@ namespace RalneRia {
 		private void _ReceiveCallback( IAsyncResult _asyncResult ) {
 			var clientInfo = _asyncResult.AsyncState as ClientInfoData;
 			if( clientInfo != null ) {
-				var readSize = clientInfo.socket.EndReceive( _asyncResult );
+				int readSize;
+				try {
+					readSize = clientInfo.socket.EndReceive( _asyncResult );
+				}
+				catch( ObjectDisposedException ) {
+					return;
+				}
+				catch( SocketException exception ) {
+					UnityEngine.Debug.LogException( exception );
+					_RemoveClient( clientInfo );
+					return;
+				}
 				// Zero bytes means the client closed, and it is removed from the broadcast list.
 				if( readSize > 0 ) {
-					OnReceive( clientInfo.byteArray );
+					var receivedBytes = new byte[readSize];
+					Array.Copy( clientInfo.byteArray, receivedBytes, readSize );
+					OnReceive( receivedBytes );
 					clientInfo.socket.BeginReceive( clientInfo.byteArray, 0, clientInfo.byteArray.Length, SocketFlags.None, new AsyncCallback( _ReceiveCallback ), clientInfo );
 				}
 				else {
@@ -169,8 +192,10 @@ namespace RalneRia {
 		/// </summary>
 		public void SendToAllClients( byte[] byteArray_, int _size ) {
 			try {
-				foreach( var clientInfoData in _clientInfoList ) {
-					clientInfoData.socket.BeginSend( byteArray_, 0, _size, SocketFlags.None, new AsyncCallback( _SendCallback ), clientInfoData );
+				lock( _clientInfoList ) {
+					foreach( var clientInfoData in _clientInfoList.ToArray() ) {
+						clientInfoData.socket.BeginSend( byteArray_, 0, _size, SocketFlags.None, new AsyncCallback( _SendCallback ), clientInfoData );
+					}
 				}
 			}
 			catch( Exception exception ) {
@@ -180,9 +205,14 @@ namespace RalneRia {
 		private void _SendCallback( IAsyncResult _asyncResult ) {
 			var syncInfo = _asyncResult.AsyncState as ClientInfoData;
 			if( syncInfo != null ) {
-				int sendedSize = syncInfo.socket.EndSend( _asyncResult );
-				if( sendedSize <= 0 ) {
-					_RemoveClient( syncInfo );
+				try {
+					int sendedSize = syncInfo.socket.EndSend( _asyncResult );
+					if( sendedSize <= 0 ) {
+						_RemoveClient( syncInfo );
+					}
+				}
+				catch( Exception exception ) {
+					UnityEngine.Debug.LogException( exception );
 				}
 			}
 		}
@@ -209,7 +239,9 @@ namespace RalneRia {
 					UnityEngine.Debug.LogException( exception );
 				}
 				_clientInfoData.socket.Close();
-				_clientInfoList.Remove( _clientInfoData );
+				lock( _clientInfoList ) {
+					_clientInfoList.Remove( _clientInfoData );
+				}
 
                 _ProcessNetworkEvent(NetworkEventType.DISCONNECT_CLIENT);
 			}
