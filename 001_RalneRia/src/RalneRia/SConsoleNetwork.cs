@@ -19,9 +19,9 @@ public class SConsoleNetwork
 
 	float _lastSendTimeS = 0;
 
-	bool _isPause = false;
-	bool _canStep = false;
-	bool _errorPause = false;
+	volatile bool _isPause = false;
+	volatile bool _canStep = false;
+	volatile bool _errorPause = false;
 
 	SConsoleType _consoleType;
 	
@@ -511,6 +511,7 @@ public class SConsoleNetwork
 							_canStep = false;
 							break;
 						}
+						System.Threading.Thread.Sleep(1);
 					}
 				}
 			}
