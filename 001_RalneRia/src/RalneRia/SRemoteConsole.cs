@@ -223,8 +223,11 @@ public static class SRemoteConsole
 		{
 			if (_consoleNetwork != null)
 			{			
-				_accumulateTimeS += Time.timeScale / Time.deltaTime; 
-				_frameCount++;
+				if (Time.deltaTime > 0)
+				{
+					_accumulateTimeS += Time.timeScale / Time.deltaTime; 
+					_frameCount++;
+				}
 
 				//send profile
                 float duration = _consoleNetwork.profileRefreshIntervalTimeS;
