@@ -281,8 +281,6 @@ public class RankPopup : T3Popup
 		_btnMatch.SetCollide(true);
 		_btnMatch.sprite.color = _ColorN;
 		_btnMatch.sprite.Commit ();
-
-		_bMatch = true;
 	}
 
 	public override void Back () 
@@ -317,7 +315,8 @@ public class RankPopup : T3Popup
 		// on open.
 		SMainMenu._this._scrStatusBar.SetVisibleHelp(true);
 		// BottomMenu On
-		SRank._this.BottomMenu(true);
+		if(null != SRank._this)
+			SRank._this.BottomMenu(true);
 
 		_bMatch = false;
 	}
