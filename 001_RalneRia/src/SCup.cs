@@ -663,6 +663,7 @@ public class SCup : GameScene
 		_season._adapterSeason.GetScrollView().gameObject.SetActive( true );
 		_season._adapterSeason.SetData(ref _listCup, ref listCupMatch) ;
 		_season._adapterSeason.notifyDataSetChanged( true );
+		AMisc.Progress();
 	}
 	
 	public void ResponseCupRound( int iDisqualifiedRound, int iGamesId, int iGamesType, int iRound, List< Defines.STCupRoundInfo > listCupRound )
