@@ -409,7 +409,7 @@ public class SHome : GameScene
                 }
             }
         }
-        bool bIsNewMission = IsNewMission();
+        bool bIsNewMission = HomeSheet.Instance.listMissionSheet != null && IsNewMission();
         if (HomeSheet.Instance.listMissionSheet != null)
         {
             List<Defines.STMissionSheet> listMission = HomeSheet.Instance.listMissionSheet;
@@ -1124,9 +1124,13 @@ public class SHome : GameScene
         {
             HomeMessages._this.ResponseGetInfoTeamLetterBox(listMessage);
         }
-        // Runs outside the null check above, so this line needs an open HomeMessages popup. The
-        // progress indicator closes only once the load counter has passed 1, meaning two loads
-        // have finished.
+        // With no open HomeMessages popup the progress indicator is closed at once. Otherwise it
+        // closes only once the load counter has passed 1, meaning two loads have finished.
+        if (null == HomeMessages._this)
+        {
+            AMisc.Progress(false, true, -1);
+            return;
+        }
         HomeMessages._this._iLoadDoneCount++;
 
         if( HomeMessages._this._iLoadDoneCount > 1)
