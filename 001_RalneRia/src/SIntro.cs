@@ -67,6 +67,12 @@ public class Intro51LoginWeb
 				_webLogin.Clear();
 				_webLogin = null;
 			}
+
+			if( retVal != 0 )
+			{
+				AMisc.Progress(false, true);
+				return;
+			}
 		}
 		else if( message.args.ContainsKey( "loginSnsInfo" ))
 		{
@@ -89,8 +95,8 @@ public class Intro51LoginWeb
 			}
 		}	
 
-		// This runs for every message, including ones with neither key, while Error and Close call
-		// Progress with false instead.
+		// This runs for every other message, including ones with neither key; a failed login, Error
+		// and Close call Progress with false instead.
 		AMisc.Progress( true, true );
 	}
 
@@ -128,6 +134,13 @@ public class Intro51LoginWeb
 	{
 		Debug.Log("ResponseGoogleLogin");
 
+		if( enumResult != (int)UnitDefine.ERROR_CODE.HSE_OK )
+		{
+			SIntro.InitLoginData(false);
+			AMisc.Progress(false, true);
+			return;
+		}
+
 		// Only the first length bytes are decoded for storage, but RequestLoginEx sends the whole
 		// arrays using their full Length.
 		string strID = Encoding.UTF8.GetString( _pLoginID, 0, _lenLoginID );
@@ -148,6 +161,13 @@ public class Intro51LoginWeb
 
 	public static void ResponseAfricaLogin(int enumResult, int _lenLoginID, byte[] _pLoginID, int _LenToken, byte[] _pLoginToken)
 	{
+		if( enumResult != (int)UnitDefine.ERROR_CODE.HSE_OK )
+		{
+			SIntro.InitLoginData(false);
+			AMisc.Progress(false, true);
+			return;
+		}
+
 		string strID = Encoding.UTF8.GetString( _pLoginID, 0, _lenLoginID );
 		string strToken = Encoding.UTF8.GetString( _pLoginToken, 0, _LenToken );
 		
