@@ -124,6 +124,8 @@ public class LeagueTests
 		Assert.Equal(new[] { 1, 1, -1 }, SharedData.listLeagueTable.Take(3).Select(t => t.iUpDown));
 		Assert.Equal(11, SharedData.listLeagueTable.Count);
 
+		// A padding row asks for nothing and leaves the rows tappable.
+		Game.Tap("RegularList3 25");
 		Game.Tap("RegularList1 25");
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestOtherTeamInfo2__)).Pop(out int user).Pop(out int team);
 		Assert.Equal((41, 77), (user, team));

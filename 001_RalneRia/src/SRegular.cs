@@ -56,7 +56,8 @@ public class SRegular : GameScene
     List<Defines.STLeagueTable> _listLeagueTable;
 
     /// <summary>
-    /// Set when a row is tapped so a second tap cannot send another team request.
+    /// Set when a row's team request is sent, so a second tap cannot send another; MP2L clears it
+    /// once its lineup is shown.
     /// </summary>
     public bool _bOneTouch = false;
 
@@ -224,8 +225,6 @@ public class SRegular : GameScene
 				break;
             case (int)TAG_NUMBER.TAG_REGULAR_LIST:
                 {
-                    _bOneTouch = true;
-
                     // Rows without a user number or team id, such as padding rows, send no
                     // request.
                     Defines.STLeagueTable stLeagueTable = ((RegularList)button._obj)._stLeagueTable;
@@ -236,6 +235,7 @@ public class SRegular : GameScene
 
 						if(0 != iUserNumber && 0 != iTeamID)
 						{
+	                        _bOneTouch = _loginNet._socket.IsConnected();
 	                        Request((int)E_REQUEST_TYPE.E_REQUEST_OTHER_TEAMINFO, iUserNumber, iTeamID);
 						}
                     }
