@@ -255,7 +255,7 @@ public class SResultInfo : GameScene
                 case E_GAMESTYPE.ROOKIELG:
                 case E_GAMESTYPE.AMALG:
                 case E_GAMESTYPE.PROLG:
-                    PTS = stTeamHistory.sConc.ToString();
+                    PTS = stTeamHistory.fPoint.ToString();
                     break;
             }
             
@@ -511,7 +511,7 @@ public class SResultInfo : GameScene
                     case E_GAMESTYPE.ROOKIELG:
                     case E_GAMESTYPE.AMALG:
                     case E_GAMESTYPE.PROLG:
-                        PTS = stData.sConc.ToString();
+                        PTS = stData.fPoint.ToString();
                         break;
                     
                 }
