@@ -143,9 +143,9 @@ public class SSetting : GameScene
 		int iFX = GetPrefFX();
 		int iPush = GetPrefPush();
 		
-		// Only BGM and FX get their button image here. iPush is read, but _btn12Push keeps
-		// whatever image the scene gave it until it is first toggled.
+		// Each toggle button gets the image matching its stored preference here.
 		SetOnOff(iBGM, ref _btn11BGM);
+		SetOnOff(iPush, ref _btn12Push);
 		SetOnOff(iFX, ref _btn13FX);
 		
 		SetOption();
