@@ -720,8 +720,9 @@ public class SShop : GameScene
 			this._iChangeTeamNameType = 4;
 			this._popupChangeTeamName = ChangeTeamNamePopup.InstantiatePrefab(this.gameObject, new object[]{this._iChangeTeamNameType});
 
-			// ShopPopupBuy._this is used here without a null check, unlike the check further down.
-			ShopPopupBuy._this.SetAction(null);
+			// ShopPopupBuy._this is checked for null here, like the check further down.
+			if(null != ShopPopupBuy._this)
+				ShopPopupBuy._this.SetAction(null);
 
 		}
 		else
