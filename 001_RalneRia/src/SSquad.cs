@@ -762,8 +762,7 @@ public class SSquad : GameScene {
 					break;
 				case T3BaseButtonTAG.SQUAD_TEAM_BUTTON_OK:
 				case T3BaseButtonTAG.SQUAD_TEAM_BUTTON_CANCEL:
-					// The lock is set here but not cleared on this path; PopupOff only slides the
-					// popup out.
+					// SquadPopup.MoveOutTweenEnd releases the lock once the popup has slid out.
 					_bTouchLock	= true;
 					PopupOff();
 					_scrSquadField._scrMemberSorts.MoveOut();
@@ -1870,6 +1869,8 @@ public class SSquad : GameScene {
 
 	private void E_REQUEST_RELEASEPLAYER() {
 		if(null != _stSelectPlayer) {
+			_listParam.Clear();
+			_listParam.Add((Int64)((UInt64)_stSelectPlayer.ui64PlayerID));
 			Request((int)SSquad.E_REQUEST_TYPE.E_REQUEST_RELEASEPLAYER, (Int64)((UInt64)_stSelectPlayer.ui64PlayerID));
 		}
 	}
