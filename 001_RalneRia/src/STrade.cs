@@ -121,6 +121,7 @@ public class STrade : GameScene
 					// Uses _stInTrade without a null check, which holds because PageState only
 					// becomes true after the panel exists.
 					_stInTrade.gameObject.transform.localPosition = new Vector3(1500, _stInTrade.gameObject.transform.position.y, _stInTrade.gameObject.transform.position.z);
+					TradeList._this._StatusBarState = false;
 					SMainMenu._this._scrStatusBar.Down();
 				}
 				break;
