@@ -282,6 +282,8 @@ public class STutorial : PopupScene
 
 	private bool _bPreventTouchForCoroutine;
 
+	private int _iMoveNextSeq;
+
 
 	//-------------------------------------------------
 
@@ -885,8 +887,21 @@ public class STutorial : PopupScene
 	private void Next(float fDelay = 0, int iPage = -1)
 	{
 		StopCoroutine("MoveNextPage");
+
+		_iMoveNextSeq++;
 		
 		StartCoroutine(MoveNextPage(fDelay, iPage));
+	}
+
+	private static void RestoreGOLayers()
+	{
+		foreach (KeyValuePair<string, STGo> kvp in _dicGO)
+		{
+			if (null != kvp.Value.go)
+			{
+				kvp.Value.go.layer = kvp.Value.iLayerBefore;
+			}
+		}
 	}
 
 	/// <summary>
@@ -895,9 +910,16 @@ public class STutorial : PopupScene
 	private IEnumerator MoveNextPage(float fDelay, int iPage = -1)
 	{
 		// Touches are ignored while the delay runs, so a tap cannot advance twice.
+		int iSeq = _iMoveNextSeq;
+
 		_bPreventTouchForCoroutine = true;
 		
 		yield return new WaitForSeconds(fDelay);
+
+		if (iSeq != _iMoveNextSeq)
+		{
+			yield break;
+		}
 		
 		_bPreventTouchForCoroutine = false;
 		
@@ -925,6 +947,8 @@ public class STutorial : PopupScene
 		{
 			_listPage.Clear();
 
+			RestoreGOLayers();
+
 			_dicGO.Clear();
 
 			_textGirlL = null;
@@ -947,6 +971,7 @@ public class STutorial : PopupScene
 			if (null != strNextScene)
 			{
 				_listPage.Clear();
+				RestoreGOLayers();
 				_dicGO.Clear();
 				
 				Calc(strNextScene);
@@ -1053,7 +1078,7 @@ public class STutorial : PopupScene
 				}
 			}
 			
-			// The original layer is kept in STGo so that StartTutorial can restore it.
+			// The original layer is kept in STGo so that it is restored when the map is cleared.
 			if (null != node["layer"] && null != goSTGo.go)
 			{
 				goSTGo.go.layer = node["layer"].AsInt;
