@@ -28,6 +28,12 @@ public class WorldChallengeTests
 	{
 		Game.Home(server);
 		Game.Tap("SMainMenu/btnLeague 8604");
+		Open(server, type, level, levelsClear, continents, continentsClear);
+	}
+
+	// From the league page.
+	static void Open(ServerSide server, E_GAMESTYPE type, int level, byte levelsClear, Action<COut> continents, byte continentsClear)
+	{
 		TestRun.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(SLeague)).Length > 0 && !T3Loading.IsRun());
 		Game.Tap("SLeague/btnWChallenge 8609");
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestWcLevelInfo__));
@@ -112,9 +118,16 @@ public class WorldChallengeTests
 	{
 		using var server = new ServerSide();
 		// The team plays at level 1 of the amateur league; this level takes level 0 at most.
-		Challenge(server, E_GAMESTYPE.AMALG, 0, 0, b => b.Push(2).Push(1).Push(0).Push(0).Push(1).Push(2).Push(0).Push(0).Push(1), 0);
+		Action<COut> continents = b => b.Push(2).Push(1).Push(0).Push(0).Push(1).Push(2).Push(0).Push(0).Push(1);
+		Challenge(server, E_GAMESTYPE.AMALG, 0, 0, continents, 0);
 		Assert.NotNull(GameObject.Find("SWChallenge/_listLevelBtn0/sprLock"));
 		Assert.NotNull(GameObject.Find("SWChallenge/_listContinentBtn0/_sprLock"));
 		Assert.Null(GameObject.Find("SWChallenge/_listContinentBtn0/_sprBack"));
+
+		// Opened again, with that locked level kept from this visit: it opens at it.
+		TestRun.Until(() => !T3Loading.IsRun());
+		Game.Tap("SMainMenu/btnBackScene 8000");
+		TestRun.Until(() => SWChallenge._this == null);
+		Open(server, E_GAMESTYPE.AMALG, 0, 0, continents, 0);
 	}
 }

@@ -108,12 +108,15 @@ public class SWChallenge : GameScene
 		else 
 		{
 			// Walks down from the saved level to the highest one still unlocked. If none is
-			// unlocked the loop ends at NONE, and SetLevel then looks up key -1 in _dicLevel.
+			// unlocked, NORMAL is selected.
 			while (_iSelectLevel >= LEVEL.NORMAL) {
 				if (CheckLevel(_iSelectLevel)) {
 					break;
 				}
 				_iSelectLevel -= 1;
+			}
+			if (_iSelectLevel < LEVEL.NORMAL) {
+				_iSelectLevel = LEVEL.NORMAL;
 			}
 		}
 		
