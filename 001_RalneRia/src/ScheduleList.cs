@@ -89,6 +89,7 @@ public class ScheduleList : MonoBehaviour
 
 			AMisc.SetTextDynamic(_dfontTeamName, _stSchedule.strTeamName);
 			AMisc.SetImageByWeb(_sprEmblem.gameObject, string.Format("emb{0}", _stSchedule.iEmblem), "emblem");
+			AMisc.SetVisibleGo(_btnResult.gameObject, true);
 
 			_goPSO.SetActive(false);
 
@@ -209,8 +210,8 @@ public class ScheduleList : MonoBehaviour
 			_sprScore.transform.localScale = new Vector3(0.0001f, 0.0001f, 0.0001f);
 			_sprReward.transform.localScale = new Vector3(0.0001f, 0.0001f, 0.0001f);
 			AMisc.SetImage(_sprEmblem, AMiscGame._texTrans, false);
-			// Empty slots hide the button object, but nothing in the filled branch shows it again,
-			// so reusing a row relies on it being made visible elsewhere.
+			// Empty slots hide the button object; the filled branch shows it again when the row
+			// is reused.
 			AMisc.SetVisibleGo(_btnResult.gameObject, false);
 			_goPSO.SetActive(false);
 		}
