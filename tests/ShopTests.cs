@@ -51,6 +51,15 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void APacksRareCardIsRevealedAndTheOpeningGoesOnToTheNextCard()
+	{
+		using var server = new ServerSide();
+		BuyPack(server, 6, 6, E_CARDGRADE.E_CARDGRADE_RARE);
+		// Each card joins the team's cards as it is drawn: the second once the rare one is revealed.
+		TestRun.Until(() => SharedData.stTeamInfo.listPlayer.Count == Team.Players + 2);
+	}
+
+	[Fact]
 	public void ARevealsPotentialFilterDiscardsTheCardsUpToItAndACardChosenIsDiscardedOnceConfirmed()
 	{
 		using var server = new ServerSide();
@@ -264,14 +273,14 @@ public class ShopTests
 		TestRun.Until(() => SShop._this != null && !T3Loading.IsRun());
 	}
 
-	// The shop's pack bought, answered with two cards of these potentials (type 11) and the fund left; gives the item asked for.
-	static int BuyPack(ServerSide server, int first, int second)
+	// The shop's pack bought, answered with two cards of these potentials (type 11), the first of this grade, and the fund left; gives the item asked for.
+	static int BuyPack(ServerSide server, int first, int second, E_CARDGRADE grade = E_CARDGRADE.E_CARDGRADE_NORMAL)
 	{
 		Shop(server);
 		Pick("SShop/btnCards 5401", "si0/ShopItem2", "Player pack");
 		Game.Tap("ShopPopupBuy/_goBtnbuy 116");
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestBuyItem2__)).Pop(out int item);
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 201, b => b.Push((byte)11).Push(2).Player(18, potential: first).Player(19, potential: second), E_CURRENCY.GAMEMONEY, 95000));
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseBuyItem2__, o => Bought(o, 201, b => b.Push((byte)11).Push(2).Player(18, grade, potential: first).Player(19, potential: second), E_CURRENCY.GAMEMONEY, 95000));
 		return item;
 	}
 

@@ -386,11 +386,11 @@ public class ShopUseItemPlayerCard : PopupScene {
 			_goCardBackEffect = null;
 		}
 
-		// Rare grades set no timer in this or any later step, so OnCompleteCardEffectStep3 is
-		// never reached and the draw sequence stops at such a card.
+		// Rare grades play no effect here and go straight on to OnCompleteCardEffectStep3.
 		switch(_stGetCard._stPlayer.ePlayerCardGrade) {
 			case Defines.E_CARDGRADE.E_CARDGRADE_RARE :
 			case Defines.E_CARDGRADE.E_CARDGRADE_STARPLAYER_RARE :
+				iTween.UpdateTime(gameObject, iTween.Hash("time", 0.2f, "oncompletetarget", gameObject, "oncomplete", "OnCompleteCardEffectStep3"));
 				break;
 			case Defines.E_CARDGRADE.E_CARDGRADE_STARPLAYER :
 				_goCardEffect = (GameObject)Instantiate(Resources.Load("Effect/Prefab/Cardopen/allstar_front"));
