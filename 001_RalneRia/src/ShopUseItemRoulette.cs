@@ -200,15 +200,24 @@ public class ShopUseItemRoulette : PopupScene
 	private void MakeItemRoulette()
 	{
 		this._listItemRoulette.Clear();
+		this._iGetIndex = -1;
 		for (int i = 0; i < this._listItemsID.Count; i++)
 		{
-			// IDs with no entry in SharedData.listItems are skipped. _iGetIndex indexes listItems,
-			// so a skipped ID makes it point at a different icon or past the end.
+			// IDs with no entry in SharedData.listItems are skipped, and _iGetIndex is set to the
+			// matching position among the icons that are built.
 			Defines.STItems sTItems = SharedData.listItems.Find((Defines.STItems element) => element._iItemID == this._listItemsID[i]);
 			if (sTItems != null)
 			{
 				this._listItemRoulette.Add(sTItems);
+				if (sTItems._iItemID == this._iGetID)
+				{
+					this._iGetIndex = this._listItemRoulette.Count - 1;
+				}
 			}
+		}
+		if (this._iGetIndex < 0)
+		{
+			this.HideRoulette();
 		}
 	}
 
