@@ -293,11 +293,13 @@ public class SquadDesignation : PopupScene
 
 				case 1:
 					_scrSquadPlayerSelect.SelectSquadPlayer( SquadPlayer.SELECT_SQUAD_PLAYER.UNSELECT );
+					_scrSquadPlayerSelect = null;
 					BaseScene.Toast( StringData.GetStringFromGameText(T3Lua.GetString("SSQUAD", 25)), 3.0f );
 					break;
 
 				case 2:
 					_scrSquadPlayerSelect.SelectSquadPlayer( SquadPlayer.SELECT_SQUAD_PLAYER.UNSELECT );
+					_scrSquadPlayerSelect = null;
 					BaseScene.Toast( StringData.GetStringFromGameText(T3Lua.GetString("SSQUAD", 26)), 3.0f );
 					break;
 			}
@@ -703,6 +705,8 @@ public class SquadDesignation : PopupScene
 
 	private void doAutoDesignation()
 	{
+		SquadPlayerUnselect();
+
 		//..개별 선수 지우기 - 새로하기
 		for( int i=0, n=_listSquadDesignation.Count ; i<n ; i++ )
 		{
