@@ -625,6 +625,7 @@ public partial class SquadField : PopupScene
 		{
 			for (int i = 0; i < listSPR.Count; i++)
 			{
+				listSPR[i]._scrSquadPlayerLeft._scrSquadFieldMoveBtn.SetClean();
 				listSPR[i]._scrSquadPlayerRight._scrSquadFieldMoveBtn.SetClean();
 			}
 			_adapter.SetLock(false, stSquadFieldPlayer._stPlayer.eBestPosAbType);
