@@ -34,10 +34,10 @@ public class SquadFieldAutoLineup : MonoBehaviour
             // Equal categories fall through to the cost and ability ordering below.
             if (a.GetPosAbCategory() != b.GetPosAbCategory())
             {
-                if (a.GetPosAbCategory() != ePosIndex)
-                    return 1;
-                if (b.GetPosAbCategory() != ePosIndex)
+                if (a.GetPosAbCategory() == ePosIndex)
                     return -1;
+                if (b.GetPosAbCategory() == ePosIndex)
+                    return 1;
 
                 if (a.GetPosAbCategory() > b.GetPosAbCategory())
                     return -1;
@@ -209,7 +209,7 @@ public class SquadFieldAutoLineup : MonoBehaviour
             List<STPlayer> PlayersCurrent = listPlayerTemp.Where(row =>
             (row).iTeamFormatIdx1 == 100).ToList();
 
-            PlayersCurrent.Sort((a, b) => { return a.iCostLevel > b.iCostLevel ? 1 : -1; });
+            PlayersCurrent.Sort((a, b) => { return a.iCostLevel.CompareTo(b.iCostLevel); });
 
             for (int i = 0; i < 18 - iCostSum; i++)
             {
@@ -295,6 +295,9 @@ public class SquadFieldAutoLineup : MonoBehaviour
         // The first 18 players in the last sort order get slots 0-17 in order.
         if (PlayersCurrent17.Count < 18)
         {
+            for (int alc = 0; alc < listPlayerTemp.Count; alc++)
+                listPlayerTemp[alc].iTeamFormatIdx1 = 100;
+
             for (int alc = 0; alc < 18; alc++)
             {
                 listPlayerTemp[alc].iTeamFormatIdx1 = alc;
@@ -321,20 +324,23 @@ public class SquadFieldAutoLineup : MonoBehaviour
         if (_dicTable.ContainsKey(ePos) == false)
             return 0;
 
+        int iZeroIdx = 0;
+
         for (int end = _dicTable[ePos].Count - 1; end >= 0; end--)
         {
             // iPlayerAdd and iCost come in by ref and keep adding up over all cost levels tried
             // for this position. Once the matches run out, the remaining slots are skipped.
-            if (listPlayerZero.Count <= iPlayerAdd)
+            if (listPlayerZero.Count <= iZeroIdx)
                 continue;
 
             // Skips a slot when the next player would go over the remaining budget.
-            if ((RemainCost - iCost) < (listPlayerZero[iPlayerAdd]).iCostLevel)
+            if ((RemainCost - iCost) < (listPlayerZero[iZeroIdx]).iCostLevel)
                 continue;
 
-            listPlayerZero[iPlayerAdd].iTeamFormatIdx1 = _dicTable[ePos][end];
-            iCost = iCost + listPlayerZero[iPlayerAdd].iCostLevel;
+            listPlayerZero[iZeroIdx].iTeamFormatIdx1 = _dicTable[ePos][end];
+            iCost = iCost + listPlayerZero[iZeroIdx].iCostLevel;
             iPlayerAdd = iPlayerAdd + 1;
+            iZeroIdx = iZeroIdx + 1;
 
             _dicTable[ePos].RemoveAt(end);
         }
