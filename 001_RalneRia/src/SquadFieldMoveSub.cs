@@ -45,13 +45,13 @@ public class SquadFieldMoveSub : PopupScene
 		}
 		_goMove.transform.localPosition = new Vector3( _goMove.transform.localPosition.x , 30 , _goMove.transform.localPosition.z );
 
-		// This assumes exactly seven bench players; with fewer, listTemp[i] below throws.
+		// Bench players are those at format index 11 to 17; there may be fewer than seven.
 		List<SquadField.STSquadFieldPlayer> listTemp = listSquadFieldPlayer.Where( row => row._iTeamFormatIdx >= 11 && row._iTeamFormatIdx < 18 ).ToList();
 		if( stSquadFieldPlayer._iTeamFormatIdx < 11 ){
 			if( stSquadFieldPlayer._stPlayer.eBestPosAbType == E_PLAYER_POS_AB.GK ){
 				// A goalkeeper may only swap with bench goalkeepers, and an outfield player only
 				// with bench outfielders.
-				for( int i=0 ; i<7 ; i++ ){
+				for( int i=0 ; i<listTemp.Count ; i++ ){
 					if( listTemp[i]._stPlayer.eBestPosAbType == E_PLAYER_POS_AB.GK ){
 						// The slot is chosen by the player's bench number, 11 to 17 giving 0 to 6,
 						// not by list order.
@@ -63,7 +63,7 @@ public class SquadFieldMoveSub : PopupScene
 				}
 			}
 			else{
-				for( int i=0 ; i<7 ; i++ ){
+				for( int i=0 ; i<listTemp.Count ; i++ ){
 					if( listTemp[i]._stPlayer.eBestPosAbType != E_PLAYER_POS_AB.GK ){
 						_listBtnSub[listTemp[i]._iTeamFormatIdx - 11].SetPosAB( -1 );
 					}
@@ -75,7 +75,7 @@ public class SquadFieldMoveSub : PopupScene
 		}
 		else{
 			// Bench-to-bench moves are always allowed.
-			for( int i=0 ; i<7 ; i++ ){
+			for( int i=0 ; i<listTemp.Count ; i++ ){
 				_listBtnSub[listTemp[i]._iTeamFormatIdx - 11].SetPosAB( -1 );
 			}
 		}
