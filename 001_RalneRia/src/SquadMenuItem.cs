@@ -97,12 +97,20 @@ public class SquadMenuItem : PopupScene
 
 	public void Response()
 	{
-		// This rebuild makes new group objects, so the selected group still holds the count from
-		// when it was picked.
+		// This rebuild makes new group objects, so the selected group is matched again by its
+		// param2 value to read the current count.
 		SetItemGroupList();
 		if (_stItemGroupListSelect != null)
 		{
-			AMisc.SetTextDynamic(_dfontItemCount, string.Format("x{0}", _stItemGroupListSelect._iItemCount));
+			int iParam2Value = _stItemGroupListSelect._iParam2Value;
+			Defines.STItemGroupList stItemGroupListNew = _listItemGroupList.Find(element => element._iParam2Value == iParam2Value);
+			int iItemCount = 0;
+			if (stItemGroupListNew != null)
+			{
+				_stItemGroupListSelect = stItemGroupListNew;
+				iItemCount = stItemGroupListNew._iItemCount;
+			}
+			AMisc.SetTextDynamic(_dfontItemCount, string.Format("x{0}", iItemCount));
 		}
 	}
 
