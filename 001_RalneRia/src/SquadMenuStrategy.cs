@@ -441,9 +441,9 @@ public class SquadMenuStrategy : PopupScene
 					OverlappingDraw(Color.yellow);
 
 					// 설정 데이터에 셋팅.
-					_FmtFormation.overlap[_scrSquadPlayerSelect._iIndex].ovrLoc.line	= (vsmMatchFormation.EFmtLocVertical)(iPointIndex / 5);
-					_FmtFormation.overlap[_scrSquadPlayerSelect._iIndex].ovrLoc.seq		= (vsmMatchFormation.EFmtLocHorizontal)(iPointIndex % 5);
-					_FmtFormation.overlap[_scrSquadPlayerSelect._iIndex].ovrType		= vsmMatchFormation.EFmtOverlapType.eFmtOvrTypeAlways;
+					_FmtFormation.overlap[_scrSquadPlayerSelect._stSquadFieldPlayer._iTeamFormatIdx].ovrLoc.line	= (vsmMatchFormation.EFmtLocVertical)(iPointIndex / 5);
+					_FmtFormation.overlap[_scrSquadPlayerSelect._stSquadFieldPlayer._iTeamFormatIdx].ovrLoc.seq		= (vsmMatchFormation.EFmtLocHorizontal)(iPointIndex % 5);
+					_FmtFormation.overlap[_scrSquadPlayerSelect._stSquadFieldPlayer._iTeamFormatIdx].ovrType		= vsmMatchFormation.EFmtOverlapType.eFmtOvrTypeAlways;
 				}
 				else if (-2 == _scrSquadPlayerSelect._iIndex)		// 원위치
 				{
@@ -456,9 +456,9 @@ public class SquadMenuStrategy : PopupScene
 					OverlappingDraw(Color.yellow);
 
 					// 설정 데이터에 셋팅.
-					_FmtFormation.overlap[_scrSquadPlayerSelect._iIndex].ovrLoc.line	= (vsmMatchFormation.EFmtLocVertical)(iPointIndex / 5);
-					_FmtFormation.overlap[_scrSquadPlayerSelect._iIndex].ovrLoc.seq		= (vsmMatchFormation.EFmtLocHorizontal)(iPointIndex % 5);
-					_FmtFormation.overlap[_scrSquadPlayerSelect._iIndex].ovrType		= vsmMatchFormation.EFmtOverlapType.eFmtOvrTypeAlways;
+					_FmtFormation.overlap[_scrSquadPlayerSelect._stSquadFieldPlayer._iTeamFormatIdx].ovrLoc.line	= (vsmMatchFormation.EFmtLocVertical)(iPointIndex / 5);
+					_FmtFormation.overlap[_scrSquadPlayerSelect._stSquadFieldPlayer._iTeamFormatIdx].ovrLoc.seq		= (vsmMatchFormation.EFmtLocHorizontal)(iPointIndex % 5);
+					_FmtFormation.overlap[_scrSquadPlayerSelect._stSquadFieldPlayer._iTeamFormatIdx].ovrType		= vsmMatchFormation.EFmtOverlapType.eFmtOvrTypeAlways;
 				}
 
 				_scrSquadPlayerSelect.SelectSquadPlayer(0);
