@@ -125,6 +125,7 @@ public class SquadPlayer : MonoBehaviour
             {
                 strPlayerName = string.Format("{0}{1}", strPlayerName.Substring(0, 4), "..");
             }
+            _dfontPlayerName.gameObject.SetActive(true);
             AMisc.SetTextDynamic(_dfontPlayerName, strPlayerName);
 
             if (_eLineUp == Defines.E_LINEUP.CENTERLINE)
@@ -485,9 +486,9 @@ public class SquadPlayer : MonoBehaviour
         _atlas_Enchant.SetSprite(_atlas_Enchant.atlas, _atlas_Enchant.atlas.GetIndexByName("atlas_enchant_bg"), false);
         _atlas_EnchantLevel.gameObject.SetActive(true);
         _atlas_EnchantLevel.SetSprite(_atlas_EnchantLevel.atlas, _atlas_EnchantLevel.atlas.GetIndexByName("atlas_enchant_rare"), false);
-        // Unlike the other Allstar accesses, this one has no null guard, so a rare card needs
-        // _atlas_Allstar to be assigned.
-        _atlas_Allstar.gameObject.SetActive(false);
+        // As in SetSquadPlayer and SetPlayer, a card may have no _atlas_Allstar assigned.
+        if (_atlas_Allstar != null)
+            _atlas_Allstar.gameObject.SetActive(false);
     }
 
     /// <summary>
