@@ -212,6 +212,7 @@ public class SquadPopupSave : PopupScene
 		
 		// Scores above 80 are raised to 100 so the ring draws a full circle; scores of 80 or less
 		// keep their share of 100.
+		float fScorePrevReal = fScorePrev;
 		if (80 < fScorePrev)
 		{
 			fScorePrev = 100;
@@ -222,6 +223,7 @@ public class SquadPopupSave : PopupScene
 		
 		_dfontStrengthNextPlus.SetTextDynamic("+0");
 		
+		float fScoreNextReal = fScoreNext;
 		if (80 < fScoreNext)
 		{
 			fScoreNext = 100;
@@ -244,9 +246,9 @@ public class SquadPopupSave : PopupScene
 		_fScoreNextStartPlus = 0;
 		_fScoreNextEndPlus = fScoreNext + fScoreNextPlus;
 		
-		_fScorePrev = fScorePrev;
+		_fScorePrev = fScorePrevReal;
 		_fScorePrevPlus = fScorePrevPlus;
-		_fScoreNext = fScoreNext;
+		_fScoreNext = fScoreNextReal;
 		_fScoreNextPlus = fScoreNextPlus;
 		
 		_goPopup.transform.localPosition = new Vector3(_goPopup.transform.localPosition.x, 30, _goPopup.transform.localPosition.z);
