@@ -245,9 +245,13 @@ public class SquadTeamColor : PopupScene
         // cleared in MoveOut.
         if (0 != iTeamColor && true == _bEffectOn)
         {
-            // The new effect is only a local, so the _goEffectTeamColor fields passed in are never
-            // updated and keep referring to their earlier value.
+            // The new effect is stored back into the _goEffectTeamColor field of its slot so the
+            // next call can destroy it.
             goEffect = EffectPlay("Effect/prefab/Etc/C_Teamcolor");
+            if (goTeamColor == _goTeamColor1)
+                _goEffectTeamColor1 = goEffect;
+            else if (goTeamColor == _goTeamColor2)
+                _goEffectTeamColor2 = goEffect;
             // Placed 112 units right and 3 up from the slot, with z at -100 so it draws in front
             // of the slot.
             goEffect.transform.localPosition = new Vector3(goTeamColor.transform.localPosition.x + 112, goTeamColor.transform.localPosition.y + 3, -100);
@@ -533,7 +537,12 @@ public class SquadTeamColor : PopupScene
                                                 foreach (KeyValuePair<Defines.E_PLAYER_AB_TYPE_CATEGORY, int> stEffect in stData._stTeamColorDataSheet._dicEffect)
                                                     _dicEffectNext[stEffect.Key] -= stEffect.Value;
 
-                                            // Slot 2's bonus is not subtracted before this move;
+                                            TeamColorData.STTeamColorData stData2 = _scrTeamColorData.GetTeamColorData(_iTeamColor2);
+                                            if (null != stData2)
+                                                foreach (KeyValuePair<Defines.E_PLAYER_AB_TYPE_CATEGORY, int> stEffect in stData2._stTeamColorDataSheet._dicEffect)
+                                                    _dicEffectNext[stEffect.Key] -= stEffect.Value;
+
+                                            // Slot 2's bonus is subtracted before this move;
                                             // SetTeamColor adds it again for slot 1, and the call
                                             // below with 0 adds nothing.
                                             SetTeamColor(ref _iTeamColor1, ref _strTeamColor1, ref _strTeamColor1Rank, 
