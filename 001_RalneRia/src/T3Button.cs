@@ -66,10 +66,10 @@ public class T3Button : T3BaseButton
 	{
 		if(bDown)
 		{
-			if(false == IsChecked)
+			if(false == IsChecked && _sprite.color != _colorPress)
 			{
-				// Captured only while unchecked. SetChecked sets the flag before calling this, so
-				// checking keeps the earlier default.
+				// Captured only while unchecked and not already pressed. SetChecked sets the flag
+				// before calling this, so checking keeps the earlier default.
 				_colorDefault = _sprite.color;
 			}
 			_sprite.color = _colorPress;
