@@ -303,10 +303,14 @@ public class T3ButtonManager : MonoBehaviour
 				continue;
 			}
 
+			iIdx = i;
+
 			Vector2 vec2Hit = touch.position;
 			
 			if (touch.phase.Equals(TouchPhase.Began))
 			{
+				_stLongPressed.vec3Hit = Camera.main.ScreenPointToRay (new Vector3 (vec2Hit.x, vec2Hit.y)).origin;
+
 				foreach (Camera camera in _listCamera)
 				{
 					Ray ray = camera.ScreenPointToRay (new Vector3 (vec2Hit.x, vec2Hit.y));
