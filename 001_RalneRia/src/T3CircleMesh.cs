@@ -177,6 +177,7 @@ public class T3CircleMesh : MonoBehaviour
 		if (false == (renderer.sharedMaterial.shader.name.Contains ("TELMELIX/TextureAndColor")))
 		{
 			renderer.sharedMaterial = new Material (Shader.Find ("TELMELIX/TextureAndColor"));
+			UpdateMaterial ();
 		}
 
 		renderer.material.mainTexture = texture;
