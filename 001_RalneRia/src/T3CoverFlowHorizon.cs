@@ -406,12 +406,12 @@ public class T3CoverFlowHorizon : T3ScrollViewHorizon
         // 해당 영역부터 이동 //
         switch (_eAnchor)
         {
-            case eANCHOR.TOP:
             case eANCHOR.LEFT_TOP:
-                _fLimitLeft = transform.position.x + _fCellHalfWidth * 1.05f;
-                _fLimitRight = transform.position.x + _fCellHalfWidth * TIME_JUDGE_SCROLL - width;
+                _fLimitLeft = transform.position.x - _fCellHalfWidth * 1.05f;
+                _fLimitRight = transform.position.x + width + _fCellHalfWidth * 1.05f;
                 break;
 
+            case eANCHOR.TOP:
             case eANCHOR.CENTER:
                 _fLimitLeft = transform.position.x - (_fAddHead + _fCellHalfWidth * 2.0f);
                 _fLimitRight = transform.position.x + (_fAddTail + _fCellHalfWidth * 2.0f);
