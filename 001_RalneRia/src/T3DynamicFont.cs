@@ -131,7 +131,7 @@ public class T3DynamicFont : MonoBehaviour {
     /// </summary>
     void OnDestroy()
     {
-        STFont stf = FindData();
+        STFont stf = (null != _Font) ? FindData() : new STFont();
         for (int i=0; i<stf.list.Count; i++)
         {
             if(this == stf.list[i])
@@ -197,9 +197,9 @@ public class T3DynamicFont : MonoBehaviour {
         STFont stf = null;
         if (_strFontName != _Font.name)
         {
-            if (_dicFont.ContainsKey(_Font.name))
+            if (null != _strFontName && _dicFont.ContainsKey(_strFontName))
             {
-                stf = _dicFont[_Font.name];
+                stf = _dicFont[_strFontName];
                 for (int i=0; i<stf.list.Count; i++)
                 {
                     if (this == stf.list[i])
@@ -626,6 +626,8 @@ public class T3DynamicFont : MonoBehaviour {
                     switch (c)
                     {
                         case 'b':
+                        default:
+                            listTag.Remove(st);
                             break;
                         case 'c':
                             Color32 clr = GetColor32(strValue);
