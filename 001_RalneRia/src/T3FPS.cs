@@ -47,8 +47,9 @@ public class T3FPS : MonoBehaviour
     }
     void OnGUI()
     {
+        if (Event.current.type != EventType.Repaint) return;
         Draw();
-        // Calls Get a second time in the same OnGUI, so each OnGUI pass adds two to the count.
-        GUI.Label(new Rect(10, 10, 100, 20), Get().ToString() + "  ", GetStyle());
+        // Reads the value already counted by Draw, so each frame adds one to the count.
+        GUI.Label(new Rect(10, 10, 100, 20), fFps.ToString() + "  ", GetStyle());
     }
 }

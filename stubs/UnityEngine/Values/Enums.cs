@@ -14,6 +14,11 @@ namespace UnityEngine
 		Menu = 319,
 	}
 
+	public enum EventType
+	{
+		Repaint = 7,
+	}
+
 	public enum CameraClearFlags
 	{
 		Skybox = 1,

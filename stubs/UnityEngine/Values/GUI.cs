@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: the immediate-mode GUI (GUI, GUILayout, GUIStyle, GL); nothing is drawn and no button is ever pressed.
+// Part of the stand-in for the Unity engine: the immediate-mode GUI (GUI, GUILayout, GUIStyle, GL, Event); nothing is drawn and no button is ever pressed.
 namespace UnityEngine
 {
 	public class GUIStyleState
@@ -18,6 +18,12 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 		}
+	}
+
+	public class Event
+	{
+		public static Event current { get; set; }
+		public EventType type { get; set; }
 	}
 
 	public class GUILayout
