@@ -171,6 +171,7 @@ public class T3GL
 	{
 		_fCenterX = Screen.width * 0.5f + fX;
 		_fCenterY = Screen.height * 0.5f + fY;
+		_bInit = true;
 	}
 	
 	public static Vector3 CovertVertex3(float x, float y, float z)
