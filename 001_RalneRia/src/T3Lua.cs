@@ -392,7 +392,7 @@ public class T3Lua
         try
         {
             byte[] Ret = null;
-            Instance.GetInterface().lua_getvar<int, int, byte[]>(strTableName, iIdx1, iIdx2, ref Ret);
+            Instance.GetInterface().lua_getvar<string, int, int, byte[]>(strTableName, strVarName, iIdx1, iIdx2, ref Ret);
             return System.Text.Encoding.ASCII.GetString(Ret);
         }
         catch (Exception e)
