@@ -104,7 +104,7 @@ public class T3ScrollViewVertical : T3BaseScrollView {
 							_fRaitoBar = 0.0f;
 						}
 					}
-					fY = _goScroll.transform.localPosition.y - this.transform.position.y;
+					fY = _goScroll.transform.localPosition.y - this.transform.localPosition.y;
 					_spriteScrolBar.gameObject.transform.localPosition = new Vector3( _spriteScrolBar.gameObject.transform.localPosition.x, _vec3ScrollBarDefault.y + -fY * _fRaitoBar, _spriteScrolBar.gameObject.transform.localPosition.z );
 				}
 
@@ -126,7 +126,7 @@ public class T3ScrollViewVertical : T3BaseScrollView {
 					_goScroll.transform.localPosition = new Vector3( _goScroll.transform.localPosition.x, fGoHeight, _goScroll.transform.localPosition.z );
 					if( true == _bScrollBar )
 					{
-						fY = _goScroll.transform.localPosition.y - this.transform.position.y;
+						fY = _goScroll.transform.localPosition.y - this.transform.localPosition.y;
 						_spriteScrolBar.gameObject.transform.localPosition = new Vector3( _spriteScrolBar.gameObject.transform.localPosition.x, _vec3ScrollBarDefault.y + -fY * _fRaitoBar, _spriteScrolBar.gameObject.transform.localPosition.z );
 					}
 				}
@@ -151,7 +151,7 @@ public class T3ScrollViewVertical : T3BaseScrollView {
 				_fRaitoBar = 0.0f;
 			}
 		}
-		float fY = _goScroll.transform.localPosition.y - this.transform.position.y;
+		float fY = _goScroll.transform.localPosition.y - this.transform.localPosition.y;
 		_spriteScrolBar.gameObject.transform.localPosition = new Vector3( _spriteScrolBar.gameObject.transform.localPosition.x, _vec3ScrollBarDefault.y + -fY * _fRaitoBar, _spriteScrolBar.gameObject.transform.localPosition.z );
 	}
 
