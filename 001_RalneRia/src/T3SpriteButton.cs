@@ -227,6 +227,12 @@ public class T3SpriteButton : T3BaseButton
             if (_sprite.enabled == false)
                 _sprite.enabled = true;
             _sprite.renderer.material.mainTexture = _textNormal;
+            if (_sprite.useAtlas && _strNormal.Length > 0)
+            {
+                int index = _sprite.atlas.GetIndexByName(_strNormal);
+                if (0 <= index)
+                    _sprite.SetSprite(_sprite.atlas, index);
+            }
         }
         else
         {
