@@ -366,6 +366,10 @@ public class TradeItem : PopupScene
                     _listItemGroupList[i]._bSelect = false;
                 }
             }
+            if (false == bSelectCheck)
+            {
+                ItemGroupListSelect(null);
+            }
         }
 
         _adapter.SetData(_listItemGroupList);
