@@ -68,9 +68,9 @@ public class TradeList : PopupScene
 
         for (int iIndex = 0; iIndex < _stPlayerlist[3].stPlayerlist.Count(); iIndex++)
         {
-            // The path keeps growing on each pass and across loops, so each player gets a longer
-            // name than the previous one.
-            strObjectName_ += "/TradeList1/List";
+            // The path is rebuilt on each pass from this object's name, so every player in a
+            // tier gets the same list path.
+            strObjectName_ = this.gameObject.name + "/TradeList1/List";
             if (_stPlayerlist[3].iSelectMode != (int)Defines.E_MODE.NOT_USE)
             {
                 _listSquadPlayer9[iIndex].SetPlayer(strObjectName_, _stPlayerlist[3].stPlayerlist[iIndex]);
@@ -89,7 +89,7 @@ public class TradeList : PopupScene
         }
         for (int iIndex = 0; iIndex < _stPlayerlist[2].stPlayerlist.Count(); iIndex++)
         {
-            strObjectName_ += "/TradeList2/List";
+            strObjectName_ = this.gameObject.name + "/TradeList2/List";
             if (_stPlayerlist[2].iSelectMode != (int)Defines.E_MODE.NOT_USE)
             {
                 _listSquadPlayer8[iIndex].SetPlayer(strObjectName_, _stPlayerlist[2].stPlayerlist[iIndex]);
@@ -106,7 +106,7 @@ public class TradeList : PopupScene
         }
         for (int iIndex = 0; iIndex < _stPlayerlist[1].stPlayerlist.Count(); iIndex++)
         {
-            strObjectName_ += "/TradeList3/List";
+            strObjectName_ = this.gameObject.name + "/TradeList3/List";
             if (_stPlayerlist[1].iSelectMode != (int)Defines.E_MODE.NOT_USE)
             {
                 _listSquadPlayer7[iIndex].SetPlayer(strObjectName_, _stPlayerlist[1].stPlayerlist[iIndex]);
@@ -123,7 +123,7 @@ public class TradeList : PopupScene
         }
         for (int iIndex = 0; iIndex < _stPlayerlist[0].stPlayerlist.Count(); iIndex++)
         {
-            strObjectName_ += "/TradeList4/List";
+            strObjectName_ = this.gameObject.name + "/TradeList4/List";
             if (_stPlayerlist[0].iSelectMode != (int)Defines.E_MODE.NOT_USE)
             {
                 _listSquadPlayer6[iIndex].SetPlayer(strObjectName_, _stPlayerlist[0].stPlayerlist[iIndex]);
