@@ -115,13 +115,21 @@ public class NetworkTests
 	public void AWebFileThatIsNotAnImageIsRefused()
 	{
 		using var server = new ServerSide();
-		using var web = LastTeamPage(server, Encoding.ASCII.GetBytes("<html>moved</html>"));
-		string file = FrameLoop.PersistentDataPath + "/png/emb2.png";
-		WebCache.WebCacheBase cache = null;
-		TestRun.Until(() => (cache = (WebCache.WebCacheBase)SRoot._WebCacheManager.m_caches[file]) != null && cache.error != null);
-		Assert.Equal("invalid file format", cache.error);
-		Assert.False(File.Exists(file));
-		Game.Tap("btnArrR 8001");
-		Assert.Null(GameObject.Find("P5/bar/emblem").GetComponent<exSprite>().renderer.material.mainTexture);
+		WebSide web = null;
+		string file = null;
+		// The refused file's entry is done with: its callback ran and the cache let it go.
+		string log = TestRun.Logged(() =>
+		{
+			web = LastTeamPage(server, Encoding.ASCII.GetBytes("<html>moved</html>"));
+			file = FrameLoop.PersistentDataPath + "/png/emb2.png";
+			TestRun.Until(() => !SRoot._WebCacheManager.m_caches.Contains(file));
+		});
+		using (web)
+		{
+			Assert.Contains("Invalid File Format !!!", log);
+			Assert.False(File.Exists(file));
+			Game.Tap("btnArrR 8001");
+			Assert.Null(GameObject.Find("P5/bar/emblem").GetComponent<exSprite>().renderer.material.mainTexture);
+		}
 	}
 }

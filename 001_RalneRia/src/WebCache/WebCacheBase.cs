@@ -179,9 +179,9 @@ namespace WebCache
                     {
                         try
                         {
-                            // An existing file is never overwritten, and in that case
+                            // An existing non-empty file is never overwritten, and in that case
                             // m_bWriteComplete is never set.
-                            if ((m_isDone) && (false == File.Exists(m_fullFileName)))
+                            if ((m_isDone) && ((false == File.Exists(m_fullFileName)) || (0 == new FileInfo(m_fullFileName).Length)))
                             {
                                 m_file = File.Create(m_fullFileName);
                                 if (null != m_file)
@@ -195,6 +195,7 @@ namespace WebCache
                         catch (Exception e)
                         {
                             m_error = e.ToString();
+                            m_bWriteComplete = true;
                             if (true == File.Exists(m_fullFileName))
                             {
                                 File.Delete(m_fullFileName);
@@ -204,6 +205,7 @@ namespace WebCache
                     else
                     {
                         m_error = "invalid file format";
+                        m_bWriteComplete = true;
                     }
                     _fLastProgress = 0;
                     _fLastProgressTime = Time.realtimeSinceStartup + TIMEOUT;
@@ -331,8 +333,8 @@ namespace WebCache
                 if (File.Exists(m_fullFileName))
                 {
                     FileInfo fileInfo = new FileInfo(m_fullFileName);
-                    // A zero-length file counts as absent, so it is downloaded again. With
-                    // File.Exists in Check, the write is then skipped.
+                    // A zero-length file counts as absent, so it is downloaded again. Check
+                    // then overwrites it.
                     if (0 < fileInfo.Length)
                     {
                         m_isDone = true;
