@@ -7,19 +7,20 @@ using UnityEngine;
 public class FcmCallback
 {
     private static AiCSNoti _delegateNoti = null;
+    private static readonly AiCSNoti _aiNoti = AiNoti;
 
     public static void BeginRandomMatch(AiCSNoti delegateNoti)
     {
         // The handler is stored before the engine starts, so events raised during the start call
         // already reach it.
         _delegateNoti = delegateNoti;
-        FcmAi.BeginRandomMatch(AiNoti);
+        FcmAi.BeginRandomMatch(_aiNoti);
     }
 
     public static void BeginMatch(AiCSNoti delegateNoti, int nLenMatchInfo,byte[] pbyMatchInfoData)
     {
         _delegateNoti = delegateNoti;
-        FcmAi.BeginMatch(AiNoti,nLenMatchInfo,pbyMatchInfoData);
+        FcmAi.BeginMatch(_aiNoti,nLenMatchInfo,pbyMatchInfoData);
     }
 
     /// <summary>
