@@ -30,14 +30,16 @@ namespace LuaInterface{
                 if(!lua.GetTemporaryVar(ptr.m_varkey,ref org,ref type))
                     throw new ArgumentException("Object is invalid",LuaDLL.lua_tostring(luaState,2));
                 // For an array, the key is truncated to an int and the value is converted to the
-                // runtime type of the element already at that index. An index outside the array
+                // runtime type of the element already at that index, or to the array's element
+                // type when that slot is empty. An index outside the array
                 // throws, and the error is logged.
                 if(org is Array && isnumber){
                     int index = (int)LuaDLL.lua_tonumber(luaState,2);
                     Array array = (Array)org;
-                    Type type1 = array.GetValue(index).GetType();
+                    object current = array.GetValue(index);
+                    Type type1 = current != null ? current.GetType() : array.GetType().GetElementType();
                     object value = GetValueFromLuaStack(luaState,3,lua,type1);
-                    array.SetValue(Convert.ChangeType(value,type1),index);
+                    array.SetValue(type1.IsInstanceOfType(value) ? value : Convert.ChangeType(value,type1),index);
                     return 0;
                 }
                 // Fields are searched first, including static members inherited from base types.
