@@ -58,7 +58,7 @@ namespace LuaInterface
         {
 			Type rtype = typeof(R);
 			if (rtype == typeof(char) || rtype == typeof(sbyte) || rtype == typeof(byte) || rtype == typeof(short) || rtype == typeof(ushort) || 
-				rtype == typeof(int) || rtype == typeof(uint) || rtype == typeof(long) || rtype == typeof(float) || rtype == typeof(ulong) || rtype == typeof(short) || 
+				rtype == typeof(int) || rtype == typeof(uint) || rtype == typeof(float) || rtype == typeof(short) || 
 				rtype == typeof(int) || rtype == typeof(ushort) || rtype == typeof(uint) || rtype == typeof(decimal) || rtype == typeof(double))
             {
 				// Whole-number targets round to nearest even through ChangeType, e.g. 2.5 gives 2
@@ -67,11 +67,17 @@ namespace LuaInterface
 			} 
 			else if (rtype == typeof(long)) 
 			{
-				return Convert.ToInt64(LuaDLL.lua_tostring(luaState, index));
+				long l;
+				if (long.TryParse(LuaDLL.lua_tostring(luaState, index), out l))
+					return l;
+				return Convert.ChangeType(LuaDLL.lua_tonumber(luaState, index), rtype);
 			} 
 			else if (rtype == typeof(ulong)) 
 			{
-				return Convert.ToUInt64(LuaDLL.lua_tostring(luaState, index));
+				ulong ul;
+				if (ulong.TryParse(LuaDLL.lua_tostring(luaState, index), out ul))
+					return ul;
+				return Convert.ChangeType(LuaDLL.lua_tonumber(luaState, index), rtype);
 			} 
 			else if (rtype == typeof(string))
             {
