@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LuaInterface;
 using UnityEngine;
 
@@ -25,15 +26,37 @@ namespace LuaInterface
 			// luaL_ref pops the value on top of the stack and stores it in the registry, so the
 			// function must be pushed just before construction; the stack ends one slot shorter.
 			this.m_ref = LuaDLL.luaL_ref(luaState, LuaIndexes.LUA_REGISTRYINDEX);
+			LuaCallback.ReleasePending();
+		}
+
+		private static void ReleasePending()
+		{
+			KeyValuePair<Lua, int>[] pending;
+			lock (LuaCallback.s_pending)
+			{
+				if (LuaCallback.s_pending.Count == 0)
+				{
+					return;
+				}
+				pending = LuaCallback.s_pending.ToArray();
+				LuaCallback.s_pending.Clear();
+			}
+			foreach (KeyValuePair<Lua, int> entry in pending)
+			{
+				entry.Key.luaL_unref(LuaIndexes.LUA_REGISTRYINDEX, entry.Value);
+			}
 		}
 
 		/// <summary>
-		/// The finalizer frees the registry slot so the script function can be collected; it runs
-		/// on the finalizer thread, not the game thread.
+		/// The finalizer queues the registry slot to be freed on the game thread so the script
+		/// function can be collected; it runs on the finalizer thread, not the game thread.
 		/// </summary>
 		~LuaCallback()
 		{
-			this.m_lua.luaL_unref(LuaIndexes.LUA_REGISTRYINDEX, this.m_ref);
+			lock (LuaCallback.s_pending)
+			{
+				LuaCallback.s_pending.Add(new KeyValuePair<Lua, int>(this.m_lua, this.m_ref));
+			}
 		}
 
 		/// <summary>
@@ -94,6 +117,8 @@ namespace LuaInterface
 		{
 			return this.m_lua.CallFunctionFromStack<R, P1, P2, P3, P4, P5, P6, P7, P8, P9, P10>(this.m_ref, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10);
 		}
+
+		private static readonly List<KeyValuePair<Lua, int>> s_pending = new List<KeyValuePair<Lua, int>>();
 
 		private readonly Lua m_lua;
 
