@@ -28,6 +28,6 @@ public class Debug2
 		}
 		// The listener runs after the console write and receives the message as text.
 		if (_delLog != null)
-			_delLog(obj.ToString());
+			_delLog(obj != null ? obj.ToString() : "Null");
 	}
 }
