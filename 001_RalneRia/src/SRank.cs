@@ -183,6 +183,7 @@ public class SRank : GameScene
 			}
 			else
 			{
+				this._bOneTouch = BaseScene._loginNet._socket.IsConnected();
 				// Request 4 casts these uint ids to int; an id above int.MaxValue turns negative.
 				this.Request(4, new object[]
 				{
