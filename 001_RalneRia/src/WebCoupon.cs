@@ -34,7 +34,7 @@ public class WebCoupon : PopupScene
 		// The user ID is sent as both userID and uniqueKey, the device ID is the literal
 		// "deviceid", and hp and mac are empty.
 		string strParam = string.Format("os={0}&deviceID={1}&hp={2}&mac={3}&userID={4}&userType={5}&uniqueKey={6}&authToken={7}&gameKey={8}&service=coupon",
-							LoginNet.GetOS(), "deviceid", string.Empty, string.Empty, strID, byUsertype, strID, strToken, byGameKey);
+							LoginNet.GetOS(), "deviceid", string.Empty, string.Empty, System.Uri.EscapeDataString(strID), byUsertype, System.Uri.EscapeDataString(strID), System.Uri.EscapeDataString(strToken), byGameKey);
 		
 		
 		_webLogin = T3Webview.Instantiate(gameObject);
