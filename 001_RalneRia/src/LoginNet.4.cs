@@ -181,13 +181,12 @@ public partial class LoginNet : BaseNet
                 string[] strMessages = strMessage.Split('_');
                 stMessage.dicLetterBoxMessage = new Dictionary<string, string>();
                 // Element 0 of the '_'-split message is skipped. The rest are read as key/value
-                // pairs. An odd number of trailing parts makes the second read run past the array
-                // end. A repeated key makes Dictionary.Add throw.
-                for (int idxMessage = 1; idxMessage < strMessages.Length; )
+                // pairs.
+                for (int idxMessage = 1; idxMessage + 1 < strMessages.Length; )
                 {
                     string strMessageKey = strMessages[idxMessage++];
                     string strMessageValue = strMessages[idxMessage++];
-                    stMessage.dicLetterBoxMessage.Add(strMessageKey, strMessageValue);
+                    stMessage.dicLetterBoxMessage[strMessageKey] = strMessageValue;
                 }
 
                 stMessage.iItemID = _cIn.ReadInt();
