@@ -38,16 +38,15 @@ public class SystemBar : PopupScene
 	public void AddNoti( string strNoti )
 	{
 		// The string is split on '_'; element 0 is skipped and the rest are taken as key/value
-		// pairs. An odd number of remaining parts throws out of range, and a repeated key throws
-		// in Add.
+		// pairs.
 		string[] strNotis = strNoti.Split( new char[] { '_' } );
 
 		Dictionary<string, string> dicTemp = new Dictionary<string, string>();
-		for( int i = 1; i < strNotis.Length ;)
+		for( int i = 1; i + 1 < strNotis.Length ;)
 		{
 			string key = strNotis[i++];
 			string value = strNotis[i++];
-			dicTemp.Add( key, value );
+			dicTemp[ key ] = value;
 		}
 
 		// Unlisted languages fall back to KO_KR; if no entry matches the language, an empty notice
