@@ -51,9 +51,9 @@ public class BaseSock
     }
 
     /// <summary>
-    /// Despite the name, this counts packets still waiting in the send queue.
+    /// Counts packets still waiting in the send queue.
     /// </summary>
-    public int recvQueueCnt
+    public int sendQueueCnt
     {
         get { return _queSend.Count; }
     }

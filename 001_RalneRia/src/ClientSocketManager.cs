@@ -218,7 +218,7 @@ public class ClientSocketManager
                 // elapsed time across the wrap.
                 if (System.Environment.TickCount - bTick > 4000)
                 {
-                    Debug2.Log("------------------Dispatch[" + i + "] : " + arCS[i].STATE + " : " + arCS[i].recvQueueCnt + " : " + arCS[i].IsConnected());
+                    Debug2.Log("------------------Dispatch[" + i + "] : " + arCS[i].STATE + " : " + arCS[i].sendQueueCnt + " : " + arCS[i].IsConnected());
                     bTick = System.Environment.TickCount;
                 }
                 switch (arCS[i].STATE)
