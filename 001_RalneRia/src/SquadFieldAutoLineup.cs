@@ -25,7 +25,7 @@ public class SquadFieldAutoLineup : MonoBehaviour
         /// <summary>
         /// Players whose category matches the target position come first. Among two non-matching
         /// categories, the higher enum value comes first. Within one category, higher iCostLevel
-        /// comes first, and ties go to the higher position ability average.
+        /// comes first, and ties go to the higher position ability sum.
         /// </summary>
         public int Compare(STPlayer a, STPlayer b)
         {
@@ -55,11 +55,11 @@ public class SquadFieldAutoLineup : MonoBehaviour
             }
             else
             {
-                if (a.GetPosAbAverage(ePosIndex) > b.GetPosAbAverage(ePosIndex))
+                if (a.GetPosAbSum(ePosIndex) > b.GetPosAbSum(ePosIndex))
                 {
                     value = -1;
                 }
-                else if (a.GetPosAbAverage(ePosIndex) < b.GetPosAbAverage(ePosIndex))
+                else if (a.GetPosAbSum(ePosIndex) < b.GetPosAbSum(ePosIndex))
                 {
                     value = 1;
                 }
@@ -398,7 +398,7 @@ public class SquadFieldAutoLineup : MonoBehaviour
 
     /// <summary>
     /// Picks up to getcount players of the given category. Each pick is the highest iCostLevel,
-    /// with ties broken by higher iMaxCostLevel and then by higher position ability average. It
+    /// with ties broken by higher iMaxCostLevel and then by higher position ability sum. It
     /// works on a copy, so the caller's list is not changed, and it returns early if the category
     /// runs out.
     /// </summary>
@@ -434,7 +434,7 @@ public class SquadFieldAutoLineup : MonoBehaviour
 
                 if (itemsWithMaxCostMaxPotential.Count > 1)
                 {
-                    itemsWithMaxCostMaxPotential.Sort((a, b) => b.GetPosAbAverage(type).CompareTo(a.GetPosAbAverage(type)));
+                    itemsWithMaxCostMaxPotential.Sort((a, b) => b.GetPosAbSum(type).CompareTo(a.GetPosAbSum(type)));
 
                     listPlayerResult.Add(itemsWithMaxCostMaxPotential[0]);
                     listPlayerCurrent.Remove(itemsWithMaxCostMaxPotential[0]);

@@ -749,11 +749,11 @@ namespace Defines
         }
 
         /// <summary>
-        /// Despite the name, returns the sum of the position values in the group, not their mean.
+        /// Returns the sum of the position values in the group, not their mean.
         /// The counts differ by group: FW has 3, MF 7, DF 5 and GK 1, so results are only
         /// comparable within one group.
         /// </summary>
-        public int GetPosAbAverage(E_PLAYER_POS_SIMPLE type)
+        public int GetPosAbSum(E_PLAYER_POS_SIMPLE type)
         {
             int iValue = 0;
 
