@@ -25,8 +25,8 @@ public partial class LoginNet : BaseNet
 		_cIn.SetBuffer(pszAppStoreItemID);
 		// The store item ID string is length-prefixed inside the buffer; the separate length
 		// argument is not used.
-		int wid = _cIn.ReadInt();
-		string strAppStoreitemid = _cIn.ReadString(wid);
+		int iLen = _cIn.ReadInt();
+		string strAppStoreitemid = _cIn.ReadString(iLen);
 
 		switch ((Defines.ESB_RESULT)enumResult)
 		{
@@ -73,8 +73,8 @@ public partial class LoginNet : BaseNet
 
 		_cIn.SetBuffer(pszAppStoreItemID);
 		// Same layout as the other error reply: a length, then the store item ID string.
-		int wid = _cIn.ReadInt();
-		string strAppStoreitemid = _cIn.ReadString(wid);
+		int iLen = _cIn.ReadInt();
+		string strAppStoreitemid = _cIn.ReadString(iLen);
 
 		switch ((Defines.ESB_RESULT)enumResult)
 		{
@@ -677,12 +677,12 @@ public partial class LoginNet : BaseNet
 		int iFusionRateCard = _cIn.ReadInt();
 		for (int i = 0; i < iFusionRateCard; i++)
 		{
-			int iPotenGrade = _cIn.ReadInt();
-			int iPotenPoint = _cIn.ReadInt();
-			int iResult = _cIn.ReadInt();
-			int iRestTime = _cIn.ReadInt();
+			int iTargetEnchant = _cIn.ReadInt();
+			int iPotenRate = _cIn.ReadInt();
+			int iCurrentEnchant = _cIn.ReadInt();
+			int iEnchantRate = _cIn.ReadInt();
 			
-			SharedData.listFusionRateCard.Add(new Defines.STFusionRateCard(iPotenPoint, iPotenGrade, iResult, iRestTime));
+			SharedData.listFusionRateCard.Add(new Defines.STFusionRateCard(iPotenRate, iTargetEnchant, iCurrentEnchant, iEnchantRate));
 		}
 
 		// 포텐강화 플러스 확률 정보
