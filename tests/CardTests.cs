@@ -59,7 +59,7 @@ public class CardTests
 		Assert.Equal(chosen.ui64PlayerID, id);
 
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseContract__, o => o.Push(99000).Block(b => b.Push(0).Push((short)1).Push(id).Push(1800000000)));
-		TestRun.Until(() => chosen.iLeftContractDays == 1800000000);
+		TestRun.Until(() => chosen.iContractEndTime == 1800000000);
 		Assert.Equal(99000, SharedData.stTeamInfo.iFPoint);
 		Assert.True(Shown("99,000"));
 		Assert.True(Shown(chosen.GetPlayerName() + "'s contract is renewed."));
@@ -71,7 +71,7 @@ public class CardTests
 		using var server = new ServerSide();
 		Game.Home(server);
 		STPlayer chosen = Open()._stSelectPlayer;
-		int contract = chosen.iLeftContractDays;
+		int contract = chosen.iContractEndTime;
 
 		Game.Tap("_goCard2/PlayerRear/Bottom/btnContract 8941");
 		Game.Tap("Popup/bg/btnOK 7802");
@@ -80,7 +80,7 @@ public class CardTests
 
 		TestRun.Until(() => Shown("Not enough FP."));
 		Assert.True(Shown("FP [235]"));
-		Assert.Equal((contract, Team.FPoint), (chosen.iLeftContractDays, SharedData.stTeamInfo.iFPoint));
+		Assert.Equal((contract, Team.FPoint), (chosen.iContractEndTime, SharedData.stTeamInfo.iFPoint));
 	}
 
 	[Fact]
@@ -279,7 +279,7 @@ public class CardTests
 
 		// The card, its contract's end, the item's slot and none left of it.
 		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseUseItem__, o => o.Push(slot).Block(b => b.Push((short)24).Push(id).Push(1800000000).Push(slot).Push((short)0)));
-		TestRun.Until(() => chosen.iLeftContractDays == 1800000000);
+		TestRun.Until(() => chosen.iContractEndTime == 1800000000);
 		Assert.Empty(SharedData.listInven);
 	}
 

@@ -1462,7 +1462,7 @@ public class AMiscGame
         stPlayer.iCostLevel = _cIn.ReadByte();
         stPlayer.iMaxCostLevel = _cIn.ReadByte();
         stPlayer.iExperience = _cIn.ReadInt();
-        stPlayer.iLeftContractDays = _cIn.ReadInt();
+        stPlayer.iContractEndTime = _cIn.ReadInt();
         stPlayer.iResID = _cIn.ReadInt();
         stPlayer.eBestPosAbType = (Defines.E_PLAYER_POS_AB)_cIn.ReadByte();
         stPlayer.byBestPosValue = _cIn.ReadByte();

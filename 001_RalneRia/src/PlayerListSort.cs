@@ -33,7 +33,7 @@ public class PlayerListSort
 		case 4:		sorted = listPlayer.OrderByDescending(row => row.iMaxCostLevel);	break;
 		case 5:		sorted = listPlayer.OrderByDescending(row => row.iEnchantLevel);	break;
 		case 6:		sorted = listPlayer.OrderByDescending(row => (int)row.ePlayerCardGrade);	break;
-		case 7:		sorted = listPlayer.OrderBy(row => row.iLeftContractDays);		break;
+		case 7:		sorted = listPlayer.OrderBy(row => row.iContractEndTime);		break;
 		case 8:		sorted = listPlayer.OrderByDescending(row => row.iDailyCondition);	break;
 		case 9:		sorted = listPlayer.OrderBy(row => row.iAge);				break;
 		case 10:	sorted = listPlayer.OrderBy(row => row.GetPlayerName(), System.StringComparer.Ordinal);	break;

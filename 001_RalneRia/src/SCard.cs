@@ -1098,7 +1098,7 @@ public class SCard : GameScene {
 		
 		if (iReleaseType == 0) {
 			if (dicContract.ContainsKey (_stSelectPlayer.ui64PlayerID)) {
-				_stSelectPlayer.iLeftContractDays = dicContract [_stSelectPlayer.ui64PlayerID];
+				_stSelectPlayer.iContractEndTime = dicContract [_stSelectPlayer.ui64PlayerID];
 				UpdateCard ();
 				_adapter.ChangeCell (_stSelectPlayer.ui64PlayerID, 0);
 				
@@ -1112,7 +1112,7 @@ public class SCard : GameScene {
 			AMisc.Progress (false, true);
 		} else if (iReleaseType == 1) {
 			if (dicContract.ContainsKey (_stSelectPlayer.ui64PlayerID)) {
-				_stSelectPlayer.iLeftContractDays = dicContract [_stSelectPlayer.ui64PlayerID];
+				_stSelectPlayer.iContractEndTime = dicContract [_stSelectPlayer.ui64PlayerID];
 				UpdateCard ();
 			}
 			
@@ -1589,8 +1589,8 @@ public class SCard : GameScene {
 		AMisc.Progress(false, true);
 	}
 	
-	public void ResponseUseItemPlayerItem24(ulong ui64PlayerId, int iLeftContractDays, short sInvenSlotID, short sItemCount) {
-		_stSelectPlayer.iLeftContractDays = iLeftContractDays;
+	public void ResponseUseItemPlayerItem24(ulong ui64PlayerId, int iContractEndTime, short sInvenSlotID, short sItemCount) {
+		_stSelectPlayer.iContractEndTime = iContractEndTime;
 		UpdateCard();
 		_adapter.ChangeCell(_stSelectPlayer.ui64PlayerID, 0);//list view 책 뒤집혀도 한번에 업데이트
 		

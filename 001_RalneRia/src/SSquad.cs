@@ -2933,21 +2933,21 @@ public class SSquad : GameScene {
 		AMisc.Progress(false);
 	}
 
-	public void ResponseUseItemPlayerItem24(UInt64 ui64PlayerId, Int32 iLeftContractDays , short sInvenSlotID, short sItemCount) {
+	public void ResponseUseItemPlayerItem24(UInt64 ui64PlayerId, Int32 iContractEndTime , short sInvenSlotID, short sItemCount) {
 		
 		Defines.STPlayer	stPlayer	= SharedData.stTeamInfo.listPlayer.Find(delegate(Defines.STPlayer element) {
 			return element.ui64PlayerID == ui64PlayerId;
 		});
 		
 		if(null != stPlayer) {
-			stPlayer.iLeftContractDays	= iLeftContractDays;
+			stPlayer.iContractEndTime	= iContractEndTime;
 
 			SquadField.STSquadFieldPlayer	stSquadPlayer	= _scrSquadField._listPlayerField.Find(delegate(SquadField.STSquadFieldPlayer element) {
 				return element._stPlayer.ui64PlayerID == ui64PlayerId;
 			});
 			
 			if(null != stSquadPlayer) {
-				stSquadPlayer._stPlayer.iLeftContractDays	= iLeftContractDays;
+				stSquadPlayer._stPlayer.iContractEndTime	= iContractEndTime;
 			}
 		}
 		
@@ -2994,7 +2994,7 @@ public class SSquad : GameScene {
 	public void ResponseContract(Int32 lLeftFund, Dictionary<UInt64, Int32> dicContract) {
 		if(null != _stSelectPlayer) {
 			if(dicContract.ContainsKey(_stSelectPlayer.ui64PlayerID)) {
-				_stSelectPlayer.iLeftContractDays	= dicContract[_stSelectPlayer.ui64PlayerID];
+				_stSelectPlayer.iContractEndTime	= dicContract[_stSelectPlayer.ui64PlayerID];
 				SharedData.stTeamInfo.iFPoint		= lLeftFund;
 				AMiscGame.SetCardRear("FieldCard/Card/PlayerRear", _stSelectPlayer, _scrSquadField._circleCard, false);
 			}

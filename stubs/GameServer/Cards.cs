@@ -22,13 +22,13 @@ static partial class GameServer
 	const short ITEM_TRANSCEND = 20;
 	const short ITEM_CONTRACT = 24;
 	const short ITEM_POWERUP_RATE = 25;
-	// A contract runs 30 days on from now, or from the end of the one running (STPlayer.iLeftContractDays holds its end,
+	// A contract runs 30 days on from now, or from the end of the one running (STPlayer.iContractEndTime holds its end,
 	// in seconds since 1970).
 	const int CARD_CONTRACT_SECONDS = 30 * 24 * 60 * 60;
 
 	static void RenewContract(STPlayer p)
 	{
-		p.iLeftContractDays = Math.Max(Now(), p.iLeftContractDays) + CARD_CONTRACT_SECONDS;
+		p.iContractEndTime = Math.Max(Now(), p.iContractEndTime) + CARD_CONTRACT_SECONDS;
 	}
 	// The results PopupError reads: too few points (DP), too little fund (FP).
 	const int RESULT_DP_SHORT = 207;
@@ -161,8 +161,8 @@ static partial class GameServer
 		{
 			b.Push(0).Push((short)listCard.Count);
 			foreach (STPlayer p in listCard)
-				b.Push(p.ui64PlayerID).Push(p.iLeftContractDays);
-		}), "fund " + t.iFPoint + ", " + listCard.Count + " contracts to " + DateTimeOffset.FromUnixTimeSeconds(listCard[0].iLeftContractDays).ToString("yyyy-MM-dd"));
+				b.Push(p.ui64PlayerID).Push(p.iContractEndTime);
+		}), "fund " + t.iFPoint + ", " + listCard.Count + " contracts to " + DateTimeOffset.FromUnixTimeSeconds(listCard[0].iContractEndTime).ToString("yyyy-MM-dd"));
 		return strFields;
 	}
 
@@ -213,8 +213,8 @@ static partial class GameServer
 			return "card " + i64PlayerID + ": no such card, left unanswered";
 		RenewContract(p);
 		UseUp(t, stInven);
-		byte[] abyInfo = ServerBytes(b => b.Push(ITEM_CONTRACT).Push(p.ui64PlayerID).Push(p.iLeftContractDays).Push(stInven.sInvenSlotID).Push(stInven.sItemCount));
-		s.Reply("ResponseUseItem", o => o.Push(stInven.sInvenSlotID).Bytes(abyInfo), "card " + i64PlayerID + "'s contract to " + DateTimeOffset.FromUnixTimeSeconds(p.iLeftContractDays).ToString("yyyy-MM-dd") + ", " + stInven.sItemCount + " left");
+		byte[] abyInfo = ServerBytes(b => b.Push(ITEM_CONTRACT).Push(p.ui64PlayerID).Push(p.iContractEndTime).Push(stInven.sInvenSlotID).Push(stInven.sItemCount));
+		s.Reply("ResponseUseItem", o => o.Push(stInven.sInvenSlotID).Bytes(abyInfo), "card " + i64PlayerID + "'s contract to " + DateTimeOffset.FromUnixTimeSeconds(p.iContractEndTime).ToString("yyyy-MM-dd") + ", " + stInven.sItemCount + " left");
 		return "contract extension";
 	}
 

@@ -81,7 +81,7 @@ static partial class GameServer
 		stPlayer.iNationality = (int)eNation;
 		stPlayer.iMaxCostLevel = 5;
 		// The contract's end, in seconds since 1970: 30 days on.
-		stPlayer.iLeftContractDays = GameServer.Now() + 30 * 86400;
+		stPlayer.iContractEndTime = GameServer.Now() + 30 * 86400;
 		stPlayer.eBestPosAbType = ePos;
 		stPlayer.byBestPosValue = 60;
 		stPlayer.iHealth = 100;

@@ -59,7 +59,7 @@ static class Wire
 	{
 		kOut.Push(p.ui64PlayerID).Text(p.strPlayerShort).Text(p.strPlayerName).Push((byte)p.iAge).Push((byte)p.iHeight).Push((byte)p.iWeight)
 			.Push((ushort)p.ePlayerNationID).Push(p.iLicenseNumber).Push((byte)p.iCostLevel).Push((byte)p.iMaxCostLevel).Push(p.iExperience)
-			.Push(p.iLeftContractDays).Push(p.iResID).Push((byte)p.eBestPosAbType).Push(p.byBestPosValue).Push((byte)p.iHealth)
+			.Push(p.iContractEndTime).Push(p.iResID).Push((byte)p.eBestPosAbType).Push(p.byBestPosValue).Push((byte)p.iHealth)
 			.Push((byte)p.iTeamFormatIdx1).Push((byte)p.iTeamFormatIdx2).Push(p.byPlayingClubID).Push(p.iOriginID).Push(p.iSeasonYear)
 			.Push(p.iSeasonWeek).Push(p.iSeasonID);
 		Positions(kOut, p);

@@ -41,7 +41,7 @@ namespace Defines
         public int iCostLevel = 0;                                 // 가격 레벨        
         public int iMaxCostLevel = 0;                              // 최대 가격 레벨        
         public int iExperience = 0;                                // 경험치        
-        public int iLeftContractDays = 0;                          // 계약 시간        
+        public int iContractEndTime = 0;                           // 계약 시간        
         public int iResID = 0;                                     // 새로운 선수 컬럼 수        
         public int iTeamFormatIdx1 = 0;                            // 팀 폼 순위        
         public int iTeamFormatIdx2 = 0;                            // 상대 팀 폼순위        
@@ -469,12 +469,12 @@ namespace Defines
         }
         
         /// <summary>
-        /// iLeftContractDays holds an expiry time in seconds, despite its name. It is compared
+        /// iContractEndTime holds an expiry time in seconds. It is compared
         /// against predicted server time and converted to whole days, rounding up.
         /// </summary>
         public int GetLeftContractDays()
         {
-            float fDay = (iLeftContractDays - SharedData.PredictedServerTimeInSec);
+            float fDay = (iContractEndTime - SharedData.PredictedServerTimeInSec);
             fDay /= 24 * 60 * 60;   // 초를 일로
             
             int iDay = (int)fDay;
