@@ -225,16 +225,16 @@ public class MP1 : PopupScene {
                 } else {
                     T3Time timeReal = SMatch._stMatchInfo.time;
                     // timeReal is used only when it is set and later than the scheduled time.
-                    if(SMatch._stMatchInfo.timeReal != null && SMatch._stMatchInfo.time.Ticks < SMatch._stMatchInfo.timeReal.Ticks) {
+                    if(SMatch._stMatchInfo.timeReal != null && SMatch._stMatchInfo.time.TotalSeconds < SMatch._stMatchInfo.timeReal.TotalSeconds) {
                         timeReal = SMatch._stMatchInfo.timeReal;
                     }
                     T3Time timeServer = new T3Time(SharedData.iServerTimeSec);
                     // This is how far the later of the scheduled time and the real start time lies
-                    // ahead of server time. If it is more than 360 ticks in the past, entry is
+                    // ahead of server time. If it is more than 360 seconds in the past, entry is
                     // refused once and _bNoMatch blocks further checks.
-                    float fRemainTime = timeReal.Ticks - timeServer.Ticks;
+                    float fRemainTime = timeReal.TotalSeconds - timeServer.TotalSeconds;
                     if(fRemainTime < -360f) {
-                        UnityEngine.Debug.Log("MP1._fTimeRemain " + fRemainTime + "   " + SMatch._stMatchInfo.time.Ticks + "    " + timeServer.Ticks);
+                        UnityEngine.Debug.Log("MP1._fTimeRemain " + fRemainTime + "   " + SMatch._stMatchInfo.time.TotalSeconds + "    " + timeServer.TotalSeconds);
                         Toast(StringData.GetStringFromGameText(T3Lua.GetString("NO_ENTRANCE")), 3f);
                         _bNoMatch = true;
                         return;
@@ -278,7 +278,7 @@ public class MP1 : PopupScene {
                 STutorial.IsRunAndNext("1", 0f, 24);
                 T3Time t3Time = new T3Time(SharedData.iServerTimeSec);
                 // The countdown is re-armed from the scheduled time relative to server time.
-                _fTimeRemain = SMatch._stMatchInfo.time.Ticks - t3Time.Ticks;
+                _fTimeRemain = SMatch._stMatchInfo.time.TotalSeconds - t3Time.TotalSeconds;
                 GameObject goPrefabMPGame = (GameObject)Resources.Load("Prefab/Match/MPGame");
                 var goMPGame = (GameObject)Instantiate(goPrefabMPGame);
                 goMPGame.name = "MPGame";

@@ -348,14 +348,14 @@ public class SRank : GameScene
 			T3Time t3Time = sTSchedule.time;
 			// The later of the scheduled time and the real time is used, so a delayed match is
 			// measured from its actual start.
-			if (sTSchedule.timeReal != null && sTSchedule.time.Ticks < sTSchedule.timeReal.Ticks)
+			if (sTSchedule.timeReal != null && sTSchedule.time.TotalSeconds < sTSchedule.timeReal.TotalSeconds)
 			{
 				t3Time = sTSchedule.timeReal;
 			}
 			T3Time t3Time2 = new T3Time(SharedData.iServerTimeSec);
-			// This is a tick difference, where negative means the match time has passed. The -360
-			// threshold is in T3Time ticks; their unit is not defined here.
-			float num = (float)(t3Time.Ticks - t3Time2.Ticks);
+			// This is a difference in seconds, where negative means the match time has passed. The
+			// -360 threshold is six minutes.
+			float num = (float)(t3Time.TotalSeconds - t3Time2.TotalSeconds);
 			if (num < -360f)
 			{
 				BaseScene.Toast(StringData.GetStringFromGameText(T3Lua.GetString("NO_ENTRANCE", new object[0])), 3f);

@@ -355,12 +355,12 @@ public class SSchedule : GameScene
                         {
                             // The later of the scheduled time and the real start time is used as
                             // the match start.
-                            if (_stSchedule.time.Ticks < _stSchedule.timeReal.Ticks)
+                            if (_stSchedule.time.TotalSeconds < _stSchedule.timeReal.TotalSeconds)
                             {
                                 t3st = _stSchedule.timeReal;
                             }
                         }
-                        float fRemainTime = t3st.Ticks - t3Curr.Ticks;
+                        float fRemainTime = t3st.TotalSeconds - t3Curr.TotalSeconds;
                         // Entry is refused once the start lies more than 6 * 60 units in the past.
                         // Since the current time is built from server seconds, that is six
                         // minutes. Before that point, a match in progress can still be joined.

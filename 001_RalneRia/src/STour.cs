@@ -227,13 +227,13 @@ public class STour : GameScene
                                 {
                                     // The later of the scheduled time and the real time is used as
                                     // the match time.
-                                    if (scheduleWorldTour.time.Ticks < scheduleWorldTour.timeReal.Ticks)
+                                    if (scheduleWorldTour.time.TotalSeconds < scheduleWorldTour.timeReal.TotalSeconds)
                                         matchTime = scheduleWorldTour.timeReal;
                                 }
 
-                                // Ticks are subtracted as a float. Entry is refused once the match
-                                // time is more than 360 ticks behind the server time.
-                                float fRemainTime = matchTime.Ticks - dt.Ticks;
+                                // Seconds are subtracted as a float. Entry is refused once the match
+                                // time is more than 360 seconds behind the server time.
+                                float fRemainTime = matchTime.TotalSeconds - dt.TotalSeconds;
 								if(-360 > fRemainTime)
 								{
 									BaseScene.Toast(StringData.GetStringFromGameText(T3Lua.GetString("NO_ENTRANCE")), 3f);

@@ -314,16 +314,16 @@ public class SWCContinent : GameScene
                                 {
                                     // The later of the planned time and the real time is used as
                                     // the reference time.
-                                    if(schedulePlay.time.Ticks < schedulePlay.timeReal.Ticks)
+                                    if(schedulePlay.time.TotalSeconds < schedulePlay.timeReal.TotalSeconds)
                                     {
                                         gameTime = schedulePlay.timeReal;
                                     }
                                 }
 
                                 // This is the gap between the match time and the server time. If
-                                // the match time is more than 360 ticks behind the server time,
+                                // the match time is more than 360 seconds behind the server time,
                                 // entry is refused with a toast and the scene stays put.
-                                float fTemp = gameTime.Ticks - time.Ticks;
+                                float fTemp = gameTime.TotalSeconds - time.TotalSeconds;
                                 if (-360.0f > fTemp)
                                 {
                                     BaseScene.Toast(StringData.GetStringFromGameText(T3Lua.GetString("NO_ENTRANCE")), 3.0f);

@@ -213,10 +213,10 @@ public class SWChallenge : GameScene
 							T3Time tsNow = new T3Time(SharedData.iServerTimeSec);
 							// The later of the scheduled and real start times is used; timeReal
 							// may be null.
-							T3Time tsMatch = (stScheduleHidden.timeReal == null || stScheduleHidden.time.Ticks > stScheduleHidden.timeReal.Ticks) ? stScheduleHidden.time : stScheduleHidden.timeReal;
-							float tick = tsMatch.Ticks - tsNow.Ticks;
-							// Entry is allowed up to 360 ticks after the start; past that a toast
-							// is shown. For example, a start 300 ticks ago gives tick = -300,
+							T3Time tsMatch = (stScheduleHidden.timeReal == null || stScheduleHidden.time.TotalSeconds > stScheduleHidden.timeReal.TotalSeconds) ? stScheduleHidden.time : stScheduleHidden.timeReal;
+							float tick = tsMatch.TotalSeconds - tsNow.TotalSeconds;
+							// Entry is allowed up to 360 seconds after the start; past that a toast
+							// is shown. For example, a start 300 seconds ago gives tick = -300,
 							// which is still accepted.
 							if (tick >= -360f) {
 								SSchedule.SetMatchInfo(Defines.E_MATCHTYPE.PLAY, stScheduleHidden);

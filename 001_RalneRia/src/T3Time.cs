@@ -82,13 +82,13 @@ public class T3Time
         get { return _date.Millisecond; }
     }
     /// <summary>
-    /// Whole seconds since year 1, not since 1970, despite the name.
+    /// Whole seconds since year 1, not since 1970.
     /// </summary>
-    public long Ticks
+    public long TotalSeconds
     {
         get { return _date.ToLocalTime().Ticks / (10000000); }
     }
-    public long TicksUTC
+    public long TotalSecondsUTC
     {
         get { return _date.Ticks / (10000000); }
     }
@@ -103,12 +103,12 @@ public class T3Time
 
     public int GetTotalDay
     {
-        get { return (int)(Ticks / (60 * 60 * 24)); }   // sec / hour / day
+        get { return (int)(TotalSeconds / (60 * 60 * 24)); }   // sec / hour / day
     }
     public int GetTotalDayUTC
     {
         // Adds 32400 seconds (9 hours) before dividing, so the day count moves to the next day at
         // 15:00 UTC.
-        get { return (int)((TicksUTC + 32400) / (60 * 60 * 24)); }   // sec / hour / day
+        get { return (int)((TotalSecondsUTC + 32400) / (60 * 60 * 24)); }   // sec / hour / day
     }
 }
