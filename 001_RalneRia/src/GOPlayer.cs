@@ -1900,15 +1900,15 @@ public class GOPlayer : GoBase
         // The shadow anchor is pinned just above the ground, whatever the height of part 7.
         vec.y = 0.15f;		//Weather 1일때 y 좌표 변경을 예방.
 
-        Color cal = new Color(0, 0, 0, SPEED_WALK);
-        Color cal2 = new Color(0.5f, 0.5f, 0.5f, 1.0f);
+        Color colShadow = new Color(0, 0, 0, SPEED_WALK);
+        Color colBody = new Color(0.5f, 0.5f, 0.5f, 1.0f);
 
         Vector3 v = MPGame._this.vecDayRoofShadowCenter - base.transform.position;
         // Within 1200 of the roof shadow center, the body is darker and the shadow is fainter.
         if (v.magnitude < 1200)
         {
-            cal2 = new Color(0.1f, 0.1f, 0.1f, 1.0f);
-            cal = new Color(0f, 0f, 0f, 0.15f);
+            colBody = new Color(0.1f, 0.1f, 0.1f, 1.0f);
+            colShadow = new Color(0f, 0f, 0f, 0.15f);
         }
 
         if (null != objShadowP[0])
@@ -1916,7 +1916,7 @@ public class GOPlayer : GoBase
             objShadowP[0].transform.localRotation = Quaternion.Euler(new Vector3(0, 20, 0));
             objShadowP[0].transform.localScale = new Vector3(20, 1, 50);
             objShadowP[0].transform.position = vec;
-            objShadow[0].renderer.material.SetColor("_TintColor", cal);
+            objShadow[0].renderer.material.SetColor("_TintColor", colShadow);
         }
         // At night only one shadow is shown.
         for (int j = 1; j < objShadow.Length; j++)
@@ -1931,7 +1931,7 @@ public class GOPlayer : GoBase
         {
             if (null != objChar[i])
             {
-                objChar[i].SetDiffuse(cal2);
+                objChar[i].SetDiffuse(colBody);
             }
         }
     }
