@@ -369,16 +369,16 @@ public class SConsoleNetwork
 					
 					temp.Append(") (at ");	
 						
-					string abc = sf.GetFileName();
-					if(!string.IsNullOrEmpty(abc)) 
+					string strFileName = sf.GetFileName();
+					if(!string.IsNullOrEmpty(strFileName)) 
 					{
-						if(abc.Contains("Assets"))
+						if(strFileName.Contains("Assets"))
 						{
-							temp.Append(abc.Substring(abc.IndexOf("Assets")));
+							temp.Append(strFileName.Substring(strFileName.IndexOf("Assets")));
 						}
                         else
                         {
-                            temp.Append(abc);
+                            temp.Append(strFileName);
                         }
 					}
 					
