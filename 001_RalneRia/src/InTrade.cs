@@ -222,19 +222,19 @@ public class InTrade : PopupScene {
 			// Selection happens before the button state is updated, so the count below includes
 			// this tap.
 			this.SelectTradePlayer(squadPlayer, button.iTag);
-			List<InTrade.SelectPlayerList> list2 = (from row in this._SelectPlayerList
+			List<InTrade.SelectPlayerList> listSelected = (from row in this._SelectPlayerList
 			where true == row._SelectPlayer
 			select row).ToList<InTrade.SelectPlayerList>();
-			if (0 < list2.Count) {
+			if (0 < listSelected.Count) {
 				this._atlas_Level.gameObject.SetActive(true);
 			}
-			else if (0 >= list2.Count) {
+			else if (0 >= listSelected.Count) {
 				this._atlas_Level.gameObject.SetActive(false);
 			}
 			this._bOneTouch = true;
 			// A trade needs at least two selected cards. Below that, the button is greyed and
 			// cannot be tapped.
-			if (2 <= list2.Count) {
+			if (2 <= listSelected.Count) {
 				this._btnTrade.SetImage("Images/New/Button/card_powerup_bt", "Images/New/Button/card_powerup_bt", string.Empty);
 				this._btnTrade.SetCollide(true);
 			}
@@ -267,16 +267,16 @@ public class InTrade : PopupScene {
 			playerList.gameObject.SetActive(false);
 			selectPlayerList.SetPlayerListState(playerList, playerList.gameObject.activeSelf);
 			this.Reload_PlayerList_WithoutSortReset();
-			List<InTrade.SelectPlayerList> list3 = (from row in this._SelectPlayerList
+			List<InTrade.SelectPlayerList> listSelected = (from row in this._SelectPlayerList
 			where true == row._SelectPlayer
 			select row).ToList<InTrade.SelectPlayerList>();
-			if (0 < list3.Count) {
+			if (0 < listSelected.Count) {
 				this._atlas_Level.gameObject.SetActive(true);
 			}
-			else if (0 >= list3.Count) {
+			else if (0 >= listSelected.Count) {
 				this._atlas_Level.gameObject.SetActive(false);
 			}
-			if (2 <= list3.Count) {
+			if (2 <= listSelected.Count) {
 				this._btnTrade.SetImage("Images/New/Button/card_powerup_bt", "Images/New/Button/card_powerup_bt", string.Empty);
 				this._btnTrade.SetCollide(true);
 			}
@@ -503,37 +503,37 @@ public class InTrade : PopupScene {
 	/// 6, so levels 6, 7 and 8 map to entries 0, 1 and 2. Other levels add nothing.
 	/// </summary>
 	private void SetPrice() {
-		int num = 0;
-		int num2 = 0;
+		int iFund = 0;
+		int iDPoint = 0;
 		for (int i = 0; i < this._SelectPlayerList.Count<InTrade.SelectPlayerList>(); i++) {
 			if (!(this._SelectPlayerList[i]._PlayerList == null)) {
 				if (this._SelectPlayerList[i]._SelectPlayer) {
 					switch (this._SelectPlayerList[i]._PlayerList._stPlayer.iMaxCostLevel) {
 					case 6:
-						num += SharedData.stTradeData._tradeprice[0].iPriceFund;
-						AMisc.SetTextDynamic(this._dfontFP, num.ToString());
-						num2 += SharedData.stTradeData._tradeprice[0].iPriceDPoint;
-						AMisc.SetTextDynamic(this._dfontDP, num2.ToString());
+						iFund += SharedData.stTradeData._tradeprice[0].iPriceFund;
+						AMisc.SetTextDynamic(this._dfontFP, iFund.ToString());
+						iDPoint += SharedData.stTradeData._tradeprice[0].iPriceDPoint;
+						AMisc.SetTextDynamic(this._dfontDP, iDPoint.ToString());
 						break;
 					case 7:
-						num += SharedData.stTradeData._tradeprice[1].iPriceFund;
-						AMisc.SetTextDynamic(this._dfontFP, num.ToString());
-						num2 += SharedData.stTradeData._tradeprice[1].iPriceDPoint;
-						AMisc.SetTextDynamic(this._dfontDP, num2.ToString());
+						iFund += SharedData.stTradeData._tradeprice[1].iPriceFund;
+						AMisc.SetTextDynamic(this._dfontFP, iFund.ToString());
+						iDPoint += SharedData.stTradeData._tradeprice[1].iPriceDPoint;
+						AMisc.SetTextDynamic(this._dfontDP, iDPoint.ToString());
 						break;
 					case 8:
-						num += SharedData.stTradeData._tradeprice[2].iPriceFund;
-						AMisc.SetTextDynamic(this._dfontFP, num.ToString());
-						num2 += SharedData.stTradeData._tradeprice[2].iPriceDPoint;
-						AMisc.SetTextDynamic(this._dfontDP, num2.ToString());
+						iFund += SharedData.stTradeData._tradeprice[2].iPriceFund;
+						AMisc.SetTextDynamic(this._dfontFP, iFund.ToString());
+						iDPoint += SharedData.stTradeData._tradeprice[2].iPriceDPoint;
+						AMisc.SetTextDynamic(this._dfontDP, iDPoint.ToString());
 						break;
 					}
 				}
 				else {
 					// Unselected slots still rewrite the labels with the running totals. Because
 					// of this, the labels show 0 once every slot has been cleared.
-					AMisc.SetTextDynamic(this._dfontFP, num.ToString());
-					AMisc.SetTextDynamic(this._dfontDP, num2.ToString());
+					AMisc.SetTextDynamic(this._dfontFP, iFund.ToString());
+					AMisc.SetTextDynamic(this._dfontDP, iDPoint.ToString());
 				}
 			}
 		}
@@ -547,9 +547,9 @@ public class InTrade : PopupScene {
 	/// top level of 8.
 	/// </summary>
 	private void SetProbability() {
-		int i = 0;
-		int num = 0;
-		int num2 = 0;
+		int iMaxLevel = 0;
+		int iRises = 0;
+		int iProbability = 0;
 		List<Defines.STPlayer> list = new List<Defines.STPlayer>();
 		for (int j = 0; j < this._SelectPlayerList.Count<InTrade.SelectPlayerList>(); j++) {
 			if (!(this._SelectPlayerList[j]._PlayerList == null) && this._SelectPlayerList[j]._PlayerList._stPlayer != null && this._SelectPlayerList[j]._SelectPlayer) {
@@ -558,41 +558,41 @@ public class InTrade : PopupScene {
 				if (this._SelectPlayerList[j]._PlayerList._stPlayer.iLicenseNumber != 0) {
 					list.Add(this._SelectPlayerList[j]._PlayerList._stPlayer);
 				}
-				// Tracks the highest iMaxCostLevel among selected cards. num counts how often the
+				// Tracks the highest iMaxCostLevel among selected cards. iRises counts how often the
 				// maximum rose and is not read afterwards.
-				if (i < this._SelectPlayerList[j]._PlayerList._stPlayer.iMaxCostLevel) {
-					i = this._SelectPlayerList[j]._PlayerList._stPlayer.iMaxCostLevel;
-					num++;
+				if (iMaxLevel < this._SelectPlayerList[j]._PlayerList._stPlayer.iMaxCostLevel) {
+					iMaxLevel = this._SelectPlayerList[j]._PlayerList._stPlayer.iMaxCostLevel;
+					iRises++;
 				}
 			}
 		}
 		// The fade effect on _PotenChange only restarts when the highest level differs from the
 		// last computed one.
-		if (this.CheckPotential != i) {
-			this.CheckPotential = i;
+		if (this.CheckPotential != iMaxLevel) {
+			this.CheckPotential = iMaxLevel;
 			this._ChangeStart = true;
 		}
 		else {
 			this._ChangeStart = false;
 		}
-		this._atlas_Level.SetSprite(this._atlas_Level.atlas, this._atlas_Level.atlas.GetIndexByName(string.Format("atlas_level_{0}", i).ToLower()), false);
+		this._atlas_Level.SetSprite(this._atlas_Level.atlas, this._atlas_Level.atlas.GetIndexByName(string.Format("atlas_level_{0}", iMaxLevel).ToLower()), false);
 		int attribute = 100;
-		attribute += i;
+		attribute += iMaxLevel;
 		for (int k = 0; k < list.Count<Defines.STPlayer>(); k++) {
 			int basespotential = 200 + list[k].iMaxCostLevel;
 			// Find returns null when the table has no row for the attribute, and reading
 			// iProbability then throws. The table must hold a row for every level and enchant
 			// value a card can have.
-			num2 += SharedData.stTradeData._tradeprobability.Find((Defines.STTradeData.TradeProbability row) => row.iAttribute == basespotential).iProbability;
+			iProbability += SharedData.stTradeData._tradeprobability.Find((Defines.STTradeData.TradeProbability row) => row.iAttribute == basespotential).iProbability;
 		}
 		for (int l = 0; l < list.Count<Defines.STPlayer>(); l++) {
 			int enchantcount = 300 + list[l].iEnchantLevel;
-			num2 += SharedData.stTradeData._tradeprobability.Find((Defines.STTradeData.TradeProbability row) => row.iAttribute == enchantcount).iProbability;
+			iProbability += SharedData.stTradeData._tradeprobability.Find((Defines.STTradeData.TradeProbability row) => row.iAttribute == enchantcount).iProbability;
 		}
 		if (list.Count == 5) {
-			num2 += SharedData.stTradeData._tradeprobability.Find((Defines.STTradeData.TradeProbability row) => row.iAttribute == attribute).iProbability;
+			iProbability += SharedData.stTradeData._tradeprobability.Find((Defines.STTradeData.TradeProbability row) => row.iAttribute == attribute).iProbability;
 		}
-		this._Probability = num2;
+		this._Probability = iProbability;
 		this.SetTradeItemProbability(this._Probability, true);
 	}
 	/// <summary>
@@ -762,17 +762,17 @@ public class InTrade : PopupScene {
 			where 6 <= row.iMaxCostLevel && 9 > row.iMaxCostLevel && row.iTeamFormatIdx1 == 100 && 100 == row.iTeamFormatIdx2
 			select row).ToList<Defines.STPlayer>();
 			int count = list.Count;
-			int num = 0;
-			while (num < count) {
-				List<Defines.STPlayer> list2 = new List<Defines.STPlayer>();
-				int num2 = count - num;
-				if (3 < num2) {
-					num2 = 3;
+			int iNext = 0;
+			while (iNext < count) {
+				List<Defines.STPlayer> listRow = new List<Defines.STPlayer>();
+				int iInRow = count - iNext;
+				if (3 < iInRow) {
+					iInRow = 3;
 				}
-				for (int i = 0; i < num2; i++) {
-					list2.Add(list[num++]);
+				for (int i = 0; i < iInRow; i++) {
+					listRow.Add(list[iNext++]);
 				}
-				this._listCardMenuSelect.Add(new InTrade.STTradeSelect(12, list2));
+				this._listCardMenuSelect.Add(new InTrade.STTradeSelect(12, listRow));
 			}
 			this._listCardMenuSelect.Add(new InTrade.STTradeSelect(21, null));
 		}
