@@ -43,9 +43,9 @@ public class SLeague : GameScene
 	private void SetButton()
 	{
 		this._bLockTouch = false;
-		float num = 0.1f;
-		float num2 = 0.1f;
-		float num3 = 0.7f;
+		float fDelay = 0.1f;
+		float fDelayStep = 0.1f;
+		float fTime = 0.7f;
 		// Stopping any running tween before the reset keeps an unfinished scale from overwriting
 		// the zero scale.
 		for (int i = 0; i < 5; i++)
@@ -54,10 +54,10 @@ public class SLeague : GameScene
 			this._listLeague[i].gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
 			iTween.Stop(this._listLeague[i].gameObject);
 		}
-		int num4 = 0;
-		while (num4 < 5)
+		int iButton = 0;
+		while (iButton < 5)
 		{
-			iTween.ScaleTo(this._listLeague[num4].gameObject, iTween.Hash(new object[]
+			iTween.ScaleTo(this._listLeague[iButton].gameObject, iTween.Hash(new object[]
 			{
 				"x",
 				1f,
@@ -68,14 +68,14 @@ public class SLeague : GameScene
 				"easeType",
 				iTween.EaseType.easeOutQuart,
 				"delay",
-				num,
+				fDelay,
 				"time",
-				num3
+				fTime
 			}));
-			num4++;
+			iButton++;
 			// Each button starts 0.1s after the previous one, so the fifth starts at 0.5s and ends
 			// at 1.2s.
-			num += num2;
+			fDelay += fDelayStep;
 		}
 		SMainMenu._this._scrStatusBar.SetVisibleHelp(false);
 		SMainMenu._this._scrStatusBar.TweenUp(0.4f);
@@ -97,26 +97,26 @@ public class SLeague : GameScene
 		AMiscGame.SetGameText(this._listLeagueTitleFont[4], 516);
 		AMiscGame.SetGameText(this._listLeagueLineupFont[4], 514);
 		this._bLockTouch = false;
-		float num = 0.1f;
-		float num2 = 0.1f;
-		float num3 = 0.7f;
+		float fDelay = 0.1f;
+		float fDelayStep = 0.1f;
+		float fTime = 0.7f;
 		// Auto-open path: touch stays locked and every button snaps to full size after 1s, so
 		// TweenEnd runs at once rather than on tween completion.
 		if (SLeague._iType != 0)
 		{
 			this._bLockTouch = true;
-			num = 0f;
-			num2 = 0f;
-			num3 = 0f;
+			fDelay = 0f;
+			fDelayStep = 0f;
+			fTime = 0f;
 			for (int i = 0; i < this._listLeague.Count; i++)
 			{
 				this._listLeague[i].gameObject.SetActive(true);
 				this._listLeague[i].gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
-				num += num2;
+				fDelay += fDelayStep;
 			}
-			num = 1f;
-			num2 = 0f;
-			num3 = 0f;
+			fDelay = 1f;
+			fDelayStep = 0f;
+			fTime = 0f;
 			for (int j = 0; j < this._listLeague.Count; j++)
 			{
 				iTween.ScaleTo(this._listLeague[j].gameObject, iTween.Hash(new object[]
@@ -130,11 +130,11 @@ public class SLeague : GameScene
 					"easeType",
 					iTween.EaseType.easeOutQuart,
 					"delay",
-					num,
+					fDelay,
 					"time",
-					num3
+					fTime
 				}));
-				num += num2;
+				fDelay += fDelayStep;
 			}
 			this.TweenEnd();
 		}
@@ -158,11 +158,11 @@ public class SLeague : GameScene
 					"easeType",
 					iTween.EaseType.easeOutQuart,
 					"delay",
-					num,
+					fDelay,
 					"time",
-					num3
+					fTime
 				}));
-				num += num2;
+				fDelay += fDelayStep;
 			}
 			this._listLeague[k].gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
 			// Only the last, longest-delayed tween calls TweenEnd, so touch unlocks after every
@@ -178,9 +178,9 @@ public class SLeague : GameScene
 				"easeType",
 				iTween.EaseType.easeOutQuart,
 				"delay",
-				num,
+				fDelay,
 				"time",
-				num3,
+				fTime,
 				"oncompletetarget",
 				base.gameObject,
 				"oncomplete",
