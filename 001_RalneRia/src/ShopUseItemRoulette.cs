@@ -405,12 +405,12 @@ public class ShopUseItemRoulette : PopupScene
 		this._fRemainTime -= Time.deltaTime;
 		// Seconds are split into hours, minutes and seconds; 3725 becomes "01 : 02 : 05". Hours
 		// are not wrapped, so they can exceed 99.
-		int num = (int)this._fRemainTime;
-		int num2 = num / 60;
-		int num3 = num % 60;
-		int num4 = num2 % 60;
-		num2 /= 60;
-		int iValue = num2;
-		AMisc.SetTextDynamic(this._dfontTime, string.Format("{0:d2} : {1:d2} : {2:d2}", iValue, num4, num3));
+		int iTotalSec = (int)this._fRemainTime;
+		int iHours = iTotalSec / 60;
+		int iSec = iTotalSec % 60;
+		int iMin = iHours % 60;
+		iHours /= 60;
+		int iValue = iHours;
+		AMisc.SetTextDynamic(this._dfontTime, string.Format("{0:d2} : {1:d2} : {2:d2}", iValue, iMin, iSec));
 	}
 }
