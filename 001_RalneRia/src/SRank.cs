@@ -269,8 +269,8 @@ public class SRank : GameScene
 				{
 					// If the lineup view (MP2L) is open, it is popped first so the new sub-screen
 					// does not open on top of it.
-					GameObject gameObject2 = GameObject.Find("MP2L");
-					if (null != gameObject2)
+					GameObject goLineup = GameObject.Find("MP2L");
+					if (null != goLineup)
 					{
 						SMainMenu._this.BackScene(true, false);
 					}
@@ -285,8 +285,8 @@ public class SRank : GameScene
 				}
 				case 10302:
 				{
-					GameObject gameObject3 = GameObject.Find("MP2L");
-					if (null != gameObject3)
+					GameObject goLineup = GameObject.Find("MP2L");
+					if (null != goLineup)
 					{
 						SMainMenu._this.BackScene(true, false);
 					}
@@ -308,15 +308,15 @@ public class SRank : GameScene
 
 	public void BottomMenu(bool bUp)
 	{
-		// Both buttons are placed at num2 at once; num and easetype are computed but never used
+		// Both buttons are placed at fY at once; fYOther and easetype are computed but never used
 		// for a tween. Up puts the buttons at -292 and down at -360.
-		float num = -360f;
-		float num2 = -292f;
+		float fYOther = -360f;
+		float fY = -292f;
 		iTween.EaseType easetype = iTween.EaseType.easeInQuart;
 		if (!bUp)
 		{
-			num2 = -360f;
-			num = -292f;
+			fY = -360f;
+			fYOther = -292f;
 			easetype = iTween.EaseType.easeOutQuart;
 		}
 		else if (null != Help._this)
@@ -332,11 +332,11 @@ public class SRank : GameScene
 		}
 		if (null != this._btnBest11)
 		{
-			this._btnBest11.gameObject.transform.localPosition = new Vector3(this._btnBest11.gameObject.transform.localPosition.x, num2, this._btnBest11.gameObject.transform.localPosition.z);
+			this._btnBest11.gameObject.transform.localPosition = new Vector3(this._btnBest11.gameObject.transform.localPosition.x, fY, this._btnBest11.gameObject.transform.localPosition.z);
 		}
 		if (null != this._btnPlayerRank)
 		{
-			this._btnPlayerRank.gameObject.transform.localPosition = new Vector3(this._btnPlayerRank.gameObject.transform.localPosition.x, num2, this._btnPlayerRank.gameObject.transform.localPosition.z);
+			this._btnPlayerRank.gameObject.transform.localPosition = new Vector3(this._btnPlayerRank.gameObject.transform.localPosition.x, fY, this._btnPlayerRank.gameObject.transform.localPosition.z);
 		}
 	}
 
@@ -416,15 +416,15 @@ public class SRank : GameScene
 		AMisc.SetTextDynamic(this._dfontInfoSub1Win, this._stRankMe._iWin.ToString());
 		AMisc.SetTextDynamic(this._dfontInfoSub1Draw, this._stRankMe._iDraw.ToString());
 		AMisc.SetTextDynamic(this._dfontInfoSub1Lose, this._stRankMe._iLose.ToString());
-		float num = 0f;
+		float fWinRate = 0f;
 		// Draws are left out of the win rate: 3 wins and 1 loss gives 75%, whatever the draws.
 		// With no wins or losses the rate is 0, which avoids a division by zero.
-		float num2 = (float)(this._stRankMe._iWin + this._stRankMe._iLose);
-		if (0f < num2)
+		float fDecided = (float)(this._stRankMe._iWin + this._stRankMe._iLose);
+		if (0f < fDecided)
 		{
-			num = (float)Math.Round((double)((float)this._stRankMe._iWin * 100f / num2), 1);
+			fWinRate = (float)Math.Round((double)((float)this._stRankMe._iWin * 100f / fDecided), 1);
 		}
-		AMisc.SetTextDynamic(this._dfontInfoSub1Rate, string.Format("{0}%", num));
+		AMisc.SetTextDynamic(this._dfontInfoSub1Rate, string.Format("{0}%", fWinRate));
 		switch (this._iRankType)
 		{
 		case 0:
