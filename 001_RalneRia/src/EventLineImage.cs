@@ -223,23 +223,23 @@ public class EventLineImage : PopupScene
 	/// </summary>
 	public void SetImageByWeb(Defines.STLineEvent stData)
 	{
-		string text = SharedData.stAuthLine.CDNSERVER_HTTP + "/" + this._stEvent.strPromotionImgUrl;
+		string strUrlPath = SharedData.stAuthLine.CDNSERVER_HTTP + "/" + this._stEvent.strPromotionImgUrl;
 		if (SharedData.stAuthLine.iUseLineCDN == 0)
 		{
-			text = T3Lua.GetString("URL_CDN") + "/" + this._stEvent.strPromotionImgUrl;
+			strUrlPath = T3Lua.GetString("URL_CDN") + "/" + this._stEvent.strPromotionImgUrl;
 		}
-		int num = this._stEvent.strPromotionImgUrl.LastIndexOf("/");
-		string filename = this._stEvent.strPromotionImgUrl.Substring(num + 1);
-		string text2 = Application.persistentDataPath + "/png";
-		UnityEngine.Debug.Log("strUrlPath  " + text);
-		string filename2 = text2 + "/" + filename;
-		if (File.Exists(filename2))
+		int iSlash = this._stEvent.strPromotionImgUrl.LastIndexOf("/");
+		string filename = this._stEvent.strPromotionImgUrl.Substring(iSlash + 1);
+		string strDir = Application.persistentDataPath + "/png";
+		UnityEngine.Debug.Log("strUrlPath  " + strUrlPath);
+		string strPath = strDir + "/" + filename;
+		if (File.Exists(strPath))
 		{
-			new ObjectManager.ObjectBase(null).AsyncLoadTexture(this._sprAdv.gameObject, filename2, TextureFormat.ARGB4444, new ObjectManager.AsyncObjectCall(this.AsyncImageLoaded));
+			new ObjectManager.ObjectBase(null).AsyncLoadTexture(this._sprAdv.gameObject, strPath, TextureFormat.ARGB4444, new ObjectManager.AsyncObjectCall(this.AsyncImageLoaded));
 		}
 		else
 		{
-			EventLineImage._WebCacheManager.AddWebCache(text2, text, filename, new WebCache._delegateProcess(this.delegateProcess), this._sprAdv.gameObject);
+			EventLineImage._WebCacheManager.AddWebCache(strDir, strUrlPath, filename, new WebCache._delegateProcess(this.delegateProcess), this._sprAdv.gameObject);
 		}
 	}
 
