@@ -63,21 +63,21 @@ public class EventReview1 : T3Popup
 		eventReview._goBar.SetActive(false);
 		eventReview.SetType(eType);
 		eventReview.SetButtonTag(1123, 1124);
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string strHead = string.Empty;
+		string strBody = string.Empty;
 		// Only iState 1 and 3 have text. Any other value leaves the head and body empty.
 		switch (iState)
 		{
 		case 1:
-			text = StringData.dicPopupMsg[300001].GetName();
-			text2 = StringData.dicPopupMsg[300001].GetDesc();
+			strHead = StringData.dicPopupMsg[300001].GetName();
+			strBody = StringData.dicPopupMsg[300001].GetDesc();
 			break;
 		case 3:
-			text = StringData.dicPopupMsg[300004].GetName();
-			text2 = StringData.dicPopupMsg[300004].GetDesc();
+			strHead = StringData.dicPopupMsg[300004].GetName();
+			strBody = StringData.dicPopupMsg[300004].GetDesc();
 			break;
 		}
-		eventReview.SetText(text, text2);
+		eventReview.SetText(strHead, strBody);
 		iTween.ScaleTo(eventReview._goBG, iTween.Hash(new object[]
 		{
 			"x",
