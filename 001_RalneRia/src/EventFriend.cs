@@ -161,9 +161,9 @@ public class EventFriend2 : T3Popup
 		AMisc.SetImage(eventFriend._icon, texture2D, false);
 		eventFriend.SetType(eType);
 		eventFriend.SetButtonTag(1123, 1124);
-		int num = 300006 + iState;
-		string name = StringData.dicPopupMsg[num].GetName();
-		string desc = StringData.dicPopupMsg[num].GetDesc();
+		int iMsgKey = 300006 + iState;
+		string name = StringData.dicPopupMsg[iMsgKey].GetName();
+		string desc = StringData.dicPopupMsg[iMsgKey].GetDesc();
 		string desc2 = StringData.dicPopupMsg[300009].GetDesc();
 		eventFriend.SetText(name, desc, desc2);
 		iTween.ScaleTo(eventFriend._goBG, iTween.Hash(new object[]
