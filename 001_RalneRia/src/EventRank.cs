@@ -146,9 +146,9 @@ public class EventRank2 : T3Popup
 		AMisc.SetImage(eventRank._icon, texture2D, false);
 		eventRank.SetType(eType);
 		eventRank.SetButtonTag(1123, 1124);
-		int num = 300011 + iState;
-		string name = StringData.dicPopupMsg[num].GetName();
-		string desc = StringData.dicPopupMsg[num].GetDesc();
+		int iMsgKey = 300011 + iState;
+		string name = StringData.dicPopupMsg[iMsgKey].GetName();
+		string desc = StringData.dicPopupMsg[iMsgKey].GetDesc();
 		string desc2 = StringData.dicPopupMsg[300009].GetDesc();
 		eventRank.SetText(name, desc, desc2);
 		iTween.ScaleTo(eventRank._goBG, iTween.Hash(new object[]
