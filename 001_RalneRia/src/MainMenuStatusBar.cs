@@ -33,25 +33,25 @@ public class MainMenuStatusBar : MonoBehaviour
 	{
 		// Each balance is capped at 99,999,999, which "n0" shows as 99,999,999 with group
 		// separators, so the text width stays bounded.
-		int num = 99999999;
-		if (num < iGP)
+		int iMax = 99999999;
+		if (iMax < iGP)
 		{
-			iGP = num;
+			iGP = iMax;
 		}
 		AMisc.SetTextDynamic(this._dfontGP, iGP.ToString("n0"));
-		if (num < iFP)
+		if (iMax < iFP)
 		{
-			iFP = num;
+			iFP = iMax;
 		}
 		AMisc.SetTextDynamic(this._dfontFP, iFP.ToString("n0"));
-		if (num < iDP)
+		if (iMax < iDP)
 		{
-			iDP = num;
+			iDP = iMax;
 		}
 		AMisc.SetTextDynamic(this._dfontDP, iDP.ToString("n0"));
-		if (num < iSP)
+		if (iMax < iSP)
 		{
-			iSP = num;
+			iSP = iMax;
 		}
 		AMisc.SetTextDynamic(this._dfontSP, iSP.ToString("n0"));
 	}
