@@ -380,9 +380,9 @@ public class TCP2 : PopupScene
             // which others are touchable.
             for (int j = 0; j < this._adapter.getShuttleCount(); j++)
             {
-                string text2 = string.Format("P2/List/Scroll/Line{0}", j);
-                PlayerFront component2 = GameObject.Find(text2).GetComponent<PlayerFront>();
-                AMiscGame.SetCardFrontEnableTouch(text2, component2._stPlayer.bEnableTouch);
+                string strCellPath = string.Format("P2/List/Scroll/Line{0}", j);
+                PlayerFront component2 = GameObject.Find(strCellPath).GetComponent<PlayerFront>();
+                AMiscGame.SetCardFrontEnableTouch(strCellPath, component2._stPlayer.bEnableTouch);
             }
             if (this._listPlayer6Select.Count == 2)
             {
