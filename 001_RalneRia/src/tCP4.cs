@@ -276,12 +276,12 @@ public class TCP4 : PopupScene
         Object original = Resources.Load("Prefab/Squad/SquadPlayer");
         for (int j = 0; j < 18; j++)
         {
-            GameObject gameObject2 = (GameObject)Object.Instantiate(original);
+            GameObject goPlayer = (GameObject)Object.Instantiate(original);
             // Cards start off screen at y = 500, each 0.1 nearer in z so overlapping cards stack
             // in a fixed order.
-            T3BaseObject.SetParent(gameObject2, gameObject, new Vector3(0f, 500f, -10f + (float)j * -0.1f));
-            gameObject2.name = "P4Player" + this._iPlayerNumber;
-            this._listStartPosition.Add(gameObject2.transform.localPosition);
+            T3BaseObject.SetParent(goPlayer, gameObject, new Vector3(0f, 500f, -10f + (float)j * -0.1f));
+            goPlayer.name = "P4Player" + this._iPlayerNumber;
+            this._listStartPosition.Add(goPlayer.transform.localPosition);
             this._listEndPosition.Add(new Vector3(array[j, 0], array[j, 1], 0f));
             this._iPlayerNumber++;
             // The name counter wraps at 100, so names stay within "P4Player0" to "P4Player99".
@@ -289,7 +289,7 @@ public class TCP4 : PopupScene
             {
                 this._iPlayerNumber = 0;
             }
-            this._listFieldPlayer.Add(gameObject2);
+            this._listFieldPlayer.Add(goPlayer);
         }
     }
 
