@@ -127,14 +127,14 @@ namespace CalvavexVMInterface
             this._listLoadScriptIndex.Clear();
             for (int i = 0; i < this.scrTeamColorData.GetTeamColorDataSheet().Count; i++)
             {
-                string text = this.scrTeamColorData.GetTeamColorDataSheet()[i]._strScript;
+                string strScript = this.scrTeamColorData.GetTeamColorDataSheet()[i]._strScript;
                 // Replaces the two-character sequence backslash n from the data sheet with a
                 // space, so the script reaches the VM as a single line.
-                text = text.Replace("\\n", " ");
-                bool flag = CalvavexVMDLL.LoadScript(this._vmPtr, this.scrTeamColorData.GetTeamColorDataSheet()[i]._iIndex, text);
+                strScript = strScript.Replace("\\n", " ");
+                bool bLoaded = CalvavexVMDLL.LoadScript(this._vmPtr, this.scrTeamColorData.GetTeamColorDataSheet()[i]._iIndex, strScript);
                 // Only rows the VM accepted are recorded. A row that fails to load is never
                 // executed and never gets a result entry.
-                if (flag)
+                if (bLoaded)
                 {
                     this._listLoadScriptIndex.Add(this.scrTeamColorData.GetTeamColorDataSheet()[i]._iIndex);
                 }
@@ -918,19 +918,19 @@ namespace CalvavexVMInterface
             // loop never runs and all 18 players come out true.
             for (int i = 0; i < 18; i++)
             {
-                bool flag = true;
+                bool bAllMarked = true;
                 for (int j = 0; j < TeamColorScript._instance._listTempPlayer.Count; j++)
                 {
                     if (!TeamColorScript._instance._listTempPlayer[j][i])
                     {
-                        flag = false;
+                        bAllMarked = false;
                         break;
                     }
                 }
                 // Player i is stored at i + 1 because entry 0 holds the rule flag. For example,
                 // lineup slot 0 goes to entry 1 and slot 17 goes to entry 18, which is why the
                 // arrays have 19 entries.
-                TeamColorScript._instance._dicResultPlayer[TeamColorScript._instance._iCurrentIndex][i + 1] = flag;
+                TeamColorScript._instance._dicResultPlayer[TeamColorScript._instance._iCurrentIndex][i + 1] = bAllMarked;
             }
             // The masks are cleared here so that the next rule starts with no queries left over
             // from this one.
