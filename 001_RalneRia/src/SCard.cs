@@ -487,11 +487,11 @@ public class SCard : GameScene {
 				_popup.SetButtonTag(7805, 7801);
 				break;
 			case 5941: // 계약기한 연장
-				if (0 == ((CardMenuItem)CardMenuItem._this)._stItemGroupListSelect._listInven.Count)
+				if (0 == CardMenuItem._this._stItemGroupListSelect._listInven.Count)
 					break;
 				COut param1 = new COut(8);
 				param1.AddUint64(_stSelectPlayer.ui64PlayerID);
-				RequestUseItem(Defines.E_SERVICE.CACHE, ((CardMenuItem)CardMenuItem._this)._stItemGroupListSelect._listInven[0].sInvenSlotID, param1.Length, param1.ToArray());
+				RequestUseItem(Defines.E_SERVICE.CACHE, CardMenuItem._this._stItemGroupListSelect._listInven[0].sInvenSlotID, param1.Length, param1.ToArray());
 				break;
 		}
 	}
