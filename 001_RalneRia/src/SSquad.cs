@@ -1863,15 +1863,15 @@ public class SSquad : GameScene {
 
 			cOut.AddUint64(_stSelectPlayer.ui64PlayerID);
 
-			Request((int)SSquad.E_REQUEST_TYPE.E_REQUEST_CONTRACT, (Int32)(cOut.Length), (byte[])cOut.ToArray());
+			Request((int)SSquad.E_REQUEST_TYPE.E_REQUEST_CONTRACT, cOut.Length, cOut.ToArray());
 		}
 	}
 
 	private void E_REQUEST_RELEASEPLAYER() {
 		if(null != _stSelectPlayer) {
 			_listParam.Clear();
-			_listParam.Add((Int64)((UInt64)_stSelectPlayer.ui64PlayerID));
-			Request((int)SSquad.E_REQUEST_TYPE.E_REQUEST_RELEASEPLAYER, (Int64)((UInt64)_stSelectPlayer.ui64PlayerID));
+			_listParam.Add((Int64)_stSelectPlayer.ui64PlayerID);
+			Request((int)SSquad.E_REQUEST_TYPE.E_REQUEST_RELEASEPLAYER, (Int64)_stSelectPlayer.ui64PlayerID);
 		}
 	}
 
@@ -2087,16 +2087,16 @@ public class SSquad : GameScene {
 			_listParam.Add((byte)_eLineUp);
 			_listParam.Add(btStrategyAttack);
 			_listParam.Add(btStrategyDefence);
-			_listParam.Add((int)cOut.ToArray().Length);
-			_listParam.Add((byte[])cOut.ToArray());
-			_listParam.Add((int)cOut1.ToArray().Length);
-			_listParam.Add((byte[])cOut1.ToArray());
+			_listParam.Add(cOut.ToArray().Length);
+			_listParam.Add(cOut.ToArray());
+			_listParam.Add(cOut1.ToArray().Length);
+			_listParam.Add(cOut1.ToArray());
 			_listParam.Add((short)iTeamColor1);
 			_listParam.Add((short)iTeamColor2);
-			_listParam.Add((int)cOut2.ToArray().Length);
-			_listParam.Add((byte[])cOut2.ToArray());
-			_listParam.Add((int)cOut4.ToArray().Length);
-			_listParam.Add((byte[])cOut4.ToArray());
+			_listParam.Add(cOut2.ToArray().Length);
+			_listParam.Add(cOut2.ToArray());
+			_listParam.Add(cOut4.ToArray().Length);
+			_listParam.Add(cOut4.ToArray());
 			
 			Request((int)E_REQUEST_TYPE.E_REQUEST_TEAMTACKTIC_POSITION_TEAMCOLOR_FIXKEYPLAYER_OVERLAP);
 		}
@@ -2319,7 +2319,7 @@ public class SSquad : GameScene {
 				if(Replacement(SharedData.stTeamInfo.listPlayer[i].iLicenseNumber)) {
 					_iResponseReleasePlayerCount++;
 					_listParam.Clear();
-					_listParam.Add((Int64)((UInt64)(SharedData.stTeamInfo.listPlayer[i].ui64PlayerID)));
+					_listParam.Add((Int64)SharedData.stTeamInfo.listPlayer[i].ui64PlayerID);
 					Request((int)E_REQUEST_TYPE.E_REQUEST_RELEASEPLAYER);
 				}
 			}
@@ -2405,8 +2405,8 @@ public class SSquad : GameScene {
 		
 		_listParam.Clear();
 		_listParam.Add((byte)_eLineUp);
-		_listParam.Add((Int32)(cOut.ToArray().Length));
-		_listParam.Add((byte[])cOut.ToArray());
+		_listParam.Add(cOut.ToArray().Length);
+		_listParam.Add(cOut.ToArray());
 		Request((int)E_REQUEST_TYPE.E_REQUEST_FIXKEYPLAYER);
 	}
 	
@@ -2486,8 +2486,8 @@ public class SSquad : GameScene {
 
 		_listParam.Clear();
 		_listParam.Add((byte)_eLineUp);
-		_listParam.Add((Int32)(cOut.Length));
-		_listParam.Add((byte[])cOut.ToArray());
+		_listParam.Add(cOut.Length);
+		_listParam.Add(cOut.ToArray());
 		Request((Int32)(E_REQUEST_TYPE.E_REQUEST_TACTIC_AUTO_CHANGEOPTION));
 	}
 	
@@ -2545,8 +2545,8 @@ public class SSquad : GameScene {
 								
 								_listParam.Clear();
 								_listParam.Add((short)stItemGroupList._listInven[0].sInvenSlotID);
-								_listParam.Add((Int32)(cOut.Length));
-								_listParam.Add((byte[])cOut.ToArray());
+								_listParam.Add(cOut.Length);
+								_listParam.Add(cOut.ToArray());
 								RequestUseItem(Defines.E_SERVICE.CACHE, (Int16)_listParam[0], (Int32)_listParam[1], (byte[])_listParam[2]);
 							} else {
 								PopupOn(StringData.GetStringFromGameText(T3Lua.GetString("SSQUAD", 17)), StringData.GetStringFromGameText(T3Lua.GetString("SSQUAD", 18)));
@@ -2587,8 +2587,8 @@ public class SSquad : GameScene {
 									
 									stItemGroupList._listInven.Remove(stItemGroupList._listInven[0]);
 								}
-								_listParam.Add((Int32)(cOut.Length));
-								_listParam.Add((byte[])cOut.ToArray());
+								_listParam.Add(cOut.Length);
+								_listParam.Add(cOut.ToArray());
 								RequestUseItem(Defines.E_SERVICE.CACHE, (Int16)_listParam[0], (Int32)_listParam[1], (byte[])_listParam[2]);
 								iSuccessCnt++;
 							}
@@ -2625,8 +2625,8 @@ public class SSquad : GameScene {
 									
 									stItemGroupList._listInven.Remove(stItemGroupList._listInven[0]);
 								}
-								_listParam.Add((Int32)(cOut.Length));
-								_listParam.Add((byte[])cOut.ToArray());
+								_listParam.Add(cOut.Length);
+								_listParam.Add(cOut.ToArray());
 								RequestUseItem(Defines.E_SERVICE.CACHE, (Int16)_listParam[0], (Int32)_listParam[1], (byte[])_listParam[2]);
 								iSuccessCnt++;
 							}
@@ -2656,8 +2656,8 @@ public class SSquad : GameScene {
 								
 								_listParam.Clear();
 								_listParam.Add((short)stItemGroupList._listInven[0].sInvenSlotID);
-								_listParam.Add((Int32)(cOut.Length));
-								_listParam.Add((byte[])cOut.ToArray());
+								_listParam.Add(cOut.Length);
+								_listParam.Add(cOut.ToArray());
 								RequestUseItem(Defines.E_SERVICE.CACHE, (Int16)_listParam[0], (Int32)_listParam[1], (byte[])_listParam[2]);
 							} else {
 								PopupOn(StringData.GetStringFromGameText(T3Lua.GetString("SSQUAD", 27)), StringData.GetStringFromGameText(T3Lua.GetString("SSQUAD", 28)));
@@ -2693,8 +2693,8 @@ public class SSquad : GameScene {
 									
 									stItemGroupList._listInven.Remove(stItemGroupList._listInven[0]);
 								}
-								_listParam.Add((Int32)(cOut.Length));
-								_listParam.Add((byte[])cOut.ToArray());
+								_listParam.Add(cOut.Length);
+								_listParam.Add(cOut.ToArray());
 								RequestUseItem(Defines.E_SERVICE.CACHE, (Int16)_listParam[0], (Int32)_listParam[1], (byte[])_listParam[2]);
 								iSuccessCnt++;
 							}
@@ -2729,8 +2729,8 @@ public class SSquad : GameScene {
 									
 									stItemGroupList._listInven.Remove(stItemGroupList._listInven[0]);
 								}
-								_listParam.Add((Int32)(cOut.Length));
-								_listParam.Add((byte[])cOut.ToArray());
+								_listParam.Add(cOut.Length);
+								_listParam.Add(cOut.ToArray());
 								RequestUseItem(Defines.E_SERVICE.CACHE, (Int16)_listParam[0], (Int32)_listParam[1], (byte[])_listParam[2]);
 								iSuccessCnt++;
 								
