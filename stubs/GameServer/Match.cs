@@ -421,14 +421,14 @@ static partial class GameServer
 			o.Push(p.ui64PlayerID).Push((byte)0).Push((byte)p.iTeamFormatIdx1);
 			for (int i = 0; i < 8; i++)
 				o.Push(0);
-			o.Push((int)p.iResID).Push((int)p.iCostLevel).Push((byte)p.eBestPosAbType);
+			o.Push(p.iResID).Push(p.iCostLevel).Push((byte)p.eBestPosAbType);
 			foreach (int i in ENGINE_ABILITY_ORDER)
 				o.Push((byte)p.aiAbValues[i]);
-			o.Push((byte)p.iHealth).Push((byte)0).Push((int)p.iDailyCondition);
+			o.Push((byte)p.iHealth).Push((byte)0).Push(p.iDailyCondition);
 			for (int i = 0; i < 16; i++)
 				o.Push((byte)p.afPosAbValues[i]);
-			o.Push(0).Push((int)p.ePlayerNationID).Push((int)p.byPlayingClubID).Push((int)p.iPlayerGrade).Push((int)p.iMaxCostLevel).Push((int)p.iLicenseNumber)
-				.Push((byte)p.iAge).Push((int)p.iHealth);
+			o.Push(0).Push((int)p.ePlayerNationID).Push((int)p.byPlayingClubID).Push(p.iPlayerGrade).Push(p.iMaxCostLevel).Push(p.iLicenseNumber)
+				.Push((byte)p.iAge).Push(p.iHealth);
 		}
 	}
 
