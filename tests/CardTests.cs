@@ -177,7 +177,7 @@ public class CardTests
 		Asked(server, P.__ENUM_FUNCTION_TYPE_RequestPowerUp2__).Pop(out long id).Pop(out long other);
 		Assert.Equal(((long)chosen.ui64PlayerID, 19L), (id, other));
 
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, o => o.Push(1).Push(123456789).Push(70).Push((long)chosen.ui64PlayerID).Push((long)other)
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponsePowerUp2__, o => o.Push(1).Push(123456789).Push(70).Push((long)chosen.ui64PlayerID).Push(other)
 			.Push((byte)3).Push(2, new byte[] { 5, 6 }).Push((byte)E_CARDGRADE.E_CARDGRADE_RARE).Push((byte)9).Push(2));
 		TestRun.Until(() => chosen.iEnchantLevel == 3);
 		Assert.Equal((5, 6, E_CARDGRADE.E_CARDGRADE_RARE, 9, 2), (chosen.aiAbValuesEnchant[0], chosen.aiAbValuesEnchant[1], chosen.ePlayerCardGrade, chosen.iMaxCostLevel, chosen.iBonusEnchant));
