@@ -70,7 +70,7 @@ static partial class GameServer
 		new StoreItem { iItemID = 208, sItemType = 31, eCurrency = E_CURRENCY.GOLDENBALL, iPrice = 10, iCount = 50 },
 		new StoreItem { iItemID = 213, sItemType = 32, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = 2, iParam3 = BUFF_SECONDS },
 		new StoreItem { iItemID = 214, sItemType = 12, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 3000, iCount = 1, iPotential = 6 },
-		new StoreItem { iItemID = 215, sItemType = 24, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
+		new StoreItem { iItemID = 215, sItemType = ITEM_CONTRACT, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000 },
 		new StoreItem { iItemID = 220, sItemType = 29, eCurrency = E_CURRENCY.GAMEMONEY, iPrice = 1000, iParam1 = TRADE_CHANCE_ATTRIBUTE },
 		// A lucky box (82), sold and handed out in a letter: five balls of these items, the first the one picked, the
 		// second the one its repurchase buys.
@@ -200,9 +200,9 @@ static partial class GameServer
 				kOut.Inven(stInven);
 				return "item " + item.iItemID + " in slot " + stInven.sInvenSlotID;
 			}
-		case 20:
-		case 24:
-		case 25:
+		case ITEM_TRANSCEND:
+		case ITEM_CONTRACT:
+		case ITEM_POWERUP_RATE:
 		case 29:
 			{
 				// A player item (the card screen's) or a trade chance card (the trade's): its rows, one here.
