@@ -26,7 +26,7 @@ static partial class GameServer
 	// The squad's player item a new team holds: eleven contract extensions (item type 24, the Item row 216 of the game's
 	// data), as many as the squad's item menu uses on all the starters at once (SSquad.RequestUseItemPlayerItem:
 	// 11 <= _iItemCount); one used on a player is answered as on a card (Cards.cs). The shop does not sell it.
-	static readonly StoreItem SQUAD_ITEM = new StoreItem { iItemID = 216, sItemType = 24, eCurrency = E_CURRENCY.NOSELL, iCount = 11 };
+	static readonly StoreItem SQUAD_ITEM = new StoreItem { iItemID = 216, sItemType = ITEM_CONTRACT, eCurrency = E_CURRENCY.NOSELL, iCount = 11 };
 
 	static void GiveSquadItem(Team t)
 	{
