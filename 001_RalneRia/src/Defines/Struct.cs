@@ -359,13 +359,11 @@ namespace Defines
 			// Decodes the bytes on every call and returns a new string. A null array makes
 			// Encoding.GetString throw ArgumentNullException, and an empty array gives an empty
 			// string.
-			string strDesc = Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 		public string GetName()
 		{
-			string strName = Encoding.UTF8.GetString( (byte[])abyName );
-			return strName;
+			return Encoding.UTF8.GetString( abyName );
 		}
 	}
 
@@ -382,8 +380,7 @@ namespace Defines
 		}
 		public string GetDesc()
 		{
-			string strDesc = Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 	}
 
@@ -417,8 +414,7 @@ namespace Defines
 		}
 		public string GetQuestMsg()
 		{
-			string strQuestMsg = Encoding.UTF8.GetString( (byte[])abyQuestMsg );
-			return strQuestMsg;
+			return Encoding.UTF8.GetString( abyQuestMsg );
 		}
 	}
 
@@ -436,13 +432,11 @@ namespace Defines
 		}
 		public string GetMissionName()
 		{
-			string strMissionName = Encoding.UTF8.GetString( (byte[])abyMissionName );
-			return strMissionName;
+			return Encoding.UTF8.GetString( abyMissionName );
 		}
 		public string GetMissionDescription()
 		{
-			string strMissionDescription = Encoding.UTF8.GetString( (byte[])abyMissionDescription );
-			return strMissionDescription;
+			return Encoding.UTF8.GetString( abyMissionDescription );
 		}
 	}
 	// #Legend_player Tip 추가 - 20140611
@@ -460,13 +454,11 @@ namespace Defines
 		}
 		public string GetName()
 		{
-			string strName =  Encoding.UTF8.GetString( (byte[])abyName );
-			return strName;
+			return Encoding.UTF8.GetString( abyName );
 		}
 		public string GetFullName()
 		{
-			string strFullName = Encoding.UTF8.GetString( (byte[])abyFullName );
-			return strFullName;
+			return Encoding.UTF8.GetString( abyFullName );
 		}
 	}
 	// #Playing_nation Tip 추가 - 20140701
@@ -482,8 +474,7 @@ namespace Defines
 		}
 		public string GetNation()
 		{
-			string strNation = Encoding.UTF8.GetString( (byte[])abyNation );
-			return strNation;
+			return Encoding.UTF8.GetString( abyNation );
 		}
 	}
 	//class STTeamColor 추가 - 20140611
@@ -501,18 +492,15 @@ namespace Defines
 		}
 		public string GetName()
 		{
-			string strName =  Encoding.UTF8.GetString( (byte[])abyName );
-			return strName;
+			return Encoding.UTF8.GetString( abyName );
 		}
 		public string GetEffect()
 		{
-			string strName =  Encoding.UTF8.GetString( (byte[])abyEffect );
-			return strName;
+			return Encoding.UTF8.GetString( abyEffect );
 		}
 		public string GetDesc()
 		{
-			string strName =  Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strName;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 	}
 
@@ -531,18 +519,15 @@ namespace Defines
 		}
 		public string GetName()
 		{
-			string strName =  Encoding.UTF8.GetString( (byte[])abyName );
-			return strName;
+			return Encoding.UTF8.GetString( abyName );
 		}
 		public string GetDesc()
 		{
-			string strDesc =  Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 		public string GetDesc1()
 		{
-			string strDesc1 =  Encoding.UTF8.GetString( (byte[])abyDesc1 );
-			return strDesc1;
+			return Encoding.UTF8.GetString( abyDesc1 );
 		}
 	}
 
@@ -559,8 +544,7 @@ namespace Defines
 		}
 		public string GetDesc()
 		{
-			string strDesc =  Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 	}
 
@@ -578,13 +562,11 @@ namespace Defines
 		}
 		public string GetName()
 		{
-			string strName = Encoding.UTF8.GetString( (byte[])abyName );
-			return strName;
+			return Encoding.UTF8.GetString( abyName );
 		}
 		public string GetDesc()
 		{
-			string strDesc = Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 	}
 
@@ -615,58 +597,47 @@ namespace Defines
 		}
 		public string GetMapStr1()
 		{
-			string strMapStr1 =  Encoding.UTF8.GetString( (byte[])abyMapStr1 );
-			return strMapStr1;
+			return Encoding.UTF8.GetString( abyMapStr1 );
 		}
 		public string GetMapStr2()
 		{
-			string strMapStr2 =  Encoding.UTF8.GetString( (byte[])abyMapStr2 );
-			return strMapStr2;
+			return Encoding.UTF8.GetString( abyMapStr2 );
 		}
 		public string GetMapStr3()
 		{
-			string strMapStr3 =  Encoding.UTF8.GetString( (byte[])abyMapStr3 );
-			return strMapStr3;
+			return Encoding.UTF8.GetString( abyMapStr3 );
 		}
 		public string GetMapStr4()
 		{
-			string strMapStr4 =  Encoding.UTF8.GetString( (byte[])abyMapStr4 );
-			return strMapStr4;
+			return Encoding.UTF8.GetString( abyMapStr4 );
 		}
 		public string GetMapStr5()
 		{
-			string strMapStr5 =  Encoding.UTF8.GetString( (byte[])abyMapStr5 );
-			return strMapStr5;
+			return Encoding.UTF8.GetString( abyMapStr5 );
 		}
 		public string GetMapStr6()
 		{
-			string strMapStr6 =  Encoding.UTF8.GetString( (byte[])abyMapStr6 );
-			return strMapStr6;
+			return Encoding.UTF8.GetString( abyMapStr6 );
 		}
 		public string GetMapStr7()
 		{
-			string strMapStr7 =  Encoding.UTF8.GetString( (byte[])abyMapStr7 );
-			return strMapStr7;
+			return Encoding.UTF8.GetString( abyMapStr7 );
 		}
 		public string GetMapStr8()
 		{
-			string strMapStr8 =  Encoding.UTF8.GetString( (byte[])abyMapStr8 );
-			return strMapStr8;
+			return Encoding.UTF8.GetString( abyMapStr8 );
 		}
 		public string GetMapStr9()
 		{
-			string strMapStr9 =  Encoding.UTF8.GetString( (byte[])abyMapStr9 );
-			return strMapStr9;
+			return Encoding.UTF8.GetString( abyMapStr9 );
 		}
 		public string GetMapStr10()
 		{
-			string strMapStr10 =  Encoding.UTF8.GetString( (byte[])abyMapStr10 );
-			return strMapStr10;
+			return Encoding.UTF8.GetString( abyMapStr10 );
 		}
 		public string GetMapStr11()
 		{
-			string strMapStr11 =  Encoding.UTF8.GetString( (byte[])abyMapStr11 );
-			return strMapStr11;
+			return Encoding.UTF8.GetString( abyMapStr11 );
 		}
 	}
 
@@ -683,8 +654,7 @@ namespace Defines
 		}
 		public string GetLetterBoxStr()
 		{
-			string strLetterBoxStr =  Encoding.UTF8.GetString( (byte[])abyLetterBoxStr );
-			return strLetterBoxStr;
+			return Encoding.UTF8.GetString( abyLetterBoxStr );
 		}
 	}
 
@@ -700,8 +670,7 @@ namespace Defines
 		}
 		public string GetDesc()
 		{
-			string strDesc = Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 	}
 
@@ -728,13 +697,11 @@ namespace Defines
 		}
 		public string GetName()
 		{
-			string strName = Encoding.UTF8.GetString( (byte[])abyName );
-			return strName;
+			return Encoding.UTF8.GetString( abyName );
 		}
 		public string GetLocalName()
 		{
-			string strName = Encoding.UTF8.GetString( (byte[])abyLocalName );
-			return strName;
+			return Encoding.UTF8.GetString( abyLocalName );
 		}
 	}
 
@@ -750,8 +717,7 @@ namespace Defines
 		}
 		public string GetMsg()
 		{
-			string strMsg = Encoding.UTF8.GetString( (byte[])abyMsg );
-			return strMsg;
+			return Encoding.UTF8.GetString( abyMsg );
 		}
 	}
 
@@ -767,8 +733,7 @@ namespace Defines
 		}
 		public string GetDesc()
 		{
-			string strDesc = Encoding.UTF8.GetString( (byte[])abyDesc );
-			return strDesc;
+			return Encoding.UTF8.GetString( abyDesc );
 		}
 	}
 
@@ -807,8 +772,7 @@ namespace Defines
 		}
 		public string GetAdviceDescription()
 		{
-			string strAdviceDescription = Encoding.UTF8.GetString( (byte[])abyAdviceDescription );
-			return strAdviceDescription;
+			return Encoding.UTF8.GetString( abyAdviceDescription );
 		}
 	}
 
