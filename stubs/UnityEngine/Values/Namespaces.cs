@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Networking
 {
-	// LoginNet.3.cs: `using UnityEngine.Networking;`, nothing used.
+	// LoginNet.ItemsAndFriends.cs: `using UnityEngine.Networking;`, nothing used.
 	internal static class NamespacePlaceholder
 	{
 	}
