@@ -35,7 +35,7 @@ namespace UnityEditor
 
 namespace AOT
 {
-	// Lua.4.cs and Lua.6.cs: `using AOT;`, nothing used (their callback attribute is MonoTouch's, in the game).
+	// Lua.CallFromTable.cs and Lua.RegisterAndStackCall.cs: `using AOT;`, nothing used (their callback attribute is MonoTouch's, in the game).
 	internal static class NamespacePlaceholder
 	{
 	}
