@@ -1,285 +1,265 @@
+using System.Collections;
 using UnityEngine;
-using System.Text;
 
-using Defines;
-
-public class Intro51LoginWeb
+/// <summary>
+/// Base class for the intro scenes. The state is static, so it outlives a reload of the scene.
+/// </summary>
+public class SIntro : BaseScene
 {
-	#region PRIVATE 멤버 변수
-	static T3Webview	_webLogin;
+    /// <summary>
+    /// Raised on every connect, so each socket gets a unique name such as "login1", then "login2".
+    /// </summary>
+    public static int _iSocketCnt;
+    public static SIntro _this;
 
-	static bool			_bInitGoogle = false;
-	#endregion
+    #region enum
+    public enum E_STATE : byte
+    {
+        NONE = 0,
 
+        S03_NAVER,
+        S03_GOOGLE,
+        S03_LINE,
+        S03_LOGO,
 
-	#region PUBLIC 멤버 함수
-	public Intro51LoginWeb()
-	{ }
+        S04_LOGIN_WEB_LINE,
 
+        S05_EFFECT,
+        S05_EFFECTTING,
 
-	static SIntro _intro = null;
-	public static void Visible(SIntro intro)
-	{
-		Debug2.Log( "Intro51LoginWeb" );
+        S10_CLAUSAL,
 
-		_intro = intro;
+        S20_CHECKSERVER,
 
-		byte gameKey = (byte)T3Lua.GetInt("GAME_KEY");
-		string url = T3Lua.GetString("URL_WEBLOGIN");
-		string postMessage = string.Format("os={0}&gameKey={1}&deviceID={2}", LoginNet.GetMarket(), gameKey, "push");
+        S30_PATCH_VERSION,
 
-		_webLogin = T3Webview.Instantiate(_intro.gameObject);
-		_webLogin._delegateSuccess = Success;
-		_webLogin._delegateError = Error;
-		_webLogin._delegateClose = Close;
+        S40_PATCH,
 
-		_webLogin.LoadPost(url, postMessage);
-		_webLogin.Visible(true);
-	}
+        S49_LOGIN_GOOGLE,
 
+        S50_LOGIN,
 
-	static void Success(UniWebViewMessage message)
-	{
-		if( message.args.ContainsKey( "loginInfo" ) ) 
-		{
-			// The payload is pipe-separated: result code, GPoint, account ID, token, user type.
-			// Any result other than zero is treated as an auth failure; indexes 1 to 4 are read
-			// only on success, so a short success payload throws here.
-			string[] datas = message.args["loginInfo"].Split('|');
-			int retVal = int.Parse( datas[0] );
-			if( retVal == 0 ) {
-				SharedData.stTeamInfo.iGPoint = int.Parse( datas[1] );
-				PlayerPrefs.SetString("ID", datas[2]);
-				PlayerPrefs.SetString("TOKEN", datas[3]);
-				PlayerPrefs.SetInt("USERTYPE", byte.Parse(datas[4]));
-				_intro.Connect();
-			}
-			else
-			{
-				BaseScene.Toast( StringData.GetStringFromGameText(T3Lua.GetString("AUTH_FAIL")), 3.0f );
-				SIntro.InitLoginData(false);
-			}
-			
-			// The web view is cleared on both outcomes of loginInfo, so it never outlives a login
-			// attempt.
-			if( null != _webLogin )
-			{
-				_webLogin.Clear();
-				_webLogin = null;
-			}
+        S51_LOGIN_WEB,
+        S52_LOGIN_GUEST,
+    }
+    #endregion
 
-			if( retVal != 0 )
-			{
-				AMisc.Progress(false, true);
-				return;
-			}
-		}
-		else if( message.args.ContainsKey( "loginSnsInfo" ))
-		{
-			if( message.args["loginSnsInfo"].CompareTo("google") == 0 )
-			{
-				if( null != _webLogin )
-				{
-					_webLogin.Clear();
-					_webLogin = null;
-				}
+    #region field
+    public static SIntro.E_STATE _eState;
+    public static string strSocket = "login";
 
-				// If the GooglePlusObj object does not exist yet, the flag is set so the next
-				// Google failure retries the login instead of resetting state.
-				if( GameObject.Find("GooglePlusObj") == null ) {
-					_bInitGoogle = true;
-				}
-				else {
-					LoginGooglePlus();
-				}
-			}
-		}	
+    protected float _fTimeBlink;
+    protected GameObject _goBtnLogin;
+    protected GameObject _goBtnGuest;
+    protected T3BaseButton _btnNormal;
 
-		// This runs for every other message, including ones with neither key; a failed login, Error
-		// and Close call Progress with false instead.
-		AMisc.Progress( true, true );
-	}
+    protected GameObject _goWinPaper;
+    protected bool _bLoginTouch;
+    #endregion
 
+    #region constructor
+    #endregion
 
-	static void LoginGooglePlus()
-	{
-		_bInitGoogle = false;
-	}
-	
-	
-	static void SuccessGooglePlus( string strAccountName, string strAccessToken )
-	{
-		PlayerPrefs.SetInt("USERTYPE", 11);
-		_intro.Connect();
-	}
-	
-	
-	static void FailedGooglePlus()
-	{
-		Debug.Log( "FailedGooglePlus" );
-		
-		// A pending init flag turns the first failure into a retry; LoginGooglePlus clears the
-		// flag, so a second failure falls through to the reset.
-		if( _bInitGoogle )
-		{
-			LoginGooglePlus();
-		}
-		else {
-			SIntro.InitLoginData(false);
-			AMisc.Progress(false, true);
-		}
-		
-	}
-	public static void ResponseGoogleLogin(int enumResult, int _lenLoginID, byte[] _pLoginID, int _LenToken, byte[] _pLoginToken)
-	{
-		Debug.Log("ResponseGoogleLogin");
-
-		if( enumResult != (int)UnitDefine.ERROR_CODE.HSE_OK )
-		{
-			SIntro.InitLoginData(false);
-			AMisc.Progress(false, true);
-			return;
-		}
-
-		// Only the first length bytes are decoded for storage, but RequestLoginEx sends the whole
-		// arrays using their full Length.
-		string strID = Encoding.UTF8.GetString( _pLoginID, 0, _lenLoginID );
-		string strToken = Encoding.UTF8.GetString( _pLoginToken, 0, _LenToken );
-		
-		// The user type comes from what Success or SuccessGooglePlus stored, so one of them must
-		// run before this response arrives.
-		LoginNet.E_USERTYPE userType = (LoginNet.E_USERTYPE)PlayerPrefs.GetInt("USERTYPE");		
-		
-		byte[] byteMarket = AMisc.StringToByte( string.Empty );
-		byte gameKey = 29;
-		
-		PlayerPrefs.SetString("ID", strID);
-		PlayerPrefs.SetString("TOKEN", strToken);
-		
-		BaseScene._loginNet._kProxy.RequestLoginEx( Defines.E_SERVICE.LOGIN, _pLoginID.Length, _pLoginID, _pLoginToken.Length, _pLoginToken, byteMarket.Length, byteMarket, (byte)userType, gameKey, 0);			
+    public SIntro.E_STATE GetState()
+    {
+        return _eState;
     }
 
-	public static void ResponseAfricaLogin(int enumResult, int _lenLoginID, byte[] _pLoginID, int _LenToken, byte[] _pLoginToken)
+    //-------------------------------------------------------------------------
+    #region MonoMethod
+    public override void Awake()
+    {
+        base.Awake();
+
+        _this = this;
+    }
+
+
+    #endregion
+
+    //-------------------------------------------------------------------------
+    #region CallbackMethod
+    #endregion
+
+    //-------------------------------------------------------------------------
+    #region NetMethod
+    public void Connect()
+    {
+		if(StringData.dicNetworkMsg.ContainsKey(4))
+			SetText(StringData.dicNetworkMsg[4].GetDesc());
+        
+        string strHost = SharedData.stAuthLine.GAMESERVER_ADDRESS;
+        int iPort = SharedData.stAuthLine.GAMESERVER_PORT;
+
+        // Only an exact four-part dotted host is matched; on any other host strLoginServer keeps
+        // its earlier value.
+        string[] arrStrAddr = strHost.Split('.');
+        if(4 == arrStrAddr.Length)
+        {
+            if( "203" == arrStrAddr[0] &&
+                "0" == arrStrAddr[1] &&
+                "113" == arrStrAddr[2] &&
+                "10" == arrStrAddr[3])
+            {
+                SharedData.strLoginServer = "REAL";
+            }
+            else if( "203" == arrStrAddr[0] &&
+                     "0" == arrStrAddr[1] &&
+                     "113" == arrStrAddr[2] &&
+                     "20" == arrStrAddr[3])
+            {
+                SharedData.strLoginServer = "ALPHA";
+            }
+        }
+
+
+        BaseSock.eIPType eType = BaseSock.eIPType.IPv4;
+        // strHost and eType are resolved in place, so the socket may connect over IPv6 even though
+        // the default here is IPv4.
+        AMisc.GetHostIP(ref strHost, ref eType);
+        
+        
+
+        BaseScene._loginNet.SetScene(this);
+        BaseScene._loginNet._socket = ClientSocketManager.Connect
+        (strSocket + ++_iSocketCnt
+        , strHost
+        , iPort
+        , eType
+        //delegates
+        , BaseScene._loginNet.OnConnected
+        , BaseScene._loginNet.OnDisconnected
+        , BaseScene._loginNet.OnReceive);
+
+
+    }
+    #endregion
+
+    //-------------------------------------------------------------------------
+    #region GetMethod
+    #endregion
+
+    //-------------------------------------------------------------------------
+    #region SetMethod
+    public void SetText(string strText)
+    {
+        AMisc.SetTextDynamic("Patch/font", strText);
+    }
+
+    protected GameObject EffectPlay(string strPath)
+    {
+        GameObject goPref = (GameObject)Instantiate(Resources.Load(strPath));
+        // The "(Clone)" suffix is stripped so the object can be found by path under its prefab
+        // name.
+        goPref.name = goPref.name.Replace("(Clone)", string.Empty);
+
+        T3BaseObject.SetParent(goPref, this.gameObject, goPref.transform.localPosition);
+
+        StartCoroutine(EffectCoroutine(goPref));
+
+        return goPref;
+    }
+
+    protected IEnumerator EffectCoroutine(GameObject go)
+    {
+        // Playback starts 0.2 s after the effect is created and parented.
+        yield return new WaitForSeconds(0.2f);
+        AMisc.PlayAni(go);
+    }
+
+    protected void EffectShake()
+    {
+        if (null != this.gameObject)
+            iTween.ShakePosition(this.gameObject, iTween.Hash("x", 10, "y", 10, "easeType", iTween.EaseType.easeOutQuart, "time", 0.4f));
+        else
+            Debug2.Log(">>>> SIntro.EffectShake >> null != this.gameObject ");
+
+        // Turns on the one-shot touch effect, which EffectLoginTouch plays and then clears.
+        _bLoginTouch = true;
+    }
+
+    protected void EffectLoginTouch()
+    {
+        if (true == _bLoginTouch)
+        {
+            _goWinPaper = EffectPlay("Effect/prefab/ETC/LoginTouch");
+            _goWinPaper.transform.localPosition = new Vector3(0, -220, -100);
+            // Parenting is set again directly after the position is placed.
+            _goWinPaper.transform.parent = this.gameObject.transform;
+            _bLoginTouch = false;
+        }
+    }
+
+    protected void SetPositionButton(float fX)
+    {
+        _goBtnLogin.transform.localPosition = new Vector3(fX, _goBtnLogin.transform.localPosition.y, _goBtnLogin.transform.localPosition.z);
+        _goBtnGuest.transform.localPosition = new Vector3(fX, _goBtnGuest.transform.localPosition.y, _goBtnGuest.transform.localPosition.z);
+    }
+    #endregion
+    #region PrivateMethod
+    #endregion
+    #region InformationMethod
+
+    /// <summary>
+    /// Resets session, home and socket state, then reloads the intro scene; the sockets are closed
+    /// before the reload.
+    /// </summary>
+    public static void GoIntro()
 	{
-		if( enumResult != (int)UnitDefine.ERROR_CODE.HSE_OK )
+		AMisc._dicProgress.Clear();
+
+        AMiscGame._iAssetBundleType = 0;
+        AMiscGame._iAssetBundleType2 = 0;
+
+		//로그인 정보 초기화
+		SharedData.iTicket = 0;
+		SharedData.iServerTimeSec = 0;
+		SharedData.iTicketUpdateTimeSec = 0;
+
+
+		//홈 초기화
+		SHome._iMessageCount = 0;
+		SHome._bInitHome = false;
+		SHome._bOnceTutorial = false;
+        HomeFriendsLine._this = null;
+        HomeFriendsLine._goPrefab = null;
+		SharedData._listFriendLine = null;
+		HomeSheet.Instance.Clear();
+		if(null != SMainMenu._this)
 		{
-			SIntro.InitLoginData(false);
-			AMisc.Progress(false, true);
-			return;
+			SMainMenu._this.GetComponent<SMainMenu>().ClerAllScene();
 		}
 
-		string strID = Encoding.UTF8.GetString( _pLoginID, 0, _lenLoginID );
-		string strToken = Encoding.UTF8.GetString( _pLoginToken, 0, _LenToken );
-		
-		LoginNet.E_USERTYPE userType = (LoginNet.E_USERTYPE)PlayerPrefs.GetInt("USERTYPE");		
-		
-		byte[] byteMarket = AMisc.StringToByte( string.Empty );
-		byte gameKey = 29;
-		
-		PlayerPrefs.SetString("ID", strID);
-		PlayerPrefs.SetString("TOKEN", strToken);
-		PlayerPrefs.SetInt("USERTYPE", (int)userType);
-		BaseScene._loginNet._kProxy.RequestLoginEx( Defines.E_SERVICE.LOGIN, _pLoginID.Length, _pLoginID, _pLoginToken.Length, _pLoginToken, byteMarket.Length, byteMarket, (byte)userType, gameKey, 0);			
-	}
+		ClientSocketManager.DisconnectAll();
+        Application.LoadLevel("SIntro");
+    }
 
-	public static void Error(string strError)
-	{
-		BaseScene.Toast(StringData.GetStringFromGameText(T3Lua.GetString("AUTH_FAIL")) + "  " + strError, 3.0f );
-		SIntro.InitLoginData(false);
-						
-		if( null != _webLogin )
-		{
-			_webLogin.Clear();
-			_webLogin = null;
-		}
-		
-		AMisc.Progress(false, true);
-	}
+    //로그아웃시 웹캐시 다시 받기 위해
+    public static void InitLoginData(bool bGuest = false)
+    {
+        PlayerPrefs.SetString("ID", string.Empty);
+        PlayerPrefs.SetString("TOKEN", string.Empty);
+        PlayerPrefs.SetInt("LINE_FIRST", 0);
+        PlayerPrefs.SetInt("WEB_EVENT", 0);
+        PlayerPrefs.SetInt("WEB_NOTICE", 0);
+        PlayerPrefs.SetInt("EVENT_REVIEW", 0);
+        PlayerPrefs.SetInt("EVENT_RANK", 0);
+        PlayerPrefs.SetInt("EVENT_FRIEND", 0);
+        if (bGuest)
+        {
+            // Guest credentials are overwritten with placeholder text, not cleared, so a guest
+            // token still reads as present.
+            PlayerPrefs.SetString("ID_GUEST", "??");
+            PlayerPrefs.SetString("TOKEN_GUEST", "????");
 
-
-	static void Close()
-	{
-		if( null != _webLogin )
-		{
-			_webLogin.Clear();
-			_webLogin = null;
-		}
-
-		// Closing the page returns the intro to the login selection state rather than reporting a
-		// failure.
-		_intro.SetState(SIntro.E_STATE.S50_LOGIN);
-		AMisc.Progress(false, true);
-	}
-	#endregion
-}
+        }
+        else
+        {
+            PlayerPrefs.SetInt("USERTYPE", (int)LoginNet.E_USERTYPE.LINE);
+        }
+    }
+    #endregion
 
 
-public class Intro52LoginGuest
-{
-	static SIntro _intro;
-	public static LoginNet _guestNet;
-
-	public static void Visible(SIntro intro)
-	{
-		_intro = intro;
-
-		string guestid = PlayerPrefs.GetString("ID_GUEST");
-		string gueststr = PlayerPrefs.GetString("TOKEN_GUEST");
-
-		// An empty stored guest ID means no guest account exists yet, so one is registered over a
-		// separate "guest" socket; otherwise the saved guest is reused as user type 1.
-		if( guestid.Length == 0 ) {
-			string ip = SharedData.stAuthLine.GAMESERVER_ADDRESS;
-			int port = SharedData.stAuthLine.GAMESERVER_PORT;
-			BaseSock.eIPType eType = BaseSock.eIPType.IPv4;
-			AMisc.GetHostIP( ref ip, ref eType );
-
-			_guestNet = new LoginNet();
-			_guestNet._socket = ClientSocketManager.Connect("guest",
-				ip, port, eType,
-				OnConnected, OnDisconnected, _guestNet.OnReceive);
-		}
-		else {
-			if( null != _intro ) {
-				PlayerPrefs.SetInt("USERTYPE", 1);
-				_intro.Connect();				
-			}
-		}
-	}
-
-	public static void OnConnected(ClientSocket cs)
-	{
-		Debug2.Log("Guest.OnConnected");
-		byte[] byteMarket = AMisc.StringToByte( "push" );
-		// The request is sent only after the socket connects, because _kProxy needs a live
-		// connection.
-		_guestNet._kProxy.RequestRegisterGuest(Defines.E_SERVICE.LOGIN, byteMarket.Length, byteMarket, LoginNet.GetMarket());
-	}
-
-	public static void OnDisconnected(ClientSocket cs)
-	{
-		Debug2.Log("Guest.OnDisconnected");
-	}
-
-
-	public static void ResponseRegisterGuest(int enumResult, int _lenLoginID, byte[] _pLoginID, int _LenToken, byte[] _pLoginToken)
-	{
-		if( enumResult == (int)UnitDefine.ERROR_CODE.HSE_OK ) {
-			// Unlike the Google path, the whole arrays are decoded as ASCII, with no length limit.
-			string id = System.Text.ASCIIEncoding.ASCII.GetString(_pLoginID);
-			string token = System.Text.ASCIIEncoding.ASCII.GetString(_pLoginToken);
-
-			PlayerPrefs.SetString("ID_GUEST", id);
-			PlayerPrefs.SetString("TOKEN_GUEST", token);
-			PlayerPrefs.SetInt("USERTYPE", 1);
-			if( null != _intro ) {				
-				_intro.Connect();				
-			}
-		}
-		else {
-			SIntro.InitLoginData(false);	
-			AMisc.Progress(false, true);
-			BaseScene.Toast( "Failed - RegisterGuest", 3.0f );
-		}
-	}
+    virtual public void SetState(E_STATE eState) { }
 }
