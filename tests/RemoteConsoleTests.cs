@@ -14,7 +14,7 @@ public class RemoteConsoleTests
 		sent.data.objectName = "SRoot";
 		sent.Write();
 
-		// A socket hands over its whole receive buffer: the packet's bytes and what follows them.
+		// A packet reads its own size from the bytes received, which may run on past it.
 		var buffer = new byte[4096];
 		sent._byteArrayBuffer.CopyTo(buffer, 0);
 		var type = (AbstractPacket.Type)System.BitConverter.ToInt32(buffer, 0);
@@ -59,6 +59,5 @@ public class RemoteConsoleTests
 		editor.SendCommand("pause");
 		TestRun.Until(() => { editor.Update(); return command != null; });
 		Assert.Equal((SystemInfo.operatingSystem, LogType.Log, "골 scored", "pause"), (info.operatingSystem, log.logType, log.logContent, command));
-		// Left connected: shutting down ends the sockets' pending callbacks with exceptions, which end a .NET process.
 	}
 }
