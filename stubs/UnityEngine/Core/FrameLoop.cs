@@ -92,7 +92,7 @@ namespace UnityEngine
 			Time.Advance(deltaTime);
 			WWW.PublishFetched();
 			RunLoads();
-			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.m_destroyed && !mb.m_started && mb.m_live)
 				{
 					mb.m_started = true;
@@ -118,7 +118,7 @@ namespace UnityEngine
 		// OnApplicationQuit on every live behaviour.
 		public static void Quit()
 		{
-			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.m_destroyed && mb.m_awoken && mb.m_gameObject.activeInHierarchy)
 					Messages.Callback(mb, "OnApplicationQuit");
 		}
@@ -126,7 +126,7 @@ namespace UnityEngine
 		// OnApplicationPause(paused) on every live behaviour, as when the app goes to or comes back from the background.
 		public static void Pause(bool paused)
 		{
-			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.m_destroyed && mb.m_awoken && mb.m_gameObject.activeInHierarchy)
 					Messages.Callback(mb, "OnApplicationPause", paused);
 		}
@@ -138,7 +138,8 @@ namespace UnityEngine
 				if (!go.m_destroyed && (object)go.transform.m_parent == null)
 					go.DestroyNow();
 			s_objects.Clear();
-			s_behaviours.Clear();
+			lock (s_behaviours)
+				s_behaviours.Clear();
 			s_coroutines.Clear();
 			s_invokes.Clear();
 			s_destroys.Clear();
@@ -160,9 +161,10 @@ namespace UnityEngine
 		// Start, now, for the live behaviours registered from that index on that have not started.
 		internal static void StartFrom(int iFirst)
 		{
-			for (int i = iFirst; i < s_behaviours.Count; i++)
+			MonoBehaviour[] behaviours = Behaviours();
+			for (int i = iFirst; i < behaviours.Length; i++)
 			{
-				MonoBehaviour mb = s_behaviours[i];
+				MonoBehaviour mb = behaviours[i];
 				if (!mb.m_destroyed && !mb.m_started && mb.m_live)
 				{
 					mb.m_started = true;
@@ -173,7 +175,7 @@ namespace UnityEngine
 
 		static void RunUpdates(string message)
 		{
-			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.m_destroyed && mb.m_started && mb.m_live)
 					Messages.Callback(mb, message);
 		}
@@ -190,12 +192,22 @@ namespace UnityEngine
 
 		internal static void Register(MonoBehaviour mb)
 		{
-			s_behaviours.Add(mb);
+			lock (s_behaviours)
+				s_behaviours.Add(mb);
 		}
 
 		internal static void Unregister(MonoBehaviour mb)
 		{
-			s_behaviours.Remove(mb);
+			lock (s_behaviours)
+				s_behaviours.Remove(mb);
+		}
+
+		// The behaviours as they stand. The game's code also adds behaviours from a thread of the pool (a file read's
+		// callback, which .NET runs there), while a frame goes through them.
+		static MonoBehaviour[] Behaviours()
+		{
+			lock (s_behaviours)
+				return s_behaviours.ToArray();
 		}
 
 		// Every GameObject not yet destroyed, in creation order (read only).
