@@ -92,12 +92,7 @@ namespace UnityEngine
 			Time.Advance(deltaTime);
 			WWW.PublishFetched();
 			RunLoads();
-			foreach (MonoBehaviour mb in Behaviours())
-				if (!mb.m_destroyed && !mb.m_started && mb.m_live)
-				{
-					mb.m_started = true;
-					Messages.Callback(mb, "Start");
-				}
+			StartFrom(0);
 			RunUpdates("Update");
 			RunCoroutines(false);
 			RunInvokes();
