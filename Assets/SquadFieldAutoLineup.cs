@@ -519,10 +519,11 @@ public class SquadFieldAutoLineup : MonoBehaviour
         List<STPlayer> MFPlayers = doFreeLinupTermsWithPlayer(listPlayerTemp, E_PLAYER_POS_SIMPLE.MF, _dicTable[E_PLAYER_POS_SIMPLE.MF].Count);
         List<STPlayer> FWPlayers = doFreeLinupTermsWithPlayer(listPlayerTemp, E_PLAYER_POS_SIMPLE.FW, _dicTable[E_PLAYER_POS_SIMPLE.FW].Count);
 
-        // The best goalkeeper starts in slot 0 and the second best takes bench slot 11. This
-        // indexing needs at least two goalkeepers.
+        // The best goalkeeper starts in slot 0 and the second best, if there is one, takes bench
+        // slot 11.
         GKPlayers[0].iTeamFormatIdx2 = 0;
-        GKPlayers[1].iTeamFormatIdx2 = 11;
+        if (1 < GKPlayers.Count)
+            GKPlayers[1].iTeamFormatIdx2 = 11;
 
         for (int i = 0; i < DFPlayers.Count; i++)
             DFPlayers[i].iTeamFormatIdx2 = _dicTable[E_PLAYER_POS_SIMPLE.DF][i];
@@ -533,9 +534,9 @@ public class SquadFieldAutoLineup : MonoBehaviour
         for (int i = 0; i < FWPlayers.Count; i++)
             FWPlayers[i].iTeamFormatIdx2 = _dicTable[E_PLAYER_POS_SIMPLE.FW][i];
 
-        // All slots other than the two goalkeeper slots. Slots already taken by the field players
-        // are removed next, so what is left is the free slots to fill.
-        List<int> numbers = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 12, 13, 14, 15, 16, 17 };
+        // All slots other than the starting goalkeeper's. Slots already taken by the field players
+        // and the second goalkeeper are removed next, so what is left is the free slots to fill.
+        List<int> numbers = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 };
         var fail = listPlayerTemp.Where(row => 100 != row.iTeamFormatIdx2).ToList();
         for (int i = 0; i < fail.Count; i++)
             numbers.Remove(fail[i].iTeamFormatIdx2);
