@@ -287,11 +287,11 @@ public class SRound : GameScene
 		_adapter.SetData( ref _listRound );
         _adapter.notifyDataSetChanged( true );
 
-         // Both branches hide the disqualification marker. A negative flag labels the round with
-         // that flag's value. Otherwise the label shows the currently selected round.
+         // A negative flag shows the disqualification marker and labels the round with that
+         // flag's value. Otherwise the marker is hidden and the label shows the selected round.
          if ( 0 > iDisqualifiedRound )
 		{
-           AMisc.SetVisible( "disqual", false );
+           AMisc.SetVisible( "disqual", true );
            AMisc.SetTextDynamic( "SRound/R/Bottom/fontR1", SCup.GetRoundName( iDisqualifiedRound ) );
 		}
 		else
@@ -523,14 +523,15 @@ public class SRound : GameScene
             int iR = iPosition * 2 + 1;
             if (iR < _listData.Count)
             {
+                // A recycled cell may have had its R half hidden as an odd last row.
+                spriteParent.transform.Find("R").gameObject.SetActive(true);
                 Defines.STCupRoundInfo stDataR = _listData[iR];
                 SetCell(spriteParent.name, "R", stDataR);
             }
             else
             {
-                // With an odd match count the last row hides its R half. A recycled cell may keep
-                // that half hidden when it is reused.
-                GameObject.Find(spriteParent.name + "/R").SetActive(false);
+                // With an odd match count the last row hides its R half.
+                spriteParent.transform.Find("R").gameObject.SetActive(false);
             }
 
             yield return null;

@@ -103,27 +103,43 @@ public class CupTests
 	{
 		using var server = new ServerSide();
 		Cups(server, "SLeague/btnCup 5603", 0, b => b.Push((short)1).Push((byte)E_CUP_STATE.INPLAY).Push(3).Push(213).Push((int)E_GAMESTYPE.AMA1LGCUP).Push(0).Push(0)
-			.AddString("League Cup").Push(3).Push(100).Push(200).Push(8).Push(8).Push((int)E_GAMESTYPE.AMALG).Push((int)E_GAMESTYPE.AMALG).Push(0).Push(8).Push(new byte[168]));
-		Assert.Equal("/8", Program.Screen().At("SRoot/SLeague/SCup/L/ListToday/Scroll/Cell1/Body/fontPl2"));
+			.AddString("League Cup").Push(4).Push(100).Push(200).Push(8).Push(8).Push((int)E_GAMESTYPE.AMALG).Push((int)E_GAMESTYPE.AMALG).Push(0).Push(8).Push(new byte[168]));
+		Assert.Equal("/16", Program.Screen().At("SRoot/SLeague/SCup/L/ListToday/Scroll/Cell1/Body/fontPl2"));
 
 		Game.Tap("Cell1/Body/btnJoin 20000");
 		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupRoundInfo2__)).Pop(out int id).Pop(out int type).Pop(out int round);
 		Assert.Equal((213, (int)E_GAMESTYPE.AMA1LGCUP, 3), (id, type, round));
 
 		// Three matches not played yet, two a row of the bracket: the team against League Team 2, then teams 3 to 6.
-		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseCupRoundInfo2__, o => o.Push(213).Push(type).Push(3).Block(b =>
+		Round(server, type, 3, 0, 3);
+		TestRun.Until(() => Program.Screen().Any(line => line.EndsWith("/Cell1/L/TeamR/font: League Team 6")) && !T3Loading.IsRun());
+		Assert.Contains(Program.Screen(), line => line.EndsWith("/Cell0/L/TeamL/font: " + Team.Name));
+		Assert.False(GameObject.Find("disqual").GetComponent<exSprite>().enabled);
+
+		// The round of 16's tab: its four matches; the team, out in the quarter-finals (-3), sees the disqualification
+		// marker.
+		Game.Tap("SRound/L/16r/btn 11014");
+		TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestCupRoundInfo2__)).Pop(out id).Pop(out type).Pop(out round);
+		Assert.Equal(4, round);
+		Round(server, type, 4, -3, 4);
+		TestRun.Until(() => Program.Screen().Any(line => line.EndsWith("/R/TeamR/font: League Team 8")) && !T3Loading.IsRun());
+		Assert.True(GameObject.Find("disqual").GetComponent<exSprite>().enabled);
+	}
+
+	// A round's matches not played yet, two teams each, as ResponseCupRoundInfo2 carries them after its flag.
+	static void Round(ServerSide server, int type, int round, short disqualified, int matches)
+	{
+		server.Send(S.__ENUM_FUNCTION_TYPE_ResponseCupRoundInfo2__, o => o.Push(213).Push(type).Push(round).Block(b =>
 		{
-			b.Push((short)0).Push(3);
-			for (int i = 0; i < 3; i++)
+			b.Push(disqualified).Push(matches);
+			for (int i = 0; i < matches; i++)
 			{
-				b.Push(213).Push(i + 1).Push(0).Push(type).Push(1).Push(i).Push((short)3);
+				b.Push(213).Push(i + 1).Push(0).Push(type).Push(1).Push(i).Push((short)round);
 				for (int team = 2 * i + 1; team <= 2 * i + 2; team++)
 					b.Push(0).Push((short)E_NATION.KOREA).Push(team).Push(0).AddString(team == 1 ? Team.Name : "League Team " + team).Push((short)team);
 				b.Push((byte)E_RESULT.NONE);
 			}
 		}));
-		TestRun.Until(() => Program.Screen().Any(line => line.EndsWith("/Cell1/L/TeamR/font: League Team 6")) && !T3Loading.IsRun());
-		Assert.Contains(Program.Screen(), line => line.EndsWith("/Cell0/L/TeamL/font: " + Team.Name));
 	}
 }
 
