@@ -634,6 +634,8 @@ public class SSchedule : GameScene
             _btnNextMatchResult.SetChecked(true);
             _btnNextMatchResult.SetCollide(true);
             _btnNextMatchResult._obj = _stScheduleNext;
+            // Shown again at full size after a day with no match hid it.
+            _btnNextMatchResult.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
             switch (_stScheduleNext.eResult)
             {

@@ -38,8 +38,10 @@ public class LeagueTests
 		var screen = ShownTexts.With("SL0/_dfontScore");
 		Assert.Equal(("Day 1", "2:1"), (screen.At("SRoot/SSchedule/_dfontDay"), screen.At("SRoot/SSchedule/_listView/Scroll/SL0/_dfontScore")));
 		Assert.Equal(new[] { "Lions 11", "Lions 12" }, Rows());
-		// The header shows the match still to play before the finished one.
+		// The header shows the match still to play before the finished one, its button shown again after the
+		// day without a match hid it.
 		Assert.Equal("Lions 12", screen.At("SRoot/SSchedule/_dfontNextMatchRight"));
+		Assert.Equal(Vector3.one, SSchedule._this._btnNextMatchResult.transform.localScale);
 
 		Game.Tap("SL0 4001");
 		var asked = TestRun.WhileFramesRun(() => server.ReadUntil(P.__ENUM_FUNCTION_TYPE_RequestLeagueMatchResult__));
