@@ -644,15 +644,14 @@ public class COut
 	/// <returns>버퍼 레퍼런스</returns>
     public COut Push( UInt32 iLength, char[] arg )
 	{
-		_writer.Write( iLength );
+		// BinaryWriter.Write(char[], int, int) encodes the characters with the writer's encoding
+		// (UTF-8 by default), so the prefix is the byte count of the first iLength characters.
+		_writer.Write( _encoder.GetByteCount( arg, 0, (int)iLength ) );
 
 		if( NetEndian.IsBigEndian )
 		{
 			System.Array.Reverse( arg );
 		}        
-		// BinaryWriter.Write(char[], int, int) encodes the characters with the writer's encoding
-		// (UTF-8 by default), so the body can be longer than iLength bytes even though the prefix
-		// says iLength.
 		_writer.Write(arg, 0, (int)iLength);
 
 		return this;
