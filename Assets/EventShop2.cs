@@ -117,7 +117,7 @@ public class EventShop2 : EventShop
 		// Hides the shop and asks for confirmation; the popup's buttons map to 7802 (close the
 		// shop) and 7801 (bring the shop back).
 		case 9999: // ! : popup confirm
-			TweenOut(null);
+			TweenOut(null, false);
 			_popup = T3Popup.InstantiatePrefab(this.gameObject, T3Popup.E_TYPE.OK_CLOSE, "T3Popup", true, true);
 			_popup.transform.localPosition = new Vector3(_popup.transform.localPosition.x, _popup.transform.localPosition.y, -100);
 			_popup.SetText(string.Empty, StringData.dicPopupMsg[400001].GetDesc());
