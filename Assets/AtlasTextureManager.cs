@@ -55,8 +55,13 @@ public class AtlasTextureManager:MonoSingleton<AtlasTextureManager>
         string atlasName = spr.atlas.name;
         CheckAndLoadAtlasTexture(atlasName);
 		
-        // If loading was skipped or failed, the name is absent from the dictionary and this
-        // indexer throws KeyNotFoundException.
+        // If loading was skipped or failed, the name is absent from the dictionary and the
+        // material is left as it is.
+        if(dic_AtlasTexture2D.ContainsKey(atlasName) == false)
+        {
+            return;
+        }
+
         _TempMaterial.mainTexture = dic_AtlasTexture2D[atlasName];
     }
 	
@@ -85,6 +90,11 @@ public class AtlasTextureManager:MonoSingleton<AtlasTextureManager>
         string atlasName = sprB.atlas.name;
         CheckAndLoadAtlasTexture(atlasName);
 		
+        if(dic_AtlasTexture2D.ContainsKey(atlasName) == false)
+        {
+            return;
+        }
+
         _TempMaterial.mainTexture = dic_AtlasTexture2D[atlasName];
 		
 		Debug.Log(sprB.name + ":SpriteBorder  " + _TempMaterial.mainTexture.ToString() + ":Texture Name <Texture Setting Success>");
