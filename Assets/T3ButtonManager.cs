@@ -555,8 +555,8 @@ public class T3ButtonManager : MonoBehaviour
 
 		for (int i = 0; i < _listScrollView.Count; ++i)
 		{
-			// Only scroll views whose layer equals cullingMask >> 1 are considered.
-			if (camera.cullingMask >> 1 != _listScrollView[i].gameObject.layer)
+			// Only scroll views on a layer the camera draws are considered.
+			if (0 == (camera.cullingMask & (1 << _listScrollView[i].gameObject.layer)))
 			{
 				continue;
 			}
@@ -627,7 +627,7 @@ public class T3ButtonManager : MonoBehaviour
 
 		for (int i = 0; i < _listScrollView.Count; ++i)
 		{
-			if (camera.cullingMask >> 1 != _listScrollView[i].gameObject.layer)
+			if (0 == (camera.cullingMask & (1 << _listScrollView[i].gameObject.layer)))
 			{
 				continue;
 			}
@@ -637,7 +637,7 @@ public class T3ButtonManager : MonoBehaviour
 				continue;
 			}
 		
-			if (camera.cullingMask >> 1 == _listScrollView[i].gameObject.layer)
+			if (0 != (camera.cullingMask & (1 << _listScrollView[i].gameObject.layer)))
 			{
 				_listScrollView[i].OnTouchUpInScreen(iTouchIdx, vec2Hit, camera);
 			}
@@ -686,7 +686,7 @@ public class T3ButtonManager : MonoBehaviour
 
 			for (int i = 0; i < _listScrollView.Count; ++i)
 			{
-				if (camera.cullingMask >> 1 != _listScrollView[i].gameObject.layer)
+				if (0 == (camera.cullingMask & (1 << _listScrollView[i].gameObject.layer)))
 				{
 					continue;
 				}
@@ -700,7 +700,7 @@ public class T3ButtonManager : MonoBehaviour
 				// at the first view that was actually hit.
 				if ((_listScrollView[i]._bOnScroll || _listScrollView[i]._bCustomScrollBar))
 				{
-					if (camera.cullingMask >> 1 == _listScrollView[i].gameObject.layer)
+					if (0 != (camera.cullingMask & (1 << _listScrollView[i].gameObject.layer)))
 					{
 						_listScrollView[i].OnTouchMoveInScreen(iTouchIdx, vec2Hit, camera);
 					}
