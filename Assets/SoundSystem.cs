@@ -142,6 +142,7 @@ public class SoundSystem : MonoBehaviour
             return;
         }
         _www.assetBundle.Unload(true);
+        _www = null;
     }
 
     public IEnumerator InstallAssetBundle_(string strName)
@@ -167,8 +168,8 @@ public class SoundSystem : MonoBehaviour
 
     public IEnumerator CheckCoroutine(string strName, bool loop, AudioCallback callback)
     {
-        // Throws if _www is still null, which happens when no bundle was installed before PlayBGM.
-        while (!_www.isDone)
+        // With no bundle installed there is nothing to wait for.
+        while (null != _www && !_www.isDone)
         {
             yield return new WaitForEndOfFrame();
         }
@@ -299,9 +300,10 @@ public class SoundSystem : MonoBehaviour
     public void StopBGM2()
     {
         _sourceMusic.Stop();
-        // Removes the source after a delay of one clip length. The next PlayBGM_ reuses it while
-        // it still exists.
+        // Removes the source after a delay of one clip length. The next PlayBGM_ adds a new one,
+        // which that delayed destroy does not reach.
         Destroy(_sourceMusic, _sourceMusic.clip.length);
+        _sourceMusic = null;
     }
 
     public static void Stop(string strName)
@@ -317,9 +319,8 @@ public class SoundSystem : MonoBehaviour
 
             foreach(AudioSource o in gameObject.GetComponents<AudioSource>())
             {
-                // Stops the first source whose clip name matches. This relies on the asset name
-                // equalling strName.
-                if(o.clip.name == strName)
+                // Stops the first source playing the clip loaded for strName.
+                if(o.clip == staudio.audioClip)
                 {
                     o.Stop();
                     Destroy(o);
