@@ -295,9 +295,11 @@ public class CardMenuPowerupList : MonoBehaviour
 			AMisc.SetImage(_sprRightTopPosition, AMiscGame._texTrans, false);
 			AMisc.SetTextDynamic(_dfontRightName, string.Empty);
 			AMisc.SetImage(_sprRightLevel, AMiscGame._texTrans, false);
-			AMisc.SetImage(_sprRightLevelStar, AMiscGame._texTrans, false);
-			AMisc.SetImage(_sprRightPotenStar, AMiscGame._texTrans, false);
-			AMisc.SetImage(_sprRightExp, AMiscGame._texTrans, false);
+			// The bars are clipped to nothing rather than given the transparent texture, so the
+			// filled branch's clipping shows them again.
+			AMisc.SetClip(_sprRightLevelStar, new Vector2(274f, 30f), new Vector2(0f, 100.0f));
+			AMisc.SetClip(_sprRightPotenStar, new Vector2(274f, 30f), new Vector2(0f, 100.0f));
+			AMisc.SetClip(_sprRightExp, new Vector2(105f, 5f), new Vector2(0f, 100.0f));
 			AMisc.SetTextDynamic(_dfontRightExp, string.Empty);
 			AMisc.SetImage(_sprRightEnchant, AMiscGame._texTrans, false);
 			AMisc.SetImage(_sprRightEnchantLevel, AMiscGame._texTrans, false);
