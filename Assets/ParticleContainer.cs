@@ -11,12 +11,11 @@ public class ParticleContainer : MonoBehaviour
     {
 		objPart = this.GetComponentsInChildren<ParticleSystem>();
 
-		// The visibility flag is set to the opposite of the real state: after hiding, bVisible is
-		// true, and when starting visible it is false. GetVisible reflects this until SetVisible
-		// is first called.
+		// The visibility flag follows the start state: false after hiding, true when starting
+		// visible.
 		if( !bStartVisible )
 		{
-			bVisible = true;
+			bVisible = false;
 
 			for( int i = 0 ; i < objPart.Length ; ++i )
 			{
@@ -28,7 +27,7 @@ public class ParticleContainer : MonoBehaviour
 		}
 		else
 		{
-			bVisible = false;
+			bVisible = true;
 
 		}
     }
