@@ -316,7 +316,7 @@ public class STutorial : PopupScene
 
 		_listBlinkR = new List<exSprite>();
 
-		_textGirlL = (Texture2D)SharedData.wwwAssetGirl.assetBundle.Load("tuto_right");
+		_textGirlL = (Texture2D)SharedData.wwwAssetGirl.assetBundle.Load("tuto_left");
 		_textGirlR = (Texture2D)SharedData.wwwAssetGirl.assetBundle.Load("tuto_right");
 	}
 
