@@ -84,9 +84,9 @@ public class PlayerManager
 	}
 
 	/// <summary>
-	/// Home side players map to 1 + iIdx and away side players to 19 + iIdx; whether "my" team is
-	/// home decides which range it uses. For example, slot 3 of an away-playing "my" team becomes
-	/// 22.
+	/// Home side (left) players map to 19 + iIdx and away side (right) players to 1 + iIdx, as
+	/// MPGame.PlayModeChange3D reads GOPlayer.LastPlayer; whether "my" team is home decides which
+	/// range it uses. For example, slot 3 of an away-playing "my" team becomes 4.
 	/// </summary>
 	public void SetIdx( int iIdx )
 	{
